@@ -1,0 +1,9 @@
+namespace Ads_Legacy.Events
+{
+    /// <summary>
+    /// Published with no data once a rewarded ad finishes.
+    /// </summary>
+    public class AdWatchingFinished : IEvent
+    {
+    }
+}

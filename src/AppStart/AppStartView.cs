@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AppStart
+{
+	public class AppStartView : MonoBehaviour
+	{
+	}
+}

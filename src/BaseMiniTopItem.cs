@@ -1,0 +1,7 @@
+/// <summary>
+/// Shared base for mini top cells; all behaviour comes from BasePersonNode.
+/// </summary>
+public class BaseMiniTopItem : BasePersonNode
+{
+
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the coin count and sends bank button clicks.
+/// </summary>
+public class CoinsController : TopPanelController 
+{
+	[SerializeField] private TextMeshController _coins;
+
+	public void UpdateCoins(int value)
+	{
+		_coins.SetText(value.ToString());
+	}
+
+	void BankButtonClick()
+	{
+		EventPublisher.Publish(new Events.BankButtonClicked());
+	}
+
+	void Start () 
+	{
+		// Shows the saved coin count once at start; later changes need UpdateCoins.
+		this.UpdateCoins(UserDataHolder.GetCoins());
+	}
+}

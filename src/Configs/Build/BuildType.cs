@@ -1,0 +1,11 @@
+namespace Configs.Build
+{
+    /// <summary>
+    /// Kind of build being produced.
+    /// </summary>
+    public enum BuildType
+    {
+        Production,
+        Development
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Holds no data or behavior.
+/// </summary>
+public class CookieGenerationData
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Zenject;
+
+namespace DevTools.Menu {
+    /// <summary>
+    /// Holds no logic.
+    /// </summary>
+    public class DevToolsInstantiator : MonoBehaviour {}
+}

@@ -1,0 +1,10 @@
+namespace Digger
+{
+    public abstract class ObjectModelParams
+    {
+        protected ObjectModelParams()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no fields of its own; the constructor only sets ItemType.
+/// </summary>
+public class EmptyData: BaseItemData
+{
+	public EmptyData()
+	{
+		ItemType = ItemType.Empty;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Events.GameEvents
+{
+    /// <summary>
+    /// Marker event sent when one move remains.
+    /// </summary>
+    public class OneMoveLeft
+    {
+		public OneMoveLeft()
+        {
+        }
+    }
+}

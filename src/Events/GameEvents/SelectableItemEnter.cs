@@ -1,0 +1,17 @@
+using JetBrains.Annotations;
+
+namespace Events.GameEvents
+{
+    /// <summary>
+    /// Sent when the pointer enters a selectable item.
+    /// </summary>
+    public class SelectableItemEnter
+    {
+        public SelectableItemEnter(BaseItem item)
+        {
+            Item = item;
+        }
+
+        public BaseItem Item { get; private set; }
+    }
+}

@@ -1,0 +1,17 @@
+using JetBrains.Annotations;
+
+namespace Events.GameEvents
+{
+    /// <summary>
+    /// Carries the clicked targetable item.
+    /// </summary>
+    public class TargetableItemClick
+    {
+        public TargetableItemClick(BaseItem item)
+        {
+            Item = item;
+        }
+
+        public BaseItem Item { get; private set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Events.MapEvents
+{
+    /// <summary>
+    /// Marker event with no payload.
+    /// </summary>
+    public class AdButtonClickEvent
+    {}
+}

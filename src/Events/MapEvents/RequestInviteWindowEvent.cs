@@ -1,0 +1,10 @@
+namespace Events.MapEvents
+{
+    /// <summary>
+    /// Marker event with no payload.
+    /// </summary>
+    public class RequestInviteWindowEvent
+    {
+        
+    }
+}

@@ -1,0 +1,17 @@
+using Windows;
+
+namespace Events.WindowsEvents
+{
+    /// <summary>
+    /// Event carrying the hidden window; CheckTopPanels hides both top panels on it.
+    /// </summary>
+    public class WindowHidden
+    {
+		public WindowHidden(IWindowController window)
+		{
+			Window = window;
+		}
+
+		public IWindowController Window { get; private set; }
+	}
+}

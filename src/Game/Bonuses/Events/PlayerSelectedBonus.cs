@@ -1,0 +1,9 @@
+namespace Game.Bonuses.Events
+{
+    /// <summary>
+    /// Marker event with no data.
+    /// </summary>
+    public class PlayerSelectedBonus
+    {
+    }
+}

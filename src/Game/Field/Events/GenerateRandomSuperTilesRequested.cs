@@ -1,0 +1,10 @@
+namespace Game.Field.Events
+{
+    /// <summary>
+    /// Carries no data; handled by GenerateRandomSuperTiles.
+    /// </summary>
+    public class GenerateRandomSuperTilesRequested
+    {
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Game.Mechanics
+{
+    public class DownItemMechanicView : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,22 @@
+namespace Game.Mechanics
+{
+	/// <summary>
+	/// Numeric values are explicit and not contiguous in order of meaning, so new entries must take
+	/// a fresh number.
+	/// </summary>
+	public enum MechanicType
+	{
+		None						= 0,
+		ParrotGeneration			= 1,
+		Parrot						= 2,
+		OwlNewGeneration			= 3,
+		Owl							= 4,
+		Sand						= 5,
+		SpiritReplace				= 6,
+		ShuffleCats					= 7,
+		ColoredGameControl			= 8,
+        CrocodileTeleportation      = 9,
+        Spinner                     = 10,
+        OwlNewSplitGeneration       = 11
+    }
+}

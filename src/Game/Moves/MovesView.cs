@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Game.Moves {
+    /// <summary>
+    /// Holds the text that shows the remaining moves.
+    /// </summary>
+    public class MovesView : MonoBehaviour {
+        public TextMeshController MovesText;
+    }
+}

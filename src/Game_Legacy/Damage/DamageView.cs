@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Game_Legacy.Damage
+{
+    public class DamageView : MonoBehaviour
+    {
+    }
+}

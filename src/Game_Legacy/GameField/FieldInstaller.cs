@@ -1,0 +1,25 @@
+using Scenes.Match3.Fields;
+using Zenject;
+
+namespace Game_Legacy.GameField
+{
+	public class FieldInstaller : Installer<FieldInstaller>
+	{
+		/// <summary>
+		/// Negative order makes Field initialize before default-order bindings that rely on it.
+		/// </summary>
+		private const int FIELD_BIND_ORDER = -100;
+
+		public override void InstallBindings()
+		{
+			Container.BindInterfacesTo<FieldController>().AsSingle();
+			// Also bound to itself so FieldController can be injected by class as the same single
+			// instance.
+			Container.Bind<FieldController>().ToSelf().AsSingle();
+			Container.Bind<FieldView>().ToSelf().FromInstance(Finder.Find<FieldView>()).AsSingle();
+
+			Container.BindExecutionOrder<Field>(FIELD_BIND_ORDER);
+			Container.BindInterfacesTo<Field>().AsSingle();
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Game_Legacy.Mechanics
+{
+    public class DownItemMechanicView : MonoBehaviour
+    {
+    }
+}

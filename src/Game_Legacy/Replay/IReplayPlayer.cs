@@ -1,0 +1,10 @@
+namespace Game_Legacy.Replay
+{
+    /// <summary>
+    /// Plays back saved actions.
+    /// </summary>
+    public interface IReplayPlayer
+    {
+        void Play();
+    }
+}

@@ -1,0 +1,12 @@
+namespace Game_Legacy
+{
+    /// <summary>
+    /// States a sphere goes through.
+    /// </summary>
+    public enum SphereState
+    {
+        Closed,
+        Opened,
+        Activated
+    }
+}

@@ -1,0 +1,8 @@
+using Zenject;
+
+namespace Game_Legacy.Tasks.Signals
+{
+    public class FlyingTaskIconRunSignal : Signal<FlyingTaskIconRunSignal>
+    {
+    }
+}

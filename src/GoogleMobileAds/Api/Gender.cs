@@ -1,0 +1,12 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// User gender for ad requests.
+    /// </summary>
+    public enum Gender
+    {
+        Unknown,
+        Male,
+        Female
+    }
+}

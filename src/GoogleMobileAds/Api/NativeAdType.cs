@@ -1,0 +1,7 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Only custom template native ads exist.
+    /// </summary>
+    public enum NativeAdType { CustomTemplate }
+}

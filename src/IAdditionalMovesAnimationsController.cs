@@ -1,0 +1,9 @@
+using System.Collections;
+
+/// <summary>
+/// Animation run as a coroutine, so the caller must yield or start it.
+/// </summary>
+public interface IAdditionalMovesAnimationsController
+{
+	IEnumerator AnimationCoroutine();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Sends an analytics object.
+/// </summary>
+public interface IAnalyticsWorker
+{
+	void SendObject(IAnalycicsObject @object);
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Main item types a cat may move to.
+/// </summary>
+public interface ICatMechanic
+{
+	List<ItemType> GetAvailableMainItemsForMove();
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Initialize before Flare.
+/// </summary>
+public interface IFlareComponent
+{
+	void Flare();
+
+	void Initialize();
+}

@@ -1,0 +1,26 @@
+using System.Collections;
+
+/// <summary>
+/// Initialize before Execute and Dispose at the end. Execute is a coroutine and must be run.
+/// </summary>
+public interface IMechanic
+{
+	MechanicType MechanicType
+	{
+		get;
+	}
+
+	bool IsCompleted
+	{
+		get;
+		set;
+	}
+
+	IEnumerator Execute();
+
+	void ResetMechanic();
+
+	void Initialize();
+
+	void Dispose();
+}

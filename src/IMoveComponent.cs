@@ -1,0 +1,9 @@
+/// <summary>
+/// Initialize before Move.
+/// </summary>
+public interface IMoveComponent
+{
+	void Move(MoveInfo moveInfo);
+
+	void Initialize();
+}

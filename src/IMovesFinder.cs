@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Returns the first possible move and every possible combination.
+/// </summary>
+public interface IMovesFinder
+{
+	List<BaseItem> GetFirstPossibleMove();
+
+	List<List<BaseItem>> GetAllPossibleCombinations();
+}

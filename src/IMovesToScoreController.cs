@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// Turns the remaining moves into points, then runs the callback.
+/// </summary>
+public interface IMovesToScoreController
+{
+	void AddPointsForMoves(Action callback);
+}

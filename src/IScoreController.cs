@@ -1,0 +1,14 @@
+/// <summary>
+/// Points are added per destroyed item and per move.
+/// </summary>
+public interface IScoreController
+{
+	int Score
+	{
+		get;
+	}
+
+	void AddPointsForItem(BaseItem item);
+
+	void AddPointsForMove();
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Initialize before Select.
+/// </summary>
+public interface ISelectComponent
+{
+	void Select(bool value);
+
+	void Initialize();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Sprite name for a target icon.
+/// </summary>
+public interface ITaskGraphicsController
+{
+	string GetSpriteName(LevelTarget levelTarget);
+}

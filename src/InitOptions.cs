@@ -1,0 +1,7 @@
+/// <summary>
+/// Параметры инициализации социалок
+/// </summary>
+public class InitOptions
+{
+   
+}

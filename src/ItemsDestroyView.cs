@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Host object for the controller's coroutines.
+/// </summary>
+public class ItemsDestroyView : MonoBehaviour
+{
+
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Pool that grows on demand, with no warm-up.
+/// </summary>
+public class LineExplosionPool : BasePool<LineExplosion>
+{
+}

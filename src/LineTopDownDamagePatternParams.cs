@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+public class LineTopDownDamagePatternParams : BaseDamagePatternParams
+{
+	public LineTopDownDamagePatternParams(List<DestroyNode> nodes)
+	{
+		Nodes = nodes;
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+[AttributeUsage( AttributeTargets.Property | AttributeTargets.Field )]
+public class ListWithInheritorsAttribute : Attribute
+{
+		public ListWithInheritorsAttribute()
+		{
+		}
+}

@@ -1,0 +1,12 @@
+namespace Map
+{
+	/// <summary>
+	/// Available is zero, so a default level state reads as Available.
+	/// </summary>
+	public enum LevelState
+	{
+		Available,
+		Current,
+		Unavailable
+	}
+}

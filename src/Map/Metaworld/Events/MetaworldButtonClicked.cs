@@ -1,0 +1,9 @@
+namespace Map.Metaworld.Events
+{
+    /// <summary>
+    /// Marker event with no data.
+    /// </summary>
+    public class MetaworldButtonClicked
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Map_Legacy
+{
+    public interface IArrowController
+    {
+        void UpdateArrow();
+        void TryToMoveArrow();
+    }
+}

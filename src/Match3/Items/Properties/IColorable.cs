@@ -1,0 +1,18 @@
+using Scenes.Match3.Items;
+
+namespace Match3.Items.Properties
+{
+    /// <summary>
+    /// Интерфейс элементов с цветом.
+    /// </summary>
+    public interface IColorable : IProperty
+    {
+        ItemColor Color { get; }
+        /// <summary>
+        /// Separate flags, so a match can be composed without destroying the item.
+        /// </summary>
+        bool CanComposeMatch { get; }
+        bool WillBeDestroyedInMatch { get; }
+        bool CanMoveToCenterOfMatch { get; }
+    }
+}

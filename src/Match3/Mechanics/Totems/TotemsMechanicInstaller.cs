@@ -1,0 +1,6 @@
+namespace Match3.Mechanics.Totems
+{
+    public class TotemsMechanicInstaller : MechanicInstaller<TotemsMechanicInstaller, TotemsMechanic>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Menu.Events {
+    /// <summary>
+    /// Raised by the menu's update button.
+    /// </summary>
+    public class ApplicationUpdateButtonClicked {}
+}

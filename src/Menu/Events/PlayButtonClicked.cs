@@ -1,0 +1,6 @@
+namespace Menu.Events {
+    /// <summary>
+    /// Raised by the menu's play button.
+    /// </summary>
+    public class PlayButtonClicked {}
+}

@@ -1,0 +1,9 @@
+namespace Metaworld.Events
+{
+    /// <summary>
+    /// Marker event carrying no data; handlers react only to its type.
+    /// </summary>
+    public class MetaworldExpired
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Metaworld.Events
+{
+	public class MetaworldInitialized
+	{
+		
+	}
+}

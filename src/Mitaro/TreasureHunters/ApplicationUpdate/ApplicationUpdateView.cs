@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Mitaro.TreasureHunters.ApplicationUpdate {
+	public class ApplicationUpdateView : MonoBehaviour {
+	}
+}

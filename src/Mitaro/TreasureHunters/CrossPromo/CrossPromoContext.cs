@@ -1,0 +1,11 @@
+namespace Mitaro.TreasureHunters.CrossPromo
+{
+    /// <summary>
+    /// Places in the flow where cross promotion can be shown.
+    /// </summary>
+    public enum CrossPromoContext
+    {
+        AfterFirstLevel,
+        BeforeLives,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Mitaro.TreasureHunters.Crystals
+{
+    /// <summary>
+    /// Where crystals came from; passed to SendGetCrystalsEvent.
+    /// </summary>
+    public enum CrystalsSource
+    {
+        WinLevel,
+		WinMetaworldV2,
+    }
+}

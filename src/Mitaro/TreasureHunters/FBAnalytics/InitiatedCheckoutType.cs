@@ -1,0 +1,12 @@
+namespace Mitaro.TreasureHunters.FBAnalytics
+{
+    /// <summary>
+    /// Category of purchase screen reported with checkout analytics.
+    /// </summary>
+    public enum InitiatedCheckoutType
+    {
+        Bank,
+        Offer,
+        Other,
+    }
+}

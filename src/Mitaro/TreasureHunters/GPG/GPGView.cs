@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Mitaro.TreasureHunters.GPG
+{
+    /// <summary>
+    /// An empty component that exists only to be made from the installer's prefab.
+    /// </summary>
+    public class GPGView : MonoBehaviour
+    {
+    }
+}

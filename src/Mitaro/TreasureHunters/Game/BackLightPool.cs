@@ -1,0 +1,7 @@
+namespace Mitaro.TreasureHunters.Game
+{
+	public class BacklightPool : BasePool<Backlight>
+	{
+		
+	}
+}

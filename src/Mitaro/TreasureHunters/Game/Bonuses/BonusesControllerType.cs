@@ -1,0 +1,11 @@
+namespace Mitaro.TreasureHunters.Game.Bonuses
+{
+    /// <summary>
+    /// Whether bonuses are used one at a time or as a package.
+    /// </summary>
+    public enum BonusesControllerType
+    {
+        Single,
+        Package,
+    }
+}

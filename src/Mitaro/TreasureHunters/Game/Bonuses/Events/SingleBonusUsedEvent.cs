@@ -1,0 +1,12 @@
+namespace Mitaro.TreasureHunters.Game.Bonuses.Events
+{
+    /// <summary>
+    /// Carries no data; only its type matters to subscribers.
+    /// </summary>
+    public class SingleBonusUsedEvent
+    {
+        public SingleBonusUsedEvent()
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Mitaro.TreasureHunters.Windows.BuyBonus;
+using System;
+
+namespace Mitaro.TreasureHunters.Game.Bonuses
+{
+    /// <summary>
+    /// callback runs once the bonus has been applied to the item; callReason is passed on to
+    /// analytics.
+    /// </summary>
+    public interface IGameBonusesController
+    {
+        bool IsBonusSelected { get; }
+        bool IsBonusUsing { get; }
+        BonusesControllerType ControllerType { get; }
+        void SelectBonus(BonusType bonusType);
+        void UnselectBonus();
+        void UseBonusOnItem(BaseItem item, Action callback, UseBonusCallReason callReason);
+        void FocusBonus(BonusType bonusType);
+    }
+}

@@ -1,0 +1,14 @@
+using Zenject.Commands;
+
+namespace Mitaro.TreasureHunters.Game.Damage.Signals
+{
+    /// <summary>
+    /// Carries the item, whether it was destroyed, and a release delay.
+    /// </summary>
+    public class ItemDamagedSignal : Signal<BaseItem, bool, float>
+    {
+        public new class Trigger : TriggerBase
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Mitaro.TreasureHunters.Game
+{
+    /// <summary>
+    /// Which neighbour a dragon segment links to.
+    /// </summary>
+    public enum DragonLinkType
+    {
+        Prev,
+        Next,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Mitaro.TreasureHunters.Game
+{
+    /// <summary>
+    /// Items that a drop generator can release onto the board.
+    /// </summary>
+    public enum DropGeneratorType
+    {
+        DownItem,
+        Bomb,
+        Rune,
+        Medallion,
+        Spirit,
+    }
+}

@@ -1,0 +1,15 @@
+namespace Mitaro.TreasureHunters.Game.Field.Events
+{
+    /// <summary>
+    /// Published when a selectable item is clicked.
+    /// </summary>
+    public class SelectableItemClick
+    {
+        public SelectableItemClick(BaseItem item)
+        {
+            Item = item;
+        }
+        
+        public BaseItem Item { get; private set; }
+    }
+}

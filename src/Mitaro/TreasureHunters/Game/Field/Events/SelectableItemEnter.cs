@@ -1,0 +1,15 @@
+namespace Mitaro.TreasureHunters.Game.Field.Events
+{
+    /// <summary>
+    /// Published when the pointer enters a selectable item.
+    /// </summary>
+    public class SelectableItemEnter
+    {
+        public SelectableItemEnter(BaseItem item)
+        {
+            Item = item;
+        }
+        
+        public BaseItem Item { get; private set; }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Mitaro.TreasureHunters.Game.LastTarget
+{
+    /// <summary>
+    /// IsLastTargetEventTriggered keeps the last-target event to once while it stays set.
+    /// </summary>
+    public interface ILastTargetController
+    {
+        bool IsLastTargetEventTriggered { get; set; }
+        void CalculateLastTarget();
+        void SwitchScreen(bool value);
+        void FixParentPosition(Vector3 offset);
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Mitaro.TreasureHunters.Game.Mechanics
+{
+    /// <summary>
+    /// Main item types a cat is allowed to move onto.
+    /// </summary>
+    public interface ICatMechanic
+    {
+        List<ItemType> GetAvailableMainItemsForMove();
+    }
+}

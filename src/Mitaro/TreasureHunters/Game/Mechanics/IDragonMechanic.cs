@@ -1,0 +1,12 @@
+namespace Mitaro.TreasureHunters.Game.Mechanics
+{
+    /// <summary>
+    /// Prepare dragons before damage; ResetDamageToggle clears the per-turn state.
+    /// </summary>
+    public interface IDragonMechanic
+    {
+        void InitializeDragons();
+        void ResetDamageToggle();
+        void DestroyDragons();
+    }
+}

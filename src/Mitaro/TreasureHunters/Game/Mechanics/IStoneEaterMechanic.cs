@@ -1,0 +1,10 @@
+namespace Mitaro.TreasureHunters.Game.Mechanics
+{
+    /// <summary>
+    /// Settable flag telling whether the next stone-eater task should show.
+    /// </summary>
+    public interface IStoneEaterMechanic
+    {
+        bool NeedToShowNextTask { get; set; }
+    }
+}

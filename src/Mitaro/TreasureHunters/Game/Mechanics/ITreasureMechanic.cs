@@ -1,0 +1,10 @@
+namespace Mitaro.TreasureHunters.Game.Mechanics
+{
+    /// <summary>
+    /// Places the treasures on the board.
+    /// </summary>
+    public interface ITreasureMechanic
+    {
+        void InitializeTreasures();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mitaro.TreasureHunters.Game.Replay
+{
+    /// <summary>
+    /// Plays the recorded actions.
+    /// </summary>
+    public interface IReplayPlayer
+    {
+        void Play();
+    }
+}

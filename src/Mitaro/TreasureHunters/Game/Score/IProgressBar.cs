@@ -1,0 +1,10 @@
+namespace Mitaro.TreasureHunters.Game.Score
+{
+    /// <summary>
+    /// Set up from the level params and task.
+    /// </summary>
+    public interface IProgressBar
+    {
+        void Initialize(GameParams gameParams, TaskData task);
+    }
+}

@@ -1,0 +1,12 @@
+namespace Mitaro.TreasureHunters.Game
+{
+    /// <summary>
+    /// A sphere moves from Closed to Opened to Activated.
+    /// </summary>
+    public enum SphereState
+    {
+        Closed,
+        Opened,
+        Activated,
+    }
+}

@@ -1,0 +1,17 @@
+using Mitaro.TreasureHunters.Game;
+
+namespace Mitaro.TreasureHunters.GameStart.Events
+{
+    /// <summary>
+    /// Params is changed in place by the handler before it is handed to the game scene.
+    /// </summary>
+    public class GameStartRequired
+    {
+        public GameParams Params;
+
+        public GameStartRequired(GameParams @params)
+        {
+            Params = @params;
+        }
+    }
+}

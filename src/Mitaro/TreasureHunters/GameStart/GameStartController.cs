@@ -1,0 +1,20 @@
+using Mitaro.TreasureHunters.GameStart.EventHandlers;
+using Zenject;
+
+namespace Mitaro.TreasureHunters.GameStart
+{
+    /// <summary>
+    /// Only wires the start handler to the event bus.
+    /// </summary>
+    public class GameStartController : IInitializable
+    {
+        public GameStartController()
+        {
+        }
+
+        public void Initialize()
+        {
+            EventSubscriptions.Add<StartGame>();
+        }
+    }
+}

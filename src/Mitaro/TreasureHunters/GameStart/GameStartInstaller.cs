@@ -1,0 +1,13 @@
+using Zenject;
+
+namespace Mitaro.TreasureHunters.GameStart
+{
+    public class GameStartInstaller : MonoInstaller
+    {
+        public override void InstallBindings()
+        {
+            // Binds through its interfaces so that Initialize runs.
+            Container.BindAllInterfacesToSingle<GameStartController>();
+        }
+    }
+}

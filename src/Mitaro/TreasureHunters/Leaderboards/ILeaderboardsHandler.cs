@@ -1,0 +1,8 @@
+namespace Mitaro.TreasureHunters.Leaderboards {
+	/// <summary>
+	/// Receives the result of a won level for the leaderboards.
+	/// </summary>
+	public interface ILeaderboardsHandler {
+		void UserWonLevel (EndBattleResult result);
+	}
+}

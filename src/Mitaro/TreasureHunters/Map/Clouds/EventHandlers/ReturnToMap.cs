@@ -1,0 +1,26 @@
+using Mitaro.TreasureHunters.Map.Clouds.Events;
+using Mitaro.TreasureHunters.Map.MapMoving;
+
+namespace Mitaro.TreasureHunters.Map.Clouds.EventHandlers
+{
+	/// <summary>
+	/// Handles any cloud-screen dismiss button: it opens the clouds and hides every button group.
+	/// </summary>
+	public class ReturnToMap : IEventHandler<CloudsScreenButtonClicked>
+	{
+		private readonly IMapMover _mapMover;
+		private readonly CloudsScreen _cloudsScreen;
+
+		public ReturnToMap(IMapMover mapMover, CloudsScreen cloudsScreen)
+		{
+			_mapMover = mapMover;
+			_cloudsScreen = cloudsScreen;
+		}
+
+		public void Handle(CloudsScreenButtonClicked eventMessage)
+		{
+			_mapMover.OpenClouds();
+			_cloudsScreen.HideButtons();
+		}
+	}
+}

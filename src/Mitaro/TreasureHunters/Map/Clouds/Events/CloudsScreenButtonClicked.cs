@@ -1,0 +1,6 @@
+namespace Mitaro.TreasureHunters.Map.Clouds.Events
+{
+	public class CloudsScreenButtonClicked
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Mitaro.TreasureHunters.Map.Levels
+{
+	public abstract class BaseLevelsParams
+	{
+		protected BaseLevelsParams()
+		{
+		}
+	}
+}

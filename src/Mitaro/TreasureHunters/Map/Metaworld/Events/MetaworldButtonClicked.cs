@@ -1,0 +1,7 @@
+namespace Mitaro.TreasureHunters.Map.Metaworld.Events
+{
+    public class MetaworldButtonClicked
+    {
+        public MetaworldButtonClicked() {}
+    }
+}

@@ -1,0 +1,22 @@
+using Mitaro.TreasureHunters.Scenes.Events;
+
+namespace Mitaro.TreasureHunters.Music.EventHandlers
+{
+    /// <summary>
+    /// Reloads the music clip whenever the scene changes.
+    /// </summary>
+    public class SceneChangedEventHandler : IEventHandler<SceneChangedEvent>
+    {
+        public IMusicController _musicController;
+
+        public SceneChangedEventHandler(IMusicController musicController)
+        {
+            _musicController = musicController;
+        }
+
+        public void Handle(SceneChangedEvent eventMessage)
+        {
+            _musicController.UpdateAudioClip();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Mitaro.TreasureHunters.Music.Events
+{
+    /// <summary>
+    /// Carries no data; publishing it flips the music on/off option.
+    /// </summary>
+    public class SwitchMusicEvent
+    {
+    }
+}

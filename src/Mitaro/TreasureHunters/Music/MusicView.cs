@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using Mitaro.TreasureHunters.Scenes;
+using UnityEngine;
+
+namespace Mitaro.TreasureHunters.Music
+{
+    /// <summary>
+    /// The scene-to-clip table is set up in the inspector; duplicate scenes resolve to the first
+    /// entry.
+    /// </summary>
+    public class MusicView : MonoBehaviour
+    {
+        public AudioSource audioSource;
+        public List<MusicData> musicData = new List<MusicData>();
+
+        [Serializable]
+        public class MusicData
+        {
+            public SceneId scene;
+            public AudioClip audioClip;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Mitaro.TreasureHunters.Pause.Events
+{
+    /// <summary>
+    /// Published on resume, except on the Boot scene.
+    /// </summary>
+    public class OnApplicationUnpausedEvent
+    {
+    }
+}

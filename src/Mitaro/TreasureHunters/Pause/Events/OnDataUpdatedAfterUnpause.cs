@@ -1,0 +1,10 @@
+namespace Mitaro.TreasureHunters.Pause.Events
+{
+    /// <summary>
+    /// Published on resume, after the unpause event and callbacks.
+    /// </summary>
+    public class OnDataUpdatedAfterUnpause
+    {
+
+    }
+}

@@ -1,0 +1,30 @@
+using JsonObject;
+
+namespace Mitaro.TreasureHunters.RegularOffers
+{
+	/// <summary>
+	/// Common saved state of an offer; subclasses add their own fields to the same JSON object.
+	/// </summary>
+	public class BaseOfferData
+	{
+		private const string IS_PURCHASED_KEY = "is_purchased";
+
+		public bool IsPurchased;
+
+		public BaseOfferData() { }
+
+		public BaseOfferData(JSON json)
+		{
+			IsPurchased = json.ToBoolean(IS_PURCHASED_KEY);
+		}
+
+		public virtual JSON ToJsonObject()
+		{
+			return new JSON {
+				fields = {
+					{ IS_PURCHASED_KEY, IsPurchased }
+				}
+			};
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace Mitaro.TreasureHunters.Social.Events
+{
+	/// <summary>
+	/// This carries only the network type and no friend list.
+	/// </summary>
+	public class UserGotAllFriends
+	{
+		public UserGotAllFriends(SocialNetworkType socialType)
+		{
+			SocialType = socialType;
+		}
+
+		public SocialNetworkType SocialType { get; private set; }
+	}
+}

@@ -1,0 +1,12 @@
+namespace Mitaro.TreasureHunters.Social.Integration
+{
+    /// <summary>
+    /// The kinds of request sent to a social network.
+    /// </summary>
+    public enum SocialNetworkRequset
+    {
+        Login,
+        WallPost,
+        InviteToApp,       
+    }
+}

@@ -1,0 +1,6 @@
+namespace Mitaro.TreasureHunters.Windows.Ad.Events
+{
+  public class UserGetMovesForAd
+  {
+  }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene anchor used only for injection.
+/// </summary>
+public class MixFieldView : MonoBehaviour
+{
+	
+}

@@ -1,0 +1,25 @@
+using RegularOffers;
+
+/// <summary>
+/// Buying this removes NoviceOffer from the popup rotation and makes FairytaleOffer eligible.
+/// </summary>
+public class NoviceOfferController : BaseRegularOfferController {
+    private readonly BaseOfferData _data;
+
+    public NoviceOfferController(DataHolder dataHolder) : base(dataHolder) {
+        _data = _dataHolder.Data.OffersData[RegularOfferType.Novice];
+    }
+
+    public override RegularOfferType OfferType {
+        get { return RegularOfferType.Novice; }
+    }
+
+    public override void ReportOfferPurchased() {
+        _data.IsPurchased = true;
+        _dataHolder.WriteData();
+    }
+
+    public override bool IsOfferPurchased() {
+        return _data.IsPurchased;
+    }
+}

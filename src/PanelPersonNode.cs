@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Mail panel person node; it adds nothing to BasePersonNode.
+/// </summary>
+public class PanelPersonNode : BasePersonNode
+{
+	public PanelPersonNode()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+namespace Payment.Events
+{
+	public class PaymentCheckFinished
+	{
+		public IPaymentCheckResult CheckResult;
+
+		public PaymentCheckFinished(IPaymentCheckResult checkResult)
+		{
+			CheckResult = checkResult;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using Zenject;
+
+namespace Purchasing.Signals
+{
+    public class StoreHasBeenInitialized : Signal<StoreHasBeenInitialized>
+    { }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Regular offer kinds used as keys by the regular offers controller.
+/// </summary>
+public enum RegularOfferType
+{
+	Novice,
+	Adventure,
+	Fairytale,
+	AceInTheHole
+}

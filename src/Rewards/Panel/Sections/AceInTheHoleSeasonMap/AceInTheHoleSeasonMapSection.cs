@@ -1,0 +1,5 @@
+namespace Rewards.Panel.Sections.AceInTheHoleSeasonMap
+{
+    public class AceInTheHoleSeasonMapSection : Section
+    { }
+}

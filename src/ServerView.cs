@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ServerView : MonoBehaviour
+{
+	public bool DebugMode;
+}

@@ -1,0 +1,10 @@
+namespace Social
+{
+	/// <summary>
+	/// Get profile options.
+	/// </summary>
+	public class GetProfileOptions
+	{
+
+	}
+}

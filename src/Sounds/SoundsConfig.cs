@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using Utils;
+
+namespace Sounds
+{
+	/// <summary>
+	/// Each SoundId may appear once; SoundsPlayer throws on duplicates.
+	/// </summary>
+	public class SoundsConfig : ScriptableObject
+	{
+		public List<SoundInfo> Sounds = new List<SoundInfo>();
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Store the build targets. The members have implicit values, with Google as 0.
+/// </summary>
+public enum StoreTypes
+{
+    Google,
+    Ios,
+    Yandex,
+}

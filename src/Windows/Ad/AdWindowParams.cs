@@ -1,0 +1,18 @@
+using Ads;
+using JetBrains.Annotations;
+
+namespace Windows.Ad
+{
+    [UsedImplicitly]
+	public class AdWindowParams : BaseWindowParams
+	{
+		public AdsContext CallReason;
+		public System.Action<bool> Callback;
+
+        public AdWindowParams(AdsContext callReason, System.Action<bool> callback)
+		{
+			CallReason = callReason;
+            Callback = callback;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using JetBrains.Annotations;
+
+namespace Windows.Ad.Events
+{
+    [UsedImplicitly]
+    public class UserGetMovesForAd
+    {
+    }
+}

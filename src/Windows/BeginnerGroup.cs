@@ -1,0 +1,8 @@
+namespace Windows {
+    /// <summary>
+    /// Single-lot offer with no behaviour beyond OneLotOfferGroup.
+    /// </summary>
+    public class BeginnerGroup : OneLotOfferGroup
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using SmartLocalization;
+using UnityEngine;
+
+namespace Windows.Lives {
+	/// <summary>
+	/// The call reason is passed on to analytics and to the request window.
+	/// </summary>
+	public class LivesWindowParams : BaseWindowParams {
+
+		public LivesWindowCallReason CallReason;
+		
+		public LivesWindowParams (LivesWindowCallReason callReason) {
+			CallReason = callReason;
+		} 
+	}
+}

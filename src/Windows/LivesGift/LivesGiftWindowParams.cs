@@ -1,0 +1,17 @@
+using SmartLocalization;
+using System;
+using UnityEngine;
+
+namespace Windows.LivesGift {
+	/// <summary>
+	/// Callback runs when the gift window closes; null is allowed.
+	/// </summary>
+	public class LivesGiftWindowParams : BaseWindowParams {
+
+		public Action Callback;
+		
+		public LivesGiftWindowParams (Action callback) {
+			Callback = callback;
+		} 
+	}
+}

@@ -1,0 +1,6 @@
+namespace Windows.Request
+{
+	public class BaseRequestGroupParams
+	{
+	}
+}

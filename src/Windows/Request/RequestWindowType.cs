@@ -1,0 +1,11 @@
+namespace Windows.Request
+{
+    public enum RequestWindowType
+    {
+        /// <summary>
+        /// Names the kind of request: lives or moves.
+        /// </summary>
+        Lives,
+        Moves
+    }
+}

@@ -1,0 +1,11 @@
+using Zenject;
+namespace Windows.ScratchLottery.Slots
+{
+    public class SlotsInstaller : Installer<SlotsInstaller>
+    {
+        public override void InstallBindings()
+        {
+            Container.DeclareSignal<SlotHasBeenClicked>();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using Zenject;
+namespace Windows.SecretOfferReward.Signals
+{
+    public class UserGotSecretOfferReward : Signal<UserGotSecretOfferReward>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Zenject;
+
+namespace Windows.Signals
+{
+    /// <summary>
+    /// Fired when the window background blackout is hidden.
+    /// </summary>
+    public class WindowBlackoutHasBeenHided : Signal<WindowBlackoutHasBeenHided>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Windows
+{
+	/// <summary>
+	/// Default is zero; LastTarget must be set explicitly.
+	/// </summary>
+	public enum UseBonusCallReason
+	{
+		Default,
+		LastTarget
+	}
+}

@@ -1,0 +1,8 @@
+namespace Windows_Legacy.Friends
+{
+    public enum FriendsType
+    {
+        Invitable,
+        App
+    }
+}

@@ -1,0 +1,7 @@
+namespace Windows_Legacy.Info
+{
+    public enum InfoWindowType
+    {
+        Mixer,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Windows_Legacy.Mail.Panel
+{
+    public enum MailWindowPanelState
+    {
+        Default,
+        Executing,
+        Success
+    }
+}

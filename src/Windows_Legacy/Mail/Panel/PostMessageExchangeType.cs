@@ -1,0 +1,8 @@
+namespace Windows_Legacy.Mail.Panel
+{
+    public enum PostMessageExchangeType
+    {
+        Request,
+        Response
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Rewards_Legacy;
+
+namespace Windows_Legacy.MitaroGift
+{
+    public class MitaroGiftWindowParams : BaseWindowParams
+    {
+        public Dictionary<RewardType, int> Rewards;
+
+        public MitaroGiftWindowParams(Dictionary<RewardType, int> rewards)
+        {
+            Rewards = rewards;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Windows_Legacy.Paywall
+{
+    public enum PaywallWindowCallReason
+    {
+        FromMap = 0,
+        FromDefeat = 1,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Windows_Legacy.Request
+{
+    public enum RequestWindowType
+    {
+        Lives,
+        Moves
+    }
+}
