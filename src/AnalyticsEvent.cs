@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Scenes;
 
 /// <summary>
 /// Flat analytics record that snapshots the player's balances and level position when constructed;

@@ -1,5 +1,8 @@
 using UnityEngine;
 using Zenject;
+using ApplicationUpdate;
+using Appsflyer;
+using Scenes;
 
 /// <summary>
 /// Entry point run by Zenject at startup: applies global settings, registers event handlers and

@@ -1,4 +1,5 @@
 using UnityEngine;
+using TopPanels;
 
 /// <summary>
 /// Shows the coin count and sends bank button clicks.

@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// The constructor fixes colour and combination flag; ItemType keeps its field default.
 /// </summary>

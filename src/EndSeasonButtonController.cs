@@ -1,6 +1,7 @@
 using UnityEngine;
 using Zenject;
 using Events.MapEvents;
+using ApplicationUpdate;
 
 /// <summary>
 /// Shows the end-of-season prompt that matches the season state and update availability.

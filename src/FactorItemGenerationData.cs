@@ -4,6 +4,7 @@ using System.Linq;
 using JsonObject;
 using UnityEngine;
 using Object = System.Object;
+using Game;
 
 /// <summary>
 /// Weighted pick over keys. Each positive Chance gets a range [MinValue, MaxValue), and the ranges

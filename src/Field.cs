@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zenject;
+using Game;
+using Game.Field;
 
 /// <summary>
 /// A fixed 9x9 board of cells, indexed [i, j], where j increases downward.

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Zenject;
+using Social;
 
 /// <summary>
 /// Friends row: on OK it tracks the wall post, elsewhere the number of friends in game.

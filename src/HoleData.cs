@@ -1,4 +1,5 @@
 using UnityEngine;
+using Game;
 
 /// <summary>
 /// Has no fields of its own; the constructor only sets ItemType.

@@ -1,4 +1,6 @@
 using Facebook.Unity;
+using GPG;
+using GPG.Achievements;
 
 /// <summary>
 /// Achievements API wrapper: login, then increment or report progress.

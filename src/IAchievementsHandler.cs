@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Receives game events and turns them into achievement progress.
 /// </summary>

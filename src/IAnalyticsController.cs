@@ -1,6 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine.Advertisements;
+using ShowResult = UnityEngine.Advertisements.ShowResult;
 using Windows;
+using Ads_Legacy;
+using Analytics.Main;
+using ApplicationUpdate;
+using Social;
+using Windows.ClearField;
 
 /// <summary>
 /// Sends analytics events. Each method reports one screen view, click or system event.

@@ -1,3 +1,5 @@
+using Game;
+using Game.Combinations;
 /// <summary>
 /// Clear the ignored items between searches so old exclusions do not carry over.
 /// </summary>

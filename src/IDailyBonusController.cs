@@ -1,3 +1,4 @@
+using DailyBonus;
 /// <summary>
 /// Keeps the daily bonus day counter and whether the bonus is available.
 /// </summary>

@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Every explosion taken from the pool is given back with ReleaseExplosion.
 /// </summary>

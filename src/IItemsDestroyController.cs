@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using Game;
+using Game.Combinations;
+using Game.Damage;
 
 /// <summary>
 /// Destroy is a coroutine; the callback runs when it ends.

@@ -1,4 +1,5 @@
 using System;
+using Game;
 
 /// <summary>
 /// Returns whether any items were generated; the column heights are reset apart from this.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Game;
 
 /// <summary>
 /// Items come from the pool and go back through ReleaseItem.

@@ -1,4 +1,5 @@
 using System.Collections;
+using Game.Mechanics;
 
 /// <summary>
 /// Initialize before Execute and Dispose at the end. Execute is a coroutine and must be run.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Game;
 
 /// <summary>
 /// Returns the first possible move and every possible combination.

@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Points are added per destroyed item and per move.
 /// </summary>

@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Initialize first; RefreshGraphics redraws after the super type changes.
 /// </summary>

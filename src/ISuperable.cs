@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// An item that can carry a super type and play the super explosion animations.
 /// </summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Game;
 
 /// <summary>
 /// Level targets and the win state; LoseGame takes the reason for the defeat.

@@ -5,6 +5,10 @@ using Events.GameEvents;
 using EventHandlers.GameEventHandlers;
 using UnityEngine;
 using Zenject;
+using Game;
+using Game.Combinations;
+using Game.Damage;
+using Game.Hint;
 
 /// <summary>
 /// Turns a set of combinations into destroy groups, runs their damage and calls back once every

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Game;
 
 /// <summary>
 /// Collects moves for one batch and reports completion after every queued item has called back.

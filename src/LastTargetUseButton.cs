@@ -1,5 +1,7 @@
 using Zenject;
 using UnityEngine;
+using Bonuses;
+using Language;
 
 public class LastTargetUseButton : MonoBehaviour {
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LevelLoading;
+using Game;
 
 /// <summary>
 /// Cell contents of one level, built by Read. Each MainField cell maps ItemType to its data, so a

@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Built from "cookie_N" tiles, where MedallionType is N minus one.
 /// </summary>

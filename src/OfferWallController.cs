@@ -6,6 +6,8 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using Zenject;
+using CrossPromo;
+using Language;
 
 /// <summary>
 /// Fetches the cross-promotion banner list once per controller, keeps banner images on disk for 30

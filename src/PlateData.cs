@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Level is the cell's nonzero Plate value; zero means no plate.
 /// </summary>

@@ -1,5 +1,6 @@
 using System;
 using Windows;
+using Rewards;
 
 /// <summary>
 /// OnClosedCallback may be null; RewardWindow then runs nothing after closing.

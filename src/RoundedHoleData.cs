@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// A cell with a rounded hole gets no other item.
 /// </summary>

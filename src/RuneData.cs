@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Built only when the Tile string is exactly "diamond".
 /// </summary>

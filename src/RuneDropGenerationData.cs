@@ -1,4 +1,5 @@
 using LevelLoading;
+using Game;
 
 /// <summary>
 /// Adds nothing to BaseLevelDropData and is registered under DropGeneratorType.Rune.

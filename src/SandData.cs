@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Added from the IsSand flag, the last of a cell's items.
 /// </summary>

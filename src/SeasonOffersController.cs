@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zenject;
+using Windows;
 
 /// <summary>
 /// Reads the season offer definitions, keeps the player's offer records up to date, and decides

@@ -1,5 +1,7 @@
 using UnityEngine;
 using Zenject;
+using Social;
+using Windows;
 
 /// <summary>
 /// Social row, complete once the player has logged in to a social network.

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
+using Sound;
 
 //Управление звуком
 public class SoundController : IInitializable

@@ -1,3 +1,4 @@
+using Game;
 /// <summary>
 /// Added from the cell's IsTotem flag. A cell holds at most one.
 /// </summary>

@@ -23,6 +23,7 @@ using ServerDataModel;
 using UnityEngine;
 
 using Zenject;
+using Bonuses;
 
 
 /// <summary>

@@ -1,5 +1,7 @@
 using System;
 using UnityEngine;
+using Social;
+using Social.Integration;
 
 /// <summary>
 /// Bridge to a native Android web view used for in-app login; results come back as string messages.

@@ -1,5 +1,7 @@
 using Analytics.Main;
 using UnityEngine.Advertisements;
+using ShowResult = UnityEngine.Advertisements.ShowResult;
+using Ads_Legacy;
 
 namespace Ads
 {

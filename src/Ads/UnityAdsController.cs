@@ -2,8 +2,10 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using ShowResult = UnityEngine.Advertisements.ShowResult;
 using Windows;
 using Zenject;
+using Ads_Legacy;
 
 namespace Ads
 {

@@ -3,6 +3,7 @@ using Bonuses;
 using Coins;
 using Lives;
 using UnityEngine;
+using Currency;
 
 namespace Analytics
 {

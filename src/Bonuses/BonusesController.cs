@@ -4,6 +4,7 @@ using UnityEngine;
 using Bonuses.Events;
 using JsonObject;
 using Zenject;
+using Currency;
 
 namespace Bonuses
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using Zenject;
+using Mitaro.GUI;
 
 namespace BottomPanel
 {

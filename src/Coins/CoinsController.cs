@@ -1,6 +1,7 @@
 using Zenject;
 using Coins.Events;
 using System;
+using Currency;
 
 namespace Coins
 {

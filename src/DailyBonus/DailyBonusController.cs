@@ -8,6 +8,7 @@ using UnityEngine;
 using Windows.ScratchLottery;
 using Windows.ScratchLottery.Events;
 using Zenject;
+using Currency;
 
 namespace DailyBonus
 {

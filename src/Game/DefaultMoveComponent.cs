@@ -1,3 +1,4 @@
+using Game.Moving;
 namespace Game
 {
 	using Moving;

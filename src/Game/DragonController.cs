@@ -1,3 +1,4 @@
+using Game.Field;
 namespace Game
 {
 	using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using Game.Scenes;
+using Scenes;
 
 namespace Game
 {

@@ -3,6 +3,7 @@ using Game.Bonuses.Events;
 using TopPanels.Coins;
 using UnityEngine;
 using Zenject;
+using Bonuses;
 
 namespace Game
 {

@@ -1,5 +1,6 @@
 using System;
 using Game.Field.Events;
+using Game_Legacy;
 using Game.Signals;
 using Game.Task;
 using Zenject;

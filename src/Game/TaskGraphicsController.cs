@@ -1,3 +1,4 @@
+using ColoredLevelTarget = LevelTarget;
 using System.Collections.Generic;
 using System.Linq;
 using Game.Generation;

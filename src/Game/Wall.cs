@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Game.Field.Events;
+using Game_Legacy;
 using Sound;
 using UnityEngine;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using Game;
 using JsonObject;
 using UnityEngine;
+using Game_Legacy;
 
 namespace LevelLoading
 {

@@ -4,6 +4,8 @@ using Events;
 using Events.MapEvents;
 using UnityEngine;
 using Zenject;
+using Map.Clouds;
+using Windows;
 
 namespace Map
 {

@@ -1,3 +1,4 @@
+using RegularOffers.Fairytale;
 namespace RegularOffers
 {
 	public class FairytaleOfferData : BaseOfferData

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using JsonObject;
+using PlayerData;
 
 namespace ServerDataModel
 {

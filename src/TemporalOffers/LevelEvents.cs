@@ -1,4 +1,5 @@
 using Coins;
+using Currency;
 
 namespace TemporalOffers
 {

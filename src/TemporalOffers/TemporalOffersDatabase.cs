@@ -1,4 +1,5 @@
 using UnityEngine;
+using TemporalOffers.Prefs;
 
 namespace TemporalOffers
 {

@@ -3,6 +3,8 @@ using System.Collections;
 using RegularOffers;
 using UnityEngine;
 using Zenject;
+using RegularOffers.AceInTheHole;
+using Language;
 
 namespace Windows {
     /// <summary>

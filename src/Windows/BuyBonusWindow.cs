@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
+using Rewards;
+using Bonuses;
+using Language;
 
 namespace Windows
 {

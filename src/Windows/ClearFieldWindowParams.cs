@@ -1,4 +1,5 @@
 using System;
+using Windows.ClearField;
 
 namespace Windows
 {

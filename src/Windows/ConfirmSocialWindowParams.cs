@@ -1,3 +1,4 @@
+using Social;
 namespace Windows
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using JsonObject;
 using UnityEngine;
 using Zenject;
+using CrossPromo;
 
 namespace Windows
 {

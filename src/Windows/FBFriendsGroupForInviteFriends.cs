@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zenject;
+using PopupWindows;
+using Social;
+using Language;
 
 namespace Windows
 {

@@ -2,6 +2,9 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
+using PopupWindows;
+using Social;
+using Language;
 
 namespace Windows
 {

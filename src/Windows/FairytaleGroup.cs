@@ -3,6 +3,8 @@ using UnityEngine;
 using Zenject;
 using System.Collections.Generic;
 using System.Linq;
+using RegularOffers;
+using RegularOffers.Fairytale;
 
 namespace Windows
 {

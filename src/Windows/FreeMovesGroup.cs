@@ -1,5 +1,7 @@
 using UnityEngine;
 using Zenject;
+using Social;
+using Windows.EndMoves;
 
 namespace Windows
 {

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Zenject;
+using Language;
 
 namespace Windows
 {

@@ -1,5 +1,9 @@
 using UnityEngine;
 using Zenject;
+using CrossPromo;
+using Game;
+using Scenes;
+using Language;
 
 namespace Windows
 {

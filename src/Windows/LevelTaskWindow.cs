@@ -3,6 +3,7 @@ using Zenject;
 using System.Collections;
 using UnityEngine;
 using DG.Tweening;
+using Game;
 
 
 namespace Windows

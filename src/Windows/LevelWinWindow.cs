@@ -5,6 +5,12 @@ using DG.Tweening;
 using Facebook.Unity;
 using UnityEngine;
 using Zenject;
+using Game;
+using Scenes;
+using Social;
+using Sound;
+using Windows.LevelWin;
+using Language;
 
 namespace Windows
 {

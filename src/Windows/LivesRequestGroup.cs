@@ -1,6 +1,8 @@
 using System.Linq;
 using UnityEngine;
 using Zenject;
+using Social;
+using Language;
 
 namespace Windows {
     /// <summary>

@@ -2,6 +2,8 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Zenject;
+using Social;
+using Language;
 
 namespace Windows
 {

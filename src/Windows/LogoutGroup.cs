@@ -1,5 +1,7 @@
 using UnityEngine;
 using Zenject;
+using Avatar;
+using Social;
 
 namespace Windows
 {

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Zenject;
+using Social;
+using Language;
 
 namespace Windows
 {

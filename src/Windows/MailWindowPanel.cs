@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
+using Avatar;
+using Social;
 
 namespace Windows
 {

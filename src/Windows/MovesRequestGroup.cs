@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zenject;
+using Social;
+using Language;
 
 namespace Windows {
     /// <summary>

@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 using Zenject;
+using Payment;
+using RegularOffers;
 
 namespace Windows {
     /// <summary>

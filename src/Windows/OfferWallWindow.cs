@@ -3,6 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Zenject;
 using System;
+using Analytics;
+using CrossPromo;
 
 namespace Windows
 {

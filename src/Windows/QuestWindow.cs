@@ -1,5 +1,8 @@
 using UnityEngine;
 using Zenject;
+using Scenes;
+using Social;
+using Language;
 
 namespace Windows {
     /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
+using Payment;
 
 namespace Windows {
     /// <summary>

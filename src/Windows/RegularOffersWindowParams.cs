@@ -1,4 +1,5 @@
 using System;
+using RegularOffers;
 
 namespace Windows {
     /// <summary>

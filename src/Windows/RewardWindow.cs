@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Zenject;
+using RegularOffers;
+using Scenes;
 
 namespace Windows
 {

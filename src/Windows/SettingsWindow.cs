@@ -1,6 +1,10 @@
 using UnityEngine;
 using Facebook.Unity;
 using Zenject;
+using Avatar;
+using Scenes;
+using Social;
+using Language;
 
 namespace Windows
 {

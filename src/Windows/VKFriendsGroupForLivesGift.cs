@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
+using PopupWindows;
+using Social;
+using Language;
 
 namespace Windows
 {

@@ -5,6 +5,8 @@ using Map;
 using UnityEngine;
 using Windows;
 using Zenject;
+using Windows.SeasonOffer;
+using Language;
 
 namespace Windows
 {

@@ -1,6 +1,7 @@
 using MyUtil;
 using UnityEngine;
 using Zenject;
+using Ads;
 
 namespace Windows
 {

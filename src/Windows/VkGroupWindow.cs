@@ -3,6 +3,8 @@ using IntegrationData.HttpUtils;
 using JsonObject;
 using UnityEngine;
 using Zenject;
+using Social;
+using Social.Integration;
 
 namespace Windows
 {

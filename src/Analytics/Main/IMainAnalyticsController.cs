@@ -10,11 +10,14 @@ using Payment;
 using Rewards;
 using Social;
 using UnityEngine.Advertisements;
+using ShowResult = UnityEngine.Advertisements.ShowResult;
 using Windows.BuyBonus;
 using Windows.ClearField;
 using Windows.InviteFriends;
 using Windows.Lives;
 using Windows.RegularOffers;
+using Ads_Legacy;
+using Windows;
 
 namespace Analytics.Main
 {

@@ -9,6 +9,7 @@ using Scenes;
 using Social;
 using UnityEngine;
 using Zenject;
+using Currency;
 
 namespace Analytics.Main
 {

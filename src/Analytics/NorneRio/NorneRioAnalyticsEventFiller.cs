@@ -8,6 +8,7 @@ using Scenes;
 using UnityEngine;
 using Zenject;
 using Application = UnityEngine.Application;
+using Currency;
 
 namespace Analytics.NorneRio
 {

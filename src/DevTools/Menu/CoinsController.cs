@@ -1,5 +1,6 @@
 using Coins;
 using Zenject;
+using Currency;
 
 namespace DevTools.Menu {
     /// <summary>

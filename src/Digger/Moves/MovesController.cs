@@ -1,5 +1,6 @@
 using System;
 using Zenject;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace Digger.Moves
 {

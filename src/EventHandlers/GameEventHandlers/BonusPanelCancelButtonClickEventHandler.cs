@@ -1,4 +1,5 @@
 using JetBrains.Annotations;
+using Bonuses;
 
 namespace EventHandlers.GameEventHandlers
 {

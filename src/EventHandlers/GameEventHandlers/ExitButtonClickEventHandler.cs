@@ -1,3 +1,6 @@
+using Game;
+using Scenes;
+using Windows;
 namespace EventHandlers.GameEventHandlers
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Game.LastTarget;
 
 namespace EventHandlers.GameEventHandlers
 {

@@ -1,4 +1,6 @@
 using JetBrains.Annotations;
+using Bonuses;
+using Game;
 
 namespace EventHandlers.GameEventHandlers
 {

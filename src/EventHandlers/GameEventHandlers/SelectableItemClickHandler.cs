@@ -1,4 +1,5 @@
 using Game;
+using Game.Field;
 
 namespace EventHandlers.GameEventHandlers
 {

@@ -1,3 +1,5 @@
+using Game;
+using Windows;
 namespace EventHandlers.GameEventHandlers
 {
     /// <summary>

@@ -1,3 +1,8 @@
+using CrossPromo;
+using Scenes;
+using Social;
+using Windows;
+using Windows.NewSeason;
 namespace EventHandlers.GameEventHandlers
 {
     /// <summary>

@@ -1,3 +1,5 @@
+using LivesController = TopPanels.Lives.LivesPanelController;
+
 namespace EventHandlers.GameEventHandlers
 {
     /// <summary>

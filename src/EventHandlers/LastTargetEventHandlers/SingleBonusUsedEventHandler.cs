@@ -1,4 +1,5 @@
 using Events.GameEvents;
+using Game.LastTarget;
 
 namespace EventHandlers.LastTargetEventHandlers
 {

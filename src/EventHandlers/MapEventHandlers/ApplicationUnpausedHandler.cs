@@ -1,6 +1,7 @@
 using Events;
 using Events.MapEvents;
 using Map;
+using Pause.Events;
 
 namespace EventHandlers.MapEventHandlers
 {

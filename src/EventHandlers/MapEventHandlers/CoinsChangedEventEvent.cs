@@ -1,4 +1,5 @@
 using Events;
+using Coins.Events;
 
 namespace EventHandlers.MapEventHandlers
 {

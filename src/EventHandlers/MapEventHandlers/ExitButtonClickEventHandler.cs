@@ -1,4 +1,5 @@
 using Events.MapEvents;
+using Scenes;
 
 namespace EventHandlers.MapEventHandlers
 {

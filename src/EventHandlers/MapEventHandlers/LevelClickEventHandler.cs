@@ -2,6 +2,9 @@ using Events.MapEvents;
 using Map;
 using UnityEngine;
 using Windows;
+using CrossPromo;
+using PopupWindows;
+using Scenes;
 
 namespace EventHandlers.MapEventHandlers
 {

@@ -1,6 +1,7 @@
 using Events.MapEvents;
 using UnityEngine;
 using Windows;
+using Social;
 
 
 namespace EventHandlers.MapEventHandlers

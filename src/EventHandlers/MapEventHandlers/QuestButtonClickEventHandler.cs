@@ -1,5 +1,6 @@
 using Events.MapEvents;
 using UnityEngine;
+using Windows;
 
 namespace EventHandlers.MapEventHandlers
 {

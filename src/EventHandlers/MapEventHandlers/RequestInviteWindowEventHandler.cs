@@ -2,6 +2,7 @@ using Events;
 using Events.MapEvents;
 using UnityEngine;
 using Windows;
+using Social;
 
 namespace EventHandlers.MapEventHandlers
 {

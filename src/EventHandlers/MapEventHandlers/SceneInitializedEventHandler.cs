@@ -1,5 +1,7 @@
 using Events;
 using Map;
+using SceneInitializedEvent = Scenes.Events.SceneInitialized;
+using RegularOffers;
 
 namespace EventHandlers.MapEventHandlers
 {

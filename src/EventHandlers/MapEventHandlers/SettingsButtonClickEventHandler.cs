@@ -1,4 +1,5 @@
 using Events.MapEvents;
+using Windows;
 
 namespace EventHandlers.MapEventHandlers
 {

@@ -1,5 +1,6 @@
 using Events;
 using Map;
+using SocialLoginFinishedEvent = Social.Events.SocialLoginFinished;
 
 namespace EventHandlers.MapEventHandlers
 {

@@ -1,6 +1,8 @@
 using Events.WindowsEvents;
 using UnityEngine;
 using Zenject;
+using Bonuses;
+using Scenes;
 
 namespace EventHandlers.WindowsEventHandlers
 {

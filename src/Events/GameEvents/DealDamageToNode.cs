@@ -1,4 +1,5 @@
 using JetBrains.Annotations;
+using Game.Damage;
 
 namespace Events.GameEvents
 {

@@ -1,4 +1,5 @@
 using JetBrains.Annotations;
+using Game;
 
 namespace Events.GameEvents
 {

@@ -1,3 +1,4 @@
+using TopPanels.Lives;
 namespace Events.GameEvents
 {
     /// <summary>

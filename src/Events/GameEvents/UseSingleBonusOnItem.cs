@@ -1,5 +1,6 @@
 using Windows;
 using JetBrains.Annotations;
+using Game;
 
 namespace Events.GameEvents
 {

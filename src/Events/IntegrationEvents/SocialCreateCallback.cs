@@ -1,3 +1,4 @@
+using Social.Integration;
 namespace Events.IntegrationEvents
 {
 	/// <summary>

@@ -18,6 +18,9 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Zenject;
+using Scenes;
+using Windows;
+using Language;
 
 namespace Game.Bonuses
 {

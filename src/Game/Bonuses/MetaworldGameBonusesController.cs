@@ -9,6 +9,7 @@ using Scenes;
 using Windows;
 using Windows.BuyBonus;
 using Game.Signals;
+using Currency;
 
 namespace Game.Bonuses
 {

@@ -8,6 +8,7 @@ using Scenes;
 using Windows;
 using Windows.BuyBonus;
 using Game.Bonuses.Events;
+using Bonuses;
 
 namespace Game.Bonuses
 {

@@ -12,6 +12,7 @@ using Windows.Bank;
 using Windows.BuyBonus;
 using UnityEngine;
 using Game.Bonuses.Events;
+using Currency;
 
 namespace Game.Bonuses
 {

@@ -22,6 +22,9 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Zenject;
+using RegularOffers;
+using Scenes;
+using Windows;
 
 namespace Game.Game
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Game.Damage;
 using Game.Field;
+using Game_Legacy;
 using UnityEngine;
 
 namespace Game.Mechanics

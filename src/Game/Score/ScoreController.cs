@@ -1,3 +1,4 @@
+using ColoredLevelTarget = LevelTarget;
 using System.Linq;
 using Game.Field.Signals;
 using Game.Generation;
@@ -6,6 +7,7 @@ using Game.Task;
 using Medallions.Data;
 using Metaworld;
 using Zenject;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace Game.Score {
     public class ScoreController : IScoreController, IInitializable, System.IDisposable {

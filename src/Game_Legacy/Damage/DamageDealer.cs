@@ -13,6 +13,12 @@ using Game_Legacy.Hint;
 using Game_Legacy.Matches;
 using Scenes.Match3.Items.Components.Supers;
 using Utils.Extensions.Coroutines;
+using Game;
+using Game.Damage;
+using Game.Damage.Signals;
+using Game.Field.Signals;
+using Game.Hint;
+using Game.Field;
 
 namespace Game_Legacy.Damage
 {

@@ -1,6 +1,7 @@
 using System.Collections;
 using Utils.Extensions.Coroutines;
 using Zenject;
+using Game.Damage;
 
 namespace Game_Legacy.Damage
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Game_Legacy.Matches;
+using Game;
 
 namespace Game_Legacy.Damage
 {

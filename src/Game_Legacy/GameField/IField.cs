@@ -3,6 +3,8 @@ using Scenes.Match3.Fields;
 using Scenes.Match3.Items;
 using DrareRen.Match3;
 using UnityEngine;
+using Game;
+using Game.Field;
 
 namespace Game_Legacy.GameField
 {

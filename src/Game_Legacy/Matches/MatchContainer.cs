@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Game_Legacy.GameField;
+using Game.Field;
 
 namespace Game_Legacy.Matches
 {

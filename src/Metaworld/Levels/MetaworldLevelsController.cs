@@ -1,5 +1,6 @@
 using Map.Levels;
 using Metaworld.EventHandlers;
+using Map;
 
 namespace Metaworld.Levels
 {

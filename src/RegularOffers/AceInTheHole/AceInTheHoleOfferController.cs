@@ -4,6 +4,7 @@ using RegularOffers.AceInTheHole.Events;
 using Scenes;
 using Windows;
 using Zenject;
+using Currency;
 
 namespace RegularOffers.AceInTheHole
 {

@@ -1,5 +1,6 @@
 using Coins;
 using Social.Events;
+using Currency;
 
 namespace Rewards.EventHandlers
 {

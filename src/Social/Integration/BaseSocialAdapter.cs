@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
 using JsonObject;
+using IntegrationData.HttpUtils;
 
 
 namespace Social.Integration

@@ -5,6 +5,7 @@ using System.Text;
 using JsonObject;
 using UnityEngine;
 using Appmetrica;
+using IntegrationData.HttpUtils;
 
 namespace Social.Integration
 {

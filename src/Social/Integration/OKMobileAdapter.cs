@@ -5,6 +5,7 @@ using Social;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
+using IntegrationData.HttpUtils;
 
 namespace Social.Integration
 {

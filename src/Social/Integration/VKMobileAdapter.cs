@@ -7,6 +7,7 @@ using com.playGenesis.VkUnityPlugin;
 using JsonObject;
 using UnityEngine;
 using Zenject;
+using IntegrationData.HttpUtils;
 
 namespace Social.Integration
 {

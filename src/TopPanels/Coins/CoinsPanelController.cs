@@ -4,6 +4,7 @@ using UnityEngine;
 using Windows;
 using Windows.Bank;
 using Zenject;
+using Currency;
 
 namespace TopPanels.Coins {
 	/// <summary>

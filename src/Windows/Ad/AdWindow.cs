@@ -9,6 +9,7 @@ using Game.Moves;
 using Rewards;
 using UnityEngine;
 using Zenject;
+using Currency;
 
 namespace Windows.Ad
 {

@@ -7,6 +7,7 @@ using Payment;
 using UnityEngine;
 using Windows.Bank;
 using Zenject;
+using Currency;
 
 namespace Windows.ClearField
 {

@@ -24,6 +24,7 @@ using Windows.Ad;
 using UnityEngine;
 using Windows.Bank;
 using Zenject;
+using Currency;
 
 namespace Windows.EndMoves
 {

@@ -13,6 +13,7 @@ using UnityEngine;
 using Windows.Bank;
 using Windows.Request;
 using Zenject;
+using Currency;
 
 namespace Windows.Lives {
 	/// <summary>

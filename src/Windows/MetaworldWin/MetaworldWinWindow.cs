@@ -10,6 +10,7 @@ using Analytics.Main;
 using Crystals;
 using UnityEngine.Serialization;
 using Zenject;
+using Currency;
 
 namespace Windows.MetaworldWin
 {

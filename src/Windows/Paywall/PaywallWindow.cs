@@ -12,6 +12,7 @@ using Scenes;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Zenject;
+using Currency;
 
 namespace Windows.Paywall
 {

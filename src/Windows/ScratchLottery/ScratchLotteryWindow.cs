@@ -12,6 +12,7 @@ using Sound;
 using UnityEngine;
 using Windows.Bank;
 using Zenject;
+using Currency;
 
 namespace Windows.ScratchLottery {
   /// <summary>

@@ -1,4 +1,5 @@
 using Ads.Events;
+using Ads_Legacy.Events;
 
 namespace GPG.Achievements.EventHandlers
 {

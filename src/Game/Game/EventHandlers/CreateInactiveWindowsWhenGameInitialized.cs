@@ -2,6 +2,8 @@ using Game.Game.Events;
 using Game.Metaworld;
 using Game.Windows;
 using Zenject;
+using Metaworld;
+using Windows;
 
 namespace Game.Game.EventHandlers
 {

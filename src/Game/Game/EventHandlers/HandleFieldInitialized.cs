@@ -7,6 +7,8 @@ using Game.TopPanels.Lives;
 using Game.Tutorials;
 using System.Collections.Generic;
 using Zenject;
+using Scenes;
+using TopPanels.Lives;
 
 namespace Game.Game.EventHandlers
 {

@@ -7,6 +7,10 @@ using Game.Windows;
 using Game.Windows.LevelWin;
 using Game.Windows.NewSeason;
 using Zenject;
+using Scenes;
+using Social;
+using Windows;
+using Windows.NewSeason;
 
 namespace Game.Game.EventHandlers
 {

@@ -1,4 +1,5 @@
 using Windows.BuyBonus;
+using Windows;
 
 namespace Game.LastTarget.Events
 {

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.CrossPromo
+namespace CrossPromo
 {
     /// <summary>
     /// Places in the flow where cross promotion can be shown.

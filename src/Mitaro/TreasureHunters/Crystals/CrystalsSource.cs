@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Crystals
+namespace Crystals
 {
     /// <summary>
     /// Where crystals came from; passed to SendGetCrystalsEvent.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Mitaro.TreasureHunters.Crystals
+namespace Crystals
 {
     /// <summary>
     /// Same contract as ICoinsController; assigning OnCrystalsChanged replaces any existing

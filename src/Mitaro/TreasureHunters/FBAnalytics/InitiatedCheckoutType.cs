@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.FBAnalytics
+namespace FBAnalytics
 {
     /// <summary>
     /// Category of purchase screen reported with checkout analytics.

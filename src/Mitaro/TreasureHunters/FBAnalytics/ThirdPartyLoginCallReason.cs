@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.FBAnalytics
+namespace FBAnalytics
 {
     /// <summary>
     /// Whether a third-party login happened at app start or from an explicit login.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.FBAnalytics
+namespace FBAnalytics
 {
     /// <summary>
     /// None is a real member, used when there is no third-party login.

@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.Analytics.Main;
-using Mitaro.TreasureHunters.GPG.Achievements;
+using Analytics.Main;
+using GPG.Achievements;
 
-namespace Mitaro.TreasureHunters.GPG
+namespace GPG
 {
     /// <summary>
     /// The call reason from the latest start is stored, so the finish event reports the same

@@ -1,14 +1,14 @@
-using Mitaro.TreasureHunters.Analytics.Main;
-using Mitaro.TreasureHunters.GPG.Achievements;
-using Mitaro.TreasureHunters.GPG.EventHandlers;
-using Mitaro.TreasureHunters.GPG.Events;
+using Analytics.Main;
+using GPG.Achievements;
+using GPG.EventHandlers;
+using GPG.Events;
 using GooglePlayGames;
 using System;
 using System.Linq;
 using UnityEngine;
 using Zenject;
 
-namespace Mitaro.TreasureHunters.GPG
+namespace GPG
 {
     public class GPGController : IInitializable, IPostInitializable, IGPGController
     {

@@ -1,8 +1,8 @@
-using Mitaro.TreasureHunters.GPG.Achievements;
+using GPG.Achievements;
 using UnityEngine;
 using Zenject;
 
-namespace Mitaro.TreasureHunters.GPG
+namespace GPG
 {
     /// <summary>
     /// The controllers are bound as singles through all their interfaces, which lets the Initialize

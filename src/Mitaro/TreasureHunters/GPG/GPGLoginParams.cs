@@ -1,6 +1,6 @@
 using System;
 
-namespace Mitaro.TreasureHunters.GPG
+namespace GPG
 {
     /// <summary>
     /// CallReason selects which analytics event reports the login.

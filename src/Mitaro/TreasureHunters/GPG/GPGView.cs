@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Mitaro.TreasureHunters.GPG
+namespace GPG
 {
     /// <summary>
     /// An empty component that exists only to be made from the installer's prefab.

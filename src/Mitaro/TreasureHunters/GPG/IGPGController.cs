@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.GPG
+namespace GPG
 {
     /// <summary>
     /// The play-services login is tried again when the app unpauses as well as at start.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// Which neighbour a dragon segment links to.

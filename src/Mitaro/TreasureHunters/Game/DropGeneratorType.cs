@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// Items that a drop generator can release onto the board.

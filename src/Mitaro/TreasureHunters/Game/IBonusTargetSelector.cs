@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// SelectCentralItem picks an item for the chosen bonus; call SetBonusType first.

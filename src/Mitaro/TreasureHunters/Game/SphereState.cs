@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// A sphere moves from Closed to Opened to Activated.

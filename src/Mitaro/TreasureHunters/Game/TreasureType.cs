@@ -1,6 +1,6 @@
 using System;
 
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// Starts at 1, so the default zero is not a valid treasure.

@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.GameStart.EventHandlers;
+using GameStart.EventHandlers;
 using Zenject;
 
-namespace Mitaro.TreasureHunters.GameStart
+namespace GameStart
 {
     /// <summary>
     /// Only wires the start handler to the event bus.

@@ -1,6 +1,6 @@
 using Zenject;
 
-namespace Mitaro.TreasureHunters.GameStart
+namespace GameStart
 {
     public class GameStartInstaller : MonoInstaller
     {

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.History
+namespace History
 {
     /// <summary>
     /// One history entry. Value is optional and is left out of the text when it is null or empty.

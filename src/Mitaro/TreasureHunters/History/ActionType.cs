@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.History {
+namespace History {
 	/// <summary>
 	/// Values are explicit up to 8; PurchaseFail and PurchaseStart take 9 and 10 by position, so
 	/// inserting a member above them shifts their numbers.

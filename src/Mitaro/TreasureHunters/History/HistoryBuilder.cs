@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.History
+namespace History
 {
     public class HistoryBuilder
     {

@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.History.Signals;
+using History.Signals;
 using Zenject;
 
-namespace Mitaro.TreasureHunters.History
+namespace History
 {
     public class HistoryController : IHistoryController, IInitializable
     {

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.History {
+namespace History {
 	/// <summary>
 	/// Exposes the recorded action history as one compressed string.
 	/// </summary>

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Leaderboards {
+namespace Leaderboards {
 	/// <summary>
 	/// TopScores is the overall board; the Level1 to Level6 values are separate per-level boards.
 	/// </summary>

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Leaderboards {
+namespace Leaderboards {
 	public interface ILeaderboardsController {
 		void ShowLeaderboards ();
 		void ReportScore(long score, GPGLeaderboardType leaderboardType);

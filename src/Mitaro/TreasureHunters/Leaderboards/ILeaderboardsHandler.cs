@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Leaderboards {
+namespace Leaderboards {
 	/// <summary>
 	/// Receives the result of a won level for the leaderboards.
 	/// </summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Mitaro.TreasureHunters.Metaworld
+namespace Metaworld
 {
     /// <summary>
     /// Stored encrypted through this attribute; the key and salt strings are taken as given and not

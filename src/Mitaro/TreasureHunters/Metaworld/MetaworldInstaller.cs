@@ -1,9 +1,9 @@
-using Mitaro.TreasureHunters.Metaworld.Signals;
+using Metaworld.Signals;
 using UnityEngine;
 using Zenject;
 using Zenject.Commands;
 
-namespace Mitaro.TreasureHunters.Metaworld
+namespace Metaworld
 {
     /// <summary>
     /// Binds the metaworld save holder, the controller and the signal/trigger pairs it fires.

@@ -1,10 +1,10 @@
-using Mitaro.TreasureHunters.Analytics.Main;
-using Mitaro.TreasureHunters.Crystals;
-using Mitaro.TreasureHunters.Rewards;
-using Mitaro.TreasureHunters.Windows;
-using Mitaro.TreasureHunters.Windows.MetaworldV2Message;
+using Analytics.Main;
+using Crystals;
+using Rewards;
+using Windows;
+using Windows.MetaworldV2Message;
 
-namespace Mitaro.TreasureHunters.Metaworld
+namespace Metaworld
 {
     /// <summary>
     /// Spends crystals on metaworld shop bundles, using prices and contents from

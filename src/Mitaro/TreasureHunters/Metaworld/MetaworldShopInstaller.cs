@@ -1,6 +1,6 @@
 using Zenject;
 
-namespace Mitaro.TreasureHunters.Metaworld
+namespace Metaworld
 {
     /// <summary>
     /// The controller is bound twice, once by its interfaces and once by its concrete type, so it

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Mitaro.TreasureHunters.Rewards;
+using Rewards;
 
-namespace Mitaro.TreasureHunters.Metaworld
+namespace Metaworld
 {
     /// <summary>
     /// Shop contents and prices share the MetaworldShopType keys; adding a product means adding it

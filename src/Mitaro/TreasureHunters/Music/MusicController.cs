@@ -1,11 +1,11 @@
 using System.Collections;
 using DG.Tweening;
-using Mitaro.TreasureHunters.Music.EventHandlers;
-using Mitaro.TreasureHunters.Scenes;
+using Music.EventHandlers;
+using Scenes;
 using UnityEngine;
 using Zenject;
 
-namespace Mitaro.TreasureHunters.Music
+namespace Music
 {
     /// <summary>
     /// Plays one clip per scene, saves the music option and dims the volume for a while on request.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Zenject;
 
-namespace Mitaro.TreasureHunters.Music
+namespace Music
 {
     /// <summary>
     /// Creates the music view from a prefab and binds MusicController by its interfaces.

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Mitaro.TreasureHunters.Scenes;
+using Scenes;
 using UnityEngine;
 
-namespace Mitaro.TreasureHunters.Music
+namespace Music
 {
     /// <summary>
     /// The scene-to-clip table is set up in the inspector; duplicate scenes resolve to the first

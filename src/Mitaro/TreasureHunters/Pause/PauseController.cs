@@ -1,12 +1,12 @@
 using System;
-using Mitaro.TreasureHunters.Analytics.Main;
-using Mitaro.TreasureHunters.Pause.Events;
-using Mitaro.TreasureHunters.Pause.Signals;
-using Mitaro.TreasureHunters.Scenes;
+using Analytics.Main;
+using Pause.Events;
+using Pause.Signals;
+using Scenes;
 using UnityEngine;
 using Zenject;
 
-namespace Mitaro.TreasureHunters.Pause
+namespace Pause
 {
     /// <summary>
     /// Forwards the app pause state to analytics, callbacks, events and signals.

@@ -1,9 +1,9 @@
-using Mitaro.TreasureHunters.Pause.Signals;
+using Pause.Signals;
 using UnityEngine;
 using Zenject;
 using Zenject.Commands;
 
-namespace Mitaro.TreasureHunters.Pause
+namespace Pause
 {
     /// <summary>
     /// Binds the pause view prefab, the controller and the three pause signals.

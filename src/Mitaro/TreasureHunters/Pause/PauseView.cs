@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace Mitaro.TreasureHunters.Pause
+namespace Pause
 {
     /// <summary>
     /// Relays Unity's OnApplicationPause to a single assignable callback.

@@ -1,6 +1,7 @@
 using Analytics.Main;
 using Map.MapMoving;
 using Windows.SeasonsList.Events;
+using Map;
 
 namespace Windows.SeasonsList.EventHandlers
 {

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Analytics.Main {
+namespace Analytics.Main {
 	/// <summary>
 	/// Event carrying device, player, social and level fields on top of the base event; every field
 	/// is sent even when left at its default.

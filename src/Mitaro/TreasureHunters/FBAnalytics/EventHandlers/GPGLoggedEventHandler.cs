@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.GPG.Events;
+using GPG.Events;
 using JetBrains.Annotations;
 
-namespace Mitaro.TreasureHunters.FBAnalytics.EventHandlers
+namespace FBAnalytics.EventHandlers
 {
   [UsedImplicitly]
   public class GPGLoggedEventHandler : IEventHandler<GPGLoggedEvent>

@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.Payment;
-using Mitaro.TreasureHunters.Payment.Events;
+using Payment;
+using Payment.Events;
 
-namespace Mitaro.TreasureHunters.FBAnalytics.EventHandlers
+namespace FBAnalytics.EventHandlers
 {
     /// <summary>
     /// Reports the start of a purchase as an initiated-checkout event, before any result is known.

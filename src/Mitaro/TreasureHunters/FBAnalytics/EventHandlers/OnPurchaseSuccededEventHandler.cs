@@ -1,8 +1,8 @@
 using System;
-using Mitaro.TreasureHunters.Payment;
-using Mitaro.TreasureHunters.Payment.Events;
+using Payment;
+using Payment.Events;
 
-namespace Mitaro.TreasureHunters.FBAnalytics.EventHandlers
+namespace FBAnalytics.EventHandlers
 {
     /// <summary>
     /// Reports a completed purchase to the analytics service as a purchase event with its price and

@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.Game.Task.Events;
+using Game.Task.Events;
 using JetBrains.Annotations;
 
-namespace Mitaro.TreasureHunters.FBAnalytics.EventHandlers
+namespace FBAnalytics.EventHandlers
 {
   [UsedImplicitly]
   public class UserWonLevelEventHandler : IEventHandler<UserWonLevel>

@@ -1,6 +1,6 @@
 using System;
 
-namespace Mitaro.TreasureHunters.GPG.Achievements
+namespace GPG.Achievements
 {
     /// <summary>
     /// Values are set explicitly because the type is serializable; stored numbers must not be

@@ -1,9 +1,9 @@
-using Mitaro.TreasureHunters.GPG.Achievements.EventHandlers;
+using GPG.Achievements.EventHandlers;
 using System;
 using System.Collections.Generic;
 using Zenject;
 
-namespace Mitaro.TreasureHunters.GPG.Achievements
+namespace GPG.Achievements
 {
     /// <summary>
     /// Turns gameplay, social, coin, ad and launch milestones into Google Play achievement reports.

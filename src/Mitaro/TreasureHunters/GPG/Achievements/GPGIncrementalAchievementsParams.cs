@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.GPG.Achievements
+namespace GPG.Achievements
 {
     /// <summary>
     /// Count is the amount added to an incremental achievement. It can be 0 when a coin spend is

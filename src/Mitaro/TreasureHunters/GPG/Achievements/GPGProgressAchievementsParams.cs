@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.GPG.Achievements
+namespace GPG.Achievements
 {
     /// <summary>
     /// Carries only the achievement type, for one-shot progress reports.

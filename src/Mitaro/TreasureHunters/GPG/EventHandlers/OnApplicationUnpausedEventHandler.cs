@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.GPG.Achievements;
-using Mitaro.TreasureHunters.Pause.Events;
+using GPG.Achievements;
+using Pause.Events;
 
-namespace Mitaro.TreasureHunters.GPG.EventHandlers
+namespace GPG.EventHandlers
 {
     public class OnApplicationUnpausedEventHandler : IEventHandler<OnDataUpdatedAfterUnpause>
     {

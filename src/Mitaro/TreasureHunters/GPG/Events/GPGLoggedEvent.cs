@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.GPG.Events
+namespace GPG.Events
 {
     /// <summary>
     /// Published only after a login that ran authentication and succeeded. It is not published when

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Bonuses
+namespace Game.Bonuses
 {
     /// <summary>
     /// Whether bonuses are used one at a time or as a package.

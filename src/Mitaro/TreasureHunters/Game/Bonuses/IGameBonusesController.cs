@@ -1,7 +1,8 @@
-using Mitaro.TreasureHunters.Windows.BuyBonus;
+using Windows.BuyBonus;
 using System;
+using Windows;
 
-namespace Mitaro.TreasureHunters.Game.Bonuses
+namespace Game.Bonuses
 {
     /// <summary>
     /// callback runs once the bonus has been applied to the item; callReason is passed on to

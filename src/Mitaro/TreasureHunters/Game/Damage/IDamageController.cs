@@ -1,8 +1,8 @@
-using Mitaro.TreasureHunters.Game.Combinations;
+using Game.Combinations;
 using System;
 using System.Collections;
 
-namespace Mitaro.TreasureHunters.Game.Damage
+namespace Game.Damage
 {
     /// <summary>
     /// Destroy is a coroutine; callback runs at the end, while IsDestroying stays true.

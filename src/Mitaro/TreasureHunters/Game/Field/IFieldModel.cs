@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Mitaro.TreasureHunters.Game.Damage;
+using Game.Damage;
 
-namespace Mitaro.TreasureHunters.Game.Field
+namespace Game.Field
 {
     /// <summary>
     /// Each cell has three layers: main item, blocker and substrate.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.FieldAnimations
+namespace Game.FieldAnimations
 {
     /// <summary>
     /// Order in which cells appear when the field is shown.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Mitaro.TreasureHunters.Game.LastTarget
+namespace Game.LastTarget
 {
     /// <summary>
     /// IsLastTargetEventTriggered keeps the last-target event to once while it stays set.

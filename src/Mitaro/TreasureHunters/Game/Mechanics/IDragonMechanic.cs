@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Mechanics
+namespace Game.Mechanics
 {
     /// <summary>
     /// Prepare dragons before damage; ResetDamageToggle clears the per-turn state.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Mechanics
+namespace Game.Mechanics
 {
     /// <summary>
     /// Settable flag telling whether the next stone-eater task should show.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Mechanics
+namespace Game.Mechanics
 {
     /// <summary>
     /// Places the treasures on the board.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.MovesPurchasing
+namespace Game.MovesPurchasing
 {
     /// <summary>
     /// Purchase count for the current game; reset it for a new game.

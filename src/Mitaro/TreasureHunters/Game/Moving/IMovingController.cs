@@ -1,6 +1,6 @@
 using System;
 
-namespace Mitaro.TreasureHunters.Game.Moving
+namespace Game.Moving
 {
     /// <summary>
     /// Queue moves first, then StartMove; the callback and type are optional.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Replay
+namespace Game.Replay
 {
     /// <summary>
     /// Plays the recorded actions.

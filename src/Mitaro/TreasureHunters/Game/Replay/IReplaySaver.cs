@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Replay
+namespace Game.Replay
 {
     /// <summary>
     /// Action here is the replay action type, not System.Action.

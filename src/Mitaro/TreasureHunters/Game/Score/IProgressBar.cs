@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Score
+namespace Game.Score
 {
     /// <summary>
     /// Set up from the level params and task.

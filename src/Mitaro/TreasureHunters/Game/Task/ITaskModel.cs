@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Mitaro.TreasureHunters.Game.Task
+namespace Game.Task
 {
     /// <summary>
     /// Read-only view of the current targets.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Task
+namespace Game.Task
 {
     /// <summary>
     /// Values are explicit; level data may depend on them.

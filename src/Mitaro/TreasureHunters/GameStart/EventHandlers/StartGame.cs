@@ -1,10 +1,10 @@
-using Mitaro.TreasureHunters.DailyBonus;
-using Mitaro.TreasureHunters.Game;
-using Mitaro.TreasureHunters.GameStart.Events;
-using Mitaro.TreasureHunters.Metaworld;
-using Mitaro.TreasureHunters.Scenes;
+using DailyBonus;
+using Game;
+using GameStart.Events;
+using Metaworld;
+using Scenes;
 
-namespace Mitaro.TreasureHunters.GameStart.EventHandlers
+namespace GameStart.EventHandlers
 {
     public class StartGame : IEventHandler<GameStartRequired>
     {

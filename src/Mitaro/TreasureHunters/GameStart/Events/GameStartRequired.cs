@@ -1,6 +1,6 @@
-using Mitaro.TreasureHunters.Game;
+using Game;
 
-namespace Mitaro.TreasureHunters.GameStart.Events
+namespace GameStart.Events
 {
     /// <summary>
     /// Params is changed in place by the handler before it is handed to the game scene.

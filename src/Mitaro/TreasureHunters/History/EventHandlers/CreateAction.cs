@@ -1,13 +1,13 @@
-using Mitaro.TreasureHunters.History.Events;
-using Mitaro.TreasureHunters.History.Signals;
-using Mitaro.TreasureHunters.Payment.Events;
-using Mitaro.TreasureHunters.Pause.Events;
-using Mitaro.TreasureHunters.Scenes.Events;
-using Mitaro.TreasureHunters.Windows.Events;
+using History.Events;
+using History.Signals;
+using Payment.Events;
+using Pause.Events;
+using Scenes.Events;
+using Windows.Events;
 using System;
-using Mitaro.TreasureHunters.Game.Task.Events;
+using Game.Task.Events;
 
-namespace Mitaro.TreasureHunters.History.EventHandlers
+namespace History.EventHandlers
 {
     /// <summary>
     /// Turns UI, pause, scene, purchase and level-result events into history entries. A level loss

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Mitaro.TreasureHunters.History.Events
+namespace History.Events
 {
     /// <summary>
     /// Raised for each clicked tk2d UI item that carries a GameObject.

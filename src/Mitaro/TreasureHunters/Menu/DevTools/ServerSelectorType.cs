@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Menu.DevTools {
+namespace Menu.DevTools {
 	/// <summary>
 	/// Lists the servers that can be switched from the developer tools menu.
 	/// </summary>

@@ -1,6 +1,6 @@
 using Zenject.Commands;
 
-namespace Mitaro.TreasureHunters.Metaworld.Signals
+namespace Metaworld.Signals
 {
     /// <summary>
     /// Parameterless signals; each nested Trigger is what a producer injects to fire it.

@@ -1,6 +1,6 @@
-using Mitaro.TreasureHunters.Scenes.Events;
+using Scenes.Events;
 
-namespace Mitaro.TreasureHunters.Music.EventHandlers
+namespace Music.EventHandlers
 {
     /// <summary>
     /// Reloads the music clip whenever the scene changes.

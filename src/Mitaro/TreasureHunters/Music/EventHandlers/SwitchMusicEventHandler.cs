@@ -1,6 +1,6 @@
-using Mitaro.TreasureHunters.Music.Events;
+using Music.Events;
 
-namespace Mitaro.TreasureHunters.Music.EventHandlers
+namespace Music.EventHandlers
 {
     /// <summary>
     /// Turns a SwitchMusicEvent into a toggle of the saved music option.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Music.Events
+namespace Music.Events
 {
     /// <summary>
     /// Carries no data; publishing it flips the music on/off option.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Pause.Events
+namespace Pause.Events
 {
     /// <summary>
     /// Published when the app goes to the background, except on the Boot scene.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Pause.Events
+namespace Pause.Events
 {
     /// <summary>
     /// Published on resume, after the unpause event and callbacks.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Analytics.NorneRio.Events {
+namespace Analytics.NorneRio.Events {
     public class UsedMovesFillingForWinGameRequired {
 
         public NorneRioAnalyticsEvent Event;

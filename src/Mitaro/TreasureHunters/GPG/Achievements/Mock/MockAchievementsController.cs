@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.GPG.Achievements.Mock
+namespace GPG.Achievements.Mock
 {
     /// <summary>
     /// A no-op controller. Login never runs its callback, so callers that wait for one get no

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.GPG.Achievements.Mock
+namespace GPG.Achievements.Mock
 {
     /// <summary>
     /// A no-op handler. It keeps no win-streak or launch-streak state and reports nothing, so calls

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Field.Events
+namespace Game.Field.Events
 {
     /// <summary>
     /// Asks task tracking to count an item; IsCheckScore defaults to true.

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Field.Events
+namespace Game.Field.Events
 {
     /// <summary>
     /// Published when an item takes damage; IsDestroyed marks the final hit.

@@ -1,0 +1,135 @@
+// The game's own event subscription registry (no file of the project held it), written from its callers:
+// EventSubscriptions.Add<THandler>() / Remove<THandler>() in controllers and windows, and one
+// BindAllInterfacesToSingle<EventSubscriptions>() in the project installer and in each scene installer.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Zenject;
+
+/// <summary>
+/// Keeps the subscribed event handlers. Each container that binds it gets its own instance, made
+/// with that container's other initializables; the newest live one builds the handlers that are
+/// added (so a scene's handlers get the scene's objects), and when its container is disposed
+/// the handlers it built are removed with it.
+/// </summary>
+public class EventSubscriptions : IInitializable, IDisposable
+{
+    internal class Subscription
+    {
+        public object Handler;
+        public Type HandlerType;
+        public int Order;
+        public EventSubscriptions Owner;
+        public bool IsActive = true;
+    }
+
+    private static readonly List<EventSubscriptions> LiveScopes = new List<EventSubscriptions>();
+    private static readonly Dictionary<Type, List<Subscription>> ByEventType = new Dictionary<Type, List<Subscription>>();
+    private static readonly List<Subscription> All = new List<Subscription>();
+
+    private readonly DiContainer _container;
+
+    /// <summary>
+    /// Registers at construction, so it is ready before any Initialize of its container runs.
+    /// </summary>
+    public EventSubscriptions(DiContainer container)
+    {
+        _container = container;
+        LiveScopes.Add(this);
+    }
+
+    public void Initialize()
+    {
+    }
+
+    public void Dispose()
+    {
+        for (int i = All.Count - 1; i >= 0; i--)
+        {
+            if (All[i].Owner == this)
+            {
+                Unsubscribe(All[i]);
+            }
+        }
+        LiveScopes.Remove(this);
+    }
+
+    /// <summary>
+    /// Builds one THandler through the container and subscribes it to every event type it
+    /// handles. A handler type already subscribed stays as it is.
+    /// </summary>
+    public static void Add<THandler>()
+    {
+        var handlerType = typeof(THandler);
+        if (All.Exists(s => s.HandlerType == handlerType))
+        {
+            return;
+        }
+        if (LiveScopes.Count == 0)
+        {
+            throw new InvalidOperationException("EventSubscriptions.Add<" + handlerType.Name + ">: no container has bound EventSubscriptions");
+        }
+        var owner = LiveScopes[LiveScopes.Count - 1];
+        var orderAttribute = handlerType.GetCustomAttribute<EventHandlerOrderAttribute>(true);
+        var subscription = new Subscription
+        {
+            Handler = owner._container.Instantiate<THandler>(),
+            HandlerType = handlerType,
+            Order = orderAttribute != null ? orderAttribute.Order : 0,
+            Owner = owner
+        };
+        All.Add(subscription);
+        foreach (var contract in handlerType.GetInterfaces())
+        {
+            if (contract.IsGenericType && contract.GetGenericTypeDefinition() == typeof(IEventHandler<>))
+            {
+                var eventType = contract.GetGenericArguments()[0];
+                List<Subscription> list;
+                if (!ByEventType.TryGetValue(eventType, out list))
+                {
+                    list = new List<Subscription>();
+                    ByEventType.Add(eventType, list);
+                }
+                int index = list.Count;
+                while (index > 0 && list[index - 1].Order > subscription.Order)
+                {
+                    index--;
+                }
+                list.Insert(index, subscription);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Unsubscribes the THandler added before; it is no longer reached, even by an event being
+    /// delivered right now.
+    /// </summary>
+    public static void Remove<THandler>()
+    {
+        var subscription = All.Find(s => s.HandlerType == typeof(THandler));
+        if (subscription != null)
+        {
+            Unsubscribe(subscription);
+        }
+    }
+
+    /// <summary>
+    /// A copy of the subscriptions of one event type in handler order, so handlers may add or
+    /// remove subscriptions while an event is delivered.
+    /// </summary>
+    internal static List<Subscription> GetSubscriptions(Type eventType)
+    {
+        List<Subscription> list;
+        return ByEventType.TryGetValue(eventType, out list) ? new List<Subscription>(list) : new List<Subscription>();
+    }
+
+    private static void Unsubscribe(Subscription subscription)
+    {
+        subscription.IsActive = false;
+        All.Remove(subscription);
+        foreach (var list in ByEventType.Values)
+        {
+            list.Remove(subscription);
+        }
+    }
+}

@@ -1,0 +1,64 @@
+// Stand-in for TextMesh Pro (namespace TMPro): TMP_Text and TextMeshPro keep the text, colour and font material
+// that the game sets. Nothing is drawn and there are no font metrics: ForceMeshUpdate (and setting the text)
+// measures the text as half a unit per character of its longest line and one unit per line, centred on the
+// object; bounds returns that box.
+using System;
+using UnityEngine;
+
+namespace TMPro
+{
+    public class TMP_Text : MonoBehaviour
+    {
+        [SerializeField] private string m_text = string.Empty;
+        [SerializeField] private Color m_color = Color.white;
+        private Material m_fontMaterial;
+        private Bounds m_bounds;
+
+        public string text
+        {
+            get { return m_text; }
+            set
+            {
+                m_text = value ?? string.Empty;
+                ForceMeshUpdate();
+            }
+        }
+
+        public Color color
+        {
+            get { return m_color; }
+            set { m_color = value; }
+        }
+
+        public Material fontMaterial
+        {
+            get { return m_fontMaterial ?? (m_fontMaterial = new Material(Shader.Find("TextMeshPro/Distance Field"))); }
+            set { m_fontMaterial = value; }
+        }
+
+        public Bounds bounds
+        {
+            get { return m_bounds; }
+        }
+
+        public void SetText(string sourceText)
+        {
+            text = sourceText;
+        }
+
+        public void ForceMeshUpdate()
+        {
+            string[] lines = m_text.Split('\n');
+            int longest = 0;
+            foreach (string line in lines)
+            {
+                longest = Math.Max(longest, line.Length);
+            }
+            m_bounds = new Bounds(Vector3.zero, new Vector3(longest * 0.5f, m_text.Length > 0 ? lines.Length : 0, 0f));
+        }
+    }
+
+    public class TextMeshPro : TMP_Text
+    {
+    }
+}

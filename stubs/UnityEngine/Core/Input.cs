@@ -1,0 +1,168 @@
+// Stand-in for the Unity engine: Input, and PlayerInput, the way the host and the tests give the input a player would.
+// Input's state (mouse buttons, mouse position, keys) is set by PlayerInput at the start of each frame of the loop;
+// "Down"/"Up" states last exactly one frame.
+//
+// PlayerInput (static), each call queues frames that the next PlayerLoop.Step calls play in order:
+//   Click(string name)     frame 1: finds the live GameObject with that name (or a path suffix "Parent/Child"; the most
+//                          recently created match wins), moves the mouse onto it (PlayerInput.WorldToScreen, default
+//                          Camera.main.WorldToScreenPoint, else the world x/y), presses button 0 and sends OnMouseEnter
+//                          and OnMouseDown; frame 2: releases it and sends OnMouseUp, OnMouseUpAsButton and OnMouseExit
+//                          (SendMessage, DontRequireReceiver). An unknown name logs an error and does nothing.
+//   Press(float x, float y)  mouse button 0 down at that screen point, released the next frame; no messages.
+//   KeyDown(KeyCode key)   the key goes down for one frame, up the next.
+//   Wait(int frames)       frames with no input.
+//   Pending                the number of queued frames not yet played.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        internal static readonly bool[] s_held = new bool[3];
+        internal static readonly bool[] s_down = new bool[3];
+        internal static readonly bool[] s_up = new bool[3];
+        internal static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
+
+        public static Vector3 mousePosition { get; internal set; }
+
+        public static bool GetMouseButton(int button)
+        {
+            return button >= 0 && button < 3 && s_held[button];
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button >= 0 && button < 3 && s_down[button];
+        }
+
+        public static bool GetMouseButtonUp(int button)
+        {
+            return button >= 0 && button < 3 && s_up[button];
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return s_keysDown.Contains(key);
+        }
+    }
+
+    public static class PlayerInput
+    {
+        private static readonly Queue<Action> s_frames = new Queue<Action>();
+
+        public static Func<Vector3, Vector3> WorldToScreen = world =>
+            Camera.main != null ? Camera.main.WorldToScreenPoint(world) : new Vector3(world.x, world.y, 0f);
+
+        public static int Pending
+        {
+            get { return s_frames.Count; }
+        }
+
+        public static void Click(string name)
+        {
+            GameObject target = null;
+            s_frames.Enqueue(() =>
+            {
+                target = FindTarget(name);
+                if (target == null)
+                {
+                    Debug.LogError("PlayerInput.Click: no active object named '" + name + "'");
+                    return;
+                }
+                Input.mousePosition = WorldToScreen(target.transform.position);
+                SetButton(true);
+                target.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+                target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+            });
+            s_frames.Enqueue(() =>
+            {
+                if (target == null)
+                {
+                    return;
+                }
+                SetButton(false);
+                target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+                target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+                target.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+            });
+        }
+
+        public static void Press(float x, float y)
+        {
+            s_frames.Enqueue(() =>
+            {
+                Input.mousePosition = new Vector3(x, y, 0f);
+                SetButton(true);
+            });
+            s_frames.Enqueue(() => SetButton(false));
+        }
+
+        public static void KeyDown(KeyCode key)
+        {
+            s_frames.Enqueue(() => Input.s_keysDown.Add(key));
+            s_frames.Enqueue(() => { });
+        }
+
+        public static void Wait(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                s_frames.Enqueue(() => { });
+            }
+        }
+
+        // The live object with that name or path suffix; the most recently created one wins.
+        public static GameObject FindTarget(string nameOrPath)
+        {
+            string[] parts = nameOrPath.Split('/');
+            GameObject found = null;
+            foreach (GameObject go in PlayerLoop.SceneObjects())
+            {
+                if (go.IsLive && go.name == parts[parts.Length - 1] && MatchesPath(go.transform, parts))
+                {
+                    found = go;
+                }
+            }
+            return found;
+        }
+
+        private static bool MatchesPath(Transform t, string[] parts)
+        {
+            for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+            {
+                if (t == null || t.gameObject.name != parts[i])
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        private static void SetButton(bool held)
+        {
+            Input.s_held[0] = held;
+            Input.s_down[0] = held;
+            Input.s_up[0] = !held;
+        }
+
+        internal static void BeginFrame()
+        {
+            Array.Clear(Input.s_down, 0, 3);
+            Array.Clear(Input.s_up, 0, 3);
+            Input.s_keysDown.Clear();
+            if (s_frames.Count > 0)
+            {
+                s_frames.Dequeue()();
+            }
+        }
+
+        internal static void Reset()
+        {
+            s_frames.Clear();
+            Array.Clear(Input.s_held, 0, 3);
+            BeginFrame();
+            Input.mousePosition = Vector3.zero;
+        }
+    }
+}
