@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Scenes;
+using Game;
 
 /// <summary>
 /// Flat analytics record that snapshots the player's balances and level position when constructed;

@@ -15,7 +15,7 @@ public class CoinsController : TopPanelController
 
 	void BankButtonClick()
 	{
-		EventPublisher.Publish(new Events.BankButtonClicked());
+		EventPublisher.Publish(new TopPanels.Coins.Events.CoinsPanelClickEvent());
 	}
 
 	void Start () 

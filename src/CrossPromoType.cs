@@ -4,5 +4,7 @@
 public enum CrossPromoType
 {
 	CrossPromo,
+	// The analytics name of the single-app screen.
+	AppCrossPromo = CrossPromo,
 	OfferWall
 }

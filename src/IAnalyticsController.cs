@@ -2,11 +2,17 @@ using System.Collections.Generic;
 using UnityEngine.Advertisements;
 using ShowResult = UnityEngine.Advertisements.ShowResult;
 using Windows;
-using Ads_Legacy;
+using GPG;
+using Analytics;
 using Analytics.Main;
 using ApplicationUpdate;
 using Social;
 using Windows.ClearField;
+using Windows.BuyBonus;
+using Windows.InviteFriends;
+using Windows.Lives;
+using Bonuses;
+using Ads;
 
 /// <summary>
 /// Sends analytics events. Each method reports one screen view, click or system event.
@@ -222,7 +228,7 @@ public interface IAnalyticsController
 	/// <summary>
 	/// Result of the ad video from Unity Ads.
 	/// </summary>
-	void SendUnityAdsVideoFinishedEvent(AdsCallReason callReason, ShowResult result);
+	void SendUnityAdsVideoFinishedEvent(AdsContext callReason, ShowResult result);
 
 	void SendUnityAdsLoadingCompletedEvent();
 

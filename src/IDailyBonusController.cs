@@ -17,9 +17,11 @@ public interface IDailyBonusController
 
 	DailyBonusRewardData GetRewardForDay(int day);
 
-	bool IsAdditionalMovesAvailable();
+	bool IsExtraMovesAvailable();
 
-	void ResetAdditionalMoves();
+	void ResetExtraMoves();
 
 	void UpdateSavedData();
+
+	void ConsumeReward(DailyBonusRewardData data);
 }

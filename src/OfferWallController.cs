@@ -8,6 +8,7 @@ using UnityEngine;
 using Zenject;
 using CrossPromo;
 using Language;
+using OfferWallBannerFormat = CrossPromo.CrossPromoBannerFormat;
 
 /// <summary>
 /// Fetches the cross-promotion banner list once per controller, keeps banner images on disk for 30

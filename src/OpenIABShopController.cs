@@ -125,7 +125,7 @@ public class OpenIABShopController : IShopController, IInitializable, IDisposabl
             {
                 switch (store.Type)
                 {
-                    case StoreTypes.Android:
+                    case StoreTypes.Google:
                         options.storeKeys.Add(OnePF.OpenIAB_Android.STORE_GOOGLE, store.PublicKey);
                         break;
                 }

@@ -25,6 +25,6 @@ public abstract class PlayerPrefsDataHandler<T> {
         // Same key rule as the holder: name plus version when the version is above 0, otherwise
         // the attribute's Name. Renaming a versioned member changes its key and orphans saved
         // data.
-        return attribute.Version > 0 ? memberInfo.Name + attribute.Version : attribute.Name;
+        return attribute.Version > 0 ? memberInfo.Name + attribute.Version : attribute.Name ?? memberInfo.Name;
     }
 }

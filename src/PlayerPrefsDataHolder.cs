@@ -49,7 +49,7 @@ public class PlayerPrefsDataHolder<T> where T : new() {
         // With a version, the key is type name plus version, for example "Settings" and 2 give
         // "Settings2"; otherwise it is the attribute's Name. Throws if T has no
         // JsonFieldAttribute.
-        _keyName = version > 0 ? _cachedType.Name + version : jsonFieldAttribute.Name;
+        _keyName = version > 0 ? _cachedType.Name + version : jsonFieldAttribute.Name ?? _cachedType.Name;
 
         _isCrypted = _cachedType.GetCustomAttributes(typeof(CryptedDataAttribute), false).Length > 0;
 

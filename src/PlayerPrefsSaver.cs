@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using JsonObject;
 using System.Text;
@@ -215,6 +216,55 @@ public static class PlayerPrefsSaver
             popupdata.ReadFromJson(serializedData);
         }
         return popupdata;
+    }
+    #endregion
+    #region OfferWallCacheData
+    /// <summary>
+    /// Each stored banner image is kept as its id, file path and expiry (in ticks).
+    /// </summary>
+    public static void WriteOfferWallCacheData(OfferWallCacheData data)
+    {
+        var items = new List<JSON>();
+        foreach (OfferWallCacheItem item in data.Items)
+        {
+            JSON itemJson = new JSON();
+            itemJson["ID"] = item.ID;
+            itemJson["Path"] = item.Path;
+            itemJson["ExpirationDate"] = item.ExpirationDate.Ticks;
+            items.Add(itemJson);
+        }
+        JSON json = new JSON();
+        json["Items"] = items;
+        PlayerPrefs.SetString(OFFER_WALL_CACHE_DATA, Encrypt(json.serialized));
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// A missing or unreadable value gives an empty cache, so the banners are downloaded again.
+    /// </summary>
+    public static OfferWallCacheData ReadOfferWallCacheData()
+    {
+        OfferWallCacheData data = new OfferWallCacheData();
+        if (PlayerPrefs.HasKey(OFFER_WALL_CACHE_DATA))
+        {
+            try
+            {
+                JSON json = new JSON(Decrypt(PlayerPrefs.GetString(OFFER_WALL_CACHE_DATA)));
+                foreach (JSON itemJson in json.ToArray<JSON>("Items") ?? new JSON[0])
+                {
+                    data.Items.Add(new OfferWallCacheItem
+                    {
+                        ID = itemJson.ToInt("ID"),
+                        Path = itemJson.ToString("Path"),
+                        ExpirationDate = new DateTime(itemJson.ToLong("ExpirationDate"))
+                    });
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+        return data;
     }
     #endregion
     /// <summary>

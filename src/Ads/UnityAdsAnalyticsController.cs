@@ -1,7 +1,6 @@
 using Analytics.Main;
 using UnityEngine.Advertisements;
 using ShowResult = UnityEngine.Advertisements.ShowResult;
-using Ads_Legacy;
 
 namespace Ads
 {

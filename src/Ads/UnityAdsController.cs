@@ -5,7 +5,6 @@ using UnityEngine.Advertisements;
 using ShowResult = UnityEngine.Advertisements.ShowResult;
 using Windows;
 using Zenject;
-using Ads_Legacy;
 
 namespace Ads
 {

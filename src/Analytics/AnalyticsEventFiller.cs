@@ -4,6 +4,7 @@ using Coins;
 using Lives;
 using UnityEngine;
 using Currency;
+using Mitaro.TreasureHunters;
 
 namespace Analytics
 {

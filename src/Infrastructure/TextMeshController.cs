@@ -89,7 +89,6 @@ public class TextMeshController : MonoBehaviour
         {
             effect.text = TextMesh.text;
             effect.characterSize = TextMesh.characterSize;
-            effect.anchor = TextMesh.anchor;
         }
     }
 

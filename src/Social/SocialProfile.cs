@@ -33,7 +33,7 @@ namespace Social
         private const string COUNTRY_KEY = "Country";
         private const string CITY_KEY = "City";
 
-        public static explicit operator SocialProfile(VKSocialProfile res)
+        public static implicit operator SocialProfile(VKSocialProfile res)
         {
             SocialProfile socialProfile = new SocialProfile();
 

@@ -54,7 +54,7 @@ namespace Windows
         /// Each call assigns a new tween to _tweener, so HideInstantly and OnDestroy can kill only
         /// the most recent one.
         /// </summary>
-        public virtual void Show(bool value)
+        public virtual void Show(bool value = true)
         {
             if (value)
             {

@@ -26,7 +26,7 @@ namespace Windows
 		/// <summary>
 		/// Takes a bool to show or hide the window, whereas HideInstantly hides it without delay.
 		/// </summary>
-		void                Show                             (bool value);
+		void                Show                             (bool value = true);
 
 		void                HideInstantly                    ();
 

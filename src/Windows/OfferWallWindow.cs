@@ -5,6 +5,7 @@ using Zenject;
 using System;
 using Analytics;
 using CrossPromo;
+using OfferWallBannerFormat = CrossPromo.CrossPromoBannerFormat;
 
 namespace Windows
 {

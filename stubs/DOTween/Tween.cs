@@ -1,9 +1,9 @@
 // Stand-in for DOTween (DG.Tweening): Tween, Tweener and Sequence. A tween waits its delay, captures its start
 // value when it starts, then sets eased values from start to end over its duration and lands on the exact end
-// value; OnUpdate fires after each step and OnComplete once at the end, after which the tween is killed. A
-// Sequence lays its children on one timeline (Append after the previous one, Join beside the last appended,
-// AppendInterval/AppendCallback) and plays them in that order. TweenManager (DOTween.cs) drives them on the
-// player loop.
+// value; OnUpdate fires after each step and OnComplete once at the end, after which the tween is killed. Without
+// SetEase a tween eases OutQuad and a Sequence is Linear. A Sequence lays its children on one timeline (Append
+// after the previous one, Join beside the last appended, AppendInterval/AppendCallback) and plays them in that
+// order. TweenManager (DOTween.cs) drives them on the player loop.
 using System;
 using System.Collections.Generic;
 using DG.Tweening.Core.Easing;

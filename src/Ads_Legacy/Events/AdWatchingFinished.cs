@@ -1,4 +1,4 @@
-namespace Ads_Legacy.Events
+namespace Ads.Events
 {
     /// <summary>
     /// Published with no data once a rewarded ad finishes.

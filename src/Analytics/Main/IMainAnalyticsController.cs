@@ -16,7 +16,6 @@ using Windows.ClearField;
 using Windows.InviteFriends;
 using Windows.Lives;
 using Windows.RegularOffers;
-using Ads_Legacy;
 using Windows;
 
 namespace Analytics.Main

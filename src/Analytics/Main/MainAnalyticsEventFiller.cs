@@ -10,6 +10,7 @@ using Social;
 using UnityEngine;
 using Zenject;
 using Currency;
+using Mitaro.TreasureHunters;
 
 namespace Analytics.Main
 {

@@ -1,5 +1,6 @@
 using Events.MapEvents;
 using Windows;
+using Windows.Ad;
 
 namespace EventHandlers.MapEventHandlers
 {

@@ -5,6 +5,8 @@ using Windows;
 using CrossPromo;
 using PopupWindows;
 using Scenes;
+using Windows.Lives;
+using Windows.Paywall;
 
 namespace EventHandlers.MapEventHandlers
 {

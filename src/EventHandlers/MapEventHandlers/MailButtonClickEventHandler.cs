@@ -2,6 +2,7 @@ using Events.MapEvents;
 using UnityEngine;
 using Windows;
 using Social;
+using Windows.Authorization;
 
 
 namespace EventHandlers.MapEventHandlers

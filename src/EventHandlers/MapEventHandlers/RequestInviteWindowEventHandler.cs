@@ -3,6 +3,8 @@ using Events.MapEvents;
 using UnityEngine;
 using Windows;
 using Social;
+using Windows.Authorization;
+using Windows.InviteFriends;
 
 namespace EventHandlers.MapEventHandlers
 {

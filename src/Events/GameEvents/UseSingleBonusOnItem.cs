@@ -1,6 +1,7 @@
 using Windows;
 using JetBrains.Annotations;
 using Game;
+using Windows.BuyBonus;
 
 namespace Events.GameEvents
 {

@@ -21,6 +21,7 @@ using Zenject;
 using Scenes;
 using Windows;
 using Language;
+using Windows.BuyBonus;
 
 namespace Game.Bonuses
 {

@@ -25,6 +25,8 @@ using Zenject;
 using RegularOffers;
 using Scenes;
 using Windows;
+using Windows.Info;
+using Windows.LevelTask;
 
 namespace Game.Game
 {

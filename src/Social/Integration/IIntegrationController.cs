@@ -37,16 +37,6 @@ namespace Social.Integration
 		VKMobileAdapter GetVkModileAdapter ();
 	}
 
-	/// <summary>
-	/// A timeout is reported separately from a general error.
-	/// </summary>
-	public enum HttpResponseType
-	{
-		Success,
-		Error,
-		Timeout
-	}
-
 	public enum SocialNetworkRequset
 	{
 		Login,

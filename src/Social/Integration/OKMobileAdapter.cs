@@ -661,7 +661,7 @@ namespace Social.Integration
 					if (profile.uid == id) {
 						response.Code = 10;
 						response.Text = httpResponse.www.text;
-						_userProfile = profile as SocialProfile;
+						_userProfile = (SocialProfile)profile;
 					}
 				} 
 				break;
@@ -748,7 +748,7 @@ namespace Social.Integration
 				profileResponse.Text = httpResponse.www.text;
 				OKSocialProfle profile = new OKSocialProfle ();
 				profile.ReadFromJson (new JSON (httpResponse.www.text));
-				profileResponse.Profile = profile as SocialProfile;
+				profileResponse.Profile = (SocialProfile)profile;
 				_userProfile = profileResponse.Profile;
 				break;
 			case HttpResponseType.Timeout:

@@ -9,7 +9,7 @@ namespace Windows.Ad
 		public AdsContext CallReason;
 		public System.Action<bool> Callback;
 
-        public AdWindowParams(AdsContext callReason, System.Action<bool> callback)
+        public AdWindowParams(AdsContext callReason, System.Action<bool> callback = null)
 		{
 			CallReason = callReason;
             Callback = callback;

@@ -8,6 +8,7 @@ using UnityEngine;
 using Windows.Bank;
 using Zenject;
 using Currency;
+using Digger;
 
 namespace Windows.ClearField
 {

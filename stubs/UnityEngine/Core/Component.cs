@@ -116,6 +116,11 @@ namespace UnityEngine
             m_gameObject.SendMessage(methodName, value, options);
         }
 
+        public void SendMessageUpwards(string methodName, SendMessageOptions options)
+        {
+            m_gameObject.SendMessageUpwards(methodName, options);
+        }
+
         // Lifecycle state kept by the player loop.
         internal bool m_awoken;
         internal bool m_started;

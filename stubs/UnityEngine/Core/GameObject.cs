@@ -391,6 +391,23 @@ namespace UnityEngine
             }
         }
 
+        // Calls the method on this object and then on each parent in turn, like SendMessage on each.
+        public void SendMessageUpwards(string methodName, SendMessageOptions options)
+        {
+            bool received = false;
+            for (Transform t = m_transform; t != null; t = t.m_parent)
+            {
+                if (t.m_gameObject.IsLive && t.m_gameObject.Dispatch(methodName, null))
+                {
+                    received = true;
+                }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
+            }
+        }
+
         private bool Dispatch(string methodName, object value)
         {
             bool received = false;

@@ -139,6 +139,12 @@ namespace UnityEngine
             PlayerLoop.ScheduleDestroy(obj, t);
         }
 
+        // The Unity 4 name of Destroy, still called by older scripts.
+        public static void DestroyObject(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             DestroyImmediate(obj, false);

@@ -1,5 +1,4 @@
 using Ads.Events;
-using Ads_Legacy.Events;
 
 namespace GPG.Achievements.EventHandlers
 {

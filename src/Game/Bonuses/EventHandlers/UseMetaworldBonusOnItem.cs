@@ -2,6 +2,8 @@ using Game.Field;
 using Game.Windows.BuyBonus;
 using Game.Bonuses.Events;
 using Zenject;
+using Windows;
+using Windows.BuyBonus;
 
 namespace Game.Bonuses.EventHandlers
 {

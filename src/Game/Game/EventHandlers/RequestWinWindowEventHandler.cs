@@ -11,6 +11,7 @@ using Scenes;
 using Social;
 using Windows;
 using Windows.NewSeason;
+using Windows.LevelWin;
 
 namespace Game.Game.EventHandlers
 {

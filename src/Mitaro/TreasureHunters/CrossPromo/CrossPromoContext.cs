@@ -7,5 +7,7 @@ namespace CrossPromo
     {
         AfterFirstLevel,
         BeforeLives,
+        // Shown at most once a day (CrossPromoController).
+        ExitType,
     }
 }

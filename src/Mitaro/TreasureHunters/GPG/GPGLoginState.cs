@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.GPG
+namespace GPG
 {
     /// <summary>
     /// Login progress: Start is reported before the result, then Success or Fail.

@@ -1,5 +1,6 @@
 using Analytics.NorneRio;
 using Analytics.Main;
+using Digger;
 
 namespace Windows.ClearField.EventHandlers
 {

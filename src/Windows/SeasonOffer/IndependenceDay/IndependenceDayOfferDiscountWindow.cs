@@ -7,6 +7,7 @@ using UnityEngine;
 using Zenject;
 
 namespace Windows.SeasonOffer.IndependenceDay {
+  using Constants = Digger.Constants;
   /// <summary>
   /// Independence Day discount window. The discount, coins and icon come from the player's best
   /// Digger score. Closing it returns to the map instead of closing the window.

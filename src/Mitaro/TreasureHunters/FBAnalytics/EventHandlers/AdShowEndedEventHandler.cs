@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.Ads.Events;
+using Ads.Events;
 using JetBrains.Annotations;
 
-namespace Mitaro.TreasureHunters.FBAnalytics.EventHandlers
+namespace FBAnalytics.EventHandlers
 {
   [UsedImplicitly]
   public class AdShowEndedEventHandler : IEventHandler<AdWatchingFinished>

@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.Social.Events;
+using Social.Events;
 using JetBrains.Annotations;
 
-namespace Mitaro.TreasureHunters.FBAnalytics.EventHandlers
+namespace FBAnalytics.EventHandlers
 {
   [UsedImplicitly]
   public class InviteFinishedEventHandler : IEventHandler<InviteFinishedEvent>

@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.Pause.Events;
+using Pause.Events;
 using JetBrains.Annotations;
 
-namespace Mitaro.TreasureHunters.FBAnalytics.EventHandlers
+namespace FBAnalytics.EventHandlers
 {
   [UsedImplicitly]
   public class OnApplicationUnpausedEventHandler : IEventHandler<OnApplicationUnpausedEvent>
