@@ -1,3 +1,5 @@
+using Game;
+
 /// <summary>
 /// Data for one field cell. Package is a plain flag whose default is false.
 /// </summary>

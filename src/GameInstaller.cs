@@ -3,7 +3,6 @@ using UnityEngine;
 using Scenes;
 using Zenject;
 using Game;
-using Constants = Common.Constants;
 using Game.Flares;
 
 /// <summary>

@@ -17,11 +17,9 @@ public interface IDailyBonusController
 
 	DailyBonusRewardData GetRewardForDay(int day);
 
-	bool IsExtraMovesAvailable();
+	bool IsAdditionalMovesAvailable();
 
-	void ResetExtraMoves();
+	void ResetAdditionalMoves();
 
 	void UpdateSavedData();
-
-	void ConsumeReward(DailyBonusRewardData data);
 }

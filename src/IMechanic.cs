@@ -1,6 +1,8 @@
 using System.Collections;
 using Game.Mechanics;
 
+namespace Game.Mechanics
+{
 /// <summary>
 /// Initialize before Execute and Dispose at the end. Execute is a coroutine and must be run.
 /// </summary>
@@ -24,4 +26,5 @@ public interface IMechanic
 	void Initialize();
 
 	void Dispose();
+}
 }

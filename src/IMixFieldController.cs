@@ -5,5 +5,10 @@ using System;
 /// </summary>
 public interface IMixFieldController
 {
+	bool IsMixing
+	{
+		get;
+	}
+
 	void MixField(Action callback);
 }

@@ -1,3 +1,4 @@
+using Game.Moving;
 /// <summary>
 /// Movement used by a field shuffle, kept separate from IMovable's normal move.
 /// </summary>

@@ -1,3 +1,4 @@
+using Game.Moving;
 /// <summary>
 /// Normal movement of an item, driven by a MoveInfo.
 /// </summary>

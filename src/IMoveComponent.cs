@@ -1,3 +1,4 @@
+using Game.Moving;
 /// <summary>
 /// Initialize before Move.
 /// </summary>

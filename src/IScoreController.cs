@@ -9,6 +9,11 @@ public interface IScoreController
 		get;
 	}
 
+	TaskData TaskData
+	{
+		get;
+	}
+
 	void AddPointsForItem(BaseItem item);
 
 	void AddPointsForMove();

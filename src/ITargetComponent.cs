@@ -3,5 +3,11 @@
 /// </summary>
 public interface ITargetComponent
 {
+	bool IsBlocked
+	{
+		get;
+		set;
+	}
+
 	void Initialize();
 }

@@ -32,6 +32,7 @@ namespace EventHandlers.Ground { }
 namespace Extensions { }
 namespace Feathers.Model { }
 namespace Game.Combinations.Combos { }
+namespace Game.Data { }
 namespace Game.Extensions { }
 namespace Game.Field.Helpers { }
 namespace Game.GPG.Achievements { }
@@ -67,7 +68,6 @@ namespace Language.UI { }
 namespace Localization { }
 namespace Main { }
 namespace Medallions.Data { }
-namespace Metaworld.MetaworldController { }
 namespace Metaworld.SkipLevelButton { }
 namespace Metaworld.Transition { }
 namespace Mixer.Amim { }
@@ -102,3 +102,4 @@ namespace Windows.BoostInvite { }
 namespace Windows.EndBattle { }
 namespace Windows.LoadLevel { }
 namespace com.BeldaZa { }
+namespace ApplicationController { }

@@ -229,6 +229,8 @@ public enum LangElement
     ScratchLotteryWindowTryToWinMore = -196,
     ScratchLotteryWindowWowThatTheWin = -195,
     ScratchLotteryWindowWaiting = -194,
+    ScratchLotteryWindowIGotAnAward = -193,
+    ScratchLotteryWindowIGotTheAwards = -192,
 
     #endregion
 

@@ -1,3 +1,5 @@
+namespace Language
+{
 public enum LangType
 {
 	/// <summary>
@@ -15,4 +17,5 @@ public enum LangType
 	KR,
 	JP,
 	CN
+}
 }

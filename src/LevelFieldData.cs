@@ -11,6 +11,9 @@ using Game;
 /// </summary>
 public class LevelFieldData
 {
+    public const int COLUMN_ITEMS_COUNT = 9;
+    public const int LINE_ITEMS_COUNT = 9;
+
     /// <summary>
     /// Always 9 by 9, whatever Columns and Rows say. The indices are swapped against level.items:
     /// level.items[i][j] lands in MainField[j, i].
@@ -18,6 +21,11 @@ public class LevelFieldData
     public Dictionary<ItemType, BaseItemData>[,] MainField;
     public Dictionary<GeneratorType, List<BaseGeneratorData>> GeneratorsData = new Dictionary<GeneratorType, List<BaseGeneratorData>>();
     public Dictionary<DropGeneratorType, BaseLevelDropData> DropGeneratorsData = new Dictionary<DropGeneratorType, BaseLevelDropData>();
+    /// <summary>
+    /// The shared settings of the new owl generators, present when the level has them.
+    /// </summary>
+    public Dictionary<GeneratorType, BaseGeneratorBaseData> GeneratorsBaseData = new Dictionary<GeneratorType, BaseGeneratorBaseData>();
+    public List<SpinnerGroupData> Spinners = new List<SpinnerGroupData>();
     public Dictionary<ItemColor, float> Chances = new Dictionary<ItemColor, float>();
     public TaskData Task = new TaskData();
     /// <summary>
@@ -28,6 +36,7 @@ public class LevelFieldData
 
     public int Columns;
     public int Rows;
+    public int Balance;
 
     public float dX;
     public float dY;
@@ -54,6 +63,7 @@ public class LevelFieldData
         _level = level;
         Columns = level.cols;
         Rows = level.rows;
+        Balance = level.balance;
 
         // ToDictionary throws if the level lists the same colour twice.
         Chances = level.factor.Chances.ToDictionary(key => key.Color, value => value.Value);
@@ -63,6 +73,15 @@ public class LevelFieldData
         GeneratorsData.Add(GeneratorType.Cat, _level.CatGenerators.Cast<BaseGeneratorData>().ToList());
         GeneratorsData.Add(GeneratorType.Bug, _level.BugGenerators.Cast<BaseGeneratorData>().ToList());
         GeneratorsData.Add(GeneratorType.Parrot, _level.ParrotGenerators.Cast<BaseGeneratorData>().ToList());
+        GeneratorsData.Add(GeneratorType.OwlNew, _level.OwlNewGenerators.Cast<BaseGeneratorData>().ToList());
+        GeneratorsData.Add(GeneratorType.OwlNewSplit, _level.OwlNewSplitGenerators.Cast<BaseGeneratorData>().ToList());
+        GeneratorsData.Add(GeneratorType.Treasure, _level.TreasureGenerators.Cast<BaseGeneratorData>().ToList());
+        // The new owl generators share one base, read from the level's generators_base.
+        if (_level.OwlNewGenerators.Count > 0)
+        {
+            GeneratorsBaseData.Add(GeneratorType.OwlNew, _level.OwlNewGeneratorBase);
+        }
+        Spinners = _level.Spinners;
 
         for (int i = 0; i < 9; i++)
         {
@@ -126,6 +145,7 @@ public class LevelFieldData
         DropGeneratorsData.Add(DropGeneratorType.Bomb, new BombDropGenerationData(level.drops.bomb));
         DropGeneratorsData.Add(DropGeneratorType.Rune, new RuneDropGenerationData(level.drops.rune));
         DropGeneratorsData.Add(DropGeneratorType.Medallion, new MedallionDropGenerationData(level.drops.medallion));
+        DropGeneratorsData.Add(DropGeneratorType.Spirit, new SpiritDropGenerationData(level.drops.spirit));
 
         ReadBags();
     }

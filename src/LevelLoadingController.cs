@@ -3,6 +3,7 @@ using JsonObject;
 using LevelLoading;
 using UnityEngine;
 using Zenject;
+using Task = Game.Task;
 
 public class LevelLoadingController : IInitializable, ILevelLoadingController
 {

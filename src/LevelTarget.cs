@@ -1,5 +1,6 @@
 using System;
 using LevelLoading;
+using Game.Task;
 
 /// <summary>
 /// One level goal: a task type, an optional colour and a quantity.
@@ -9,6 +10,29 @@ public class LevelTarget
     public TaskType Type;
     public ItemColor Color;
     public int Quantity;
+    public string SubType;
+    public string Key;
+    public float Nearly = -1;
+    public Action<bool> OnUnknownModeChanged;
+
+    private bool _isUnknownMode;
+
+    /// <summary>
+    /// A stone eater hides the targets until it shows them; each change is told to
+    /// OnUnknownModeChanged, so the task panel can show the target.
+    /// </summary>
+    public bool IsUnknownMode
+    {
+        get { return _isUnknownMode; }
+        set
+        {
+            _isUnknownMode = value;
+            if (OnUnknownModeChanged != null)
+            {
+                OnUnknownModeChanged(value);
+            }
+        }
+    }
 
     /// <summary>
     /// Only Type is set; Color stays at its enum default.
@@ -16,6 +40,49 @@ public class LevelTarget
     public LevelTarget()
     {
         Type = TaskType.None;
+    }
+
+    /// <summary>
+    /// A target as read from the level file: subType names the colour (ItemColor), key is the
+    /// level file's key of the target.
+    /// </summary>
+    public LevelTarget(TaskType type, string subType, int quantity, string key, float nearly, bool isUnknownMode)
+    {
+        Type = type;
+        SubType = subType;
+        Enum.TryParse(subType, out Color);
+        Quantity = quantity;
+        Key = key;
+        Nearly = nearly;
+        IsUnknownMode = isUnknownMode;
+    }
+
+    /// <summary>
+    /// Cats and Medallion targets carry their subtype in their own classes.
+    /// </summary>
+    public static LevelTarget Create(TaskType type, string subType, int quantity, string key, float nearly, bool isUnknownMode)
+    {
+        switch (type)
+        {
+            case TaskType.Cats:
+                return new CatLevelTarget(type, subType, quantity, key, nearly, isUnknownMode);
+            case TaskType.Medallion:
+                return new MedallionLevelTarget(type, subType, quantity, key, nearly, isUnknownMode);
+            default:
+                return new LevelTarget(type, subType, quantity, key, nearly, isUnknownMode);
+        }
+    }
+
+    /// <summary>
+    /// Copies the fields of LevelTarget into a clone.
+    /// </summary>
+    protected LevelTarget CopyTo(LevelTarget levelTarget)
+    {
+        levelTarget.SubType = SubType;
+        levelTarget.Key = Key;
+        levelTarget.Nearly = Nearly;
+        levelTarget.IsUnknownMode = IsUnknownMode;
+        return levelTarget;
     }
 
     /// <summary>
@@ -30,7 +97,7 @@ public class LevelTarget
             Quantity = Quantity
         };
 
-        return levelTarget;
+        return CopyTo(levelTarget);
     }
 
     /// <summary>
@@ -50,6 +117,12 @@ public class CatLevelTarget : LevelTarget
     {
     }
 
+    public CatLevelTarget(TaskType type, string subType, int quantity, string key, float nearly, bool isUnknownMode)
+        : base(type, subType, quantity, key, nearly, isUnknownMode)
+    {
+        Enum.TryParse(subType, out CatType);
+    }
+
     public override LevelTarget Clone()
     {
         var levelTarget = new CatLevelTarget
@@ -60,7 +133,7 @@ public class CatLevelTarget : LevelTarget
             CatType = CatType
         };
 
-        return levelTarget;
+        return CopyTo(levelTarget);
     }
 }
 
@@ -70,6 +143,12 @@ public class MedallionLevelTarget : LevelTarget
 
     public MedallionLevelTarget()
     {
+    }
+
+    public MedallionLevelTarget(TaskType type, string subType, int quantity, string key, float nearly, bool isUnknownMode)
+        : base(type, subType, quantity, key, nearly, isUnknownMode)
+    {
+        Enum.TryParse(subType, out MedallionType);
     }
 
     public override LevelTarget Clone()
@@ -82,6 +161,6 @@ public class MedallionLevelTarget : LevelTarget
             MedallionType = MedallionType
         };
 
-        return levelTarget;
+        return CopyTo(levelTarget);
     }
 }

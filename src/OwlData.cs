@@ -1,3 +1,5 @@
+using Game;
+
 /// <summary>
 /// Built from "bird_&lt;colour&gt;" tiles. A cell holds at most one.
 /// </summary>

@@ -1,3 +1,5 @@
+using Game;
+
 /// <summary>
 /// Built from "elf_girl_&lt;colour&gt;" tiles, the first tile prefix checked.
 /// </summary>

@@ -6,7 +6,7 @@ public class SocialProfileData
 	public Social.SocialProfile SocialProfile;
 	public bool IsCompleted;
 
-	public SocialProfileData(Social.SocialProfile profile, bool isCompleted)
+	public SocialProfileData(Social.SocialProfile profile, bool isCompleted = false)
 	{
 		IsCompleted = isCompleted;
 		SocialProfile = profile;

@@ -1,4 +1,5 @@
 using LevelLoading;
+using Game;
 
 public class TileData : ColoredItemData
 {

@@ -38,7 +38,7 @@ public class UserDataHolder : IInitializable
 	
 	private static IMovesPurchasesController _movesPurchasesController;
 	private static Lives.ILivesController _livesController;
-	private static Coins.ICoinsController _coinsController;
+	private static Currency.ICoinsController _coinsController;
 	private static Metaworld.IMetaworldController _metaworldController;
 
 	private static UserData _userData;
@@ -48,7 +48,7 @@ public class UserDataHolder : IInitializable
 		SceneParamsHolder sceneParamsHolder, 
 		IMovesPurchasesController movesPurchasesController,
 		Lives.ILivesController livesController,
-		Coins.ICoinsController coinsController,
+		Currency.ICoinsController coinsController,
 		Metaworld.IMetaworldController metaworldController
 	)
 	{
@@ -502,6 +502,43 @@ public class UserDataHolder : IInitializable
         Log.Info($"{level} metaworld level unlocked", LogContext.Default);
 	}
 
+	/// <summary>
+	/// Sets the coin balance to count through the coins controller, which saves it and reports the
+	/// change.
+	/// </summary>
+	public static void CheatCoins(int count)
+	{
+		int current = _coinsController.GetCoinsCount();
+		if (count > current)
+		{
+			_coinsController.IncreaseCoinsCount(count - current);
+		}
+		else if (count < current)
+		{
+			_coinsController.DecreaseCoinsCount(current - count);
+		}
+
+		Log.Info($"{count} coins set", LogContext.Default);
+	}
+
+	/// <summary>
+	/// Sets the lives count to count through the lives controller, one life at a time downwards.
+	/// </summary>
+	public static void CheatLives(int count)
+	{
+		int current = _livesController.GetLivesCount();
+		if (count > current)
+		{
+			_livesController.IncreaseLives(count - current);
+		}
+		for (; current > count; current--)
+		{
+			_livesController.DecreaseLives();
+		}
+
+		Log.Info($"{count} lives set", LogContext.Default);
+	}
+
 	public static void LoadOptions()
 	{
 		Options = PlayerPrefsSaver.ReadUserOptions();
@@ -602,7 +639,7 @@ public class UserDataHolder : IInitializable
 						ChangeToBestInt(ref _userData.Seasons[season].Levels[level].Stars, remote.sync.levels_complete[season].levels[level].stars);
 					}
 				}
-				if (remote.sync.levels_complete[season].paywall_level.success)
+				if (remote.sync.levels_complete[season].paywall_level.IsWin)
 				{
 					_userData.Seasons[season].PaywallLevel.IsWin = true;
 				}
@@ -645,7 +682,7 @@ public class UserDataHolder : IInitializable
 			if (_userData.Seasons[season].PaywallLevel.IsWin)
 			{
 				noEmpties = true;
-				seasonContainer.paywall_level.success = true;
+				seasonContainer.paywall_level.IsWin = true;
 			}
 
 			var bags = new OpenedBag();

@@ -97,7 +97,7 @@ namespace DeveloperEditor
 			// is opened.
 			PlayerPrefs.DeleteAll();
 			UserDataHolder.LoadUserData();
-			UserDataHolder.CheatOpenLevel(Season, Level, isPaywallPassed:_paywallToggle.IsOn);
+			UserDataHolder.CheatOpenLevel(Season, Level, isUnlockPaywall:_paywallToggle.IsOn);
 			AnimateLevelOpenedChecker();
 		}
 

@@ -3,6 +3,7 @@ using Digger.Events;
 using Digger.Moves;
 using Digger.Sound;
 using Zenject;
+using Sound;
 
 namespace Digger
 {

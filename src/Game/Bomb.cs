@@ -78,7 +78,7 @@ namespace Game
 
             // The task check fires only while the bomb has no super type. Initialize always sets
             // it to Simple.
-            if (SuperType == SuperType.None)
+            if (SuperType == SuperType.Simple)
             {
                 _checkTaskSignal.Fire(this, true);
             }

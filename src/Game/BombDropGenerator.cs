@@ -103,7 +103,7 @@ namespace Game
 
 					// Only plain bombs count toward MaxOnField; bombs that have turned super do
 					// not.
-					if (cell.Item.GetSuperableProperty().SuperType != SuperType.NonSuper)
+					if (cell.Item.GetSuperableProperty().SuperType != SuperType.Simple)
 					{
 						continue;
 					}

@@ -1,7 +1,7 @@
 namespace Game
 {
 	using UnityEngine;
-	using Game.Field.Events;
+	using global::Game.Field.Events;
 
 	/// <summary>
 	/// Shows the selection indicator and reports clicks and drags over this item.

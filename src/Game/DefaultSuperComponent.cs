@@ -51,7 +51,7 @@ namespace Game
 		{
 			// During initialization the type is set quietly: no change animation, no sound, no
 			// task check.
-			if (setReason != SuperTypeSetReason.Initialization)
+			if (setReason != SuperTypeSetReason.Initialize)
 			{
 				this.PlayChangingSuperTypeAnimation();
 
@@ -66,7 +66,7 @@ namespace Game
 
 				// The task check runs only when a plain item first becomes super, not on a change
 				// from one super type to another.
-				if (this._superType == SuperType.NonSuper && superType != SuperType.NonSuper)
+				if (this._superType == SuperType.Simple && superType != SuperType.Simple)
 				{
 					this._checkTaskSignal.Fire(this._item, true);
 				}
@@ -100,7 +100,7 @@ namespace Game
 				}
 			}
 
-			if (this.SuperType == SuperType.NonSuper)
+			if (this.SuperType == SuperType.Simple)
 			{
 				this._itemGraphics.gameObject.SetActive(true);
 				return;

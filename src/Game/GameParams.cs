@@ -1,4 +1,3 @@
-using Game.Scenes;
 using Scenes;
 
 namespace Game

@@ -241,7 +241,7 @@ namespace Game {
 
         private BaseItem CheckPossibleSuperMovesForItem(BaseItem item) {
             var superable = item.GetSuperableProperty();
-            if (superable == null || superable.SuperType == SuperType.None)
+            if (superable == null || superable.SuperType == SuperType.Simple)
                 return null;
 
             if (superable.SuperType == SuperType.SuperLong) {

@@ -71,7 +71,7 @@ namespace Game
         {
             switch (_damageSource)
             {
-                case DamageSource.Explosive:
+                case DamageSource.Default:
                     _explosionsFactory.CreateExplosion(this);
                     break;
                 default:

@@ -137,7 +137,7 @@ namespace Game
                 {
                     if (cell.Item.ItemType == ItemType.Owl)
                     {
-                        if (cell.Item.GetSuperableProperty().SuperType == SuperType.None)
+                        if (cell.Item.GetSuperableProperty().SuperType == SuperType.Simple)
                         {
                             count++;
                         }

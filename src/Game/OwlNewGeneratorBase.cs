@@ -290,7 +290,7 @@ namespace Game
                 {
                     cell = cells[column, row];
                     if (cell.Item != null && cell.Item.ItemType == ItemType.Owl
-                                          && cell.Item.GetSuperableProperty().SuperType == ItemSuperType.None)
+                                          && cell.Item.GetSuperableProperty().SuperType == SuperType.Simple)
                     {
                         count++;
                     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Game.Field.Events;
-using Game.Input.Signals;
 using Game.Signals;
 using Game.Task;
 using Sound;

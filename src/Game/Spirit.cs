@@ -215,7 +215,7 @@ namespace Game
                 { ItemPropertyType.Color, gameObject.GetInterface<IColorable>() },
                 { ItemPropertyType.Mixer, gameObject.GetInterface<IMixerable>() },
                 { ItemPropertyType.Movable, gameObject.GetInterface<IMovable>() }
-            };
+            }.ToDictionary(pair => (int)pair.Key, pair => pair.Value);
         }
 
         private string GetSpriteName(ItemColor color)

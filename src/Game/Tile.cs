@@ -8,7 +8,6 @@ using Map;
 using Sound;
 using UnityEngine;
 using Zenject;
-using Explosion = Game.Mechanics.Entities.Explosion;
 
 namespace Game
 {
@@ -199,7 +198,7 @@ namespace Game
                 { ItemPropertyType.Targetable, gameObject.GetInterface<ITargetable>() },
                 { ItemPropertyType.Hintable, gameObject.GetInterface<IHintable>() },
                 { ItemPropertyType.Mixer, gameObject.GetInterface<IMixerable>() }
-            };
+            }.ToDictionary(pair => (int)pair.Key, pair => pair.Value);
         }
 
         /// <summary>

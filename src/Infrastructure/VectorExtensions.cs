@@ -33,4 +33,30 @@ public static class VectorExtensions
     {
         return new Vector3(vector.x, vector.y, vector.z + z);
     }
+
+    public static Vector3 SetXY(this Vector3 vector, float x, float y)
+    {
+        return new Vector3(x, y, vector.z);
+    }
+
+    public static Vector3 AddXY(this Vector3 vector, float x, float y)
+    {
+        return new Vector3(vector.x + x, vector.y + y, vector.z);
+    }
+
+    /// <summary>
+    /// Each component made non-negative.
+    /// </summary>
+    public static Vector3 Abs(this Vector3 vector)
+    {
+        return new Vector3(Mathf.Abs(vector.x), Mathf.Abs(vector.y), Mathf.Abs(vector.z));
+    }
+
+    /// <summary>
+    /// The x and y of the vector; z is dropped (mouse positions compared with Vector2 values).
+    /// </summary>
+    public static Vector2 ToV2(this Vector3 vector)
+    {
+        return new Vector2(vector.x, vector.y);
+    }
 }

@@ -5,6 +5,7 @@ using Game;
 using JsonObject;
 using UnityEngine;
 using Game_Legacy;
+using Task = Game.Task;
 
 namespace LevelLoading
 {
@@ -186,7 +187,7 @@ namespace LevelLoading
             var nearly = ReadNearlyForTarget(jsonObject, key);
             if (value > 0)
             {
-                _targets.Add(new LevelTarget(taskType, subType, value, key, nearly, false));
+                _targets.Add(LevelTarget.Create(taskType, subType, value, key, nearly, false));
             }
         }
 

@@ -50,7 +50,7 @@ namespace Map
             {
                 // The arrow is shown only when the map displays the season the player has reached.
                 _arrow.gameObject.SetActive(openedLevelData.OpenedSeason == _season);
-                if (sceneParams.Mode == MapEntryMode.Default ||
+                if (sceneParams.Mode == MapEntryMode.None ||
                     sceneParams.Mode == MapEntryMode.SwitchToNextSeason)
                 {
                     _arrow.SetToPosition(_levelsController.GetPositionForLevel(UserDataHolder.GetOpenedLevel().OpenedLevel));

@@ -195,8 +195,8 @@ namespace Map
             else
             {
                 var popupWindowShowPlace = _mapParams.PreviousScene == SceneId.Game
-                    ? PopupWindowShowPlace.GameProgressLevel
-                    : PopupWindowShowPlace.MapStarting;
+                    ? PopupWindowShowPlace.AfterLevel
+                    : PopupWindowShowPlace.AppStart;
                 _popupWindowsStarter.TryToShowPopupWindows(popupWindowShowPlace);
             }
         }

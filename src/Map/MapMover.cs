@@ -6,6 +6,7 @@ using UnityEngine;
 using Zenject;
 using Map.Clouds;
 using Windows;
+using Sound;
 
 namespace Map
 {

@@ -1,6 +1,7 @@
 using Map.MapMoving;
 using UnityEngine;
 using Zenject;
+using Map;
 
 namespace Metaworld
 {

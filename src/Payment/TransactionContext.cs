@@ -53,7 +53,7 @@ namespace Payment
         {
         }
 
-        public TransactionContext(TransactionReason transactionReason, int reasonItemPriceInCoins)
+        public TransactionContext(TransactionReason transactionReason, int reasonItemPriceInCoins = 0)
         {
             TransactionReason = transactionReason;
             ReasonItemPriceInCoins = reasonItemPriceInCoins;

@@ -24,7 +24,7 @@ namespace PopupWindows
 		private readonly Windows.IWindowsController _windowsController;
 		private readonly RegularOffers.IRegularOffersController _regularOffersController;
 		private readonly Bonuses.IBonusesController _bonusesController;
-		private readonly Coins.ICoinsController _coinsController;
+		private readonly Currency.ICoinsController _coinsController;
 
 		private PopupWindowsDataHolder _dataHolder;
 
@@ -41,7 +41,7 @@ namespace PopupWindows
 			Windows.IWindowsController windowsController,
 			RegularOffers.IRegularOffersController regularOffersController,
 			Bonuses.IBonusesController bonusesController,
-			Coins.ICoinsController coinsController)
+			Currency.ICoinsController coinsController)
 		{
 			_view = view;
 			_socialController = socialController;
@@ -134,7 +134,7 @@ namespace PopupWindows
 			}
 
 			// запускаем следующее по очереди окно если подошло по очереди, но недоступно
-			if (popupWindowType == PopupWindowType.Unknown || popupWindowType == PopupWindowType.Unavailable || !IsWindowAvailable(popupWindowType))
+			if (popupWindowType == PopupWindowType.None || popupWindowType == PopupWindowType.Unavailable || !IsWindowAvailable(popupWindowType))
 			{
 				if (tryOpenNextIfUnavailable)
 				{
@@ -201,7 +201,7 @@ namespace PopupWindows
 		{
 			// With no history the novice offer is always tried first, whether or not it is
 			// available.
-			if (lastWindow == PopupWindowType.Unknown)
+			if (lastWindow == PopupWindowType.None)
 				return PopupWindowType.NoviceOffer;
 
 			var lastWindowIndex = _view.OffersWindows.IndexOf(lastWindow);

@@ -44,7 +44,7 @@ namespace Social
 		void CheckAuthAndLoginIfOffline     (Action<bool> checkingFinished, AuthWindowCallReason authWindowCallReason,
 		                                     Action noInternetCallback = null);
 		void Logout                         (Action callback = null);
-		void Login                          (SocialNetworkType type, Action<LoginResponse> callback, bool sync = false);
+		void Login                          (SocialNetworkType type, Action<LoginResponse> callback = null, bool sync = false);
 		/// <summary>
 		/// This and WasLoginedBefore are separate queries, so do not assume one is always the
 		/// negation of the other.

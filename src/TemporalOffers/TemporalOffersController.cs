@@ -22,13 +22,13 @@ namespace TemporalOffers {
 		
 		private readonly IWindowsController _windowsController;
 		private readonly IInstantiator _instantiator;
-		private readonly PlayerPrefsDataHolder<TemporalOffersData> _dataHolder;
+		private readonly PlayerPrefsDataHolder<Prefs.TemporalOffersData> _dataHolder;
 		private readonly TemporalOffersDatabase _database;
 		private readonly LevelEvents _levelEvents;
 
 		public TemporalOffersController(IWindowsController windowsController, 
 		                                IInstantiator instantiator, 
-		                                PlayerPrefsDataHolder<TemporalOffersData> dataHolder, 
+		                                PlayerPrefsDataHolder<Prefs.TemporalOffersData> dataHolder, 
 		                                TemporalOffersDatabase database, 
 		                                LevelEvents levelEvents) {
 			_windowsController = windowsController;

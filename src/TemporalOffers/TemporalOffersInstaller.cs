@@ -8,7 +8,7 @@ namespace TemporalOffers {
 			// A single controller instance serves every interface it implements, including
 			// IInitializable.
 			Container.BindAllInterfacesToSingle<TemporalOffersController>();
-			Container.Bind<PlayerPrefsDataHolder<TemporalOffersData>>().ToSingle();
+			Container.Bind<PlayerPrefsDataHolder<Prefs.TemporalOffersData>>().ToSingle();
 			// The database asset loads from Resources and is injected only into the controller.
 			Container.Bind<TemporalOffersDatabase>().ToResource("TemporalOffersDatabase").WhenInjectedInto<TemporalOffersController>();
 			Container.Bind<LevelEvents>().ToSingle();

@@ -133,7 +133,7 @@ namespace Windows {
 			switch (_socialController.GetCurrentType()) {
 				case SocialNetworkType.Facebook:
 				case SocialNetworkType.VK:
-					var reason = ParentWindow == WindowType.LevelStart ? Windows.InviteFriends.InviteFriendsCallReason.AfterLoseAtStartWindow : Windows.InviteFriends.InviteFriendsCallReason.AfterLoseAtWinWindow;
+					var reason = ParentWindow == WindowType.LevelStart ? Windows.InviteFriends.InviteFriendsCallReason.LevelStartWindow : Windows.InviteFriends.InviteFriendsCallReason.LevelWinWindow;
 					_windowsController.OpenWindow(WindowType.InviteFriends, new Windows.InviteFriends.InviteFriendsWindowParams(null, reason));
 					break;
 				case SocialNetworkType.OK:

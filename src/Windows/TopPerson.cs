@@ -84,10 +84,10 @@ namespace Windows
             }
             else if (!string.IsNullOrEmpty(data.PictureUrl))
             {
-                _avatarController.LoadAvatar(data.PictureUrl, data.Id);
+                _avatarController.LoadAvatar(data.PictureUrl, data.Id, true);
             }
 
-            if (_mode == TopPersonMode.Normal)
+            if (_mode == TopPersonMode.FromLevelStartAndWinWindows)
             {
                 if (_placeGroup != null)
                 {

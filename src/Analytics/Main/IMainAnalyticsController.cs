@@ -17,6 +17,7 @@ using Windows.InviteFriends;
 using Windows.Lives;
 using Windows.RegularOffers;
 using Windows;
+using Bonuses;
 
 namespace Analytics.Main
 {

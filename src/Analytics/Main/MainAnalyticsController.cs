@@ -14,7 +14,6 @@ using Rewards;
 using Windows.Lives;
 using Digger;
 using Game.MovesPurchasing;
-using GUI.Main;
 using Metaworld;
 using Scenes;
 using UnityEngine.Advertisements;
@@ -29,7 +28,6 @@ using Banners;
 using Windows.BuyBonus;
 using Game.Navigation;
 using Analytics.Google;
-using GUI.Banners;
 using Windows.ClearField;
 using Analytics.Metaworld;
 using Analytics.Tutoring;
@@ -2124,7 +2122,7 @@ namespace Analytics.Main
 			@event.EventId = "7.9";
 			@event.EventName = "get crystalls";
 			@event.EventCategory = "get coins soft";
-			@event.EventLabel = source == CrystalsSource.Level ? "by win level" : "by full meta";
+			@event.EventLabel = source == CrystalsSource.WinLevel ? "by win level" : "by full meta";
 
             // Reads the soft-purchase counter without increasing it, so the next soft purchase
             // reports the same id.

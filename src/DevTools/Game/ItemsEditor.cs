@@ -9,6 +9,7 @@ using Game.Generation;
 using Game.Mechanics;
 using UnityEngine;
 using Zenject;
+using DownItem = DevTools.Game.Panels.DownItem;
 
 namespace DevTools.Game
 {
@@ -433,9 +434,9 @@ namespace DevTools.Game
         /// Returns the cells of the 3x3 square centred on coords, clipped at the board edges. For
         /// example, a corner cell yields 4 cells.
         /// </summary>
-        List<Cell> GetSquareCells(ItemCoords coords)
+        List<global::Game.Field.Cell> GetSquareCells(ItemCoords coords)
         {
-            var resList = new List<Cell>();
+            var resList = new List<global::Game.Field.Cell>();
             for (int i = coords.I - 1; i <= coords.I + 1; i++)
             {
                 // The same IsCorrectCoord check is used for both axes.

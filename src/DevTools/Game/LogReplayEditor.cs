@@ -6,7 +6,7 @@ namespace DevTools.Game
 {
     public class LogReplayEditor : MonoBehaviour
     {
-        [Inject] private readonly Game_Legacy.Replay.IReplaySaver _replaySaver;
+        [Inject] private readonly global::Game.Replay.IReplaySaver _replaySaver;
         
         private void OnLogButtonClick()
         {

@@ -1,3 +1,5 @@
+using Game.Task;
+
 namespace EventHandlers.GameEventHandlers
 {
     /// <summary>

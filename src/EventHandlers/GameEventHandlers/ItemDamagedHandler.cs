@@ -1,3 +1,4 @@
+using GPG.Achievements;
 namespace EventHandlers.GameEventHandlers
 {
     /// <summary>

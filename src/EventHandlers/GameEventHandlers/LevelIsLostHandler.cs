@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 using Game.LastTarget;
+using Analytics.Main;
 
 namespace EventHandlers.GameEventHandlers
 {

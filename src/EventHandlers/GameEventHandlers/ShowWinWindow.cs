@@ -3,6 +3,7 @@ using Scenes;
 using Social;
 using Windows;
 using Windows.NewSeason;
+using Map;
 namespace EventHandlers.GameEventHandlers
 {
     /// <summary>
@@ -33,7 +34,7 @@ namespace EventHandlers.GameEventHandlers
         {
             if (eventMessage.LevelType == LevelType.Normal)
             {
-                _windowsController.OpenWindow(WindowType.LevelWin, new Windows.LevelWinWindowParams(eventMessage.EndBattleResult));
+                _windowsController.OpenWindow(WindowType.LevelWin, new Windows.LevelWin.LevelWinWindowParams(eventMessage.EndBattleResult));
             }
             else
             {

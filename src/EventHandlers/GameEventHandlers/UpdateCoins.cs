@@ -3,7 +3,7 @@ namespace EventHandlers.GameEventHandlers
     /// <summary>
     /// Passes the new coin count on to the coins controller.
     /// </summary>
-    public class UpdateCoins : IEventHandler<Events.CoinsChangedEvent>
+    public class UpdateCoins : IEventHandler<Coins.Events.CoinsChangedEvent>
     {
         private readonly CoinsController _coinsController;
 
@@ -12,7 +12,7 @@ namespace EventHandlers.GameEventHandlers
             _coinsController = coinsController;
         }
 
-        public void Handle(Events.CoinsChangedEvent eventMessage)
+        public void Handle(Coins.Events.CoinsChangedEvent eventMessage)
         {
             _coinsController.UpdateCoins(eventMessage.Count);
         }

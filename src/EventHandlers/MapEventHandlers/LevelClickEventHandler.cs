@@ -7,6 +7,8 @@ using PopupWindows;
 using Scenes;
 using Windows.Lives;
 using Windows.Paywall;
+using Game;
+using Windows.LevelStart;
 
 namespace EventHandlers.MapEventHandlers
 {

@@ -2,6 +2,7 @@ using Events;
 using Map;
 using SceneInitializedEvent = Scenes.Events.SceneInitialized;
 using RegularOffers;
+using RegularOffers.AceInTheHole;
 
 namespace EventHandlers.MapEventHandlers
 {

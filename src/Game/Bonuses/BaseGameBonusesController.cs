@@ -6,14 +6,9 @@ using Game.Combinations;
 using Game.Damage;
 using Game.Field;
 using Game.Game;
-using Game.Language;
 using Game.LastTarget.Events;
 using Game.Mixing;
-using Game.Scenes;
-using Game.Sound;
 using Game.Tutorials.Events;
-using Game.Windows;
-using Game.Windows.BuyBonus;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -22,6 +17,7 @@ using Scenes;
 using Windows;
 using Language;
 using Windows.BuyBonus;
+using Sound;
 
 namespace Game.Bonuses
 {

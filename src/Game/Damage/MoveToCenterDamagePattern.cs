@@ -87,7 +87,7 @@ namespace Game.Damage
 			
 			ISuperable superable = item.GetSuperableProperty();
 
-			if (superable != null && superable.SuperType != ItemSuperType.None)
+			if (superable != null && superable.SuperType != SuperType.Simple)
 			{
 				return false;
 			}

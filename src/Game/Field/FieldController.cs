@@ -724,7 +724,7 @@ namespace Game.Field
         /// </summary>
         private void OnClearFieldWindowClosed(ClearFieldType clearFieldType, ClearFieldResult result)
         {
-            if(result == ClearFieldResult.ClearField)
+            if(result == ClearFieldResult.UserBoughtClearField)
             {
                 EventPublisher.Publish(new UserBoughtClearField(clearFieldType));
                 _mixingCount = 0;

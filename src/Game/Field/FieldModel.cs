@@ -106,7 +106,7 @@ namespace Game.Field
                             result.Add(cell.Item as T);
                         }
                     }
-                    else if (superableProperty.SuperType == SuperType.None)
+                    else if (superableProperty.SuperType == SuperType.Simple)
                     {
                         result.Add(cell.Item as T);
                     }

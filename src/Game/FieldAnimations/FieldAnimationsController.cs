@@ -5,6 +5,7 @@ using Game.Game;
 using Game.Generation;
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using Zenject;
 

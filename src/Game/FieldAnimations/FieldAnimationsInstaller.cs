@@ -1,6 +1,6 @@
-using Game.Scenes;
 using UnityEngine;
 using Zenject;
+using Scenes;
 
 namespace Game.FieldAnimations
 {

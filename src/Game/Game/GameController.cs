@@ -8,15 +8,11 @@ using Game.FieldAnimations;
 using Game.Game.Events;
 using Game.Generation;
 using Game.GPG.Achievements;
-using Game.Language;
+using GPG.Achievements;
+using Language;
 using Game.RegularOffers;
 using Game.RegularOffers.AceInTheHole;
-using Game.Scenes;
-using Game.Scenes.Events;
-using Game.Sound;
-using Game.Windows;
-using Game.Windows.Info;
-using Game.Windows.LevelTask;
+using Sound;
 using PopupWindows;
 using System;
 using System.Collections;
@@ -27,6 +23,8 @@ using Scenes;
 using Windows;
 using Windows.Info;
 using Windows.LevelTask;
+using RegularOffers.AceInTheHole;
+using Scenes.Events;
 
 namespace Game.Game
 {

@@ -1,4 +1,3 @@
-using Game.Language;
 using UnityEngine;
 using UnityEngine.UI;
 

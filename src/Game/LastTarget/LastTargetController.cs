@@ -33,7 +33,7 @@ namespace Game.LastTarget
                                     [NotNull] Windows.IWindowsController windowsController,
                                     [NotNull] IMovesFinder movesFinder,
                                     [NotNull] IGameBonusesController gameBonusesController,
-                                    [NotNull] Bonuses.IBonusesController bonusesController,
+                                    [NotNull] global::Bonuses.IBonusesController bonusesController,
                                     [NotNull] Scenes.SceneParamsHolder sceneParamsHolder)
         {
             _mainAnalyticsController = mainAnalyticsController;
@@ -517,7 +517,7 @@ namespace Game.LastTarget
         private readonly IGameBonusesController _gameBonusesController;
 
         [NotNull]
-        private readonly Bonuses.IBonusesController _bonusesController;
+        private readonly global::Bonuses.IBonusesController _bonusesController;
 
         [NotNull]
         private readonly Scenes.SceneParamsHolder _sceneParamsHolder;

@@ -12,7 +12,7 @@ namespace Game.LastTarget
         private IGameBonusesController _gameBonusesController;
 
         [Inject]
-        private Bonuses.IBonusesController _bonusesController;
+        private global::Bonuses.IBonusesController _bonusesController;
 
         [SerializeField]
         private GameObject _freeGroup;
@@ -31,7 +31,7 @@ namespace Game.LastTarget
         {
             bool isFree = true;
 
-            if (_gameBonusesController.ControllerType == GameBonusesControllerType.Real && _bonusesController.GetBonusCount(BonusType.Single) == 0)
+            if (_gameBonusesController.ControllerType == BonusesControllerType.Single && _bonusesController.GetBonusCount(BonusType.Single) == 0)
             {
                 isFree = false;
             }

@@ -78,8 +78,8 @@ namespace Game.Mechanics
             
             switch (_result)
             {
-                case ClearFieldResult.UserSkippedPurchase:
-                    // Skipping the purchase adds 3 turns to every counted bomb, not only the ones
+                case ClearFieldResult.UserBoughtClearField:
+                    // Buying adds 3 turns to every counted bomb, not only the ones
                     // that reached zero. For example, timers 0 and 2 become 3 and 5.
                     bombs.ForEach(c => c.IncreaseTimer(3));
                     break;
@@ -121,7 +121,7 @@ namespace Game.Mechanics
                     }
 
                     ISuperable superable = cell.Item.GetSuperableProperty();
-                    if (superable.SuperType != SuperItemType.None)
+                    if (superable.SuperType != SuperType.Simple)
                     {
                         continue;
                     }

@@ -17,6 +17,19 @@ namespace Game.Mechanics
 		ColoredGameControl			= 8,
         CrocodileTeleportation      = 9,
         Spinner                     = 10,
-        OwlNewSplitGeneration       = 11
+        OwlNewSplitGeneration       = 11,
+        Cat                         = 12,
+        GoldCat                     = 13,
+        OwlGeneration               = 14,
+        DownItem                    = 15,
+        Bug                         = 16,
+        BugGeneration               = 17,
+        CatGeneration               = 18,
+        Bomb                        = 19,
+        Spirit                      = 20,
+        Dragon                      = 21,
+        StoneEater                  = 22,
+        Treasure                    = 23,
+        Wall                        = 24
     }
 }

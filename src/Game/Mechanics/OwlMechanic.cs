@@ -148,9 +148,9 @@ namespace Game.Mechanics
                 }
             }
 
-            // Any result other than Success or UserCancelledPurchase ends the coroutine without
+            // Any result other than UserBoughtClearField or UserCancelledPurchase ends the coroutine without
             // destroying owls.
-            if (_clearFieldWindowResult != ClearFieldResult.Success)
+            if (_clearFieldWindowResult != ClearFieldResult.UserBoughtClearField)
             {
                 yield break;
             }
@@ -320,7 +320,7 @@ namespace Game.Mechanics
                     }
 
                     // Owls that have become super items are not moved or counted as escaped.
-                    if (cell.Item.ItemType != ItemType.Owl || cell.Item.GetSuperableProperty().SuperType != SuperType.None)
+                    if (cell.Item.ItemType != ItemType.Owl || cell.Item.GetSuperableProperty().SuperType != SuperType.Simple)
                     {
                         continue;
                     }

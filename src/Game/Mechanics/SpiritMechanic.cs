@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Game.Audio.Sound;
 using Game.Field;
 using Game.Field.Signals;
 using Game.Mechanics;
 using Game.Mechanics.Signals;
 using UnityEngine;
+using Sound;
 
 namespace Game.Mechanics
 {

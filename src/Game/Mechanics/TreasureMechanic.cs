@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Game.Events;
 using Game.Field;
 using Game.Game.EventHandlers;
 using Game.Game.Events;

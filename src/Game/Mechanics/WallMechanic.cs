@@ -45,7 +45,7 @@ namespace Game.Mechanics
             bool needDestroy = edgeWalls.Count > 0;
             foreach (var edgeWall in edgeWalls)
             {
-                if (edgeWall.WallData.WallSlot == WallSlot.None)
+                if (edgeWall.WallData.WallSlot == ItemColor.None)
                 {
                     continue;
                 }

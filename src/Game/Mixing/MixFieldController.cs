@@ -42,7 +42,7 @@ namespace Game.Mixing
         public void MixField(Action callback)
         {
             IsMixing = true;
-            Audio.Sound.SoundPlayer.Play(Audio.Sound.SoundType.BoosterTornado);
+            Sound.SoundPlayer.Play(Sound.SoundType.BoosterTornado);
             _view.StartCoroutine(MixFieldCoroutine(callback));
         }
 

@@ -154,7 +154,7 @@ namespace Game.Task
             
             target.Quantity--;
             AnimateTaskItem(item, _taskPanel.GetTaskNode(target));
-            SoundPlayer.Play(target.Quantity == 0 ? SoundType.TaskItemComplete : SoundType.ItemDrop);
+            SoundPlayer.Play(target.Quantity == 0 ? SoundType.ItemComplete : SoundType.ItemCollect);
             if (target.Quantity == 0)
                 EventPublisher.Publish(new TaskCompleted());
             // Only sets the win flag; ending the level is left to whoever reads IsWin.

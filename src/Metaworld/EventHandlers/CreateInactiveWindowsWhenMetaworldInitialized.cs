@@ -28,7 +28,7 @@ namespace Metaworld.EventHandlers
 			if(true == UserDataHolder.IsLevelPassed(0, 5, LevelType.Metaworld))
 				_windowsController.CreateInactiveWindow(WindowType.MetaworldWin);
 			
-			if (_metaworldController.GetCurrentMetaworldType() == MetaworldType.Simple)
+			if (_metaworldController.GetCurrentMetaworldType() == MetaworldType.V1)
 				_windowsController.CreateInactiveWindow(WindowType.LevelStart);
 			else
 			{

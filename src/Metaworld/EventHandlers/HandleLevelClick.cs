@@ -34,7 +34,7 @@ namespace Metaworld.EventHandlers
 			// window path.
 			bool isJustOpenedLevel = metaworldOpenedLevel.OpenedLevel == eventMessage.Level;
 			
-			if (_metaworldController.GetCurrentMetaworldType() == MetaworldType.Simple)
+			if (_metaworldController.GetCurrentMetaworldType() == MetaworldType.V1)
 			{
 				if (isJustOpenedLevel)
 				{

@@ -18,7 +18,7 @@ namespace Scenes.EventHandlers
 
 		public void Handle(LanguageChangedEvent eventMessage)
 		{
-			if(_scenesController.CurrentScene != SceneId.Init)
+			if(_scenesController.CurrentScene != SceneId.Preloader)
 			{
 				_scenesController.FixLogoPosition();
 			}

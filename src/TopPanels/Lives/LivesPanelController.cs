@@ -129,8 +129,8 @@ namespace TopPanels.Lives {
 		}
 
 		private int GetLives() {
-			// Outside OpeningWindow, one extra life is shown, capped at 5, e.g. 3 shows as 4.
-			return (int) Mode == (int) LivesMode.OpeningWindow ? _livesController.GetLivesCount() : Mathf.Min(_livesController.GetLivesCount() + 1, 5);
+			// Outside Real mode, one extra life is shown, capped at 5, e.g. 3 shows as 4.
+			return (int) Mode == (int) LivesMode.Real ? _livesController.GetLivesCount() : Mathf.Min(_livesController.GetLivesCount() + 1, 5);
 		}
 	}
 }

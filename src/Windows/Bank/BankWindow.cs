@@ -44,7 +44,7 @@ namespace Windows.Bank
 
 			// Direct visits and visits caused by too few coins send different analytics events.
 			// The latter include the context.
-			if (_params.Context.TransactionReason == TransactionReason.Direct)
+			if (_params.Context.TransactionReason == TransactionReason.Coins)
 			{
 				_mainAnalyticsController.SendViewCoinStoreClickEvent();
 			}

@@ -10,6 +10,7 @@ using Zenject;
 using Rewards;
 using Windows.Bank;
 using BonusPackageData = Bonuses.BonusPackageData;
+using Currency;
 
 namespace Windows.BuyBonus
 {

@@ -212,7 +212,7 @@ namespace Windows.Champion
                 return;
             }
 
-            if (_socialController.GetCurrentType() == SocialNetworkType.Dummy)
+            if (_socialController.GetCurrentType() == SocialNetworkType.None)
             {
                 // With no real network signed in, the player logs in first, and sharing continues
                 // from OnLoginFinished.
@@ -276,7 +276,7 @@ namespace Windows.Champion
             MapEntryMode mode = MapEntryMode.None;
             // When the level just played is the one right before the opened level in the same
             // season, the map moves on and starts the next level.
-            if (_gameParams.LevelType == GameLevelType.Normal && _gameParams.Level == UserDataHolder.GetOpenedLevel().OpenedLevel - 1 && 
+            if (_gameParams.LevelType == LevelType.Normal && _gameParams.Level == UserDataHolder.GetOpenedLevel().OpenedLevel - 1 && 
                 _gameParams.Season == UserDataHolder.GetOpenedLevel().OpenedSeason)
             {
                 mode = MapEntryMode.MoveToNextLevelAndStart;

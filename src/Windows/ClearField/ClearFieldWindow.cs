@@ -8,7 +8,6 @@ using UnityEngine;
 using Windows.Bank;
 using Zenject;
 using Currency;
-using Digger;
 
 namespace Windows.ClearField
 {

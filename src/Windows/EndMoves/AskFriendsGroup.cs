@@ -30,7 +30,7 @@ namespace Windows.EndMoves
 				_windowsController.OpenWindow(WindowType.NoInternet);				
 				return;
 			}
-			if (_socialController.GetCurrentType() == SocialNetworkType.Dummy)
+			if (_socialController.GetCurrentType() == SocialNetworkType.None)
 			{
 				// When the player is not signed in, the auth window opens with no callback, so the
 				// player has to press again after logging in.

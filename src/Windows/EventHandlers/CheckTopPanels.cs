@@ -55,12 +55,12 @@ namespace Windows.EventHandlers
         {
             if (_coinsController != null)
             {
-                // In a game with an OnGame bonus selected, a request to hide coins is ignored and
+                // In a game with a coin-paid (Single) bonus selected, a request to hide coins is ignored and
                 // the panel stays as it is.
                 if (_scenesController.CurrentScene == Scenes.SceneId.Game
                     && _gameBonusesController != null
                     && _gameBonusesController.ControllerType ==
-                    Game.Bonuses.BonusesControllerType.OnGame && _gameBonusesController.IsBonusSelected && isCoins == false)
+                    Game.Bonuses.BonusesControllerType.Single && _gameBonusesController.IsBonusSelected && isCoins == false)
                 {
                     // Returning here also skips the lives panel update below.
                     return;

@@ -2,7 +2,6 @@ using System;
 using CrossPromo;
 using EventHandler;
 using Game;
-using Game.Events;
 using Game.Score;
 using Game.Task;
 using Language;
@@ -19,7 +18,6 @@ using Analytics.NorneRio;
 using Crystals;
 using Lives;
 using Metaworld;
-using Metaworld.MetaworldController;
 using Metaworld.Signals;
 using Metaworld.SkipLevelButton;
 using Scenes.Map;
@@ -196,11 +194,11 @@ namespace Windows.LevelDefeat
                 }
             }
 
-            // A timeout loss and an exit loss start the replay with different call types, so
+            // An exit loss and any other loss start the replay with different call types, so
             // analytics can tell them apart.
-            LevelStartCallType callType = (_params.CallReason == LevelLoseContext.WinTimeOut)
-                ? LevelStartCallType.LevelDefeatWindow
-                : LevelStartCallType.LevelDefeatWindowAfterExit;
+            LevelStartCallType callType = (_params.CallReason != LevelLoseContext.Exit)
+                ? LevelStartCallType.RestartAfterLose
+                : LevelStartCallType.RestartAfterExit;
             EventPublisher.Publish(
                 new GameStart.Events.GameStartRequired(new GameParams(_gameParams.Season, _gameParams.Level, _gameParams.LevelType,
                     callType)));
@@ -221,7 +219,7 @@ namespace Windows.LevelDefeat
                 // The spinner stays up until the purchase fails or the ticket event triggers the
                 // skip and close.
                 ShowContent(false);
-                _mainAnalyticsController.SendClickBuyEvent(ShopItemType.MetaworldSkipLevel, new TransactionContext(TransactionReason.MetaworldSkipLevel));
+                _mainAnalyticsController.SendClickBuyEvent(ShopItemType.MetaworldSkipLevel, new TransactionContext(TransactionReason.MetaworldSkipLevel, 0));
                 _paymentController.PurchaseItem(ShopItemType.MetaworldSkipLevel);
             }
             else
@@ -262,7 +260,7 @@ namespace Windows.LevelDefeat
                     else
                     {
                         sceneParams =
-                            new MetaworldMapParams(_isSkipped ? MetaworldEntryMode.SkippedLevel : MetaworldEntryMode.LostLevel,
+                            new MetaworldMapParams(_isSkipped ? MetaworldEntryMode.MoveToNextLevelButDontStart : MetaworldEntryMode.None,
                                 new MetaworldMapParams.LastPlayedLevelData(_gameParams.Level));
                     }
                         

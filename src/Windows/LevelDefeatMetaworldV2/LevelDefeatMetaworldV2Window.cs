@@ -2,7 +2,6 @@ using System;
 using CrossPromo;
 using EventHandler;
 using Game;
-using Game.Events;
 using Game.Score;
 using Game.Task;
 using Language;
@@ -18,7 +17,6 @@ using Analytics.NorneRio;
 using Crystals;
 using Lives;
 using Metaworld;
-using Metaworld.MetaworldController;
 using Metaworld.Signals;
 using Metaworld.SkipLevelButton;
 using Rewards;
@@ -159,9 +157,9 @@ namespace Windows.LevelDefeatMetaworldV2
         /// </summary>
         private void RestartButtonClick()
         {
-            LevelStartCallType callType = (_params.CallReason == LevelLoseContext.WinTimeOut)
-                ? LevelStartCallType.LevelDefeatWindow
-                : LevelStartCallType.LevelDefeatWindowAfterExit;
+            LevelStartCallType callType = (_params.CallReason != LevelLoseContext.Exit)
+                ? LevelStartCallType.RestartAfterLose
+                : LevelStartCallType.RestartAfterExit;
             EventPublisher.Publish(
                 new GameStart.Events.GameStartRequired(new GameParams(_gameParams.Season, _gameParams.Level, _gameParams.LevelType,
                     callType)));
@@ -179,7 +177,7 @@ namespace Windows.LevelDefeatMetaworldV2
                 }
 
                 ShowContent(false);
-                _mainAnalyticsController.SendClickBuyEvent(ShopItemType.MetaworldSkipLevel, new TransactionContext(TransactionReason.MetaworldSkipLevel));
+                _mainAnalyticsController.SendClickBuyEvent(ShopItemType.MetaworldSkipLevel, new TransactionContext(TransactionReason.MetaworldSkipLevel, 0));
                 _paymentController.PurchaseItem(ShopItemType.MetaworldSkipLevel);
             }
             else
@@ -204,7 +202,7 @@ namespace Windows.LevelDefeatMetaworldV2
             else
             {
                 sceneParams =
-                    new MetaworldMapParams(_isSkipped ? MetaworldEntryMode.SkippedLevel : MetaworldEntryMode.LostLevel,
+                    new MetaworldMapParams(_isSkipped ? MetaworldEntryMode.MoveToNextLevelButDontStart : MetaworldEntryMode.None,
                         new MetaworldMapParams.LastPlayedLevelData(_gameParams.Level));
             }
                 

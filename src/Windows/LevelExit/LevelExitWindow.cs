@@ -36,7 +36,7 @@ namespace Windows.LevelExit
             bool isMap = gameParams.LevelType == LevelType.Normal || gameParams.LevelType == LevelType.PayWall;
             _image.SetActive(isMap);
             _metaworldImage.SetActive(!isMap);
-            _message.SetText(isMap ? LangElement.LevelExit_Message_map : LangElement.LevelExit_Message_metaworld);
+            _message.SetText(isMap ? LangElement.LevelExitWindowText : LangElement.LevelExitWindowMetaworldText);
             _mainAnalyticsController.SendExitLevelScreenEvent(_taskController.CurrentTargets);
             GetAnimator().Play("Default");
         }

@@ -142,7 +142,7 @@ namespace Windows.LevelStartMetaworldV2
 			// arrives; free path attaches at once.
 			if (_metaworldController.GetFreeBoosters() == 0) {
 				EnableContent(false);
-				_mainAnalyticsController.SendClickBuyEvent(ShopItemType.MetaworldV2Booster, new TransactionContext(TransactionReason.MetaworldV2Booster));
+				_mainAnalyticsController.SendClickBuyEvent(ShopItemType.MetaworldV2Booster, new TransactionContext(TransactionReason.MetaworldV2Booster, 0));
 				_paymentController.PurchaseItem(ShopItemType.MetaworldV2Booster);
 			} else {
 				_metaworldController.AttachFreeBoosterToLevel(_params.Level);

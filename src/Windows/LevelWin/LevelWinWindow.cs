@@ -111,7 +111,7 @@ namespace Windows.LevelWin {
 			this.UpdateWindow();
 			// Guests never start with sharing on; otherwise the toggle follows the last choice
 			// held by the shared data controller.
-			if (this._socialController.GetCurrentType() == SocialNetworkType.Guest) {
+			if (this._socialController.GetCurrentType() == SocialNetworkType.None) {
 				this.Share.IsOn = false;
 			}
 			else {
@@ -234,14 +234,14 @@ namespace Windows.LevelWin {
 			if (this._gameParams.LevelType == LevelType.Normal || this._gameParams.LevelType == LevelType.PayWall) {
 				MapEntryMode entryMode = MapEntryMode.None;
 				if (this.NeedToMoveToNextLevel()) {
-					entryMode = (startNextLevel ? MapEntryMode.NewLevel : MapEntryMode.LastLevelWin);
+					entryMode = (startNextLevel ? MapEntryMode.MoveToNextLevelAndStart : MapEntryMode.MoveToNextLevelButDontStart);
 				}
 				this._scenesController.LoadScene(SceneId.Map, new MapParams(entryMode, SceneId.Game, new MapParams.LastPlayedLevelData(this._gameParams.Level, this._gameParams.Season, this._gameParams.LevelType)));
 			}
 			else {
 				MetaworldEntryMode entryMode2 = MetaworldEntryMode.None;
 				if (this.NeedToMoveToNextLevel()) {
-					entryMode2 = (startNextLevel ? MetaworldEntryMode.NewLevel : MetaworldEntryMode.LastLevelWin);
+					entryMode2 = (startNextLevel ? MetaworldEntryMode.MoveToNextLevelAndStart : MetaworldEntryMode.MoveToNextLevelButDontStart);
 				}
 				MetaworldMapParams sceneParams;
 				// If the won level belongs to a metaworld other than the current one, the

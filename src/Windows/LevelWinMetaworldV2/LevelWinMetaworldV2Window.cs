@@ -60,7 +60,7 @@ namespace Windows.LevelWinMetaworldV2 {
 			this._gameParams = this._sceneParamsHolder.GetParams<GameParams>(SceneId.Game);
 			this.ShareGroup.SetActive(true);
 			this.UpdateWindow();
-			if (this._socialController.GetCurrentType() == SocialNetworkType.Guest) {
+			if (this._socialController.GetCurrentType() == SocialNetworkType.None) {
 				this.Share.IsOn = false;
 			}
 			else {
@@ -98,7 +98,7 @@ namespace Windows.LevelWinMetaworldV2 {
 		private void SwitchScene(bool startNextLevel) {
 			MetaworldEntryMode entryMode = MetaworldEntryMode.None;
 			if (this.NeedToMoveToNextLevel()) {
-				entryMode = (startNextLevel ? MetaworldEntryMode.NewLevel : MetaworldEntryMode.LastLevelWin);
+				entryMode = (startNextLevel ? MetaworldEntryMode.MoveToNextLevelAndStart : MetaworldEntryMode.MoveToNextLevelButDontStart);
 			}
 			MetaworldMapParams sceneParams = new MetaworldMapParams(entryMode, new MetaworldMapParams.LastPlayedLevelData(this._gameParams.Level));
 			this._scenesController.LoadScene(this._metaworldController.GetCurrentMetaworldSceneId(), sceneParams);

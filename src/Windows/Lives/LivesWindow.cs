@@ -82,7 +82,7 @@ namespace Windows.Lives {
 				_windowsController.OpenWindow(WindowType.NoInternet, null);
 				return;
 			}
-			if (_socialController.GetCurrentType() == SocialNetworkType.Guest) {
+			if (_socialController.GetCurrentType() == SocialNetworkType.None) {
 				_windowsController.OpenWindow(WindowType.Auth, new Authorization.AuthWindowParams(OnAuthWindowClosed, Authorization.AuthWindowCallReason.LivesWindow, UserDataHolder.GetLastSocialType()));
 				return;
 			}

@@ -71,7 +71,7 @@ namespace Windows.MetaworldWin
             {
                 _crystalsController.IncreaseCrystalsCount(5);
                 _rewardsController.AddRewardToQueue(RewardType.Crystals, 5);
-                _mainAnalyticsController.SendGetCrystalsEvent(CrystalsSource.WinMetaworldV2, 5);
+                _mainAnalyticsController.SendGetCrystalsEvent(CrystalsSource.WinMetaworldV2, 5, 0);
             }
 
             // 172800 seconds is 48 hours, the same value queued for display in hours.

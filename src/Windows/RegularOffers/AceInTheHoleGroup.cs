@@ -57,7 +57,7 @@ namespace Windows.RegularOffers
 			while (_timeUntilEnd.TotalSeconds > 0)
 			{
 				var timeUntilEndStr = _timeUntilEnd.FormatToTimer(TimerFormatType.DaysOrHhMmSs);
-				_timer.SetText($"{global::Language.LanguageController.GetText(LangElement.AceInTheHoleOfferWindowTimer)} {timeUntilEndStr}");
+				_timer.SetText($"{(global::Language.LanguageController.GetText(LangElement.AceInTheHoleOfferWindowTimer))} {timeUntilEndStr}");
 				yield return new WaitForSeconds(1);
 				_timeUntilEnd = _timeUntilEnd.Subtract(new TimeSpan(0, 0, 1));
 			}

@@ -117,10 +117,10 @@ namespace Windows.Settings
 
         private void OnSocialLoginFinished(LoginResponse loginResponse)
         {
-            // On LoginRequired with a reward token, Settings closes and the current network's
+            // On a successful login with a reward token, Settings closes and the current network's
             // group opens. Without the token, the response's network is retried. The buttons are
             // restored in every case.
-            if (loginResponse.Code == (int)LoginResponseCode.LoginRequired)
+            if (loginResponse.Code == (int)ResponseCodes.AccessGranted)
             {
                 if (loginResponse.RewardToken)
                 {

@@ -71,7 +71,7 @@ namespace Windows.Settings
         {
             SwitchColliders(true);
             
-            bool isSocLoginRequired = loginResponse.Code == (int)LoginResponseCode.LoginRequired;
+            bool isSocLoginRequired = loginResponse.Code == (int)ResponseCodes.AccessGranted;
             
             UpdateWindow();
             

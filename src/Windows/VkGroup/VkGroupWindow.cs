@@ -3,6 +3,7 @@ using Social.Integration;
 using UnityEngine;
 using Windows.ConfirmSocial;
 using Zenject;
+using IntegrationData.HttpUtils;
 
 namespace Windows.VkGroup
 {
@@ -160,7 +161,7 @@ namespace Windows.VkGroup
 
 		private void OnSocialLoginFinished(LoginResponse loginResponse)
 		{
-			var success = loginResponse.Code == LoginResponseCode.Success;
+			var success = loginResponse.Code == (int)ResponseCodes.AccessGranted;
 			FinishIndication(success);
 			if (!success)
 			{

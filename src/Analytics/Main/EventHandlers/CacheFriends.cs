@@ -20,7 +20,7 @@ namespace Analytics.Main.EventHandlers
 
         public void Handle(SocialLoginFinished eventMessage)
         {
-            if (eventMessage.LoginResponse.Code == (int)SocialLoginResult.Success)
+            if (eventMessage.LoginResponse.Code == (int)ResponseCodes.AccessGranted)
             {
                 // Friend counts are read when the login finishes, so later friend changes are not
                 // reflected until the next login.

@@ -2,10 +2,7 @@ using Assets.Sources.EventBusSystem;
 using Game.Bonuses.Events;
 using Game.Game;
 using Game.Mixing;
-using Game.Scenes;
-using Game.Sound;
 using Game.Tutorials.Events;
-using Game.Windows;
 using Zenject;
 
 namespace Game.Bonuses.EventHandlers

@@ -1,5 +1,4 @@
 using Game.Field;
-using Game.Windows.BuyBonus;
 using Game.Bonuses.Events;
 using Zenject;
 using Windows;

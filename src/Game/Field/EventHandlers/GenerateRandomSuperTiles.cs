@@ -32,7 +32,7 @@ namespace Game.Field.EventHandlers
                         continue;
                     }
                     var superable = item.GetSuperableProperty();
-                    if(superable == null || superable.SuperType != SuperType.None)
+                    if(superable == null || superable.SuperType != SuperType.Simple)
                     {
                         continue;
                     }

@@ -1,6 +1,5 @@
 using Game.Game.Events;
 using Game.Metaworld;
-using Game.Windows;
 using Zenject;
 using Metaworld;
 using Windows;

@@ -2,7 +2,6 @@ using Game.Field;
 using Game.Game.Events;
 using Game.Hint;
 using Game.Mixing;
-using Game.Scenes;
 using Game.TopPanels.Lives;
 using Game.Tutorials;
 using System.Collections.Generic;

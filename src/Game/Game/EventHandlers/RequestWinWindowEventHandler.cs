@@ -1,17 +1,14 @@
 using CrossPromo;
 using Game.Map;
-using Game.Scenes;
 using Game.Social;
 using Game.Task.Events;
-using Game.Windows;
-using Game.Windows.LevelWin;
-using Game.Windows.NewSeason;
 using Zenject;
 using Scenes;
 using Social;
 using Windows;
 using Windows.NewSeason;
 using Windows.LevelWin;
+using Map;
 
 namespace Game.Game.EventHandlers
 {
@@ -41,7 +38,7 @@ namespace Game.Game.EventHandlers
         {
             // Default and metaworld levels show a win window; any other level type is treated as
             // the end of a season.
-            if (eventMessage.LevelType == LevelType.Default || eventMessage.LevelType.IsAnyMetaworld())
+            if (eventMessage.LevelType == LevelType.Normal || eventMessage.LevelType.IsAnyMetaworld())
             {
                 // MetaworldV2 uses its own win window; the other metaworld types share the regular
                 // one.

@@ -1,7 +1,7 @@
-using Mitaro.TreasureHunters.Rewards;
+using Rewards;
 using UnityEngine;
 
-namespace Mitaro.TreasureHunters.DailyBonus
+namespace DailyBonus
 {
     public interface IDailyBonusController
     {

@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// Kinds of on-board generators; used by IFieldModel.GetAllGenerators.
@@ -12,5 +12,6 @@ namespace Mitaro.TreasureHunters.Game
         Parrot,
         OwlNew,
 		Treasure,
+		OwlNewSplit,
 	}
 }

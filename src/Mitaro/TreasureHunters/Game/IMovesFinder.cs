@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// GetAllPossibleCombinations groups its results: each inner list is one combination.

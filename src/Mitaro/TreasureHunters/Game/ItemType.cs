@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// Тип предмета на игровой доске.
@@ -35,5 +35,13 @@ namespace Mitaro.TreasureHunters.Game
         /// Must stay in step with TreasureType and TaskType.Treasure.
         /// </summary>
         Treasure,
+        Wall,
+        Skull,
+        SpinnerCell,
+
+        /// <summary>
+        /// No item of the field has this type.
+        /// </summary>
+        None = -1,
 	}
 }

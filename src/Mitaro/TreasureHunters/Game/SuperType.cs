@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game
+namespace Game
 {
     /// <summary>
     /// Типы суперобьектов.
@@ -13,5 +13,11 @@ namespace Mitaro.TreasureHunters.Game
         LongVertical,
         Cross,
         SuperLong,
+
+        /// <summary>
+        /// Other names the game's code uses for Simple.
+        /// </summary>
+        None = Simple,
+        NonSuper = Simple,
     }
 }

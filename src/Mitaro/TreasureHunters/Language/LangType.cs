@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Language
+namespace Language
 {
 	public enum LangType
 	{

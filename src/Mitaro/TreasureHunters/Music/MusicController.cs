@@ -31,6 +31,7 @@ namespace Music
         /// </summary>
         public void Initialize()
         {
+            MusicPlayer.SetController(this);
             EventSubscriptions.Add<SwitchMusicEventHandler>();
             EventSubscriptions.Add<SceneChangedEventHandler>();
             SwitchMusic(UserDataHolder.Options.Music);

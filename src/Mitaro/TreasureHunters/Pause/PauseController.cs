@@ -50,7 +50,7 @@ namespace Pause
         {
             // Pause changes on the Boot scene are ignored completely, with no analytics and no
             // notifications.
-            if (_scenesController.CurrentScene == SceneId.Boot) { return; }
+            if (_scenesController.CurrentScene == SceneId.Preloader) { return; }
 
             // On pause, analytics is sent before listeners run; on resume, the order is analytics,
             // then unpause notifications, then the data-updated event and signal.

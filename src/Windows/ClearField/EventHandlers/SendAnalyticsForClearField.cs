@@ -1,6 +1,5 @@
 using Analytics.NorneRio;
 using Analytics.Main;
-using Digger;
 
 namespace Windows.ClearField.EventHandlers
 {

@@ -1,5 +1,4 @@
 using Game.Game.Events;
-using Game.Sphere;
 
 namespace Game.Mechanics.EventHandlers.Sphere
 {

@@ -25,7 +25,7 @@ namespace FBAnalytics.EventHandlers
         {
             // Only purchases whose check code is Succeded are reported; any other code sends
             // nothing.
-            if (eventMessage.PurchaseData.CheckResult.GetCode() == PurchaseCheckResultCode.Succeded)
+            if (eventMessage.PurchaseData.CheckResult.GetCode() == PaymentCheckResultCode.Success)
             {
                 _fbAnalyticsController.SendPurchased(
                     eventMessage.PurchaseData.Type,

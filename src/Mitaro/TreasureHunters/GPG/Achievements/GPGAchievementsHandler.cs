@@ -15,9 +15,9 @@ namespace GPG.Achievements
         private IAchievementsController _achievementsController;
         private GPGAchievementsDataHolder _dataHolder;
         private Social.ISocialController _socialController;
-        private Coins.ICoinsController _coinsController;
+        private Currency.ICoinsController _coinsController;
 
-        public GPGAchievementsHandler(IAchievementsController achievementsController, GPGAchievementsDataHolder dataHolder, Social.ISocialController socialController, Coins.ICoinsController coinsController)
+        public GPGAchievementsHandler(IAchievementsController achievementsController, GPGAchievementsDataHolder dataHolder, Social.ISocialController socialController, Currency.ICoinsController coinsController)
         {
             _achievementsController = achievementsController;
             _dataHolder = dataHolder;
@@ -53,7 +53,7 @@ namespace GPG.Achievements
                     ReportAchievementsForTiles(item);
                     break;
                 case Game.ItemType.Owl:
-                    if (item.GetSuperableProperty().SuperType == Game.SuperType.Normal)
+                    if (item.GetSuperableProperty().SuperType == Game.SuperType.Simple)
                     {
                         _achievementsController.IncrementAchievement(new GPGIncrementalAchievementsParams(GPGAchievementType.Owls500, 1));
                     }
@@ -274,22 +274,22 @@ namespace GPG.Achievements
             {
                 switch (item.GetColorableProperty().Color)
                 {
-                    case Game.ItemColor.Blue:
+                    case ItemColor.Blue:
                         _achievementsController.IncrementAchievement(new GPGIncrementalAchievementsParams(GPGAchievementType.BlueTiles1000, 1));
                         break;
-                    case Game.ItemColor.Green:
+                    case ItemColor.Green:
                         _achievementsController.IncrementAchievement(new GPGIncrementalAchievementsParams(GPGAchievementType.GreenTiles2500, 1));
                         break;
-                    case Game.ItemColor.Orange:
+                    case ItemColor.Orange:
                         _achievementsController.IncrementAchievement(new GPGIncrementalAchievementsParams(GPGAchievementType.OrangeTiles4000, 1));
                         break;
-                    case Game.ItemColor.Purple:
+                    case ItemColor.Purple:
                         _achievementsController.IncrementAchievement(new GPGIncrementalAchievementsParams(GPGAchievementType.PurpleTiles6000, 1));
                         break;
-                    case Game.ItemColor.Red:
+                    case ItemColor.Red:
                         _achievementsController.IncrementAchievement(new GPGIncrementalAchievementsParams(GPGAchievementType.RedTiles500, 1));
                         break;
-                    case Game.ItemColor.White:
+                    case ItemColor.White:
                         _achievementsController.IncrementAchievement(new GPGIncrementalAchievementsParams(GPGAchievementType.WhiteTiles8000, 1));
                         break;
                 }

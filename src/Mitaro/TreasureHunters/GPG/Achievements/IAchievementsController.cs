@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.GPG.Achievements
+namespace GPG.Achievements
 {
     /// <summary>
     /// Increment adds to an incremental achievement, while ReportProgress sets progress directly.

@@ -1,6 +1,6 @@
-using Mitaro.TreasureHunters.Game;
+using Game;
 
-namespace Mitaro.TreasureHunters.GPG.Achievements
+namespace GPG.Achievements
 {
     /// <summary>
     /// Gameplay and social hooks that feed achievement progress.

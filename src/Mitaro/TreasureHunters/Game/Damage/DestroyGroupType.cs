@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Damage
+namespace Game.Damage
 {
     /// <summary>
     /// Patterns and animations for destroying a group of items.

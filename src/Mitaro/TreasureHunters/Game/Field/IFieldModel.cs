@@ -24,6 +24,8 @@ namespace Game.Field
 
         List<BaseGeneratorBase> GeneratorBases { get; }
 
+        List<SpinnerGroup> Spinners { get; }
+
         /// <summary>
         /// The typed lookups filter by item type inside one layer; T has to match the class of that
         /// type.

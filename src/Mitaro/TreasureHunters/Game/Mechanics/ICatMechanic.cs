@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Mitaro.TreasureHunters.Game.Mechanics
+namespace Game.Mechanics
 {
     /// <summary>
     /// Main item types a cat is allowed to move onto.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Mitaro.TreasureHunters.Windows.LevelDefeat;
+using Windows.LevelDefeat;
 using UnityEngine;
 
-namespace Mitaro.TreasureHunters.Game.Task
+namespace Game.Task
 {
     /// <summary>
     /// Targets are indexed by position in CurrentTargets; SetTaskCount and CalculateTargetProgress
