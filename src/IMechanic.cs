@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using Game.Mechanics;
 
@@ -19,7 +20,7 @@ public interface IMechanic
 		set;
 	}
 
-	IEnumerator Execute();
+	IEnumerator Execute(Action onFieldChanged);
 
 	void ResetMechanic();
 

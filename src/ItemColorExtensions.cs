@@ -52,29 +52,4 @@ public static class ItemColorExtensions
                 return string.Empty;
         }
     }
-
-    /// <summary>
-    /// The colour's name in the level files: the reverse of GetItemColor. None gives an empty
-    /// name.
-    /// </summary>
-    public static string GetServerName(this ItemColor color)
-    {
-        switch (color)
-        {
-            case ItemColor.Blue:
-                return "blue";
-            case ItemColor.Green:
-                return "green";
-            case ItemColor.Red:
-                return "red";
-            case ItemColor.Purple:
-                return "purple";
-            case ItemColor.Orange:
-                return "yellow";
-            case ItemColor.White:
-                return "orange";
-            default:
-                return string.Empty;
-        }
-    }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LevelLoading;
 using Game;
+using Game_Legacy;
 
 /// <summary>
 /// Cell contents of one level, built by Read. Each MainField cell maps ItemType to its data, so a
@@ -104,6 +105,13 @@ public class LevelFieldData
                     continue;
                 }
 
+                // A stone eater fills its square: the field generator puts a tile under it, and
+                // nothing else is read for that cell.
+                if (TryAddStoneEater())
+                {
+                    continue;
+                }
+
                 //ORDER MATTERS!
 
                 TryAddParrot();
@@ -115,9 +123,9 @@ public class LevelFieldData
                 TryAddClover();
                 TryAddBug();
 
-                // A cat box takes the place of the tile, and a blank cell gets no tile either. The
-                // items below are added in every case.
-                if (TryAddCatBox() == false)
+                // A cat box, a sphere or a skull takes the place of the tile, and a blank cell gets
+                // no tile either. The items below are added in every case.
+                if (TryAddCatBox() == false && TryAddSphere() == false && TryAddSkull() == false)
                 {
                     var blank = IsBlank();
                     if (blank == false)
@@ -135,6 +143,10 @@ public class LevelFieldData
                 TryAddPlate();
                 TryAddCat();
                 TryAddSand();
+                TryAddDragon();
+                TryAddTreasure();
+                TryAddWall();
+                TryAddSpinnerCell();
             }
         }
 
@@ -423,6 +435,98 @@ public class LevelFieldData
         var itemData = new SpiritData(color, _level.items[_i][_j].SpiritMoves);
 
         AddToMainField(itemData);
+    }
+
+    private bool TryAddStoneEater()
+    {
+        if (_level.items[_i][_j].IsStoneEater == false)
+        {
+            return false;
+        }
+
+        AddToMainField(new StoneEaterData(_level.items[_i][_j].StoneEaterTasks));
+
+        return true;
+    }
+
+    private bool TryAddSphere()
+    {
+        if (_level.items[_i][_j].IsSphere == false)
+        {
+            return false;
+        }
+
+        AddToMainField(new SphereData(_level.items[_i][_j].SphereIndex));
+
+        return true;
+    }
+
+    private bool TryAddSkull()
+    {
+        if (_level.items[_i][_j].IsSkull == false)
+        {
+            return false;
+        }
+
+        AddToMainField(new SkullData(_level.items[_i][_j].Skull));
+
+        return true;
+    }
+
+    /// <summary>
+    /// A dragon segment links to its previous and next segments; the head has no Prev and the
+    /// last segment no Next.
+    /// </summary>
+    private void TryAddDragon()
+    {
+        if (_level.items[_i][_j].IsDragon == false)
+        {
+            return;
+        }
+
+        var links = _level.items[_i][_j].DragonLinks;
+        var next = links.FirstOrDefault(link => link.LinkType == DragonLinkType.Next);
+        var prev = links.FirstOrDefault(link => link.LinkType == DragonLinkType.Prev);
+
+        AddToMainField(new DragonData(next, prev));
+    }
+
+    private void TryAddTreasure()
+    {
+        if (_level.items[_i][_j].IsTreasure == false)
+        {
+            return;
+        }
+
+        AddToMainField(new TreasureData(_level.items[_i][_j].TreasureCoords));
+    }
+
+    /// <summary>
+    /// The wall's side is named like WallType, in any case ("bottom" gives Bottom); its slot is a
+    /// colour name like the tiles', and no slot gives None.
+    /// </summary>
+    private void TryAddWall()
+    {
+        if (_level.items[_i][_j].IsWall == false)
+        {
+            return;
+        }
+
+        WallType wallType;
+        Enum.TryParse(_level.items[_i][_j].WallType, true, out wallType);
+        var wallSlot = GetColorFromString(_level.items[_i][_j].WallSlot);
+
+        AddToMainField(new WallData(wallType, wallSlot));
+    }
+
+    private void TryAddSpinnerCell()
+    {
+        if (_level.items[_i][_j].IsSpinner == false)
+        {
+            return;
+        }
+
+        AddToMainField(new SpinnerCellData());
     }
 
     private void TryAddDownItem()

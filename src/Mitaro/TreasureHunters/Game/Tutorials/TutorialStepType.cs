@@ -1,4 +1,4 @@
-namespace Mitaro.TreasureHunters.Game.Tutorials
+namespace Game.Tutorials
 {
     /// <summary>
     /// Order of the steps the player is asked to take.
