@@ -1,6 +1,7 @@
 // The game's own GameObject helper (no file of the project held it), written from its callers:
 // items collect their property components with gameObject.GetInterface<IMovable>() and the like;
-// layout containers measure themselves with FullBounds and skip OnValidate with CheckOnValidateIgnore.
+// layout containers measure themselves with FullBounds and skip OnValidate with CheckOnValidateIgnore; the window
+// animator scales only the elements for which gameObject.IsActive() holds.
 using UnityEngine;
 
 public static class GameObjectExtensions
@@ -42,6 +43,14 @@ public static class GameObjectExtensions
             }
         }
         return bounds;
+    }
+
+    /// <summary>
+    /// Whether the object itself is switched on (its own active flag, whatever its parents').
+    /// </summary>
+    public static bool IsActive(this GameObject gameObject)
+    {
+        return gameObject.activeSelf;
     }
 
     /// <summary>

@@ -6,7 +6,8 @@
 // [Inject]/[InjectOptional] (any visibility, base classes too, honouring Identifier, IsOptional and SourceType), then
 // methods marked [Inject]/[PostInject], base class first. Extra arguments are matched by type first.
 // Singletons: one object per concrete type and container, registered before its fields are injected, so cycles
-// through fields work; a cycle through constructors throws. Prefab copies are made inside a hidden inactive parent,
+// through fields work; a cycle through constructors throws, but a field that needs an object still in its constructor
+// up the chain is set as soon as the outermost constructor is done. Prefab copies are made inside a hidden inactive parent,
 // every MonoBehaviour of the copy is injected, then the copy is moved to its parent and set active (Awake runs then).
 // Execution order (BindExecutionOrder/BindPriority) is kept here and read by the contexts (SceneContext.cs).
 using System;
@@ -50,6 +51,7 @@ namespace Zenject
         private readonly List<Binding> _bindings = new List<Binding>();
         private readonly Dictionary<Type, object> _singletons = new Dictionary<Type, object>();
         private readonly HashSet<Type> _constructing = new HashSet<Type>();
+        private readonly List<Action> _deferredFields = new List<Action>();
         private readonly List<KeyValuePair<Type, int>> _executionOrders = new List<KeyValuePair<Type, int>>();
 
         public DiContainer() : this(null)
@@ -380,7 +382,7 @@ namespace Zenject
             }
             if (!_constructing.Add(concreteType))
             {
-                throw new ZenjectException("Circular dependency: constructing '" + concreteType.FullName + "' needs itself through constructor parameters.");
+                throw new CircularDependencyException("Circular dependency: constructing '" + concreteType.FullName + "' needs itself through constructor parameters.");
             }
             object instance;
             try
@@ -417,6 +419,15 @@ namespace Zenject
                 onCreated(instance);
             }
             InjectMembers(instance, extras);
+            if (_constructing.Count == 0 && _deferredFields.Count > 0)
+            {
+                Action[] deferred = _deferredFields.ToArray();
+                _deferredFields.Clear();
+                foreach (Action setField in deferred)
+                {
+                    setField();
+                }
+            }
             return instance;
         }
 
@@ -511,7 +522,17 @@ namespace Zenject
                     var attr = (InjectAttributeBase) Attribute.GetCustomAttribute(field, typeof(InjectAttributeBase), true);
                     if (attr != null)
                     {
-                        field.SetValue(instance, ResolveMember(field.FieldType, attr, false, type, extras));
+                        try
+                        {
+                            field.SetValue(instance, ResolveMember(field.FieldType, attr, false, type, extras));
+                        }
+                        catch (CircularDependencyException) when (_constructing.Count > 0)
+                        {
+                            // The field's object is still in its constructor up the chain: set the field once it exists.
+                            FieldInfo deferredField = field;
+                            InjectAttributeBase deferredAttr = attr;
+                            _deferredFields.Add(() => deferredField.SetValue(instance, ResolveMember(deferredField.FieldType, deferredAttr, false, type, new List<object>())));
+                        }
                     }
                 }
                 foreach (PropertyInfo property in t.GetProperties(MemberFlags))
@@ -681,6 +702,13 @@ namespace Zenject
                 throw new ZenjectException("Prefab '" + gameObject.name + "' has no component of type '" + componentType.FullName + "'.");
             }
             return component;
+        }
+    }
+
+    internal class CircularDependencyException : ZenjectException
+    {
+        public CircularDependencyException(string message) : base(message)
+        {
         }
     }
 }
