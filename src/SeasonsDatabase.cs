@@ -1,4 +1,5 @@
 using System;
+using JsonObject;
 using UnityEngine;
 
 public class SeasonsDatabase : ScriptableObject
@@ -33,5 +34,28 @@ public class SeasonsDatabase : ScriptableObject
 	public void Initialize()
 	{
 		SeasonsDatabase.instance = this;
+	}
+
+	/// <summary>
+	/// The game's own code, written from its callers (LevelLoadingController reads data.Seasons, Metaworld and
+	/// MetaworldV2): the asset's seasons come from the level file Resources/Levels.json, read by the LevelLoading
+	/// readers when the asset loads. The file holds "seasons" (each with "levels" and "paywall_level"), "metaworld"
+	/// and "metaworld_v2" (each with "levels").
+	/// </summary>
+	private void OnEnable()
+	{
+		JSON json = new JSON(Resources.Load<TextAsset>("Levels").text);
+		JSON[] seasons = json.ToArray<JSON>("seasons");
+		data = new SeasonsData();
+		data.Seasons = new LevelLoading.SeasonWithPaywall[seasons.Length];
+		for (int i = 0; i < seasons.Length; i++)
+		{
+			data.Seasons[i] = new LevelLoading.SeasonWithPaywall();
+			data.Seasons[i].ReadFromJson(seasons[i]);
+		}
+		data.Metaworld = new LevelLoading.Season();
+		data.Metaworld.ReadFromJson(json.ToJSON("metaworld"));
+		data.MetaworldV2 = new LevelLoading.Season();
+		data.MetaworldV2.ReadFromJson(json.ToJSON("metaworld_v2"));
 	}
 }

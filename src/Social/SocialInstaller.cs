@@ -17,6 +17,7 @@ namespace Social
         {
             Container.BindAllInterfacesToSingle<SocialController>();
             Container.Bind<SocialView>().ToSinglePrefab(_view.gameObject);
+            Container.BindAllInterfacesToSingle<Social.Integration.IntegrationController>();
         }
     }
 }
