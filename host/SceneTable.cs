@@ -40,14 +40,18 @@ namespace Host
             },
             new[]
             {
-                "AsyncProcessor", "DeviceIdBridge", "NotificationSenderView", "ServerView", "RequestView", "TaskGraphicsView",
-                "Scenes.ScenesView", "Payment.PaymentView"
+                "AsyncProcessor", "DeviceIdBridge", "NotificationSenderView", "ServerView", "RequestView", "Game.TaskGraphicsView",
+                "Scenes.ScenesView", "PaymentView", "OfferWallLoadingView", "tk2dCamera"
             });
 
         public static readonly Dictionary<string, SceneSpec> Scenes = new Dictionary<string, SceneSpec>
         {
             { "Preloader", new SceneSpec(new[] { "AppStart.AppStartInstaller" }, new[] { "AppStart.AppStartView" }) },
-            { "Menu", new SceneSpec(new[] { "Menu.MenuInstaller", "DevTools.Menu.DevToolsInstaller" }, new[] { "Menu.MenuView", "UnityEngine.Camera" }) },
+            {
+                "Menu", new SceneSpec(
+                    new[] { "Menu.MenuInstaller", "DevTools.Menu.DevToolsInstaller" },
+                    new[] { "Menu.MenuView", "UnityEngine.Camera", "SceneControlsPanel.SceneControlsPanelController", "DevTools.Menu.DevToolsInstantiator" })
+            },
             {
                 "Map", new SceneSpec(
                     new[]
@@ -57,7 +61,11 @@ namespace Host
                         "Map.PopupWindows.PopupWindowsInstaller", "Map.Sync.SyncInstaller", "BottomPanel.BottomPanelInstaller",
                         "TopPanels.Coins.CoinsPanelInstaller", "TopPanels.Lives.LivesPanelInstaller"
                     },
-                    new[] { "MapView", "BottomPanel.BottomPanelController", "UnityEngine.Camera", "Map.Arrow" })
+                    new[]
+                    {
+                        "Map.MapView", "BottomPanel.BottomPanelController", "UnityEngine.Camera", "Map.Metaworld.MetaworldButton",
+                        "SceneControlsPanel.SceneControlsPanelController"
+                    })
             },
             {
                 "Game", new SceneSpec(
@@ -65,9 +73,10 @@ namespace Host
                     {
                         "GameInstaller", "Game.BonusTargetSelectorInstaller", "Game.Damage.DamageInstaller",
                         "Game.FieldAnimations.FieldAnimationsInstaller", "Game.FreeMoves.FreeMovesInstaller", "Game.RandomInstaller",
-                        "Game.Replay.ReplayInstaller", "Game.Score.ScoreInstaller", "DevTools.Game.DevToolsInstaller"
+                        "Game.Replay.ReplayInstaller", "Game.Score.ScoreInstaller", "DevTools.Game.DevToolsInstaller",
+                        "TopPanels.Coins.CoinsPanelInstaller", "TopPanels.Lives.LivesPanelInstaller"
                     },
-                    new string[0])
+                    new[] { "DevTools.Game.DevToolsInstantiator" })
             },
             { "Metaworld", MetaworldScene() },
             { "MetaworldV2", MetaworldScene() },
@@ -79,7 +88,7 @@ namespace Host
                         "Digger.Generation.GenerationInstaller", "Digger.Moves.MovesInstaller", "Digger.PathFinding.PathFindingInstaller",
                         "Digger.Score.ScoreInstaller", "Digger.Tutorials.TutorialsInstaller", "DevTools.Digger.DevToolsInstaller"
                     },
-                    new string[0])
+                    new[] { "SceneControlsPanel.SceneControlsPanelController", "DevTools.Digger.DevToolsInstantiator" })
             }
         };
 
@@ -87,7 +96,11 @@ namespace Host
         {
             return new SceneSpec(
                 new[] { "Metaworld.MetaworldMapInstaller", "Metaworld.MetaworldArrowInstaller", "Metaworld.Levels.MetaworldLevelsInstaller" },
-                new[] { "Map.MapMoving.MapMover", "Map.Arrow", "Metaworld.Levels.LevelsView" });
+                new[]
+                {
+                    "Map.MapMoving.MapMover", "Map.Arrow", "Map.Levels.LevelsView", "Metaworld.MetaworldShopButton", "Metaworld.ExitMetaworldButton",
+                    "SceneControlsPanel.SceneControlsPanelController"
+                });
         }
     }
 }

@@ -117,6 +117,13 @@ public class AppleAppStorePaymentCheck : IPaymentCheck
 
 		private string GetServerUrl()
 		{
+				// The environment variable PAYMENTS_SERVER_URL, when set, replaces the payment servers below (the
+				// stand-in on this machine in tests).
+				var url = Environment.GetEnvironmentVariable( "PAYMENTS_SERVER_URL" );
+				if ( url != null )
+				{
+						return url;
+				}
 				switch ( _serverConfig.PaymentsServerType )
 				{
 						case ServerType.Dev:

@@ -41,5 +41,14 @@ public class GlobalInstaller : MonoInstaller
 		Container.BindAllInterfacesToSingle<MovesPurchasesController>();
 		// Each request for Timer gets a new instance.
 		Container.Bind<Timer>().ToTransient();
+		Container.BindAllInterfacesToSingle<Lives.LivesController>();
+		Container.Bind<PlayerPrefsDataHolder<Lives.LivesData>>().ToSingle();
+		Container.Bind<Lives.LivesConverterForAnalytics>().ToSingle();
+		Container.BindAllInterfacesToSingle<Ads.UnityAdsController>();
+		Container.Bind<Ads.UnityAdsAnalyticsController>().ToSingle();
+		Container.BindAllInterfacesToSingle<OfferWallController>();
+		Container.Bind<OfferWallController>().ToSingle();
+		Container.Bind<OfferWallLoadingView>().ToSingleInstance(Finder.Find<OfferWallLoadingView>());
+		Container.Bind<Digger.DiggerProgressController>().ToSingle();
 	}
 }

@@ -18,7 +18,9 @@ public class ImageUploadHelper
         Debug.Log("start-upload");
         // The body is the Base64 text of the image, sent as UTF-8 bytes.
         var sendBytes = ConvertImage(source);
-        var www = new WWW(SERVER_URL, sendBytes);
+        // The environment variable UPLOAD_SERVER_URL, when set, replaces the fixed upload server (the stand-in on
+        // this machine in tests).
+        var www = new WWW(Environment.GetEnvironmentVariable("UPLOAD_SERVER_URL") ?? SERVER_URL, sendBytes);
         float time = 0;
         // The 15 second limit counts scaled frame time, so a paused time scale stretches it.
         while (time < 15f)

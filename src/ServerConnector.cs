@@ -31,8 +31,10 @@ public class ServerConnector
 	public string GetServerUrl()
 	{
 		
+		// The environment variable GAME_SERVER_URL, when set, points the game at another server (the stand-in on
+		// this machine in tests).
 		// Throws if ServerType has no entry in the table below.
-		return SERVER_URLS[ _config.ServerType];
+		return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? SERVER_URLS[ _config.ServerType];
 	}
 
 	

@@ -253,7 +253,9 @@ namespace ApplicationUpdate
 
         private string GetServerUrl()
         {
-            return REQUEST_URLS[_serverConfig.ApplicationUpdateServerType];
+            // The environment variable APPLICATION_UPDATE_SERVER_URL, when set, points the check at another server
+            // (the stand-in on this machine in tests).
+            return Environment.GetEnvironmentVariable("APPLICATION_UPDATE_SERVER_URL") ?? REQUEST_URLS[_serverConfig.ApplicationUpdateServerType];
         }
 
         private void ResetAutoShowsCount()

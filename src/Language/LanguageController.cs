@@ -34,7 +34,7 @@ namespace Language
             {
                 if (_currentLanguage == null)
                 {
-                    var saved = PlayerPrefs.GetInt(LANGUAGE_KEY, 0);
+                    var saved = PlayerPrefs.GetInt(LANGUAGE_KEY, -1);
                     _currentLanguage = Enum.IsDefined(typeof(LangType), saved)
                         ? (LangType) saved
                         : RussianSystemLanguages.Contains(Application.systemLanguage) ? LangType.RU : LangType.EN;

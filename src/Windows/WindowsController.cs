@@ -37,6 +37,7 @@ namespace Windows
 		{
 			EventSubscriptions.Add<CheckTopPanels>();
 			EventSubscriptions.Add<CreateWindowEventHandler>();
+			EventSubscriptions.Add<Language.EventHandlers.SwitchLanguageWhenRequested>();
 
 			// The background sits 5 units along z from where windows are placed, so it renders on
 			// a separate layer from them.

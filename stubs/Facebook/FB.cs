@@ -5,6 +5,10 @@
 // AppRequest then answer with a result whose Error is set and IsLoggedIn stays false, which the adapter
 // reports as CODE_HTTP_ERROR. App events (ActivateApp, LogAppEvent, LogPurchase) are recorded in
 // FB.LoggedEvents, where a test can read them.
+// Only a test's own call to FB.SetUserForTest(token) signs a user in: the login dialog then answers with that
+// access token (the adapter reads the profile and friends through the Graph API, which the tests' stand-in
+// server answers), FeedShare answers with a post id and AppRequest with a request id and its recipients, each
+// recorded in Posts and AppRequests. No start, setting or other code calls it.
 using System;
 using System.Collections.Generic;
 
@@ -17,11 +21,25 @@ namespace Facebook.Unity
         /// <summary>Every app event the game logged, in order (read by tests).</summary>
         public static readonly List<FBLoggedEvent> LoggedEvents = new List<FBLoggedEvent>();
 
+        /// <summary>The recipients of every app request sent, and the links of every feed post (read by tests).</summary>
+        public static readonly List<string[]> AppRequests = new List<string[]>();
+        public static readonly List<Uri> Posts = new List<Uri>();
+
+        private static string _testUserToken;
+
         public static bool IsInitialized { get; private set; }
 
-        public static bool IsLoggedIn
+        public static bool IsLoggedIn { get; private set; }
+
+        /// <summary>
+        /// For tests only: the user whose access token the login dialog gives; null makes sign-in unavailable again.
+        /// </summary>
+        public static void SetUserForTest(string accessToken)
         {
-            get { return false; }
+            _testUserToken = accessToken;
+            IsLoggedIn = false;
+            AppRequests.Clear();
+            Posts.Clear();
         }
 
         public static void Init(Action onInitComplete)
@@ -50,32 +68,63 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, Action<ILoginResult> callback)
         {
+            IsLoggedIn = _testUserToken != null;
             if (callback != null)
             {
-                callback(new FailedResult());
+                callback(IsLoggedIn ? new Result("{}", new AccessToken(_testUserToken)) : new FailedResult());
             }
         }
 
         public static void LogOut()
         {
+            IsLoggedIn = false;
         }
 
         public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription,
             Uri picture, string mediaSource, Action<IShareResult> callback)
         {
+            if (IsLoggedIn)
+            {
+                Posts.Add(link);
+            }
             if (callback != null)
             {
-                callback(new FailedResult());
+                callback(IsLoggedIn ? new Result("{\"postId\":\"post-" + Posts.Count + "\"}", null) : (IShareResult) new FailedResult());
             }
         }
 
         public static void AppRequest(string message, IEnumerable<string> to, IEnumerable<object> filters,
             IEnumerable<string> excludeIds, int? maxRecipients, string data, string title, Action<IAppRequestResult> callback)
         {
+            var recipients = new List<string>(to ?? new string[0]);
+            if (IsLoggedIn)
+            {
+                AppRequests.Add(recipients.ToArray());
+            }
             if (callback != null)
             {
-                callback(new FailedResult());
+                string raw = "{\"request\":\"request-" + AppRequests.Count + "\",\"to\":[\"" + string.Join("\",\"", recipients) + "\"]}";
+                callback(IsLoggedIn ? new Result(raw, null) : (IAppRequestResult) new FailedResult());
             }
+        }
+
+        /// <summary>The answer of a dialog for the signed-in test user.</summary>
+        private class Result : ILoginResult, IShareResult, IAppRequestResult
+        {
+            public Result(string rawResult, AccessToken accessToken)
+            {
+                RawResult = rawResult;
+                AccessToken = accessToken;
+            }
+
+            public string Error
+            {
+                get { return null; }
+            }
+
+            public string RawResult { get; private set; }
+
+            public AccessToken AccessToken { get; private set; }
         }
 
         /// <summary>The answer of every dialog here: an error and no token.</summary>
@@ -136,6 +185,11 @@ namespace Facebook.Unity
 
     public class AccessToken
     {
+        public AccessToken(string tokenString)
+        {
+            TokenString = tokenString;
+        }
+
         public string TokenString { get; private set; }
     }
 

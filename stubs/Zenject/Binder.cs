@@ -104,7 +104,7 @@ namespace Zenject
                 case ProviderKind.Prefab:
                 {
                     GameObject prefab = Prefab != null ? Prefab : DiContainer.LoadPrefab(ResourcePath);
-                    GameObject copy = Container.CreatePrefabCopy(prefab, Parent, WorldPositionStays, true);
+                    GameObject copy = Container.CreatePrefabCopy(prefab, Parent != null ? Parent : Container.DefaultParent, WorldPositionStays, true);
                     object result = Concrete == typeof(GameObject) ? (object) copy : DiContainer.GetComponentOf(copy, Concrete);
                     if (register != null)
                     {

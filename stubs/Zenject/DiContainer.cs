@@ -12,6 +12,7 @@
 // Execution order (BindExecutionOrder/BindPriority) is kept here and read by the contexts (SceneContext.cs).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -57,6 +58,12 @@ namespace Zenject
         public DiContainer() : this(null)
         {
         }
+
+        /// <summary>
+        /// Where new components and bound prefab copies go when no parent is given: the project context's object for the
+        /// project container (so they survive scene loads with it), the scene root otherwise.
+        /// </summary>
+        internal Transform DefaultParent { get; set; }
 
         public DiContainer(DiContainer parentContainer)
         {
@@ -264,6 +271,15 @@ namespace Zenject
             get { return _bindings; }
         }
 
+        /// <summary>
+        /// The types bound in this container (not its parents) that Resolve can ask for: no identifier, no
+        /// WhenInjectedInto condition.
+        /// </summary>
+        public IEnumerable<Type> AllContracts
+        {
+            get { return _bindings.FindAll(b => b.Identifier == null && b.WhenInjectedInto == null).ConvertAll(b => b.ContractType).Distinct(); }
+        }
+
         internal object ResolveCore(InjectContext context)
         {
             List<Binding> matches = FindBindings(context);
@@ -377,7 +393,7 @@ namespace Zenject
                     onCreated(component);
                 }
                 InjectMembers(component, extras);
-                go.transform.SetParent(null, false);
+                go.transform.SetParent(DefaultParent, false);
                 return component;
             }
             if (!_constructing.Add(concreteType))

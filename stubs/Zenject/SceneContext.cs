@@ -2,8 +2,10 @@
 // program or for one scene, since no scene file says which installers run.
 //
 // API for the host:
-//   SceneContext project = SceneContext.RunProject(monoInstallers, installerTypes);
-//       The project-wide container (no parent). Its object and the installers' objects survive scene loads.
+//   SceneContext project = SceneContext.RunProject(monoInstallers, installerTypes[, initializeWithFirstScene]);
+//       The project-wide container (no parent). Its object and the installers' objects survive scene loads. With
+//       initializeWithFirstScene its Initialize/PostInitialize wait for the next scene run and go in one execution
+//       order with that scene's (a scene controller may be ordered between project ones).
 //   SceneContext scene = SceneContext.Run(project.Container, monoInstallers, installerTypes[, sceneRoots]);
 //       A scene's container, child of the project one. Run it after the scene's objects exist; it is disposed when
 //       its object is destroyed with the scene. sceneRoots: scene objects the host built inactive (so that Awake
@@ -11,10 +13,11 @@
 // Each run: new container (bound to itself as DiContainer and IInstantiator) -> inject each MonoInstaller and run its
 // InstallBindings -> run the installer types (created by the container) -> inject MonoBehaviours not injected yet
 // (scene: every live scene object and the hierarchies of sceneRoots, inactive parts too; project: the installers'
-// hierarchies) -> resolve the NonLazy bindings -> Initialize every IInitializable, then PostInitialize every
-// IPostInitializable bound in this container. The context object then calls ITickable.Tick each frame (Update) and
-// IDisposable.Dispose when destroyed. Each list runs in execution order: BindExecutionOrder/BindPriority value
-// (lower first, 0 when unset), then bind order.
+// hierarchies) -> resolve the NonLazy bindings and the initializables, tickables and disposables ->
+// PlayerLoop.ReleaseActivation (the Awake of objects built while the host held it) -> Initialize every IInitializable,
+// then PostInitialize every IPostInitializable bound in this container. The context object then calls ITickable.Tick each frame (Update) and IDisposable.Dispose when destroyed.
+// Each list runs in execution order: BindExecutionOrder/BindPriority value (lower first, 0 when unset), then bind
+// order. The project container is the default parent of the objects it makes, so they survive scene loads with it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,13 +31,17 @@ namespace Zenject
         private List<ITickable> _tickables = new List<ITickable>();
         private List<IDisposable> _disposables = new List<IDisposable>();
         private bool _disposed;
+        private static SceneContext s_waitingProject;
+        private List<KeyValuePair<int, IInitializable>> _waitingInitializables;
+        private List<KeyValuePair<int, IPostInitializable>> _waitingPostInitializables;
 
         public DiContainer Container
         {
             get { return _container; }
         }
 
-        public static SceneContext RunProject(IEnumerable<MonoInstaller> monoInstallers, IEnumerable<Type> installerTypes)
+        public static SceneContext RunProject(IEnumerable<MonoInstaller> monoInstallers, IEnumerable<Type> installerTypes,
+            bool initializeWithFirstScene = false)
         {
             var gameObject = new GameObject("ProjectContext");
             Object.DontDestroyOnLoad(gameObject);
@@ -45,6 +52,7 @@ namespace Zenject
                 Object.DontDestroyOnLoad(installer.gameObject);
                 roots.Add(installer.gameObject);
             }
+            s_waitingProject = initializeWithFirstScene ? context : null;
             context.Install(null, monoInstallers, installerTypes, roots, false);
             return context;
         }
@@ -61,6 +69,10 @@ namespace Zenject
             IEnumerable<GameObject> roots, bool injectLiveObjects)
         {
             _container = new DiContainer(parentContainer);
+            if (parentContainer == null)
+            {
+                _container.DefaultParent = transform;
+            }
             foreach (MonoInstaller installer in monoInstallers ?? new MonoInstaller[0])
             {
                 _container.Inject(installer);
@@ -84,10 +96,6 @@ namespace Zenject
                 {
                     InjectOnce(behaviour);
                 }
-                foreach (GameObject root in roots ?? new GameObject[0])
-                {
-                    root.SetActive(true);
-                }
             }
 
             foreach (Binding binding in _container.LocalBindings.ToArray())
@@ -98,15 +106,36 @@ namespace Zenject
                 }
             }
 
-            List<IInitializable> initializables = Collect<IInitializable>();
-            List<IPostInitializable> postInitializables = Collect<IPostInitializable>();
+            List<KeyValuePair<int, IInitializable>> initializables = CollectUnsorted<IInitializable>();
+            List<KeyValuePair<int, IPostInitializable>> postInitializables = CollectUnsorted<IPostInitializable>();
             _tickables = Collect<ITickable>();
             _disposables = Collect<IDisposable>();
-            foreach (IInitializable initializable in initializables)
+            // As in Zenject, the bound initializables exist (their constructors ran) before the scene objects wake.
+            if (injectLiveObjects)
+            {
+                foreach (GameObject root in roots ?? new GameObject[0])
+                {
+                    root.SetActive(true);
+                }
+            }
+            PlayerLoop.ReleaseActivation();
+            if (s_waitingProject == this)
+            {
+                _waitingInitializables = initializables;
+                _waitingPostInitializables = postInitializables;
+                return;
+            }
+            if (s_waitingProject != null && parentContainer == s_waitingProject._container)
+            {
+                initializables.InsertRange(0, s_waitingProject._waitingInitializables);
+                postInitializables.InsertRange(0, s_waitingProject._waitingPostInitializables);
+                s_waitingProject = null;
+            }
+            foreach (IInitializable initializable in Sorted(initializables))
             {
                 initializable.Initialize();
             }
-            foreach (IPostInitializable postInitializable in postInitializables)
+            foreach (IPostInitializable postInitializable in Sorted(postInitializables))
             {
                 postInitializable.PostInitialize();
             }
@@ -123,6 +152,11 @@ namespace Zenject
         // The objects bound to T in this container (not its parents), each once, in execution order then bind order.
         private List<T> Collect<T>()
         {
+            return Sorted(CollectUnsorted<T>());
+        }
+
+        private List<KeyValuePair<int, T>> CollectUnsorted<T>()
+        {
             var items = new List<KeyValuePair<int, T>>();
             foreach (object o in _container.ResolveAll(typeof(T), true))
             {
@@ -131,6 +165,11 @@ namespace Zenject
                     items.Add(new KeyValuePair<int, T>(_container.GetExecutionOrder(o.GetType()), (T) o));
                 }
             }
+            return items;
+        }
+
+        private static List<T> Sorted<T>(List<KeyValuePair<int, T>> items)
+        {
             var sorted = new List<T>();
             foreach (int index in StableOrder(items))
             {

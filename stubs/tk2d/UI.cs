@@ -1,7 +1,9 @@
 // Stand-in for 2D Toolkit (tk2d): the UI items. tk2dUIItem raises its events from the engine stand-in's input,
 // which sends OnMouseDown / OnMouseUp / OnMouseUpAsButton to the clicked object: OnMouseDown raises OnDown;
 // OnMouseUp (the press ends) raises OnUp then OnRelease; OnMouseUpAsButton (released over the item) raises
-// OnClick then OnClickUIItem. A disabled item raises nothing. tk2dUIToggleButton flips IsOn on each click of its
+// OnClick then OnClickUIItem, then sends SendMessageOnClickMethodName (with the item as argument) to
+// sendMessageTarget when the inspector set both; OnMouseDown sends SendMessageOnDownMethodName the same way.
+// A disabled item raises nothing. tk2dUIToggleButton flips IsOn on each click of its
 // item (its own object's tk2dUIItem, added when missing) and raises OnToggle whenever IsOn changes.
 // tk2dUIScrollableArea keeps its lengths and a 0..1 Value; tk2dUIManager.Instance is made on first use and
 // gives the main camera for any control; tk2dUITweenItem and tk2dUIMask only carry their enabled/active state.
@@ -15,6 +17,9 @@ public class tk2dUIItem : MonoBehaviour
     public event Action OnClick;
     public event Action OnRelease;
     public event Action<tk2dUIItem> OnClickUIItem;
+    public GameObject sendMessageTarget;
+    public string SendMessageOnClickMethodName = string.Empty;
+    public string SendMessageOnDownMethodName = string.Empty;
 
     private bool _pressed;
 
@@ -28,6 +33,10 @@ public class tk2dUIItem : MonoBehaviour
         if (OnDown != null)
         {
             OnDown();
+        }
+        if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnDownMethodName))
+        {
+            sendMessageTarget.SendMessage(SendMessageOnDownMethodName, this, SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -61,6 +70,10 @@ public class tk2dUIItem : MonoBehaviour
         if (OnClickUIItem != null)
         {
             OnClickUIItem(this);
+        }
+        if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnClickMethodName))
+        {
+            sendMessageTarget.SendMessage(SendMessageOnClickMethodName, this, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

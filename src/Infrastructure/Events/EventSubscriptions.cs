@@ -16,11 +16,42 @@ public class EventSubscriptions : IInitializable, IDisposable
 {
     internal class Subscription
     {
-        public object Handler;
+        private object _handler;
+        private readonly Dictionary<EventSubscriptions, object> _sceneHandlers = new Dictionary<EventSubscriptions, object>();
         public Type HandlerType;
         public int Order;
         public EventSubscriptions Owner;
         public bool IsActive = true;
+
+        /// <summary>
+        /// A handler an older scope added (the project's) reaches the open scene's objects too: while a newer scope
+        /// is live, it is delivered through its own copy built by that scene's container (window prefabs
+        /// instantiated through it, the scene's top panels).
+        /// </summary>
+        public object Handler
+        {
+            get
+            {
+                var scope = LiveScopes[LiveScopes.Count - 1];
+                if (scope == Owner)
+                {
+                    return _handler;
+                }
+                object handler;
+                if (!_sceneHandlers.TryGetValue(scope, out handler))
+                {
+                    handler = scope._container.Instantiate(HandlerType);
+                    _sceneHandlers.Add(scope, handler);
+                }
+                return handler;
+            }
+            set { _handler = value; }
+        }
+
+        public void Forget(EventSubscriptions scope)
+        {
+            _sceneHandlers.Remove(scope);
+        }
     }
 
     private static readonly List<EventSubscriptions> LiveScopes = new List<EventSubscriptions>();
@@ -46,6 +77,7 @@ public class EventSubscriptions : IInitializable, IDisposable
     {
         for (int i = All.Count - 1; i >= 0; i--)
         {
+            All[i].Forget(this);
             if (All[i].Owner == this)
             {
                 Unsubscribe(All[i]);

@@ -631,7 +631,9 @@ namespace Social.Integration
 		private string PrepareRequset(string query, Dictionary<string, string> args = null)
 		{
 			var builder = new StringBuilder();
-			builder.Append(FBAPI);
+			// The environment variable FACEBOOK_GRAPH_URL, when set, points the Graph API calls at another server (the
+			// stand-in on this machine in tests).
+			builder.Append(Environment.GetEnvironmentVariable("FACEBOOK_GRAPH_URL") ?? FBAPI);
 			builder.AppendFormat("{0}?", query);
 			if (args != null)
 			{

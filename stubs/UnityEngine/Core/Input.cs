@@ -8,7 +8,10 @@
 //                          Camera.main.WorldToScreenPoint, else the world x/y), presses button 0 and sends OnMouseEnter
 //                          and OnMouseDown; frame 2: releases it and sends OnMouseUp, OnMouseUpAsButton and OnMouseExit
 //                          (SendMessage, DontRequireReceiver). An unknown name logs an error and does nothing.
+//   Click(GameObject go)   the same click on that live object (one of many objects sharing a name, a field cell).
 //   Press(float x, float y)  mouse button 0 down at that screen point, released the next frame; no messages.
+//   Drag(Vector3 from, Vector3 to, int frames)  mouse button 0 down at screen point from, then the held mouse moves in
+//                          even steps to `to` over the given frames, then is released the frame after; no messages.
 //   KeyDown(KeyCode key)   the key goes down for one frame, up the next.
 //   Wait(int frames)       frames with no input.
 //   Pending                the number of queued frames not yet played.
@@ -61,10 +64,20 @@ namespace UnityEngine
 
         public static void Click(string name)
         {
+            Click(() => FindTarget(name), name);
+        }
+
+        public static void Click(GameObject gameObject)
+        {
+            Click(() => gameObject != null && gameObject.IsLive ? gameObject : null, gameObject != null ? gameObject.name : "null");
+        }
+
+        private static void Click(Func<GameObject> find, string name)
+        {
             GameObject target = null;
             s_frames.Enqueue(() =>
             {
-                target = FindTarget(name);
+                target = find();
                 if (target == null)
                 {
                     Debug.LogError("PlayerInput.Click: no active object named '" + name + "'");
@@ -95,6 +108,21 @@ namespace UnityEngine
                 Input.mousePosition = new Vector3(x, y, 0f);
                 SetButton(true);
             });
+            s_frames.Enqueue(() => SetButton(false));
+        }
+
+        public static void Drag(Vector3 from, Vector3 to, int frames)
+        {
+            s_frames.Enqueue(() =>
+            {
+                Input.mousePosition = from;
+                SetButton(true);
+            });
+            for (int i = 1; i <= frames; i++)
+            {
+                float k = (float) i / frames;
+                s_frames.Enqueue(() => Input.mousePosition = Vector3.Lerp(from, to, k));
+            }
             s_frames.Enqueue(() => SetButton(false));
         }
 

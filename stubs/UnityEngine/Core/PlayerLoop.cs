@@ -2,9 +2,10 @@
 //
 //   PlayerLoop.Step()        advances one frame (Time.deltaTime = PlayerLoop.FrameTime * Time.timeScale, default 1/60 s)
 //   PlayerLoop.Run(frames)   steps that many frames, stopping early once Application.Quit() was called
-//   PlayerLoop.Reset()       forgets every object, coroutine, pending destroy and scene load, resets the clock, Input,
-//                            Debug's log list and the Application flags, re-reads the settings (PlayerPrefs file,
-//                            resource map); the scene builder and scene table registered with SceneManager stay
+//   PlayerLoop.Reset()       ends the run as on quit (OnDisable, OnDestroy), then forgets every object, coroutine,
+//                            pending destroy and scene load, resets the clock, Input, Debug's log list and the
+//                            Application flags, re-reads the settings (PlayerPrefs file, resource map); the scene
+//                            builder and scene table registered with SceneManager stay
 //   PlayerLoop.QuitRequested Application.Quit() was called
 //   PlayerLoop.SendApplicationPause(bool)   OnApplicationPause to every live script, as when the app goes to or
 //                            comes from the background
@@ -14,7 +15,7 @@
 // WaitForEndOfFrame coroutines, due Destroys (OnDisable, OnDestroy), then a pending scene load (SceneManager.cs).
 // Awake and OnEnable run at once, when a component becomes active in a scene (AddComponent on an active object,
 // Instantiate of an active original, SetActive(true), enabled = true), as in Unity; objects created inactive get Awake
-// only when they first become active. Message methods are found by reflection (any visibility) and cached per type;
+// only when they first become active; while a scene is built (HoldActivation/ReleaseActivation) they wait for it. Message methods are found by reflection (any visibility) and cached per type;
 // the loop's own messages are called only in their Unity form (Update(), OnApplicationPause(bool), ...).
 // An exception thrown by a message or a coroutine is logged with Debug.LogException; the loop goes on.
 using System;
@@ -38,6 +39,7 @@ namespace UnityEngine
         private static List<Behaviour> s_behaviours = new List<Behaviour>();
         private static List<Coroutine> s_coroutines = new List<Coroutine>();
         private static List<DestroyRequest> s_destroys = new List<DestroyRequest>();
+        private static List<Component> s_held;
         private static int s_phase;
 
         internal static int frameCount;
@@ -112,6 +114,16 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // The run ends as on quit: every awoken script that is not destroyed gets OnDisable and OnDestroy (scene
+            // contexts dispose their containers), so a start in the same process begins clean.
+            foreach (Behaviour b in s_behaviours.ToArray())
+            {
+                if (!b.m_destroyed && b.m_gameObject != null && !b.m_gameObject.m_destroyed)
+                {
+                    CallOnDisable(b);
+                    CallMessage(b, "OnDestroy", null);
+                }
+            }
             foreach (GameObject go in s_objects)
             {
                 go.m_destroyed = true;
@@ -124,6 +136,7 @@ namespace UnityEngine
             s_behaviours = new List<Behaviour>();
             s_coroutines = new List<Coroutine>();
             s_destroys = new List<DestroyRequest>();
+            s_held = null;
             s_phase = PhaseNone;
             QuitRequested = false;
             frameCount = 0;
@@ -227,12 +240,44 @@ namespace UnityEngine
 
         // ---- lifecycle ----
 
+        // Unity runs a scene's context (its container and injection) before the Awake of the scene's other objects:
+        // between HoldActivation and ReleaseActivation (the host builds a scene, its context installs and injects),
+        // the Awake/OnEnable of objects that become live wait, then run in the order they became live.
+        public static void HoldActivation()
+        {
+            if (s_held == null)
+            {
+                s_held = new List<Component>();
+            }
+        }
+
+        public static void ReleaseActivation()
+        {
+            List<Component> held = s_held;
+            s_held = null;
+            foreach (Component c in held ?? new List<Component>())
+            {
+                if (IsAliveAndLive(c))
+                {
+                    Activate(c);
+                }
+            }
+        }
+
         // The component's object became live (or the behaviour was enabled): Awake once, then OnEnable if enabled.
         internal static void Activate(Component c)
         {
             Behaviour b = c as Behaviour;
             if (b == null)
             {
+                return;
+            }
+            if (s_held != null)
+            {
+                if (!s_held.Contains(c))
+                {
+                    s_held.Add(c);
+                }
                 return;
             }
             if (!b.m_awoken)

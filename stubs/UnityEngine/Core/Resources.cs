@@ -10,7 +10,11 @@
 //   Types are full names (nested types with '+'), looked up in every loaded assembly. A line with component types (or
 //   none) is a GameObject placeholder named after the last part of the path, carrying those components; a line whose
 //   first type is another Object (a ScriptableObject, Material, Mesh, Texture2D, ...) is an instance of that type.
-//   A ScriptableObject gets its serialized fields from <folder>/<path>.json when that file exists.
+//   A ScriptableObject gets its serialized fields from <folder>/<path>.json when that file exists. So does a GameObject
+//   placeholder (a prefab's inspector data): each property names a serialized field of its components; a field of a
+//   component type (or GameObject), or a list/array of them, given as an object (array of objects) gets child objects
+//   named after the field (and index) or their own "name", carrying that component, filled from the object the same
+//   way; "components" adds more types to such an object, "children" lists further children that no field holds.
 // Data files: Load<TextAsset>(path) reads <folder>/<path>.txt, .json or .bytes.
 //
 // Load returns the same cached object for a path. A GameObject placeholder is an inactive template: not part of any
@@ -22,7 +26,10 @@
 //   Placeholders.CreateInactive(name, params Type[])  the same, left inactive (Awake runs when it is activated)
 // Field filling: a [SerializeField] or public field of a Component type (or GameObject) that is still unassigned gets
 // a fresh child object named after the field carrying that component (or an empty child); the new components are
-// filled the same way, down to a depth of Placeholders.MaxDepth. Lists, arrays, value types and strings stay as they are.
+// filled the same way, down to a depth of Placeholders.MaxDepth. A field that points at a prefab asset in the
+// inspector (a pool's prefab) has a map line named "<component's full type name>.<field name>" instead: it gets that
+// placeholder (or its component of the field's type), which is never part of a scene. Lists, arrays and strings that
+// are still null become empty, as Unity deserializes them; value types stay as they are.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -83,6 +90,12 @@ namespace UnityEngine
             var op = new AsyncOperation();
             op.SetDone();
             return op;
+        }
+
+        // Whether the resource map has a line for this path.
+        internal static bool IsMapped(string path)
+        {
+            return LoadMap().ContainsKey(path);
         }
 
         internal static void ResetCache()
@@ -151,6 +164,11 @@ namespace UnityEngine
                 {
                     go.AddComponent(t);
                 }
+            }
+            string data = Path.Combine(s_folder, path + ".json");
+            if (File.Exists(data))
+            {
+                PrefabData.Apply(go, Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(data)));
             }
             Placeholders.Fill(go, 0);
             return go;
@@ -389,10 +407,22 @@ namespace UnityEngine
             bool isGameObject = type == typeof(GameObject);
             if (!isGameObject && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract))
             {
+                // As Unity deserializes it, a serialized list, array or string is never null.
+                if (f.GetValue(owner) == null && (type.IsArray || type == typeof(string)
+                    || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))))
+                {
+                    f.SetValue(owner, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : type == typeof(string) ? string.Empty : Activator.CreateInstance(type));
+                }
                 return;
             }
             if (Object.IsAlive(f.GetValue(owner) as Object))
             {
+                return;
+            }
+            string asset = owner.GetType().FullName + "." + f.Name;
+            if (Resources.IsMapped(asset))
+            {
+                f.SetValue(owner, Resources.Load(asset, type));
                 return;
             }
             var child = new GameObject(f.Name, true, false);

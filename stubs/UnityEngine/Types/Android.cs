@@ -2,12 +2,21 @@
 // Android JVM here: the Unity player's currentActivity and its getPackageManager() answer objects (as on a phone),
 // and no other app is installed, so getLaunchIntentForPackage answers null. Every other call, static call or static
 // field read is a no-op that returns the default of its type (null for objects, 0 for numbers).
+// The local-notification plugin (Pushwoosh) answers through its proxy, PushwooshProxy.instance(): each
+// scheduleLocalNotification(message, seconds) is kept in ScheduledNotifications (read by tests) until
+// clearLocalNotifications(); nothing is shown.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
+        private const string PUSHWOOSH_PROXY = "com.arellomobile.android.push.PushwooshProxy";
+
+        /// <summary>The local notifications scheduled and not cleared, as (message, delay in seconds), in order.</summary>
+        public static readonly List<KeyValuePair<string, int>> ScheduledNotifications = new List<KeyValuePair<string, int>>();
+
         private readonly string _className;
 
         public AndroidJavaObject(string className, params object[] args)
@@ -17,6 +26,14 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
+            if (_className == PUSHWOOSH_PROXY && methodName == "scheduleLocalNotification")
+            {
+                ScheduledNotifications.Add(new KeyValuePair<string, int>((string) args[0], (int) args[1]));
+            }
+            else if (_className == PUSHWOOSH_PROXY && methodName == "clearLocalNotifications")
+            {
+                ScheduledNotifications.Clear();
+            }
         }
 
         public T Call<T>(string methodName, params object[] args)
@@ -30,6 +47,10 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
+            if (_className == PUSHWOOSH_PROXY && methodName == "instance")
+            {
+                return (T) (object) new AndroidJavaObject(PUSHWOOSH_PROXY);
+            }
             return default(T);
         }
 

@@ -1,7 +1,8 @@
 // Stands in for the Unity engine's plain components (UnityEngine.Collider, BoxCollider, MeshCollider, legacy
 // Animation with its AnimationState, AudioSource/AudioClip, ParticleSystem, TextMesh, Canvas). Nothing is simulated,
 // drawn or heard: each keeps the state code sets and reads. Animation.Play marks the named clip as playing until
-// Stop (clips have no length here); ParticleSystem.Play/Stop set isPlaying; AudioSource plays nothing.
+// Stop (clips have no length here); ParticleSystem.Play/Stop set isPlaying; AudioSource plays nothing, but Play
+// marks its clip as playing (isPlaying) until Stop.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -93,12 +94,16 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
 
+        public bool isPlaying { get; private set; }
+
         public void Play()
         {
+            isPlaying = clip != null;
         }
 
         public void Stop()
         {
+            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip)

@@ -9,6 +9,14 @@ namespace Game.Field.Signals
     {
         public class Trigger : TriggerBase
         {
+            /// <summary>
+            /// The game's own code, written from its callers: a tile or spirit that is destroyed reports itself with
+            /// the bool (checkScore) set, so it scores as ScoreController rates it.
+            /// </summary>
+            public void Fire(BaseItem item)
+            {
+                Fire(item, true);
+            }
         }
     }
 }

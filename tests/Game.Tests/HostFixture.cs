@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using Host;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the game's host in-process, the way the program starts, on saved data of its own: a fresh temp folder
+    /// (UNITY_PERSISTENT_DATA_PATH) unless a test gives the folder of an earlier start. Tests that use it run in the
+    /// collection "Engine", since the engine is static.
+    /// </summary>
+    public static class HostFixture
+    {
+        public static string NewDataFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        public static GameHost Start(string dataFolder = null)
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataFolder ?? NewDataFolder());
+            return GameHost.Start();
+        }
+
+        /// <summary>
+        /// Starts the game and runs it until the Menu scene is loaded.
+        /// </summary>
+        public static GameHost StartAtMenu(string dataFolder = null)
+        {
+            GameHost host = Start(dataFolder);
+            RunUntil(host, () => host.SceneName == "Menu", 600);
+            return host;
+        }
+
+        /// <summary>
+        /// Runs frame by frame until done holds (at most the given frames); fails the test if it never does.
+        /// </summary>
+        public static void RunUntil(GameHost host, Func<bool> done, int frames)
+        {
+            for (int i = 0; i < frames && !done(); i++)
+            {
+                host.Run(1);
+            }
+            Assert.True(done(), "not reached within " + frames + " frames");
+        }
+    }
+}
