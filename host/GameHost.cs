@@ -14,6 +14,9 @@ namespace Host
 {
     public class GameHost
     {
+        /// <summary>A click list entry WAIT + N holds the clicks after it for N frames.</summary>
+        public const string WAIT = "wait:";
+
         public SceneContext Project { get; private set; }
         public SceneContext Scene { get; private set; }
         public string SceneName { get; private set; }
@@ -51,14 +54,18 @@ namespace Host
 
         /// <summary>
         /// Runs the player loop for the given number of frames, or until the game quits. Each click waits until an
-        /// object of that name is active, then the player clicks it.
+        /// object of that name is active, then the player clicks it; an entry WAIT + N holds the next clicks for N frames.
         /// </summary>
         public void Run(int frames, IList<string> clicks = null)
         {
-            int next = 0;
+            int next = 0, resume = 0;
             for (int frame = 0; frame < frames && !PlayerLoop.QuitRequested; frame++)
             {
-                if (clicks != null && next < clicks.Count && PlayerInput.Pending == 0 && PlayerInput.FindTarget(clicks[next]) != null)
+                if (clicks != null && next < clicks.Count && clicks[next].StartsWith(WAIT))
+                {
+                    resume = frame + int.Parse(clicks[next++].Substring(WAIT.Length));
+                }
+                if (clicks != null && next < clicks.Count && frame >= resume && PlayerInput.Pending == 0 && PlayerInput.FindTarget(clicks[next]) != null)
                 {
                     Console.WriteLine("[Host] click " + clicks[next]);
                     PlayerInput.Click(clicks[next++]);

@@ -7,6 +7,7 @@
 // --frames N   frames to run (default 600), fewer when the game calls Application.Quit.
 // --click NAME a player's click on the object named NAME (or "Parent/Child"), in the order given: each waits until
 //              such an object is active, then clicks it.
+// --wait N     the clicks after it wait N frames more (a scene or window takes time to show and take input).
 // Debug.Log output and scene changes go to stdout.
 using System;
 using System.Collections.Generic;
@@ -29,9 +30,13 @@ namespace Host
                 {
                     clicks.Add(args[++i]);
                 }
+                else if (args[i] == "--wait" && i + 1 < args.Length)
+                {
+                    clicks.Add(GameHost.WAIT + int.Parse(args[++i]));
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: Host [--frames N] [--click NAME]...");
+                    Console.Error.WriteLine("usage: Host [--frames N] [--click NAME] [--wait N]...");
                     return 2;
                 }
             }

@@ -76,7 +76,7 @@ namespace Host
                         "Game.Replay.ReplayInstaller", "Game.Score.ScoreInstaller", "DevTools.Game.DevToolsInstaller",
                         "TopPanels.Coins.CoinsPanelInstaller", "TopPanels.Lives.LivesPanelInstaller"
                     },
-                    new[] { "DevTools.Game.DevToolsInstantiator" })
+                    new[] { "SceneControlsPanel.SceneControlsPanelController", "DevTools.Game.DevToolsInstantiator" })
             },
             { "Metaworld", MetaworldScene() },
             { "MetaworldV2", MetaworldScene() },
@@ -99,7 +99,7 @@ namespace Host
                 new[]
                 {
                     "Map.MapMoving.MapMover", "Map.Arrow", "Map.Levels.LevelsView", "Metaworld.MetaworldShopButton", "Metaworld.ExitMetaworldButton",
-                    "SceneControlsPanel.SceneControlsPanelController"
+                    "Metaworld.LeaderboardsButton", "SceneControlsPanel.SceneControlsPanelController"
                 });
         }
     }

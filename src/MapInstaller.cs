@@ -8,6 +8,8 @@ public class MapInstaller : MonoInstaller
     private AceInTheHoleButton _aceInTheHoleButton;
     [UnityEngine.SerializeField]
     private ScratchLotteryButton _scratchLotteryButton;
+    [UnityEngine.SerializeField]
+    private VelvetSeasonButton _velvetSeasonButton;
     
     public override void InstallBindings()
     {
@@ -26,5 +28,6 @@ public class MapInstaller : MonoInstaller
         this.Container.Bind<BottomPanelController>().ToInstance(Finder.Find<BottomPanelController>());
         this.Container.Bind<AceInTheHoleButton>().ToSingleInstance(_aceInTheHoleButton);
         this.Container.Bind<ScratchLotteryButton>().ToSingleInstance(_scratchLotteryButton);
+        this.Container.Bind<VelvetSeasonButton>().ToSingleInstance(_velvetSeasonButton);
     }
 }

@@ -139,7 +139,8 @@ namespace CrossPromo
     {
       // The query holds client id, format and locale; age and gender are added only when a profile
       // exists.
-      var url = PromoUrl + "?clientId=" + clientId + "&acceptedFormats=" + bannerCode + "&targetLocale=" + LanguageController.GetCurrentLanguageISO();
+      // The environment variable CROSSPROMO_SERVER_URL, when set, points the banner list at another server.
+      var url = (Environment.GetEnvironmentVariable("CROSSPROMO_SERVER_URL") ?? PromoUrl) + "?clientId=" + clientId + "&acceptedFormats=" + bannerCode + "&targetLocale=" + LanguageController.GetCurrentLanguageISO();
 
       var user = _socialController.GetCurrentSocialProfile();
       if (user != null)

@@ -1,7 +1,8 @@
 // Stand-in for the Google Play Games plugin for Unity (GooglePlayGames.PlayGamesPlatform). Sign-in is
 // not available here: Authenticate answers false (GPGController.Login then runs its failed-login path)
 // and IsAuthenticated() stays false. Achievement updates (IncrementAchievement, ReportProgress) are
-// recorded in PlayGamesPlatform.AchievementCalls, where a test can read them, and answer false.
+// recorded in PlayGamesPlatform.AchievementCalls, where a test can read them, and answer false; so are
+// leaderboard scores (ReportScore) in ScoreCalls. The leaderboard screen (ShowLeaderboardUI) shows nothing.
 // The enums, interfaces and the native helper already in src/GooglePlayGames compile beside this file;
 // GooglePlayGames.Achievements and GooglePlayGames.Signals are the game's own.
 using System;
@@ -15,6 +16,9 @@ namespace GooglePlayGames
 
         /// <summary>Every achievement update the game sent, in order (read by tests).</summary>
         public static readonly List<AchievementCall> AchievementCalls = new List<AchievementCall>();
+
+        /// <summary>Every leaderboard score the game sent, as (board id, score), in order (read by tests).</summary>
+        public static readonly List<KeyValuePair<string, long>> ScoreCalls = new List<KeyValuePair<string, long>>();
 
         public static PlayGamesPlatform Instance
         {
@@ -66,6 +70,19 @@ namespace GooglePlayGames
             {
                 callback(false);
             }
+        }
+
+        public void ReportScore(long score, string board, Action<bool> callback)
+        {
+            ScoreCalls.Add(new KeyValuePair<string, long>(board, score));
+            if (callback != null)
+            {
+                callback(false);
+            }
+        }
+
+        public void ShowLeaderboardUI()
+        {
         }
     }
 

@@ -119,6 +119,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APlayerClicksFromTheMenuThroughTheMapAndALevelsStartWindowIntoTheGame()
+        {
+            GameHost host = HostFixture.StartAtMenu();
+            UserDataHolder.CheatOpenLevel(1, 3, false);
+
+            // The sign-in window asks first; a passed level opens its start window, whose start button plays it.
+            host.Run(600, new[] { "PlayButton", "CloseButton", "Level1", "StartButton" });
+            Assert.Equal("Game", host.SceneName);
+            var level = Project<SceneParamsHolder>(host).GetParams<GameParams>(SceneId.Game);
+            Assert.Equal(new object[] { 0, 1, LevelType.Normal }, new object[] { level.Season, level.Level, level.LevelType });
+        }
+
+        [Fact]
         public void TheMapShowsTheOpenedSeasonWithPassedCurrentAndLockedLevelsCentredOnTheCurrentOne()
         {
             // Season 0 played up to level 3, levels 0-2 won with 3 stars.

@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
     [Collection("Engine")]
-    public class WindowsTests
+    public partial class WindowsTests
     {
         private Host.GameHost _host;
         private IWindowsController _windows;

@@ -18,6 +18,8 @@ namespace GPG
             Container.BindAllInterfacesToSingle<GPGController>();
             Container.BindAllInterfacesToSingle<GPGAchievementsHandler>();
             Container.BindAllInterfacesToSingle<GPGAchievementsController>();
+            Container.BindAllInterfacesToSingle<Leaderboards.LeaderboardsController>();
+            Container.BindAllInterfacesToSingle<Leaderboards.LeaderboardsHandler>();
             Container.Bind<GPGView>().ToSinglePrefab(_view.gameObject);
             Container.Bind<GPGAchievementsDataHolder>().ToSingle();
             Container.Bind<GPGAnalyticsController>().ToSingle();
