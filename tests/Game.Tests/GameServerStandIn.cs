@@ -76,6 +76,7 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
             Environment.SetEnvironmentVariable("PAYMENTS_SERVER_URL", Url.TrimEnd('/'));
             Environment.SetEnvironmentVariable("FACEBOOK_GRAPH_URL", Url + "facebook");
+            Environment.SetEnvironmentVariable("VK_API_URL", Url + "vk/method/");
             return this;
         }
 
@@ -376,6 +377,7 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             Environment.SetEnvironmentVariable("PAYMENTS_SERVER_URL", null);
             Environment.SetEnvironmentVariable("FACEBOOK_GRAPH_URL", null);
+            Environment.SetEnvironmentVariable("VK_API_URL", null);
             _listener.Close();
         }
     }

@@ -934,7 +934,9 @@ namespace Social.Integration
 			StringBuilder requestBuilder = new StringBuilder();
 			if (isAddVkApi) 
 			{
-				requestBuilder.Append(VKAPI);
+				// The environment variable VK_API_URL, when set, points the VK API calls at another server (the stand-in on
+				// this machine in tests).
+				requestBuilder.Append(Environment.GetEnvironmentVariable("VK_API_URL") ?? VKAPI);
 			}
 			requestBuilder.AppendFormat("{0}?", methodName);
 			if (args != null)
