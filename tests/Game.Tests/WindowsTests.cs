@@ -577,6 +577,108 @@ namespace Game.Tests
             HostFixture.RunUntil(_host, () => _windows.IsWindowOpened(WindowType.DailyBonus), 120);
         }
 
+        // The params each window is opened with by the code that opens it.
+        private static BaseWindowParams ParamsFor(WindowType type)
+        {
+            switch (type)
+            {
+                case WindowType.Auth: return new Windows.Authorization.AuthWindowParams(null, Windows.Authorization.AuthWindowCallReason.PlayButton, Social.SocialNetworkType.None);
+                case WindowType.Bank: return new Windows.Bank.BankWindowParams(new Payment.TransactionContext(Payment.TransactionReason.Coins));
+                case WindowType.LevelTask: return new Windows.LevelTask.LevelTaskWindowParams(null);
+                case WindowType.LevelDefeat: return new Windows.LevelDefeat.LevelDefeatWindowParams(default(Windows.LevelDefeat.LevelLoseContext));
+                case WindowType.Tutorial: return new Windows.Tutorial.TutorialWindowParams(null);
+                case WindowType.ConfirmSocial: return new Windows.ConfirmSocial.ConfirmSocialWindowParams(Social.SocialNetworkType.VK);
+                case WindowType.Paywall: return new Windows.Paywall.PaywallWindowParams(1, Windows.Paywall.PaywallWindowCallReason.FromMap);
+                case WindowType.RateApp: return new Windows.RateApp.RateAppWindowParams(null);
+                case WindowType.Lives: return new Windows.Lives.LivesWindowParams(Windows.Lives.LivesWindowCallReason.LivesButtonClick);
+                case WindowType.BuyBonus: return new Windows.BuyBonus.BuyBonusWindowParams(default(BonusType), null, default(Windows.BuyBonus.UseBonusCallReason));
+                case WindowType.DailyBonus: return new Windows.DailyBonus.DailyBonusWindowParams(null);
+                case WindowType.LevelStart: return new Windows.LevelStart.LevelStartWindowParams(0, 0, LevelType.Normal);
+                case WindowType.Ad: return new Windows.Ad.AdWindowParams(Ads.AdsContext.Coins);
+                case WindowType.RegularOffers: return new Windows.RegularOffers.RegularOffersWindowParams(RegularOffers.RegularOfferType.Novice, null, default(Windows.RegularOffers.PopupWindowShowPlace));
+                case WindowType.LevelWin: return new Windows.LevelWin.LevelWinWindowParams(UserDataHolder.EndBattle(
+                    new LevelEndData { IsWin = true, Season = 0, Level = 0, LevelType = LevelType.Normal, Points = 1000, Stars = 1 }));
+                case WindowType.Info: return new Windows.Info.InfoWindowParams(Windows.Info.InfoWindowType.Mixer, null);
+                case WindowType.LivesGift: return new Windows.LivesGift.LivesGiftWindowParams(null);
+                case WindowType.ApplicationUpdate: return new Windows.ApplicationUpdate.ApplicationUpdateWindowParams(ApplicationUpdate.ApplicationUpdateCallReason.FromMenuWindow, null);
+                case WindowType.ClearField: return new Windows.ClearField.ClearFieldWindowParams(Windows.ClearField.ClearFieldType.Bombs, null);
+                case WindowType.InviteFriends: return new Windows.InviteFriends.InviteFriendsWindowParams(null, Windows.InviteFriends.InviteFriendsCallReason.Click);
+                case WindowType.Request: return new Windows.Request.RequestWindowLivesParams(default(Windows.Request.RequestWindowType), null, Windows.Lives.LivesWindowCallReason.LivesButtonClick);
+                // As a purchase whose check failed.
+                case WindowType.PurchaseFailed: return new Windows.PurchaseFailed.PurchaseFailedWindowParams(
+                    new PurchaseData { CheckResult = new DefaultPaymentCheckResult(new DefaultPaymentCheckItem()) });
+                case WindowType.CrossPromo: return new Windows.CrossPromo.CrossPromoWindowParams(
+                    new JsonObject.JSON("{\"ProjectSlug\": \"p\", \"Url\": \"http://localhost/\"}"), new GameObject("Banner").AddComponent<tk2dSprite>(), null);
+                case WindowType.LevelStartMetaworldV2: return new Windows.LevelStart.LevelStartWindowParams(0, 0, LevelType.MetaworldV2);
+                case WindowType.LevelWinMetaworldV2: return ParamsFor(WindowType.LevelWin);
+                case WindowType.LevelDefeatMetaworldV2: return ParamsFor(WindowType.LevelDefeat);
+                case WindowType.MetaworldV2Message: return new Windows.MetaworldV2Message.MetaworldV2MessageWindowParams(default(Windows.MetaworldV2Message.MetaworldV2MessageWindowType));
+                case WindowType.VelvetSeason:
+                case WindowType.ValentinesDay:
+                case WindowType.NewSeasonOffer:
+                case WindowType.EasterSpecialOffer:
+                case WindowType.IndependenceDayOffer:
+                case WindowType.IndependenceDayOfferDiscount:
+                    return new Windows.SeasonOffer.SeasonOfferWindowParams(null, Windows.RegularOffers.PopupWindowShowPlace.ButtonClick);
+                default: return null;
+            }
+        }
+
+        // The scene each window needs: the game's windows open over a level, the map's over the map.
+        private static readonly WindowType[] GameWindows =
+        {
+            WindowType.LevelExit, WindowType.LevelTask, WindowType.LevelDefeat, WindowType.Tutorial, WindowType.EndMoves,
+            WindowType.BuyBonus, WindowType.LevelWin, WindowType.Info, WindowType.ClearField, WindowType.VideoSkipped,
+            WindowType.LevelWinMetaworldV2, WindowType.LevelDefeatMetaworldV2, WindowType.Champion
+        };
+
+        private static readonly WindowType[] MapWindows =
+        {
+            WindowType.Paywall, WindowType.LevelStart, WindowType.SeasonsList, WindowType.NewSeason, WindowType.RegularOffers,
+            WindowType.VelvetSeason
+        };
+
+        // Windows no flow of the code can open, left out with the reason.
+        private static readonly Dictionary<WindowType, string> Unopenable = new Dictionary<WindowType, string>
+        {
+            // Nothing publishes RequestOfferWallWindowEvent nor subscribes its handler, and the window injects the
+            // old IAnalyticsController, which nothing implements.
+            { WindowType.OfferWall, "no request" },
+        };
+
+        [Fact]
+        public void EveryWindowOpensThroughTheControllerInItsSceneAndClosesAgain()
+        {
+            Start();
+            var all = Enum.GetValues(typeof(WindowType)).Cast<WindowType>().Where(t => !Unopenable.ContainsKey(t)).ToList();
+            var failed = new List<string>();
+            Action<IEnumerable<WindowType>> openEach = types =>
+            {
+                foreach (var type in types)
+                {
+                    int logged = Debug.Messages.Count;
+                    _windows.OpenWindow(type, ParamsFor(type));
+                    _host.Run(40);
+                    var window = UnityEngine.Object.FindObjectsOfType<BaseWindow>().LastOrDefault(w => w.GetType().Name == type + "Window");
+                    bool shown = _windows.IsWindowOpened(type) && window != null && window.gameObject.activeSelf && window.IsInitialized;
+                    _windows.CloseWindow(type);
+                    _host.Run(40);
+                    var errors = Debug.Messages.Skip(logged).Where(m => m.type == LogType.Exception || m.type == LogType.Error).ToList();
+                    if (!shown || errors.Count > 0 || _windows.IsWindowOpened(type) || window.gameObject.activeSelf)
+                    {
+                        failed.Add(type + ": shown " + shown + " " + string.Join(" | ", errors.Take(1).Select(e => e.ToString() + e.stackTrace)));
+                    }
+                    _windows.CloseWindowsInstantly();
+                }
+            };
+            openEach(all.Except(GameWindows).Except(MapWindows));
+            OpenMap();
+            openEach(MapWindows);
+            StartLevel();
+            openEach(GameWindows);
+            Assert.True(failed.Count == 0, string.Join("\n", failed));
+        }
+
         // ---- the controller's rules and the branches the windows check ----
 
         [Fact]
