@@ -28,7 +28,7 @@ using Newtonsoft.Json.Linq;
 
 namespace Game.Tests
 {
-    public class GameServerStandIn : IDisposable
+    public class GameServerStandIn : LocalHttpStandIn
     {
         public const int SESSION_EXPIRED = 2;
 
@@ -46,7 +46,6 @@ namespace Game.Tests
             public Dictionary<string, long> CountdownSentLives = new Dictionary<string, long>();
         }
 
-        private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, Player> _players = new Dictionary<string, Player>();
         private readonly Dictionary<string, bool> _storePurchases = new Dictionary<string, bool>();
         private readonly Dictionary<string, JObject> _facebookUsers = new Dictionary<string, JObject>();
@@ -56,20 +55,6 @@ namespace Game.Tests
 
         /// <summary>Every game server method and payment check asked, in order.</summary>
         public readonly List<string> Requests = new List<string>();
-        public string Url { get; private set; }
-
-        public GameServerStandIn()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
-            Url = "http://127.0.0.1:" + port + "/";
-            _listener.Prefixes.Add(Url);
-            _listener.Start();
-            _listener.BeginGetContext(OnRequest, null);
-        }
-
         /// <summary>Points the game's server and payment check settings at this listener.</summary>
         public GameServerStandIn Use()
         {
@@ -130,18 +115,8 @@ namespace Game.Tests
             }
         }
 
-        private void OnRequest(IAsyncResult result)
+        protected override void Answer(HttpListenerContext context)
         {
-            HttpListenerContext context;
-            try
-            {
-                context = _listener.EndGetContext(result);
-                _listener.BeginGetContext(OnRequest, null);
-            }
-            catch (Exception)
-            {
-                return;
-            }
             JObject answer;
             try
             {
@@ -372,13 +347,13 @@ namespace Game.Tests
             return new JObject { ["success"] = false, ["error"] = new JObject { ["message"] = text, ["error_id"] = id }, ["data"] = new JArray() };
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             Environment.SetEnvironmentVariable("PAYMENTS_SERVER_URL", null);
             Environment.SetEnvironmentVariable("FACEBOOK_GRAPH_URL", null);
             Environment.SetEnvironmentVariable("VK_API_URL", null);
-            _listener.Close();
+            base.Dispose();
         }
     }
 }

@@ -11,39 +11,18 @@ using Newtonsoft.Json;
 
 namespace Game.Tests
 {
-    public class UpdateServerStandIn : IDisposable
+    public class UpdateServerStandIn : LocalHttpStandIn
     {
-        private readonly HttpListener _listener = new HttpListener();
-
         public readonly List<string> Requests = new List<string>();
         public string LatestVersion;
-        public string Url { get; private set; }
 
         public UpdateServerStandIn(string latestVersion)
         {
             LatestVersion = latestVersion;
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
-            Url = "http://127.0.0.1:" + port + "/";
-            _listener.Prefixes.Add(Url);
-            _listener.Start();
-            _listener.BeginGetContext(OnRequest, null);
         }
 
-        private void OnRequest(IAsyncResult result)
+        protected override void Answer(HttpListenerContext context)
         {
-            HttpListenerContext context;
-            try
-            {
-                context = _listener.EndGetContext(result);
-                _listener.BeginGetContext(OnRequest, null);
-            }
-            catch (Exception)
-            {
-                return;
-            }
             lock (Requests)
             {
                 Requests.Add(context.Request.Url.PathAndQuery);
@@ -68,11 +47,6 @@ namespace Game.Tests
             context.Response.ContentType = "application/json";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
-        }
-
-        public void Dispose()
-        {
-            _listener.Close();
         }
     }
 }

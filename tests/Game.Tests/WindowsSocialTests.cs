@@ -247,35 +247,12 @@ namespace Game.Tests
 
         // Stand-in for the cross-promotion server and its banner CDN, on 127.0.0.1: the banner list answers one banner of
         // the format the game asks for, whose image (a 1x1 PNG) the same listener serves.
-        private sealed class PromoServerStandIn : IDisposable
+        private sealed class PromoServerStandIn : LocalHttpStandIn
         {
-            private readonly System.Net.HttpListener _listener = new System.Net.HttpListener();
             public readonly System.Collections.Generic.List<string> Requests = new System.Collections.Generic.List<string>();
-            public readonly string Url;
 
-            public PromoServerStandIn()
+            protected override void Answer(System.Net.HttpListenerContext context)
             {
-                var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-                probe.Start();
-                Url = "http://127.0.0.1:" + ((System.Net.IPEndPoint) probe.LocalEndpoint).Port + "/";
-                probe.Stop();
-                _listener.Prefixes.Add(Url);
-                _listener.Start();
-                _listener.BeginGetContext(OnRequest, null);
-            }
-
-            private void OnRequest(IAsyncResult result)
-            {
-                System.Net.HttpListenerContext context;
-                try
-                {
-                    context = _listener.EndGetContext(result);
-                    _listener.BeginGetContext(OnRequest, null);
-                }
-                catch (Exception)
-                {
-                    return;
-                }
                 string path = context.Request.Url.AbsolutePath;
                 lock (Requests)
                 {
@@ -292,11 +269,6 @@ namespace Game.Tests
                     }.ToString());
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
-            }
-
-            public void Dispose()
-            {
-                _listener.Close();
             }
         }
 
