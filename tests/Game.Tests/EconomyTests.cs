@@ -13,6 +13,7 @@ using Metaworld;
 using Payment;
 using Payment.Events;
 using Rewards;
+using Servers;
 using UnityEngine;
 using Windows;
 using Xunit;

@@ -8,6 +8,7 @@ using Map;
 using Map.Levels;
 using Map.MapMoving;
 using Scenes;
+using Servers;
 using UnityEngine;
 using Windows;
 using Xunit;

@@ -12,6 +12,7 @@ using Host;
 using Mitaro.TreasureHunters;
 using Newtonsoft.Json.Linq;
 using Scenes;
+using Servers;
 using UnityEngine;
 using Windows;
 using Xunit;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Servers;
 using UnityEngine;
 using Windows;
 using Xunit;
@@ -245,37 +246,10 @@ namespace Game.Tests
             HostFixture.RunUntil(_host, () => _windows.IsWindowOpened(WindowType.DailyBonus), 120);
         }
 
-        // Stand-in for the cross-promotion server and its banner CDN, on 127.0.0.1: the banner list answers one banner of
-        // the format the game asks for, whose image (a 1x1 PNG) the same listener serves.
-        private sealed class PromoServerStandIn : LocalHttpStandIn
-        {
-            public readonly System.Collections.Generic.List<string> Requests = new System.Collections.Generic.List<string>();
-
-            protected override void Answer(System.Net.HttpListenerContext context)
-            {
-                string path = context.Request.Url.AbsolutePath;
-                lock (Requests)
-                {
-                    Requests.Add(path);
-                }
-                byte[] body = path == "/banners/1.png"
-                    ? Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==")
-                    : System.Text.Encoding.UTF8.GetBytes(new Newtonsoft.Json.Linq.JObject
-                    {
-                        ["ClientInfo"] = new Newtonsoft.Json.Linq.JObject { ["CDNBaseUrl"] = Url.Substring("http:".Length).TrimEnd('/') },
-                        ["Banners"] = Newtonsoft.Json.Linq.JArray.Parse("[{'ID': 1, 'Weight': 1, 'ProjectSlug': 'other-game', 'Url': 'https://store.example/other-game', " +
-                            "'CustomSchemeUrl': 'com.example.other', 'StatsSendShow': false, 'Format': {'Code': 'mobile-popup-portrait-960', 'Width': 1, 'Height': 1}, " +
-                            "'DisplayInfo': {'path': '/banners/1.png'}}]")
-                    }.ToString());
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-            }
-        }
-
         [Fact]
         public void WithoutLivesACachedCrossPromoBannerShowsBeforeTheLivesWindow()
         {
-            using (var promo = new PromoServerStandIn())
+            using (var promo = new CrossPromoServerStandIn())
             {
                 Environment.SetEnvironmentVariable("CROSSPROMO_SERVER_URL", promo.Url + "v1");
                 try

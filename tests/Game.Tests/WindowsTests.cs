@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Servers;
 using UnityEngine;
 using Windows;
 using Xunit;

@@ -1,6 +1,7 @@
-// Stand-in for the game's own servers and the Facebook Graph API, started by the tests: a small HTTP listener on
-// 127.0.0.1 that Use() points the game at (GAME_SERVER_URL, PAYMENTS_SERVER_URL, FACEBOOK_GRAPH_URL). Other tests may
-// reuse it (friends' progress on the map: SetLevel, then friends/get_best_friends).
+// Stand-in for the game's own servers and the Facebook Graph API, started by the tests and by Program (a run of the
+// game): a small HTTP listener on 127.0.0.1 that Use() points the game at (GAME_SERVER_URL, PAYMENTS_SERVER_URL,
+// FACEBOOK_GRAPH_URL). Only tests call GetPlayer, SetLevel, AddFacebookUser and AddStorePurchase (friends' progress on
+// the map: SetLevel, then friends/get_best_friends).
 // - The game server (ServerConnector posts one JSON message {method, ppid, session, params} to the root) keeps each
 //   player's progress and friends' mail: authentication/start opens a session, player/sync merges the sent
 //   levels_complete into the saved ones (the best score, stars and wins of each level, as the game merges them) and
@@ -26,7 +27,7 @@ using System.Net.Sockets;
 using System.Text;
 using Newtonsoft.Json.Linq;
 
-namespace Game.Tests
+namespace Servers
 {
     public class GameServerStandIn : LocalHttpStandIn
     {

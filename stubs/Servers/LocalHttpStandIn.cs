@@ -1,11 +1,11 @@
+// The part the stand-ins for the game's servers share (it stands in for no server itself): an HTTP listener on a free
+// port of 127.0.0.1 that hands each request to Answer.
 using System;
 using System.Net;
 using System.Net.Sockets;
 
-namespace Game.Tests
+namespace Servers
 {
-    // The listener the tests' server stand-ins share: an HTTP listener on a free port of 127.0.0.1 that hands each
-    // request to Answer.
     public abstract class LocalHttpStandIn : IDisposable
     {
         private readonly HttpListener _listener = new HttpListener();

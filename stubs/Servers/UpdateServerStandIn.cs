@@ -1,7 +1,8 @@
-// Stand-in for the game's update server, started by the tests: a small HTTP listener on 127.0.0.1. It answers the
-// request ApplicationUpdateController sends (GET <server>checkVersion?platform=...&version=...) with the structure
-// ApplicationUpdateServerResponce parses: {"data": {"_id", "platform", "version", "changes": {"en", "ru"}}}, where
-// version is the latest version the test gives. Every request's path and query are kept in Requests.
+// Stand-in for the game's update server, started by the tests and by Program: a small HTTP listener on 127.0.0.1. It
+// answers the request ApplicationUpdateController sends (GET <server>checkVersion?platform=...&version=...) with the
+// structure ApplicationUpdateServerResponce parses: {"data": {"_id", "platform", "version", "changes": {"en", "ru"}}},
+// where version is the latest version the test or the command line gives. Every request's path and query are kept in
+// Requests.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -9,7 +10,7 @@ using System.Net.Sockets;
 using System.Text;
 using Newtonsoft.Json;
 
-namespace Game.Tests
+namespace Servers
 {
     public class UpdateServerStandIn : LocalHttpStandIn
     {
