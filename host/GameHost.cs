@@ -65,13 +65,52 @@ namespace Host
                 {
                     resume = frame + int.Parse(clicks[next++].Substring(WAIT.Length));
                 }
-                if (clicks != null && next < clicks.Count && frame >= resume && PlayerInput.Pending == 0 && PlayerInput.FindTarget(clicks[next]) != null)
+                if (clicks != null && next < clicks.Count && frame >= resume && PlayerInput.Pending == 0 && CanClick(PlayerInput.FindTarget(clicks[next])))
                 {
                     Console.WriteLine("[Host] click " + clicks[next]);
                     PlayerInput.Click(clicks[next++]);
                 }
                 PlayerLoop.Step();
             }
+        }
+
+        /// <summary>
+        /// The objects a player can click now, named as a click takes them (the shortest "Parent/Child" path that finds
+        /// that object): live, nothing in front of them, with a click handler (a tk2dUIItem with a listener or a message
+        /// target, a UI Button with a listener).
+        /// </summary>
+        public List<string> Clickable()
+        {
+            const BindingFlags instance = BindingFlags.Instance | BindingFlags.NonPublic;
+            var names = new List<string>();
+            foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>())
+            {
+                var item = c as tk2dUIItem;
+                var button = c as UnityEngine.UI.Button;
+                bool handled = item != null && item.enabled && (item.sendMessageTarget != null && item.SendMessageOnClickMethodName != ""
+                    || new[] { "OnClick", "OnClickUIItem", "OnDown", "OnUp", "OnRelease" }.Any(e => typeof(tk2dUIItem).GetField(e, instance).GetValue(item) != null))
+                    || button != null && button.interactable && button.isActiveAndEnabled
+                    && ((System.Collections.ICollection) typeof(UnityEngine.Events.UnityEvent).GetField("m_listeners", instance).GetValue(button.onClick)).Count > 0;
+                if (!handled || !CanClick(c.gameObject))
+                {
+                    continue;
+                }
+                string name = c.name;
+                for (Transform t = c.transform.parent; PlayerInput.FindTarget(name) != c.gameObject && t != null; t = t.parent)
+                {
+                    name = t.name + "/" + name;
+                }
+                if (PlayerInput.FindTarget(name) == c.gameObject && !names.Contains(name))
+                {
+                    names.Add(name);
+                }
+            }
+            return names;
+        }
+
+        private static bool CanClick(GameObject target)
+        {
+            return target != null && PlayerInput.InFront(target) == null;
         }
 
         // Each start is a fresh program, as Unity reloads the scripts' domain: the static fields of the game's classes

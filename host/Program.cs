@@ -8,7 +8,8 @@
 // --click NAME a player's click on the object named NAME (or "Parent/Child"), in the order given: each waits until
 //              such an object is active, then clicks it.
 // --wait N     the clicks after it wait N frames more (a scene or window takes time to show and take input).
-// Debug.Log output and scene changes go to stdout.
+// Debug.Log output and scene changes go to stdout; the run ends with the line "[Host] can click: ..." naming the
+// objects a player can click at that moment, as --click takes them.
 using System;
 using System.Collections.Generic;
 
@@ -43,6 +44,7 @@ namespace Host
 
             var game = GameHost.Start();
             game.Run(frames, clicks);
+            Console.WriteLine("[Host] can click: " + string.Join(", ", game.Clickable()));
             return 0;
         }
     }

@@ -9,12 +9,16 @@
 //                          and OnMouseDown; frame 2: releases it and sends OnMouseUp, OnMouseUpAsButton and OnMouseExit
 //                          (SendMessage, DontRequireReceiver). An unknown name logs an error and does nothing.
 //   Click(GameObject go)   the same click on that live object (one of many objects sharing a name, a field cell).
+//                          As Unity's raycast hits the nearest collider: a live object with an enabled Collider that
+//                          lies in front of the target (lower world z; the stand-in has no shapes, so it covers the
+//                          screen), e.g. a full-screen lock that catches taps, gets the click instead.
 //   Press(float x, float y)  mouse button 0 down at that screen point, released the next frame; no messages.
 //   Drag(Vector3 from, Vector3 to, int frames)  mouse button 0 down at screen point from, then the held mouse moves in
 //                          even steps to `to` over the given frames, then is released the frame after; no messages.
 //   KeyDown(KeyCode key)   the key goes down for one frame, up the next.
 //   Wait(int frames)       frames with no input.
 //   Pending                the number of queued frames not yet played.
+//   InFront(GameObject go) the collider object in front of go that a click on go would hit instead, or null.
 using System;
 using System.Collections.Generic;
 
@@ -83,6 +87,7 @@ namespace UnityEngine
                     Debug.LogError("PlayerInput.Click: no active object named '" + name + "'");
                     return;
                 }
+                target = InFront(target) ?? target;
                 Input.mousePosition = WorldToScreen(target.transform.position);
                 SetButton(true);
                 target.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
@@ -153,6 +158,22 @@ namespace UnityEngine
                 }
             }
             return found;
+        }
+
+        public static GameObject InFront(GameObject target)
+        {
+            GameObject front = null;
+            float z = target.transform.position.z;
+            foreach (GameObject go in PlayerLoop.SceneObjects())
+            {
+                Collider collider = go.IsLive ? go.GetComponent<Collider>() : null;
+                if (collider != null && collider.enabled && go.transform.position.z < z)
+                {
+                    front = go;
+                    z = go.transform.position.z;
+                }
+            }
+            return front;
         }
 
         private static bool MatchesPath(Transform t, string[] parts)
