@@ -63,10 +63,11 @@ namespace Game.Tests
         }
 
         // The developer types a value into a panel's field and presses the panel's button.
-        private static void EnterAndPress(MonoBehaviour panel, string value, string button)
+        private void EnterAndPress(MonoBehaviour panel, string value, string button)
         {
             panel.GetComponentInChildren<UnityEngine.UI.InputField>().text = value;
-            panel.SendMessage(button);
+            PlayerInput.Click(HostFixture.Button(panel, button));
+            _host.Run(2);
         }
 
         private bool Holds(int column, int row, ObjectType type)
@@ -171,11 +172,11 @@ namespace Game.Tests
             _host.Run(40);
             Assert.True(Get<IWindowsController>().IsWindowOpened(WindowType.DiggerExit));
             // The window's exit button sends its click to the window.
-            UnityEngine.Object.FindObjectOfType<Windows.DiggerExit.DiggerExitWindow>().SendMessage("ExitButtonClick");
+            PlayerInput.Click(HostFixture.Button(UnityEngine.Object.FindObjectOfType<Windows.DiggerExit.DiggerExitWindow>(), "ExitButtonClick"));
             _host.Run(40);
             Assert.False(Get<IWindowsController>().IsWindowOpened(WindowType.DiggerExit));
             Assert.True(Get<IWindowsController>().IsWindowOpened(WindowType.IndependenceDayOfferDiscount));
-            UnityEngine.Object.FindObjectOfType<Windows.SeasonOffer.IndependenceDay.IndependenceDayOfferDiscountWindow>().SendMessage("CloseButtonClick");
+            PlayerInput.Click(HostFixture.Button(UnityEngine.Object.FindObjectOfType<Windows.SeasonOffer.IndependenceDay.IndependenceDayOfferDiscountWindow>(), "CloseButtonClick"));
             RunUntil(() => _host.SceneName == "Map", 120);
         }
 
@@ -208,7 +209,7 @@ namespace Game.Tests
             var seasons = UnityEngine.Object.FindObjectOfType<DevTools.Menu.SeasonsUnlocker>();
             seasons.GetComponentsInChildren<UnityEngine.UI.InputField>()[0].text = "3";
             seasons.GetComponentsInChildren<UnityEngine.UI.InputField>()[1].text = "5";
-            seasons.SendMessage("OnUnlockButtonClick");
+            PlayerInput.Click(HostFixture.Button(seasons, "OnUnlockButtonClick"));
             PlayerInput.Click("SyncServer/_buttons1");
             PlayerInput.Click("ServerSyncSwitcher/_syncToggle");
             _host.Run(6);
@@ -355,7 +356,8 @@ namespace Game.Tests
             EnterAndPress(UnityEngine.Object.FindObjectOfType<DevTools.Game.MovesEditor>(), "25", "OnConfirmButtonClick");
             var tasks = UnityEngine.Object.FindObjectOfType<DevTools.Game.TasksEditor>();
             tasks.GetComponentsInChildren<UnityEngine.UI.InputField>()[0].text = "3";
-            tasks.SendMessage("OnConfirmButtonClick");
+            PlayerInput.Click(HostFixture.Button(tasks, "OnConfirmButtonClick"));
+            _host.Run(2);
 
             Assert.Equal(25, Get<IMovesController>().RemainingMoves);
             Assert.Equal(3, Get<global::Game.Task.ITaskController>().CurrentTargets[0].Quantity);

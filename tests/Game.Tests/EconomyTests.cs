@@ -194,7 +194,7 @@ namespace Game.Tests
                     run.Host.Run(60);
                 }
                 Assert.True(windows.IsWindowOpened(WindowType.BuyBonus));
-                Object.FindObjectsOfType<global::Windows.BuyBonus.BuyBonusWindow>().Last().gameObject.SendMessage("BuyFirstPackageButtonClick");
+                PlayerInput.Click(HostFixture.Button(Object.FindObjectsOfType<global::Windows.BuyBonus.BuyBonusWindow>().Last(), "BuyFirstPackageButtonClick"));
                 Assert.True(run.Until(() => used == 2, 300));
                 Assert.Equal(500, coins.GetCoinsCount());
                 Assert.Equal(2, bonuses.GetBonusCount(BonusType.Single));
@@ -206,7 +206,7 @@ namespace Game.Tests
                     gameBonuses.UseBonusOnItem(field.GetAllMainItems<BaseItem>(ItemType.Tile).First(), () => used++, global::Windows.BuyBonus.UseBonusCallReason.Default);
                     run.Host.Run(60);
                 }
-                Object.FindObjectsOfType<global::Windows.BuyBonus.BuyBonusWindow>().Last().gameObject.SendMessage("BuyFirstPackageButtonClick");
+                PlayerInput.Click(HostFixture.Button(Object.FindObjectsOfType<global::Windows.BuyBonus.BuyBonusWindow>().Last(), "BuyFirstPackageButtonClick"));
                 run.Host.Run(60);
                 Assert.Equal(4, used);
                 Assert.Equal(500, coins.GetCoinsCount());

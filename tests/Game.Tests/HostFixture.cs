@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using Host;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -45,6 +47,18 @@ namespace Game.Tests
                 host.Run(1);
             }
             Assert.True(done(), "not reached within " + frames + " frames");
+        }
+
+        /// <summary>
+        /// The live button a player presses to call that handler of target: the tk2d item the placeholder data wires to
+        /// send it to target's object, as the prefab does. Fails the test if no such button is on the screen.
+        /// </summary>
+        public static GameObject Button(Component target, string handler)
+        {
+            tk2dUIItem item = UnityEngine.Object.FindObjectsOfType<tk2dUIItem>()
+                .LastOrDefault(i => i.sendMessageTarget == target.gameObject && i.SendMessageOnClickMethodName == handler);
+            Assert.True(item != null, "no button on the screen sends " + handler + " to " + target.name);
+            return item.gameObject;
         }
     }
 }

@@ -51,9 +51,9 @@ namespace Game.Tests
             {
                 PlayerInput.Drag(new Vector3(320, 480, 0), new Vector3(320, 480 + move, 0), 3);
                 host.Run(1);
-                level.gameObject.SendMessage("MouseDown");
+                level.gameObject.SendMessage("OnMouseDown");
                 host.Run(4);
-                level.gameObject.SendMessage("MouseClick");
+                level.gameObject.SendMessage("OnMouseUpAsButton");
             }
             EventSubscriptions.Remove<LevelClicks>();
             Assert.Equal(new[] { 5 }, LevelClicks.Seen);

@@ -67,11 +67,10 @@ namespace Game.Tests
             return Scene<LevelsView>(host).Levels[index].LevelController;
         }
 
-        // What the level's tk2d item sends when the player taps it.
+        // The player's tap on the level (its tk2d item sends MouseDown, then MouseClick).
         private static void Tap(BaseLevelController level)
         {
-            level.gameObject.SendMessage("MouseDown");
-            level.gameObject.SendMessage("MouseClick");
+            PlayerInput.Click(HostFixture.Button(level, "MouseClick"));
         }
 
         private static string Look(BaseLevelController level)
@@ -109,7 +108,7 @@ namespace Game.Tests
             UserDataHolder.CheatOpenLevel(1, 3, false);
             var windows = Project<IWindowsController>(host);
 
-            Object.FindObjectOfType<Menu.MenuView>().gameObject.SendMessage("PlayButtonClick");
+            PlayerInput.Click(HostFixture.Button(Object.FindObjectOfType<Menu.MenuView>(), "PlayButtonClick"));
             host.Run(10);
             // Not signed in to a social network: the sign-in window asks first, and closing it goes on to the Map.
             Assert.True(windows.IsWindowOpened(WindowType.Auth));
@@ -183,7 +182,7 @@ namespace Game.Tests
             Assert.True(mover.IsSeasonChanging);
             Assert.True(completeSeason.activeSelf);
             Assert.Equal(1, model.CurrentSeason);
-            screen.gameObject.SendMessage("CompleteSeasonButtonClick");
+            PlayerInput.Click(HostFixture.Button(screen, "CompleteSeasonButtonClick"));
             host.Run(50);
             Assert.False(mover.IsSeasonChanging);
             Assert.False(completeSeason.activeSelf);
@@ -205,7 +204,7 @@ namespace Game.Tests
             Tap(Level(host, 1));
             host.Run(10);
             Assert.True(windows.IsWindowOpened(WindowType.LevelStart), string.Join("\n", Problems()));
-            Object.FindObjectOfType<Windows.LevelStart.LevelStartWindow>().gameObject.SendMessage("StartButtonClick");
+            PlayerInput.Click(HostFixture.Button(Object.FindObjectOfType<Windows.LevelStart.LevelStartWindow>(), "StartButtonClick"));
             HostFixture.RunUntil(host, () => host.SceneName == "Game", 30);
             var level = Project<SceneParamsHolder>(host).GetParams<GameParams>(SceneId.Game);
             Assert.Equal(new object[] { 0, 1, LevelType.Normal }, new object[] { level.Season, level.Level, level.LevelType });
@@ -259,11 +258,11 @@ namespace Game.Tests
             Assert.True(label("Timer").gameObject.activeSelf);
             Assert.False(label("Full").gameObject.activeSelf);
 
-            coinsPanel.gameObject.SendMessage("BankButtonClick");
+            PlayerInput.Click(HostFixture.Button(coinsPanel, "BankButtonClick"));
             host.Run(10);
             Assert.True(windows.IsWindowOpened(WindowType.Bank));
             windows.CloseWindowsInstantly();
-            livesPanel.gameObject.SendMessage("MouseClick");
+            PlayerInput.Click(HostFixture.Button(livesPanel, "MouseClick"));
             host.Run(10);
             Assert.True(windows.IsWindowOpened(WindowType.Lives));
         }
@@ -280,7 +279,7 @@ namespace Game.Tests
             {
                 // Shown for every network but OK; without a sign-in the sign-in window opens instead.
                 Assert.False(button.IsHidden);
-                button.gameObject.SendMessage("OnClick");
+                PlayerInput.Click(HostFixture.Button(button, "OnClick"));
                 host.Run(10);
                 Assert.True(windows.IsWindowOpened(WindowType.Auth), button.name);
                 windows.CloseWindowsInstantly();
@@ -338,7 +337,7 @@ namespace Game.Tests
             Assert.True(Scene<Map.Metaworld.MetaworldTutorialController>(host).IsActive);
             Assert.True(Scene<Map.Metaworld.MetaworldTutorialView>(host).TutorialGroup.activeSelf);
 
-            Object.FindObjectOfType<Map.Metaworld.MetaworldButton>().gameObject.SendMessage("OnClick");
+            PlayerInput.Click(HostFixture.Button(Object.FindObjectOfType<Map.Metaworld.MetaworldButton>(), "OnClick"));
             HostFixture.RunUntil(host, () => host.SceneName == "MetaworldV2", 10);
             host.Run(SETTLE);
             Assert.True(metaworld.MapTutorialCompleted);
@@ -350,7 +349,7 @@ namespace Game.Tests
             Assert.True(windows.IsWindowOpened(WindowType.MetaworldTutorial));
             windows.CloseWindowsInstantly();
 
-            Object.FindObjectOfType<global::Metaworld.ExitMetaworldButton>().gameObject.SendMessage("OnClick");
+            PlayerInput.Click(HostFixture.Button(Object.FindObjectOfType<global::Metaworld.ExitMetaworldButton>(), "OnClick"));
             HostFixture.RunUntil(host, () => host.SceneName == "Map", 10);
             Assert.Equal(SceneId.MetaworldV2, Project<SceneParamsHolder>(host).GetParams<MapParams>(SceneId.Map).PreviousScene);
         }
@@ -367,7 +366,7 @@ namespace Game.Tests
             Tap(Level(host, 0));
             host.Run(10);
             Assert.True(Project<IWindowsController>(host).IsWindowOpened(WindowType.LevelStartMetaworldV2), string.Join("\n", Problems()));
-            Object.FindObjectOfType<Windows.LevelStartMetaworldV2.LevelStartMetaworldV2Window>().gameObject.SendMessage("StartButtonClick");
+            PlayerInput.Click(HostFixture.Button(Object.FindObjectOfType<Windows.LevelStartMetaworldV2.LevelStartMetaworldV2Window>(), "StartButtonClick"));
             HostFixture.RunUntil(host, () => host.SceneName == "Game", 30);
             host.Run(SETTLE);
             var level = Project<SceneParamsHolder>(host).GetParams<GameParams>(SceneId.Game);
@@ -386,7 +385,7 @@ namespace Game.Tests
             var crystals = Project<Crystals.ICrystalsController>(host);
             var coins = Project<ICoinsController>(host);
 
-            Object.FindObjectOfType<global::Metaworld.MetaworldShopButton>().gameObject.SendMessage("OnClick");
+            PlayerInput.Click(HostFixture.Button(Object.FindObjectOfType<global::Metaworld.MetaworldShopButton>(), "OnClick"));
             host.Run(10);
             Assert.True(windows.IsWindowOpened(WindowType.MetaworldShop));
 
@@ -447,7 +446,7 @@ namespace Game.Tests
             GameHost host = HostFixture.StartAtMenu();
             var windows = Project<IWindowsController>(host);
 
-            Object.FindObjectOfType<Menu.MenuView>().gameObject.SendMessage("PlayButtonClick");
+            PlayerInput.Click(HostFixture.Button(Object.FindObjectOfType<Menu.MenuView>(), "PlayButtonClick"));
             host.Run(10);
             windows.CloseWindow(WindowType.Auth);
             HostFixture.RunUntil(host, () => host.SceneName == "Game", 60);
@@ -471,7 +470,7 @@ namespace Game.Tests
             Assert.True(button.transform.Find("_timer").gameObject.activeSelf);
             Assert.False(button.transform.Find("_collider").GetComponent<BoxCollider>().enabled);
             Assert.Equal("metaworld_button_inactive", button.transform.Find("_sprite").GetComponent<tk2dSprite>().CurrentSprite.name);
-            button.gameObject.SendMessage("OnClick");
+            PlayerInput.Click(HostFixture.Button(button, "OnClick"));
             host.Run(10);
             Assert.Equal("Map", host.SceneName);
         }
@@ -483,7 +482,7 @@ namespace Game.Tests
             var windows = Project<IWindowsController>(host);
             var controls = Object.FindObjectOfType<SceneControlsPanel.SceneControlsPanelController>();
 
-            controls.gameObject.SendMessage("SettingsButtonOnClick");
+            PlayerInput.Click(HostFixture.Button(controls, "SettingsButtonOnClick"));
             host.Run(10);
             Assert.True(windows.IsWindowOpened(WindowType.Settings));
 
@@ -492,7 +491,7 @@ namespace Game.Tests
             PlayerInput.KeyDown(KeyCode.Escape);
             HostFixture.RunUntil(host, () => host.SceneName == "Menu", 10);
             host.Run(SETTLE);
-            Object.FindObjectOfType<SceneControlsPanel.SceneControlsPanelController>().gameObject.SendMessage("ExitButtonOnClick");
+            PlayerInput.Click(HostFixture.Button(Object.FindObjectOfType<SceneControlsPanel.SceneControlsPanelController>(), "ExitButtonOnClick"));
             host.Run(10);
             Assert.True(windows.IsWindowOpened(WindowType.Exit));
         }

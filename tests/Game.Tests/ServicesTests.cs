@@ -185,7 +185,7 @@ namespace Game.Tests
 
             windows.OpenWindow(WindowType.RateApp, new Windows.RateApp.RateAppWindowParams(() => closed = true));
             host.Run(40);
-            UnityEngine.Object.FindObjectOfType<Windows.RateApp.RateAppWindow>().SendMessage("RateButtonClick");
+            PlayerInput.Click(HostFixture.Button(UnityEngine.Object.FindObjectOfType<Windows.RateApp.RateAppWindow>(), "RateButtonClick"));
             host.Run(40);
 
             Assert.Equal(SystemInfo.deviceUniqueIdentifier, Device.DeviceId);

@@ -59,10 +59,10 @@ namespace Game.Tests
             return UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault();
         }
 
-        // The player's press on a button: tk2d sends the button's message to its target.
-        private void Press(Component target, string handler, object value = null)
+        // The player's press on the button that sends that handler to target (the tk2d item the prefab wires).
+        private void Press(Component target, string handler)
         {
-            target.gameObject.SendMessage(handler, value);
+            PlayerInput.Click(HostFixture.Button(target, handler));
             _host.Run(40);
         }
 
@@ -197,7 +197,8 @@ namespace Game.Tests
 
             var failed = Published<Social.Events.AuthFailed>(() =>
             {
-                window.gameObject.SendMessage("LoginButtonClick");
+                PlayerInput.Click(HostFixture.Button(window, "LoginButtonClick"));
+                _host.Run(2);
                 Assert.True(window.transform.Find("_spinner").gameObject.activeSelf);
                 _host.Run(120);
             });
