@@ -54,7 +54,8 @@ namespace Host
 
         /// <summary>
         /// Runs the player loop for the given number of frames, or until the game quits. Each click waits until an
-        /// object of that name is active, then the player clicks it; an entry WAIT + N holds the next clicks for N frames.
+        /// object of that name is active with nothing in front of it, then the player clicks it; an entry WAIT + N
+        /// holds the next clicks for N frames.
         /// </summary>
         public void Run(int frames, IList<string> clicks = null)
         {

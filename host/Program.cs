@@ -6,7 +6,7 @@
 //
 // --frames N   frames to run (default 600), fewer when the game calls Application.Quit.
 // --click NAME a player's click on the object named NAME (or "Parent/Child"), in the order given: each waits until
-//              such an object is active, then clicks it.
+//              such an object is active with nothing in front of it, then clicks it.
 // --wait N     the clicks after it wait N frames more (a scene or window takes time to show and take input).
 // Debug.Log output and scene changes go to stdout; the run ends with the line "[Host] can click: ..." naming the
 // objects a player can click at that moment, as --click takes them.
