@@ -131,6 +131,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewPlayerWhoLeftTheFirstLevelTakesTheDailyBonusOnTheMapAndTapsTheLevelIntoTheGame()
+        {
+            GameHost host = HostFixture.StartAtMenu();
+
+            // The Map opens the daily bonus window soon after it loads; no level takes a tap until its button is pressed.
+            host.Run(1500, new[] { "PlayButton", "CloseButton", GameHost.WAIT + 400, "SceneControlsPanelController/ExitButton",
+                "LevelExitWindow(Clone)/ExitButton", "CloseButton", GameHost.WAIT + 60, "DailyBonusWindow(Clone)/GetButton", "Level0" });
+            Assert.Equal("Game", host.SceneName);
+            Assert.Equal(0, Project<SceneParamsHolder>(host).GetParams<GameParams>(SceneId.Game).Level);
+        }
+
+        [Fact]
         public void TheMapShowsTheOpenedSeasonWithPassedCurrentAndLockedLevelsCentredOnTheCurrentOne()
         {
             // Season 0 played up to level 3, levels 0-2 won with 3 stars.
