@@ -1,4 +1,5 @@
 using System;
+using Game.Moving;
 
 /// <summary>
 /// Queue moves first and then start them; the finish callback is optional.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Game;
+using Game.Moving;
 
 /// <summary>
 /// Collects moves for one batch and reports completion after every queued item has called back.
@@ -91,31 +92,4 @@ public class ItemsMoveController : IItemsMoveController
         _onMoveFinished?.Invoke();
     }
 
-}
-
-public class MoveInfo
-{
-
-    public BaseItem Item;
-
-    public List<ItemCoords> Positions = new List<ItemCoords>();
-
-    public MoveInfo(BaseItem item, List<ItemCoords> positions)
-    {
-        Item = item;
-        // The passed list is stored as is, so later AddRange calls for this item append to the
-        // caller's list.
-        Positions = positions;
-    }
-
-    public MoveInfo(BaseItem item, ItemCoords position)
-    {
-        Item = item;
-        Positions.Add(position);
-    }
-
-    public MoveInfo(BaseItem item)
-    {
-        Item = item;
-    } 
 }

@@ -1,5 +1,6 @@
 using Events.MapEvents;
 using Map;
+using Map.MapMoving;
 
 namespace EventHandlers.MapEventHandlers
 {
