@@ -25,6 +25,7 @@ namespace Db { }
 namespace Developer { }
 namespace Digger.Generation.EventHandlers.Extensions { }
 namespace Digger.Sound { }
+namespace DorteTec.Core { }
 namespace DorteTec.Experiments { }
 namespace Engine.Utils { }
 namespace EventHandler { }
@@ -98,6 +99,7 @@ namespace UI.Effects { }
 namespace UI.MainScreen.LevelButton { }
 namespace Utilities { }
 namespace ValberelLib { }
+namespace ValberelLib.UI { }
 namespace Windows.BoostInvite { }
 namespace Windows.EndBattle { }
 namespace Windows.LoadLevel { }
