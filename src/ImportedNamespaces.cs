@@ -80,6 +80,7 @@ namespace Network.Http { }
 namespace Network.Http.Services { }
 namespace ObscuredPrefs { }
 namespace OneLineSystems.ParticleMagic { }
+namespace Prefs { }
 namespace Preloader { }
 namespace Rewards.Panel.Signals { }
 namespace Rewards.RewardRepos { }
@@ -97,6 +98,9 @@ namespace UI { }
 namespace UI.Effects { }
 namespace UI.MainScreen.LevelButton { }
 namespace Utilities { }
+namespace Utils.Exceptions.Types { }
+namespace Utils.Extensions.Signals { }
+namespace Utils.Signals { }
 namespace ValberelLib { }
 namespace Windows.BoostInvite { }
 namespace Windows.EndBattle { }
