@@ -1,12 +1,38 @@
 // Stands in for Zenject's newer signals (namespace Zenject): `class X : Signal<X, P1..P4>` with Fire(args) and
 // `signal += handler` / `signal -= handler`; Container.DeclareSignal<X>() makes X one object per container.
 // Trailing Fire arguments may be left out (callers do): they get default values.
-// The one-type-argument form Signal<X> is not declared: src/Payment/Signals/Signals.cs imports Zenject and
-// Zenject.Commands and derives from the old Signal<PurchaseData>, which a second Signal`1 would make ambiguous.
+// The one-type-argument form Signal<X> (no parameters) shares its arity with the old Zenject.Commands.Signal<P1>:
+// the files that import both namespaces name the old one in full.
 using System;
 
 namespace Zenject
 {
+    public abstract class Signal<TDerived>
+        where TDerived : Signal<TDerived>
+    {
+        private Action _listeners;
+
+        public void Fire()
+        {
+            if (_listeners != null)
+            {
+                _listeners();
+            }
+        }
+
+        public static TDerived operator +(Signal<TDerived> signal, Action listener)
+        {
+            signal._listeners += listener;
+            return (TDerived) signal;
+        }
+
+        public static TDerived operator -(Signal<TDerived> signal, Action listener)
+        {
+            signal._listeners -= listener;
+            return (TDerived) signal;
+        }
+    }
+
     public abstract class Signal<TDerived, TParam1>
         where TDerived : Signal<TDerived, TParam1>
     {

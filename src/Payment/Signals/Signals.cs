@@ -7,7 +7,7 @@ namespace Payment.Signals
     /// <summary>
     /// Успешно произошла оплата
     /// </summary>
-    public class ItemPurchaseSuccededSignal : Signal<PurchaseData>
+    public class ItemPurchaseSuccededSignal : Zenject.Commands.Signal<PurchaseData>
     {
         /// <summary>
         /// Subscribers get the PurchaseData of the completed purchase. PlayerInfo stores each one
