@@ -81,6 +81,7 @@ namespace Network.Http { }
 namespace Network.Http.Services { }
 namespace ObscuredPrefs { }
 namespace OneLineSystems.ParticleMagic { }
+namespace Prefs { }
 namespace Preloader { }
 namespace Rewards.Panel.Signals { }
 namespace Rewards.RewardRepos { }
@@ -98,6 +99,9 @@ namespace UI { }
 namespace UI.Effects { }
 namespace UI.MainScreen.LevelButton { }
 namespace Utilities { }
+namespace Utils.Exceptions.Types { }
+namespace Utils.Extensions.Signals { }
+namespace Utils.Signals { }
 namespace ValberelLib { }
 namespace ValberelLib.UI { }
 namespace Windows.BoostInvite { }
