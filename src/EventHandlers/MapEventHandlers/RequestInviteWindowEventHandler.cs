@@ -32,7 +32,7 @@ namespace EventHandlers.MapEventHandlers
             }
             if (_socialController.IsLogined() == false)
             {
-                _windowsController.OpenWindow(WindowType.Authorization, new AuthWindowParams(OnAuthWindowClosed, AuthWindowCallReason.InviteFriendsFromMap, UserDataHolder.GetLastSocialType()));
+                _windowsController.OpenWindow(WindowType.Auth, new AuthWindowParams(OnAuthWindowClosed, AuthWindowCallReason.InviteFriendsFromMap, UserDataHolder.GetLastSocialType()));
             }
             else
             {
