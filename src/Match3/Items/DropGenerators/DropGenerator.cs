@@ -124,9 +124,9 @@ namespace Match3.Items.DropGenerators
             if (GetItemsCountOnField() >= workingMaxCountOnField)
                 return false;
             
-            if (_data.StepType == StepType.Items)
+            if (_data.StepType == StepType.Tiles)
             {
-                // In Items mode, Step other items must drop before the next spawn, unless
+                // In Tiles mode, Step other items must drop before the next spawn, unless
                 // generation is forced.
                 if (!forceGeneration && _itemsCountForNextGeneration > 0)
                     return false;
@@ -197,7 +197,7 @@ namespace Match3.Items.DropGenerators
             if (!_data.IsInfinity)
                 _countToBeGenerated--;
             
-            if (_data.StepType == StepType.Items)
+            if (_data.StepType == StepType.Tiles)
             {
                 // Restarts the item gap after each spawn; with Step 0 there is no wait.
                 _itemsCountForNextGeneration = _data.Step;

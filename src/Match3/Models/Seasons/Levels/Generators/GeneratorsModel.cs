@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Game_Legacy;
+using SpinnerGroupData = Game.SpinnerGroupData;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Bugs;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Cats;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.V1;

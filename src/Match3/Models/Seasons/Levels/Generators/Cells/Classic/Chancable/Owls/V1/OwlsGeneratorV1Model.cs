@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Match3.Models.Seasons.Levels.Drops;
+using Match3.Models.Seasons.Levels.Rows.Cells.Items.External;
+using Utils.Extensions;
+
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.V1
+{
+    /// <summary>
+    /// The first owl spawner ("bird"): the owl's colour by weight, under factor keys "bird_" plus
+    /// the colour's external name.
+    /// </summary>
+    [Serializable]
+    public class OwlsGeneratorV1Model : ChanceGeneratorModel
+    {
+        private const string KEY_BASE = "bird_";
+
+        public OwlsGeneratorV1Model()
+        {
+        }
+
+        public OwlsGeneratorV1Model(JsonObject.JSON json) : base(json)
+        {
+        }
+
+        public override JsonObject.JSON ToJson()
+        {
+            var json = base.ToJson();
+
+            json.fields.Add("type", "bird");
+
+            return json;
+        }
+
+        protected override void ConvertSubtypesToInternal()
+        {
+            foreach (var item in Chances)
+                item.SubType = item.SubType
+                    .Replace(KEY_BASE, string.Empty)
+                    .FirstCharToUpper()
+                    .ToEnum<ExternalColor>()
+                    .ToInternal()
+                    .ToString();
+        }
+
+        protected override List<ChanceData> ConvertSubtypesToExternal()
+        {
+            return Chances
+                .Select(c => new ChanceData(KEY_BASE + c.SubType.ToEnum<Scenes.Match3.Items.ItemColor>().ToExternalLowerString(), c.Chance))
+                .ToList();
+        }
+    }
+}
