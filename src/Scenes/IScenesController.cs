@@ -36,6 +36,13 @@ namespace Scenes
 		Game,
 		Metaworld,
 		MetaworldV2,
-		Digger
+		Digger,
+
+		// The rewrite's scenes (ScenesManager); the primary's scene table has none of them.
+		Match3,
+		Portal,
+		Comix,
+		Intermediate,
+		LevelEditor
 	}
 }

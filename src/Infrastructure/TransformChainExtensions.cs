@@ -1,0 +1,28 @@
+// The rewrite's chained transform helpers (no file of the project held them), written from their callers:
+// `x.transform.UnderTransform(parent).ToLocalZero().ToOneScale().SetAsLastSibling()`. Global, like the other
+// extension classes here, because callers reach them with and without `using Utils`.
+using UnityEngine;
+
+public static class TransformChainExtensions
+{
+    /// <summary>
+    /// Puts the transform under the parent (null: at the scene root), keeping its local values.
+    /// </summary>
+    public static Transform UnderTransform(this Transform transform, Transform parent)
+    {
+        transform.SetParent(parent, false);
+        return transform;
+    }
+
+    public static Transform ToLocalZero(this Transform transform)
+    {
+        transform.localPosition = Vector3.zero;
+        return transform;
+    }
+
+    public static Transform ToOneScale(this Transform transform)
+    {
+        transform.localScale = Vector3.one;
+        return transform;
+    }
+}
