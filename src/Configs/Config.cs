@@ -1,0 +1,89 @@
+// The rewrite's build settings (no file of the project held them), written from their callers. They read the
+// same settings assets the primary reads (AppConfig for the version, revision and developer mode, ServerConfig for
+// the sync switch), so both versions of the program agree on them.
+using App;
+using UnityEngine;
+
+namespace Configs
+{
+    public static class Config
+    {
+        private static AppConfig _appConfig;
+        private static ServerConfig _serverConfig;
+
+        public static Platform Platform
+        {
+            get
+            {
+                switch (Application.platform)
+                {
+                    case RuntimePlatform.Android:
+                        return Platform.Android;
+                    case RuntimePlatform.IPhonePlayer:
+                        return Platform.Ios;
+                    default:
+                        return Platform.Gameroom;
+                }
+            }
+        }
+
+        public static bool IsEditor
+        {
+            get { return Application.isEditor; }
+        }
+
+        public static bool IsLoggingEnabled
+        {
+            get { return AppConfig.IsDeveloperMode; }
+        }
+
+        public static bool IsDevelopmentPanelEnabled
+        {
+            get { return AppConfig.IsDeveloperMode; }
+        }
+
+        public static bool IsFpsCounterEnabled
+        {
+            get { return AppConfig.IsDeveloperMode; }
+        }
+
+        public static bool IsSelmeToServerSyncEnabled
+        {
+            get { return ServerConfig.IsSyncEnable; }
+        }
+
+        private static AppConfig AppConfig
+        {
+            get { return _appConfig ?? (_appConfig = Resources.Load<AppConfig>("AppConfig")); }
+        }
+
+        private static ServerConfig ServerConfig
+        {
+            get { return _serverConfig ?? (_serverConfig = Resources.Load<ServerConfig>("ServerConfig")); }
+        }
+
+        public static class Build
+        {
+            public static int MobileBundleVersionCode
+            {
+                get { return AppConfig.BundleVersionCode; }
+            }
+
+            /// <summary>
+            /// Version and version code, as the analytics events give them: "1.2.3-45".
+            /// </summary>
+            public static string GetSerializedVersion()
+            {
+                return AppConfig.BundleVersion + "-" + AppConfig.BundleVersionCode;
+            }
+        }
+
+        public static class Analytics
+        {
+            public static int Revision
+            {
+                get { return AppConfig.Revision; }
+            }
+        }
+    }
+}

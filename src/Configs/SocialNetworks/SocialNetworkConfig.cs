@@ -1,0 +1,10 @@
+namespace Configs.SocialNetworks
+{
+    /// <summary>
+    /// What a social network adapter is set up with (the OK adapter signs its requests with the public key).
+    /// </summary>
+    public class SocialNetworkConfig
+    {
+        public string PublicKey;
+    }
+}
