@@ -6,12 +6,19 @@ using UnityEngine;
 public static class TransformChainExtensions
 {
     /// <summary>
-    /// Puts the transform under the parent (null: at the scene root), keeping its local values.
+    /// Puts the transform under the parent (null: at the scene root), keeping its local values, or its place in
+    /// the world when worldPositionStays.
     /// </summary>
-    public static Transform UnderTransform(this Transform transform, Transform parent)
+    public static Transform UnderTransform(this Transform transform, Transform parent, bool worldPositionStays = false)
     {
-        transform.SetParent(parent, false);
+        transform.SetParent(parent, worldPositionStays);
         return transform;
+    }
+
+    public static GameObject UnderTransform(this GameObject gameObject, Transform parent, bool worldPositionStays = false)
+    {
+        gameObject.transform.SetParent(parent, worldPositionStays);
+        return gameObject;
     }
 
     public static Transform ToLocalZero(this Transform transform)

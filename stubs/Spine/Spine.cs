@@ -1,8 +1,8 @@
 // Stand-in for the Spine runtime (namespace Spine): the skeleton model and its animation state. Nothing is posed
 // or drawn; the state really times its tracks: AnimationState.Update(delta) advances each track's entry, and a
 // non-looping entry fires its Complete event (and the state's) once its animation's duration has elapsed. The
-// skeleton data carries no animation timelines here, so every animation lasts DefaultDuration (1 s); looping
-// entries never complete. Also declares the types that the Spine interfaces and enums in src/Spine refer to
+// skeleton data carries no animation timelines here, so every animation lasts DefaultDuration (1 s), as FindAnimation
+// tells; looping entries never complete. Also declares the types that the Spine interfaces and enums in src/Spine refer to
 // (AtlasPage, ExposedList<T>, Event).
 using System.Collections.Generic;
 
@@ -18,6 +18,24 @@ namespace Spine
         {
             return DefaultDuration;
         }
+
+        public Animation FindAnimation(string animationName)
+        {
+            return new Animation(animationName, AnimationDuration(animationName));
+        }
+    }
+
+    public class Animation
+    {
+        public Animation(string name, float duration)
+        {
+            Name = name;
+            Duration = duration;
+        }
+
+        public string Name { get; private set; }
+
+        public float Duration { get; private set; }
     }
 
     public class Skeleton
