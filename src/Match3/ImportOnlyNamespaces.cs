@@ -14,3 +14,10 @@ namespace Match3.Tools.ModeMode
     {
     }
 }
+
+namespace Match3.Items.Sounds
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}

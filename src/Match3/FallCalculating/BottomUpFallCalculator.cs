@@ -71,7 +71,7 @@ namespace Match3.FallCalculating
                 if (cell.Item == null)
                 {
                     var coords = new Coords(column, index);
-                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.FromPortal : MovingType.Classic));
+                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.Portal : MovingType.Classic));
                     // The item is taken from the last cell it reached, not from the starting cell,
                     // because each step moves it on again.
                     cell.Item = _field.Cells[currentPosition.Column, currentPosition.Row].Item;

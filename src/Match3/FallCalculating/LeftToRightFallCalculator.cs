@@ -65,7 +65,7 @@ namespace Match3.FallCalculating
                 if (cell.Item == null)
                 {
                     var coords = new Coords(index, row);
-                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.FromPortal : MovingType.Classic));
+                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.Portal : MovingType.Classic));
                     // The item is taken from the piece's latest cell, because it can move several
                     // times in one scan.
                     cell.Item = _field.Cells[currentPosition.Column, currentPosition.Row].Item;

@@ -66,7 +66,7 @@ namespace Match3.FallCalculating
                 if (cell.Item == null)
                 {
                     var coords = new Coords(index, row);
-                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.FromPortal : MovingType.Classic));
+                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.Portal : MovingType.Classic));
                     // The item is taken from the last cell it reached, because each step moves it
                     // on again.
                     cell.Item = _field.Cells[currentPosition.Column, currentPosition.Row].Item;

@@ -39,7 +39,7 @@ namespace Match3.FallCalculating
 
         /// <summary>
         /// Slides one piece downward. A Bottom edge that has a portal sends the scan on to the
-        /// portal's target column, and the next step there is marked FromPortal.
+        /// portal's target column, and the next step there is marked Portal.
         /// </summary>
         protected override void MoveDown(int column, int row, ref bool wasMoved)
         {
@@ -69,13 +69,13 @@ namespace Match3.FallCalculating
                 if (cell.Item == null)
                 {
                     var coords = new Coords(column, index);
-                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.FromPortal : MovingType.Classic));
+                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.Portal : MovingType.Classic));
                     // The item comes from the current position, which can lie in another column
                     // after a portal, not from the starting cell.
                     cell.Item = _field.Cells[currentPosition.Column, currentPosition.Row].Item;
                     _field.Cells[currentPosition.Column, currentPosition.Row].Item = null;
                     currentPosition = coords;
-                    // Only the first step after a portal is animated as FromPortal.
+                    // Only the first step after a portal is animated as Portal.
                     isPortalPassed = false;
                 }
 

@@ -32,7 +32,7 @@ namespace Match3.Items.DropGenerators.Bombs
         /// </summary>
         public override DropGeneratorId DropGeneratorId => DropGeneratorId.Medallion;
         
-        protected override ItemId ItemId => ItemId.Medallion;
+        protected override ItemId ItemId => ItemId.Bomb;
 
         public override IItem TryToGenerate(Coords coords, Vector3 position)
         {

@@ -1,0 +1,11 @@
+using Zenject;
+
+namespace Match3.Tasks.Signals
+{
+    /// <summary>
+    /// Fired when a level task has reached its count.
+    /// </summary>
+    public class TaskHasBeenCompleted : Signal<TaskHasBeenCompleted>
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Zenject;
+
+namespace Scenes.Match3.Fields.Blackouts
+{
+    /// <summary>
+    /// Fired when the field's blackout has been hidden.
+    /// </summary>
+    public class FieldBlackoutHasBeenHided : Signal<FieldBlackoutHasBeenHided>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using Zenject;
+using Match3.Items;
+
+namespace Scenes.Match3.Items.Signals
+{
+    /// <summary>
+    /// Asks for an item to go back to the items pool after the given seconds.
+    /// </summary>
+    public class ReleaseItemAfterDelay : Signal<ReleaseItemAfterDelay, IItem, float>
+    {
+    }
+}
