@@ -74,13 +74,13 @@ namespace Mixer.Amim { }
 namespace Mixer.View { }
 namespace Mixer.View.MixingProcess { }
 namespace Model { }
+namespace Models.Roots.Players.Clans { }
 namespace Modules.Statuses.Signals { }
 namespace MyUtil { }
 namespace Network.Http { }
 namespace Network.Http.Services { }
 namespace ObscuredPrefs { }
 namespace OneLineSystems.ParticleMagic { }
-namespace Prefs { }
 namespace Preloader { }
 namespace Rewards.Panel.Signals { }
 namespace Rewards.RewardRepos { }

@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using CodeStage.AntiCheat.ObscuredTypes;
 using Prefs;
 
 namespace Models.Roots.Players.Meta.Digger

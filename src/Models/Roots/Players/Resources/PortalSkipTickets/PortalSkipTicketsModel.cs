@@ -2,6 +2,7 @@ namespace Models.Roots.Players.Resources.PortalSkipTickets
 {
     using Models.Roots.Players.Resources.PortalSkipTickets.Signals;
     using Newtonsoft.Json;
+    using CodeStage.AntiCheat.ObscuredTypes;
     using Prefs;
     using Purchasing.Signals;
     using Purchasing.Products;

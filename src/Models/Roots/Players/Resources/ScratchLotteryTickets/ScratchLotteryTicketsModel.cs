@@ -2,6 +2,7 @@ namespace Models.Roots.Players.Resources.ScratchLotteryTickets
 {
     using Models.Roots.Players.Resources.ScratchLotteryTickets.Signals;
     using Newtonsoft.Json;
+    using CodeStage.AntiCheat.ObscuredTypes;
     using Prefs;
     using UnityEngine;
     using Zenject;
