@@ -4,9 +4,10 @@ using ModestTree.Util;
 namespace Zenject
 {
     /// <summary>
-    /// Unlike the base attribute, this one may also mark a constructor.
+    /// Unlike the base attribute, this one may also mark a constructor, or a method (the rewrite marks its
+    /// Construct methods; the container calls them after the fields).
     /// </summary>
-    [System.AttributeUsage(System.AttributeTargets.Constructor | System.AttributeTargets.Parameter | System.AttributeTargets.Property | System.AttributeTargets.Field, AllowMultiple = false)]
+    [System.AttributeUsage(System.AttributeTargets.Constructor | System.AttributeTargets.Method | System.AttributeTargets.Parameter | System.AttributeTargets.Property | System.AttributeTargets.Field, AllowMultiple = false)]
     public class InjectAttribute : InjectAttributeBase
     {
         /// <summary>

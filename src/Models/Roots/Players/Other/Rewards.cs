@@ -12,7 +12,7 @@ namespace Models.Roots.Players.Other
         {
         }
 
-        public Reward(Rewards_Legacy.RewardType rewardType, int count)
+        public Reward(global::Rewards.RewardType rewardType, int count)
         {
             this.RewardType = rewardType;
             this.Count = count;
@@ -21,7 +21,7 @@ namespace Models.Roots.Players.Other
         #region Json
 
         [JsonProperty("reward_type")]
-        public Rewards_Legacy.RewardType RewardType;
+        public global::Rewards.RewardType RewardType;
 
         [JsonProperty("count")]
         public int Count;

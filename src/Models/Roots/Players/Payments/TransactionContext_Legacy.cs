@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using Purchasing.Products;
-using Windows_Legacy.RegularOffers;
+using Windows.RegularOffers;
 
 namespace Models.Roots.Players.Payments
 {
