@@ -1,5 +1,6 @@
 // The rewrite's chained transform helpers (no file of the project held them), written from their callers:
-// `x.transform.UnderTransform(parent).ToLocalZero().ToOneScale().SetAsLastSibling()`. Global, like the other
+// `x.transform.UnderTransform(parent).ToLocalZero().ToOneScale().SetAsLastSibling()`, `.ToLocalPosition(p)`,
+// `.ToLocalRotation(r)` and `SetLocalXY(x, y)`. Global, like the other
 // extension classes here, because callers reach them with and without `using Utils`.
 using UnityEngine;
 
@@ -31,5 +32,22 @@ public static class TransformChainExtensions
     {
         transform.localScale = Vector3.one;
         return transform;
+    }
+
+    public static Transform ToLocalPosition(this Transform transform, Vector3 localPosition)
+    {
+        transform.localPosition = localPosition;
+        return transform;
+    }
+
+    public static Transform ToLocalRotation(this Transform transform, Quaternion localRotation)
+    {
+        transform.localRotation = localRotation;
+        return transform;
+    }
+
+    public static void SetLocalXY(this Transform transform, float x, float y)
+    {
+        transform.localPosition = new Vector3(x, y, transform.localPosition.z);
     }
 }
