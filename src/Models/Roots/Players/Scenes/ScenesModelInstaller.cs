@@ -1,10 +1,9 @@
 using Models.Roots.Players.Scenes.Map;
-using Models.Roots.Players.Scenes.Match3;
 using Zenject;
 
 namespace Models.Roots.Players.Scenes
 {
-    public class ScenesModelInstaller : Installer<ScenesModelInstaller>
+    public partial class ScenesModelInstaller : Installer<ScenesModelInstaller>
     {
         public override void InstallBindings()
         {
@@ -13,7 +12,12 @@ namespace Models.Roots.Players.Scenes
                 .AsSingle();
 
             MapModelInstaller.Install(Container);
-            Match3ModelInstaller.Install(Container);
+            InstallMatch3Model();
         }
+
+        /// <summary>
+        /// In ScenesModelInstaller.2.cs, with the match's models.
+        /// </summary>
+        partial void InstallMatch3Model();
     }
 }
