@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Rewards;
 
 namespace Rewards_Legacy
 {

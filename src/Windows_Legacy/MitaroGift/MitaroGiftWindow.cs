@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Rewards_Legacy;
+using Rewards;
+using Windows;
 using UnityEngine;
 
 namespace Windows_Legacy.MitaroGift

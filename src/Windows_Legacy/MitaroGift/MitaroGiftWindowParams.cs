@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using Rewards_Legacy;
+using Rewards;
+using Windows;
 
 namespace Windows_Legacy.MitaroGift
 {
