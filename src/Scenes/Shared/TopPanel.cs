@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
+using Scenes.Modules.TopPanels;
 using Utils;
 
 namespace Scenes.Shared
