@@ -147,7 +147,7 @@ namespace Map.Levels
         {
             // Stars show only on passed levels, not on the current one.
             StarsParent.SetActive(_levelState == LevelState.Available);
-            var starsCount = UserDataHolder.GetStarsForLevel(_season, _level, LevelType.Normal);
+            var starsCount = UserDataHolder.GetStarsForLevel(_season, _level, global::LevelType.Normal);
             // Needs at least three star objects in Stars.
             for(var i = 0; i < 3; i++)
             {

@@ -15,6 +15,7 @@ using CrossPromo;
 
 namespace Map.Levels.EventHandlers
 {
+    using LevelType = global::LevelType;
     /// <summary>
     /// Decides what a level tap does: play, open the lives, paywall or level start window, or move
     /// to the next season.
