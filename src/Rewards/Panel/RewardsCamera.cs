@@ -1,4 +1,3 @@
-using Modules.Statuses.Signals;
 using Rewards.Panel.Signals;
 using UnityEngine;
 using Utils;

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Utils;
 using UnusualOffers.Configs.Offers;
 

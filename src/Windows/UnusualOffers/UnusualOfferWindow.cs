@@ -1,6 +1,5 @@
 using Map.WindowsQueues;
 using Models.Roots.Players.Payments;
-using UnusualOffers.Notifications;
 using Utils;
 using Purchasing;
 using Purchasing.Signals;

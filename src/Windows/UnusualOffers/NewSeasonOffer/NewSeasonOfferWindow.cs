@@ -2,7 +2,6 @@ using System;
 using TMPro;
 using UnityEngine;
 using UnusualOffers;
-using UnusualOffers.Notifications;
 using Purchasing;
 using Purchasing.Signals;
 using Models.Roots.Players.Payments;
