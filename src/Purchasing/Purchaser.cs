@@ -2,6 +2,7 @@ using System.Linq;
 using Analytics;
 using Analytics.NorneRio.Events;
 using Analytics.Main.Events.Transactions;
+using Inputs;
 using Internets.Signals;
 using Models.Roots;
 using Models.Roots.Players;

@@ -1,3 +1,4 @@
+using Modules.Statuses.Signals;
 using Rewards.Panel.Signals;
 using UnityEngine;
 using Utils;

@@ -1,5 +1,6 @@
 using Map.WindowsQueues;
 using Models.Roots.Players.Payments;
+using UnusualOffers.Notifications;
 using Utils;
 using Purchasing;
 using Purchasing.Signals;

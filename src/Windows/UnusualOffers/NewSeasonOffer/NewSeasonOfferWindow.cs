@@ -2,6 +2,7 @@ using System;
 using TMPro;
 using UnityEngine;
 using UnusualOffers;
+using UnusualOffers.Notifications;
 using Purchasing;
 using Purchasing.Signals;
 using Models.Roots.Players.Payments;

@@ -3,6 +3,7 @@ using Utils;
 using Analytics;
 using AnalyticsMainPaywallEvents = Analytics.Main.Events.Progress;
 using JetBrains.Annotations;
+using MyTweenSequence;
 using Windows.CoinsShop;
 using Windows.NewSeason;
 using Models.Roots.Players.Payments;
