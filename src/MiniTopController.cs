@@ -1,3 +1,4 @@
+using Avatar;
 using UnityEngine;
 using Zenject;
 

@@ -1,3 +1,4 @@
+using Social;
 using System;
 using ServerDataModel;
 

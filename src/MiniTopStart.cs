@@ -1,3 +1,4 @@
+using Avatar;
 using ServerDataModel;
 using UnityEngine;
 
