@@ -8,12 +8,15 @@
 // null gives 0 / false / null; numbers stored as strings ("5") are parsed, ToInt truncates fractions,
 // ToBoolean takes true, a non-zero number or "true"/"1"; ToString gives numbers in invariant culture and objects
 // or arrays as JSON text; ToArray<T> converts each element the same way (null when the key holds no array).
+// The server client (src/SelmeTo) imports the library as SelmeTo.JsonObject and hands its JSON objects to and from
+// the rest of the game, so both names are one object model: SelmeTo.JsonObject.JSON holds it all and
+// JsonObject.JSON, which the parser creates, derives from it (ToJSON gives the derived type).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
-namespace JsonObject
+namespace SelmeTo.JsonObject
 {
     public class JSON
     {
@@ -41,14 +44,14 @@ namespace JsonObject
 
         public string serialized
         {
-            get { return JsonText.Write(this); }
+            get { return global::JsonObject.JsonText.Write(this); }
             set
             {
                 if (value == null)
                 {
                     throw new ArgumentNullException("value");
                 }
-                JSON parsed = JsonText.Parse(value) as JSON;
+                JSON parsed = global::JsonObject.JsonText.Parse(value) as JSON;
                 if (parsed == null)
                 {
                     throw new FormatException("JSON text is not an object: " + value);
@@ -110,9 +113,9 @@ namespace JsonObject
 
         private static object Convert(object value, Type type)
         {
-            if (type == typeof(JSON))
+            if (typeof(JSON).IsAssignableFrom(type))
             {
-                return value as JSON;
+                return type.IsInstanceOfType(value) ? value : null;
             }
             if (type == typeof(string))
             {
@@ -157,7 +160,7 @@ namespace JsonObject
             }
             if (value is JSON || value is IEnumerable)
             {
-                return JsonText.WriteValue(value);
+                return global::JsonObject.JsonText.WriteValue(value);
             }
             if (value is float || value is double)
             {
@@ -233,6 +236,26 @@ namespace JsonObject
                 return string.Equals(s, "true", StringComparison.OrdinalIgnoreCase) || s == "1";
             }
             return AsDouble(value) != 0;
+        }
+    }
+}
+
+namespace JsonObject
+{
+    public class JSON : SelmeTo.JsonObject.JSON
+    {
+        public JSON()
+        {
+        }
+
+        public JSON(string text)
+            : base(text)
+        {
+        }
+
+        public new JSON ToJSON(string key)
+        {
+            return this[key] as JSON;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace JsonObject
             return value;
         }
 
-        public static string Write(JSON json)
+        public static string Write(SelmeTo.JsonObject.JSON json)
         {
             return WriteValue(json);
         }
@@ -50,9 +50,9 @@ namespace JsonObject
             {
                 sb.Append((bool) value ? "true" : "false");
             }
-            else if (value is JSON)
+            else if (value is SelmeTo.JsonObject.JSON)
             {
-                WriteObject(sb, ((JSON) value).fields);
+                WriteObject(sb, ((SelmeTo.JsonObject.JSON) value).fields);
             }
             else if (value is IDictionary)
             {
