@@ -16,6 +16,7 @@ namespace Analytics.Images { }
 namespace Analytics.Metaworld { }
 namespace Analytics.Tutoring { }
 namespace Assets.Sources.EventBusSystem { }
+namespace AsyncCoroutine { }
 namespace Banners { }
 namespace Boosters { }
 namespace Claw { }
@@ -23,6 +24,8 @@ namespace Core { }
 namespace Core.Game.Helpers { }
 namespace Db { }
 namespace Developer { }
+namespace DialogModule { }
+namespace DialogModule.Configs.Params { }
 namespace Digger.Generation.EventHandlers.Extensions { }
 namespace Digger.Sound { }
 namespace DorteTec.Experiments { }

@@ -16,6 +16,9 @@ public enum LogContext
     Metaworld,
     GPG,
     NorneRioAnalytics,
+    Analytics,
+    SelmeToServer,
+    SocialNetworks,
 }
 
 /// <summary>

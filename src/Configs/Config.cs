@@ -78,6 +78,24 @@ namespace Configs
             }
         }
 
+        public static class SocialNetworks
+        {
+            /// <summary>
+            /// The app credentials a network's adapter is set up with. The tree holds none (the primary's
+            /// IntegrationController sets its adapters up with empty ones too), so every value is empty.
+            /// </summary>
+            public static global::Configs.SocialNetworks.SocialNetworkConfig GetSocialNetworkConfiguration(global::SocialNetworks.SocialNetworkId socialNetworkId)
+            {
+                return new global::Configs.SocialNetworks.SocialNetworkConfig
+                {
+                    AppId = string.Empty,
+                    AppKey = string.Empty,
+                    LoginPermissions = string.Empty,
+                    PublicKey = string.Empty
+                };
+            }
+        }
+
         public static class Analytics
         {
             public static int Revision

@@ -51,7 +51,7 @@ namespace com.playGenesis.VkUnityPlugin
             }
         }
 
-        public void Call(string url, Action<VkResponseRaw, object[]> callback, object[] arguments)
+        public void Call(string url, Action<VkResponseRaw, object[]> callback = null, object[] arguments = null)
         {
             if (callback == null)
             {

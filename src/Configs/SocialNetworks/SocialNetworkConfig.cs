@@ -5,6 +5,9 @@ namespace Configs.SocialNetworks
     /// </summary>
     public class SocialNetworkConfig
     {
+        public string AppId;
+        public string AppKey;
+        public string LoginPermissions;
         public string PublicKey;
     }
 }
