@@ -16,6 +16,7 @@ namespace Analytics.Images { }
 namespace Analytics.Metaworld { }
 namespace Analytics.Tutoring { }
 namespace Assets.Sources.EventBusSystem { }
+namespace AsyncCoroutine { }
 namespace Banners { }
 namespace Boosters { }
 namespace Claw { }
@@ -23,6 +24,8 @@ namespace Core { }
 namespace Core.Game.Helpers { }
 namespace Db { }
 namespace Developer { }
+namespace DialogModule { }
+namespace DialogModule.Configs.Params { }
 namespace Digger.Generation.EventHandlers.Extensions { }
 namespace Digger.Sound { }
 namespace DorteTec.Experiments { }
@@ -64,6 +67,7 @@ namespace Game_Legacy.Damage.Matches.DestroyGroups.NodeDestroy { }
 namespace Game_Legacy.Hint { }
 namespace Helpers { }
 namespace Local { }
+namespace Logic.SelmeTo { }
 namespace Language.UI { }
 namespace Localization { }
 namespace Main { }
