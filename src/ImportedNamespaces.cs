@@ -66,6 +66,7 @@ namespace GameTime { }
 namespace Game_Legacy.Damage.Matches.DestroyGroups.NodeDestroy { }
 namespace Game_Legacy.Hint { }
 namespace Helpers { }
+namespace Inputs { }
 namespace Local { }
 namespace Logic.SelmeTo { }
 namespace Language.UI { }
@@ -78,7 +79,11 @@ namespace Mixer.Amim { }
 namespace Mixer.View { }
 namespace Mixer.View.MixingProcess { }
 namespace Model { }
+namespace Models.Roots.Players.Clans { }
+namespace Modules.Models { }
 namespace Modules.Statuses.Signals { }
+namespace Modules.Uis.HudPanel.Signals { }
+namespace MyTweenSequence { }
 namespace MyUtil { }
 namespace Network.Http { }
 namespace Network.Http.Services { }
@@ -101,6 +106,7 @@ namespace Typing { }
 namespace UI { }
 namespace UI.Effects { }
 namespace UI.MainScreen.LevelButton { }
+namespace UnusualOffers.Notifications { }
 namespace Utilities { }
 namespace Utils.Exceptions.Types { }
 namespace Utils.Extensions.Signals { }

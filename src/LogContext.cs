@@ -19,6 +19,8 @@ public enum LogContext
     Analytics,
     SelmeToServer,
     SocialNetworks,
+    Purchasing,
+    Windows,
 }
 
 /// <summary>
