@@ -1,5 +1,6 @@
 // The game's own MonoBehaviour base (no file of the project held it), written from its callers: subclasses
-// override Initialize()/Dispose() (calling base), use [Inject] fields in Initialize, and call SetActive(bool).
+// override Initialize()/Dispose() (calling base), use [Inject] fields in Initialize, and call SetActive(bool) and
+// Destroy().
 using UnityEngine;
 using Zenject;
 
@@ -33,6 +34,14 @@ namespace Utils
         public virtual void SetActive(bool value)
         {
             gameObject.SetActive(value);
+        }
+
+        /// <summary>
+        /// Destroys this object's game object (windows, sections and items override it to report first).
+        /// </summary>
+        public virtual void Destroy()
+        {
+            Destroy(gameObject);
         }
     }
 }
