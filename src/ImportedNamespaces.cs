@@ -16,6 +16,7 @@ namespace Analytics.Images { }
 namespace Analytics.Metaworld { }
 namespace Analytics.Tutoring { }
 namespace Assets.Sources.EventBusSystem { }
+namespace AsyncCoroutine { }
 namespace Banners { }
 namespace Boosters { }
 namespace Claw { }
@@ -23,6 +24,8 @@ namespace Core { }
 namespace Core.Game.Helpers { }
 namespace Db { }
 namespace Developer { }
+namespace DialogModule { }
+namespace DialogModule.Configs.Params { }
 namespace Digger.Generation.EventHandlers.Extensions { }
 namespace Digger.Sound { }
 namespace DorteTec.Experiments { }
@@ -63,7 +66,9 @@ namespace GameTime { }
 namespace Game_Legacy.Damage.Matches.DestroyGroups.NodeDestroy { }
 namespace Game_Legacy.Hint { }
 namespace Helpers { }
+namespace Inputs { }
 namespace Local { }
+namespace Logic.SelmeTo { }
 namespace Language.UI { }
 namespace Localization { }
 namespace Main { }
@@ -75,7 +80,10 @@ namespace Mixer.View { }
 namespace Mixer.View.MixingProcess { }
 namespace Model { }
 namespace Models.Roots.Players.Clans { }
+namespace Modules.Models { }
 namespace Modules.Statuses.Signals { }
+namespace Modules.Uis.HudPanel.Signals { }
+namespace MyTweenSequence { }
 namespace MyUtil { }
 namespace Network.Http { }
 namespace Network.Http.Services { }
@@ -97,6 +105,7 @@ namespace Typing { }
 namespace UI { }
 namespace UI.Effects { }
 namespace UI.MainScreen.LevelButton { }
+namespace UnusualOffers.Notifications { }
 namespace Utilities { }
 namespace Utils.Exceptions.Types { }
 namespace Utils.Extensions.Signals { }
