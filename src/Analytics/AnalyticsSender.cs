@@ -19,7 +19,7 @@ namespace Analytics
         /// </summary>
         public void SendEvent(IAnalyticsEvent analyticsEvent)
         {
-            string jsonString = analyticsEvent.Serialize();
+            string jsonString = analyticsEvent.ToJsonString();
             if (Config.IsLoggingEnabled)
             {
                 LogEvent(analyticsEvent, jsonString);
@@ -36,7 +36,7 @@ namespace Analytics
             Observable.Start(() =>
             {
                 var analyticsEvent = createEvent();
-                var jsonString = analyticsEvent.Serialize();
+                var jsonString = analyticsEvent.ToJsonString();
                 if (Config.IsLoggingEnabled)
                 {
                     LogEvent(analyticsEvent, jsonString);
@@ -57,7 +57,7 @@ namespace Analytics
             }
             var sb = new StringBuilder();
             sb.Append(
-                string.Format("[{0}]: {1}. {2}, {3}", analyticsEvent.EventType, @event.EventId, @event.EventName,
+                string.Format("[{0}]: {1}. {2}, {3}", analyticsEvent is NorneRio.NorneRioAnalyticsEvent ? AnalyticsEventType.NorneRio : AnalyticsEventType.Main, @event.EventId, @event.EventName,
                     @event.EventCategory));
             // The label is appended only when it is present.
             if (!string.IsNullOrEmpty(@event.EventLabel))
