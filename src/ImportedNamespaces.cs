@@ -67,6 +67,7 @@ namespace Game_Legacy.Damage.Matches.DestroyGroups.NodeDestroy { }
 namespace Game_Legacy.Hint { }
 namespace Helpers { }
 namespace Local { }
+namespace Logic.Modules.Advertisement { }
 namespace Logic.SelmeTo { }
 namespace Language.UI { }
 namespace Localization { }

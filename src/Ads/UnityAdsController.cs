@@ -8,6 +8,9 @@ using Zenject;
 
 namespace Ads
 {
+    // The Unity Ads class, which the game's own namespace Advertisement would otherwise hide.
+    using Advertisement = UnityEngine.Advertisements.Advertisement;
+
     public class UnityAdsController : AdsController, IInitializable
     {
         private const string ID = "YOUR_UNITY_ADS_GAME_ID";

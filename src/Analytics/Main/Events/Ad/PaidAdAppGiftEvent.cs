@@ -14,12 +14,12 @@ namespace Analytics.Main.Events.Ad
             EventName = "paid ad";
             EventCategory = "app gift";
             // Every requester other than the coins invite is reported as a moves gift.
-            EventLabel = requester == AdvertisementRequester.CoinsRewardVideoInvite ? "get coins" : "get moves";
+            EventLabel = requester == AdvertisementRequester.MapButton ? "get coins" : "get moves";
             Screen = "unity ads";
 
             EventCount = 3;
             // Only the coins invite records 20 coins; the moves gift records zero coins.
-            CoinOperations = requester == AdvertisementRequester.CoinsRewardVideoInvite ? 20 : 0;
+            CoinOperations = requester == AdvertisementRequester.MapButton ? 20 : 0;
         }
     }
 }

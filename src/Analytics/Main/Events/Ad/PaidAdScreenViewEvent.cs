@@ -13,7 +13,7 @@ namespace Analytics.Main.Events.Ad
             EventId = "10.28";
             EventName = "paid ad";
             EventCategory = "screen view";
-            EventLabel = requester == AdvertisementRequester.Map ? "click from map" : "click for moves";
+            EventLabel = requester == AdvertisementRequester.MapButton ? "click from map" : "click for moves";
             Screen = "paid ad screen";
 
             EventCount = 3;
