@@ -78,6 +78,27 @@ namespace Configs
             }
         }
 
+        public static class SelmeToServer
+        {
+            /// <summary>
+            /// The game's data server takes every call (sign-in, sync, posts, best scores) at one address, the
+            /// method named in the message. The tree names no address: the setting SELMETO_SERVER_URL gives it,
+            /// and without it every request fails as an unknown error, as the client handles.
+            /// </summary>
+            public static string GetAuthUrl()
+            {
+                return System.Environment.GetEnvironmentVariable("SELMETO_SERVER_URL");
+            }
+
+            /// <summary>
+            /// The version check ("data/check_version") goes to the same server.
+            /// </summary>
+            public static string GetVersionCheckingUrl()
+            {
+                return GetAuthUrl();
+            }
+        }
+
         public static class SocialNetworks
         {
             /// <summary>
