@@ -619,7 +619,9 @@ namespace SocialNetworks.Adapters
         private string PrepareRequset(string query, Dictionary<string, string> args = null)
         {
             var result = new StringBuilder();
-            result.Append(FBAPI);
+            // The setting FACEBOOK_GRAPH_URL, when set, points the Graph API calls at another server (the
+            // stand-in on this machine in tests).
+            result.Append(Environment.GetEnvironmentVariable("FACEBOOK_GRAPH_URL") ?? FBAPI);
             result.AppendFormat("{0}?", query);
             if (args != null)
             {

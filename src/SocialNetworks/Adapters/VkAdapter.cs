@@ -1252,7 +1252,9 @@ namespace SocialNetworks.Adapters
 
             if (isAddVkApi)
             {
-                requestUrl.Append(VKAPI);
+                // The setting VK_API_URL, when set, points the VK API calls at another server (the stand-in on
+                // this machine in tests).
+                requestUrl.Append(Environment.GetEnvironmentVariable("VK_API_URL") ?? VKAPI);
             }
             
             requestUrl.AppendFormat("{0}?", methodName);
