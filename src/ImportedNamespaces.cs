@@ -68,6 +68,7 @@ namespace Game_Legacy.Hint { }
 namespace Helpers { }
 namespace Inputs { }
 namespace Local { }
+namespace Logic.Modules.Advertisement { }
 namespace Logic.SelmeTo { }
 namespace Language.UI { }
 namespace Localization { }
