@@ -71,7 +71,6 @@ namespace Local { }
 namespace Logic.Modules.Advertisement { }
 namespace Logic.SelmeTo { }
 namespace Language.UI { }
-namespace Localization { }
 namespace Main { }
 namespace Medallions.Data { }
 namespace Metaworld.SkipLevelButton { }

@@ -6,7 +6,6 @@ using Game.Score;
 using Game.Task;
 using Language;
 using Leaderboards;
-using Localization;
 using Payment;
 using PopupWindows;
 using Scenes;
