@@ -78,6 +78,45 @@ namespace Configs
             }
         }
 
+        public static class SelmeToServer
+        {
+            /// <summary>
+            /// The game's data server takes every call (sign-in, sync, posts, best scores) at one address, the
+            /// method named in the message. The tree names no address: the setting SELMETO_SERVER_URL gives it,
+            /// and without it every request fails as an unknown error, as the client handles.
+            /// </summary>
+            public static string GetAuthUrl()
+            {
+                return System.Environment.GetEnvironmentVariable("SELMETO_SERVER_URL");
+            }
+
+            /// <summary>
+            /// The version check ("data/check_version") goes to the same server.
+            /// </summary>
+            public static string GetVersionCheckingUrl()
+            {
+                return GetAuthUrl();
+            }
+        }
+
+        public static class SocialNetworks
+        {
+            /// <summary>
+            /// The app credentials a network's adapter is set up with. The tree holds none (the primary's
+            /// IntegrationController sets its adapters up with empty ones too), so every value is empty.
+            /// </summary>
+            public static global::Configs.SocialNetworks.SocialNetworkConfig GetSocialNetworkConfiguration(global::SocialNetworks.SocialNetworkId socialNetworkId)
+            {
+                return new global::Configs.SocialNetworks.SocialNetworkConfig
+                {
+                    AppId = string.Empty,
+                    AppKey = string.Empty,
+                    LoginPermissions = string.Empty,
+                    PublicKey = string.Empty
+                };
+            }
+        }
+
         public static class Analytics
         {
             public static int Revision
