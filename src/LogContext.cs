@@ -16,6 +16,11 @@ public enum LogContext
     Metaworld,
     GPG,
     NorneRioAnalytics,
+    Analytics,
+    SelmeToServer,
+    SocialNetworks,
+    Purchasing,
+    Windows,
 }
 
 /// <summary>
