@@ -21,3 +21,17 @@ namespace Match3.Items.Sounds
     {
     }
 }
+
+namespace Scenes.Match3.Fields.Main.Cells
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Fields.Cells.Main
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}

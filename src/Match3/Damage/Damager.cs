@@ -23,6 +23,10 @@ using UnityEngine;
 
 namespace Match3.Damage
 {
+    using IColorable = global::Match3.Items.Properties.IColorable;
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Resolves one batch of matches into damage groups and near-damage cells, then waits for every
     /// pending hit to report back before unlocking controls and calling back.

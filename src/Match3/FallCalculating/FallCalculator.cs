@@ -6,6 +6,8 @@ using DrareRen.Match3;
 
 namespace Match3.FallCalculating
 {
+    using IItemsGenerator = global::Match3.ItemsGenerating.IItemsGenerator;
+
     /// <summary>
     /// Shared loop for all gravity directions. Subclasses give the straight fall, the diagonal
     /// slide and the rule for walls and portals.

@@ -7,6 +7,9 @@ using DrareRen.Match3;
 
 namespace Match3.FallCalculating
 {
+    using IItemsGenerator = global::Match3.ItemsGenerating.IItemsGenerator;
+    using MovingType = global::Match3.ItemsMoving.MovingType;
+
     /// <summary>
     /// Fall calculator for gravity that points left: pieces travel toward column 0.
     /// </summary>

@@ -8,6 +8,9 @@ using DrareRen.Match3;
 
 namespace Match3.FallCalculating
 {
+    using IItemsGenerator = global::Match3.ItemsGenerating.IItemsGenerator;
+    using MovingType = global::Match3.ItemsMoving.MovingType;
+
     /// <summary>
     /// Fall calculator for gravity that points down: pieces travel toward higher row indices. This
     /// is the only direction with portals.

@@ -13,6 +13,8 @@ using UnityEngine;
 
 namespace Match3.Items
 {
+    using DamageSource = global::Match3.Damage.DamageSource;
+
     /// <summary>
     /// Initialization is 0, so default(CreatingMoment) is Initialization.
     /// </summary>

@@ -14,6 +14,8 @@ using Zenject;
 
 namespace Match3.Items
 {
+    using DamageSource = global::Match3.Damage.DamageSource;
+
     /// <summary>
     /// The base of every piece on the field (main items, blockers, substrates, children, edges):
     /// its model and cell, its place on the field, and the task, score and release signals a

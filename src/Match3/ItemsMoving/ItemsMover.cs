@@ -5,6 +5,8 @@ using Match3.ItemsMoving.Signals;
 
 namespace Match3.ItemsMoving
 {
+    using IMovable = global::Match3.Items.Properties.IMovable;
+
     /// <summary>
     /// Collects the paths the field logic has worked out (falls, swaps of mechanics) and plays them
     /// together: StartMove moves every queued item at once and calls back when the last has arrived.

@@ -16,6 +16,10 @@ using Utils.Extensions;
 
 namespace Match3.Matches
 {
+    using IColorable = global::Match3.Items.Properties.IColorable;
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Detects matches on one Field. State is reused between calls, so one instance must not run
     /// two searches at once.

@@ -15,6 +15,8 @@ using Zenject;
 
 namespace Match3.Tasks
 {
+    using IColorable = global::Match3.Items.Properties.IColorable;
+
     /// <summary>
     /// Tracks the level goals for one Match3 scene and counts them down as matching items are
     /// destroyed.

@@ -62,12 +62,12 @@ namespace Match3.Fields.Cells
         private void CreateBorder(LevelWorld levelWorld, Vector3 localPosition, Vector3 localRotation)
         {
             var border = _cellBordersFactory.Create();
-            border.transform.UnderTransform(transform).ToLocalPosition(localPosition).ToLocalRotation(localRotation);
+            border.transform.UnderTransform(transform).ToLocalPosition(localPosition).ToLocalRotation(Quaternion.Euler(localRotation));
 
             var borderSprite = border.GetComponent<tk2dSprite>();
 
-            // Meta levels use a separate border sprite from all other worlds.
-            borderSprite.SetSprite(levelWorld == LevelWorld.Meta ? "cell_border_meta" : "cell_border_meta_NEW");
+            // Portal (meta) levels use a separate border sprite from all other worlds.
+            borderSprite.SetSprite(levelWorld == LevelWorld.Portal ? "cell_border_meta" : "cell_border_meta_NEW");
         }
     }
 }

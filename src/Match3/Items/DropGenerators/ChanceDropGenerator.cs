@@ -11,6 +11,8 @@ using Utils.Extensions;
 
 namespace Match3.Items.DropGenerators
 {
+    using ChanceData = global::Match3.Models.Seasons.Levels.Drops.ChanceData;
+
     public abstract class ChanceDropGenerator<TModel> : DropGenerator where TModel : ChancableDropModel
     {
         protected TModel _data;

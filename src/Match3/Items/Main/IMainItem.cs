@@ -2,6 +2,9 @@ using Match3.Items.Properties;
 
 namespace Match3.Items.Main
 {
+    using IColorable = global::Match3.Items.Properties.IColorable;
+    using IMovable = global::Match3.Items.Properties.IMovable;
+
 	/// <summary>
 	/// Methods for all elements.
 	/// </summary>

@@ -2,6 +2,8 @@ using Scenes.Match3.Items;
 
 namespace Match3.Items.Properties
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Интерфейс элементов с цветом.
     /// </summary>

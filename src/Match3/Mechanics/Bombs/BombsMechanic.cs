@@ -13,6 +13,8 @@ using UnityEngine;
 
 namespace Match3.Mechanics.Bombs
 {
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+
     /// <summary>
     /// Counts down every visible Super_1 bomb once per turn and, when any bomb reaches zero, blocks
     /// on a window that either adds turns to all bombs or defeats the level.

@@ -13,6 +13,8 @@ using UnityEngine;
 
 namespace Match3.Mechanics.Bugs
 {
+    using MovingType = global::Match3.ItemsMoving.MovingType;
+
     /// <summary>
     /// Moves each bug down one hop per call and collects bugs at the top edge; completes only on a
     /// call in which nothing happened.

@@ -30,6 +30,8 @@ using Utils.Extensions;
 using Random = System.Random;
 
 namespace Match3.Mechanics.Lianas {
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+
 	/// <summary>
 	/// Grows one liana per turn into a cell orthogonally next to an existing liana. Special pieces
 	/// are tried first, then goal or score cells, then any allowed cell. No growth happens on a

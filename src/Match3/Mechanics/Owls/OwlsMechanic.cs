@@ -22,6 +22,8 @@ using Match3.Finalizing;
 
 namespace Match3.Mechanics.Owls
 {
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+
     /// <summary>
     /// Turn step that moves owls up the board. If any uncovered owl has reached the top, it first
     /// offers to clear those owls, and otherwise the level is lost.

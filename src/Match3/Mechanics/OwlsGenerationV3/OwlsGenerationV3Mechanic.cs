@@ -18,6 +18,8 @@ using GeneratorId = Match3.Items.Generators.GeneratorId;
 
 namespace Match3.Mechanics.OwlsGenerationV3
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Spawns owls from OwlV3 generators that can currently generate, and prefers super owls when a
     /// task asks for owls of any color.

@@ -20,6 +20,10 @@ using UnityEngine;
 
 namespace Match3.Mechanics.Spirits
 {
+    using IColorable = global::Match3.Items.Properties.IColorable;
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Moves every spirit standing free of blockers onto a same-coloured neighbour, repeating in
     /// rounds until no spirit can move, then collects spirits whose moves have run out.

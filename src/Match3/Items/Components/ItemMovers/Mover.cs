@@ -9,6 +9,8 @@ using Zenject;
 
 namespace Match3.Items.Components.ItemMovers
     {
+    using MovingType = global::Match3.ItemsMoving.MovingType;
+
         public class Mover : MonoBeh
         {
             [SerializeField] private Animation _animation;

@@ -16,6 +16,9 @@ using Zenject;
 
 namespace Match3.Items.DropGenerators.Bombs
 {
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     public class BombsDropGenerator : ChanceDropGenerator<BombDropModel>
     {
         public BombsDropGenerator(Field field,

@@ -17,6 +17,12 @@ using Zenject;
 
 namespace Match3.Items.Main.Bombs
 {
+    using IColorable = global::Match3.Items.Properties.IColorable;
+    using IMovable = global::Match3.Items.Properties.IMovable;
+    using ISelectable = global::Match3.Items.Properties.ISelectable;
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Colored timer piece that can be upgraded to a super; it matches like a regular piece and is
     /// always removed by a match.

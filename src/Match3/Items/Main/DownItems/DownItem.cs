@@ -12,6 +12,9 @@ using Utils.Extensions;
 
 namespace Match3.Items.Main.DownItems
 {
+    using IMovable = global::Match3.Items.Properties.IMovable;
+    using ISelectable = global::Match3.Items.Properties.ISelectable;
+
     /// <summary>
     /// Collectible that can be swapped and moved but not matched or targeted; every hit is reported
     /// as not destroying it.

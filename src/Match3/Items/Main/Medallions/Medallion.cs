@@ -15,6 +15,9 @@ using Utils.Extensions.Coroutines;
 
 namespace Match3.Items.Main.Medallions
 {
+    using IMovable = global::Match3.Items.Properties.IMovable;
+    using ISelectable = global::Match3.Items.Properties.ISelectable;
+
     /// <summary>
     /// Movable collectible; any hit destroys it after its break animation.
     /// </summary>

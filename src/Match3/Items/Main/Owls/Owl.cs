@@ -15,6 +15,9 @@ using Zenject;
 
 namespace Match3.Items.Main.Owls
 {
+    using DamageSource = global::Match3.Damage.DamageSource;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Colored match piece that can carry a super. Direct damage plays a death animation only while
     /// SuperId is None; otherwise it hands off at once.

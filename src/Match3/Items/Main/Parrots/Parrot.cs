@@ -11,6 +11,8 @@ using Utils.Extensions.Coroutines;
 
 namespace Match3.Items.Main.Parrots
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Colored blocker that is neither moved nor selected. It can take part in matches but is not
     /// destroyed by them; it leaves only through Collect.

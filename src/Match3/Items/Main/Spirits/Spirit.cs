@@ -13,6 +13,8 @@ using Utils.Extensions.Coroutines;
 
 namespace Match3.Items.Main.Spirits
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Colored mover with a move counter shown in text. It never matches, is never a bonus target,
     /// and ignores all damage.

@@ -30,6 +30,8 @@ using DBG = DrareRen.Match3.GroupChildrenCoords;
 
 namespace Match3.Models.Seasons.Levels
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     [Serializable]
     public class LevelModel
     {

@@ -3,6 +3,8 @@ using UnityEngine;
 
 namespace Match3.Items.Components.Supers.Objects
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     public class CrossSuperObject : ColoredSuperObject
     {
         [SerializeField] private tk2dSpriteAnimator _animator;

@@ -5,6 +5,8 @@ using Scenes.Match3.Items;
 
 namespace Match3.Models.Seasons.Levels.TilesDropChances
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Chance of each tile colour appearing in a drop, keyed by colour name in JSON.
     /// </summary>

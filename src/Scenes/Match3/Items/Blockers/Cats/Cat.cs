@@ -12,6 +12,8 @@ using Utils.Extensions.Coroutines;
 
 namespace Scenes.Match3.Items.Blockers.Cats
 {
+    using CatType = global::DrareRen.Match3.CatType;
+
     /// <summary>
     /// A cat is removed only by direct damage; near damage leaves it untouched.
     /// </summary>

@@ -18,6 +18,9 @@ using Utils.Extensions;
 
 namespace Match3.Models.Seasons.Levels.Rows.Cells
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+    using CatType = global::DrareRen.Match3.CatType;
+
 	/// <summary>
 	/// Holds the items on one board square and converts them to and from the level file's JSON
 	/// fields; the constants are the external key names, which differ from the internal item names.
@@ -84,13 +87,13 @@ namespace Match3.Models.Seasons.Levels.Rows.Cells
 				{
 					case ItemId.Tile:
 						var itemColor = item["ItemColor"].ToEnum<ItemColor>();
-						if (itemColor != ItemColor.None)
+						if (itemColor != ItemColor.Any)
 						{
 							result.fields.Add(TILE_KEY, itemColor.ToExternalLowerString());
 						}
 						
 						var superId = item["SuperType"].ToEnum<SuperId>();
-						if (superId != SuperId.Undefined)
+						if (superId != SuperId.Simple)
 						{
 							result.fields.Add(SUPERTILE_KEY, superId.ToExternalLowerString());
 						}

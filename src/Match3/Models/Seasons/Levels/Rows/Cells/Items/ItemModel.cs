@@ -13,6 +13,9 @@ using Utils.Extensions;
 
 namespace Match3.Models.Seasons.Levels.Rows.Cells.Items
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+    using CatType = global::DrareRen.Match3.CatType;
+
     /// <summary>
     /// One item in a cell: its id plus an ordered list of string key/value params. The keys are the
     /// constants below.

@@ -4,6 +4,8 @@ using Match3.Models.Seasons.Levels.Drops;
 
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable
 {
+    using ChanceData = global::Match3.Models.Seasons.Levels.Drops.ChanceData;
+
     /// <summary>
     /// A classic spawner that picks the subtype of each spawned item by weight. The level file keeps
     /// the weights in its "factor" object under external names; Chances holds them under the

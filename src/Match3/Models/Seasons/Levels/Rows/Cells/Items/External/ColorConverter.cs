@@ -4,6 +4,8 @@ using Utils.Extensions;
 
 namespace Match3.Models.Seasons.Levels.Rows.Cells.Items.External
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// The colour names are swapped between the two sides: internal Orange is external Yellow and
 	/// internal White is external Orange. ToExternal and ToInternal must be changed together to

@@ -6,6 +6,9 @@ using Match3.Models.Seasons.Levels.Drops;
 
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Cats
 {
+    using ChanceData = global::Match3.Models.Seasons.Levels.Drops.ChanceData;
+    using CatType = global::DrareRen.Match3.CatType;
+
     /// <summary>
     /// The cat spawner ("yeti"/"gremlin"). The level file keys the weights of its "factor" object by
     /// the CatType's number ("1" a silver cat, "2" a golden one); Chances holds the CatType names.

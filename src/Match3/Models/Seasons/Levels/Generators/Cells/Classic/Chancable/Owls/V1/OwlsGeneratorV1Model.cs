@@ -7,6 +7,8 @@ using Utils.Extensions;
 
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.V1
 {
+    using ChanceData = global::Match3.Models.Seasons.Levels.Drops.ChanceData;
+
     /// <summary>
     /// The first owl spawner ("bird"): the owl's colour by weight, under factor keys "bird_" plus
     /// the colour's external name.

@@ -8,6 +8,8 @@ using Utils.Extensions;
 
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.V3
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     [Serializable]
     public class OwlsGeneratorsV3Model : GeneratorModel
     {
@@ -66,13 +68,13 @@ namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.V
             var movesJson = json.ToJSON(MOVES_KEY);
             var factorJson = json.ToJSON(FACTOR_KEY);
 
-            // Every ItemColor except None gets one entry, so Data always holds one entry per
+            // Every ItemColor except Any gets one entry, so Data always holds one entry per
             // colour. A colour missing from the amount, moves or factor objects still gets an
             // entry, with whatever the To* readers return for an absent key.
             var colors = ((ItemColor[]) Enum.GetValues(typeof(ItemColor))).Cast<ItemColor>();
             foreach (var color in colors)
             {
-                if (color == ItemColor.None)
+                if (color == ItemColor.Any)
                     continue;
                 // The per-colour key is "bird_" plus the colour's external lower-case name. ToJson
                 // builds the same key, so reading and writing line up colour by colour.
