@@ -2,9 +2,12 @@
 // GetClassicLevel/GetPaywallLevel give a level's progress, GetStarsForLevel/GetStarsForSeason the stars won,
 // GetProgressPoint where the player stands, GetMaxCompletedThroughLevel the furthest level won. A season's progress
 // is made when a caller first reaches it, with 20 classic levels and a paywall level (the map shows 20 a season).
+// The game's server keeps a copy: PrepareMessageForSync writes the won levels into a sync message, and Sync takes
+// what the server holds, keeping the better of the two for each level.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
+using SelmeTo;
 
 namespace Models.Roots.Players.Progress.Main
 {
@@ -67,6 +70,62 @@ namespace Models.Roots.Players.Progress.Main
                     return seasonNumber * SeasonProgress.LevelsCount + levelNumber + 1;
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Writes each won level (and each season's paywall) into the message, by season and level number.
+        /// </summary>
+        public void PrepareMessageForSync(BaseLevelsContainer container)
+        {
+            for (var seasonNumber = 0; seasonNumber < Seasons.Count; seasonNumber++)
+            {
+                var seasonProgress = Seasons[seasonNumber];
+                var season = new Season();
+                for (var levelNumber = 0; levelNumber < seasonProgress.Levels.Count; levelNumber++)
+                {
+                    var levelProgress = seasonProgress.Levels[levelNumber];
+                    if (!levelProgress.IsCompleted)
+                        continue;
+                    season.Levels[levelNumber] = new Level
+                    {
+                        Attempts = levelProgress.LevelTryCount,
+                        Score = levelProgress.Score,
+                        Stars = levelProgress.Stars,
+                        Wins = levelProgress.WinsCount
+                    };
+                }
+                season.PaywallLevel.Attempts = seasonProgress.Paywall.LevelTryCount;
+                season.PaywallLevel.Success = seasonProgress.Paywall.IsCompleted;
+                container.LevelsComplete[seasonNumber] = season;
+            }
+        }
+
+        /// <summary>
+        /// Takes the progress the server holds: for each level the higher score, stars, wins and attempts of the two
+        /// copies, and a paywall the server knows as passed counts as passed.
+        /// </summary>
+        public void Sync(SyncResponse syncResponse)
+        {
+            foreach (var seasonPair in syncResponse.Sync.LevelsComplete)
+            {
+                var seasonProgress = GetSeason(seasonPair.Key);
+                foreach (var levelPair in seasonPair.Value.Levels)
+                {
+                    if (levelPair.Key < 0 || levelPair.Key >= seasonProgress.Levels.Count)
+                        continue;
+                    var levelProgress = seasonProgress.Levels[levelPair.Key];
+                    var level = levelPair.Value;
+                    levelProgress.LevelTryCount = System.Math.Max(levelProgress.LevelTryCount, level.Attempts);
+                    levelProgress.Score = System.Math.Max(levelProgress.Score, level.Score);
+                    levelProgress.Stars = System.Math.Max(levelProgress.Stars, level.Stars);
+                    levelProgress.WinsCount = System.Math.Max(levelProgress.WinsCount, level.Wins);
+                }
+                var paywall = seasonPair.Value.PaywallLevel;
+                seasonProgress.Paywall.LevelTryCount = System.Math.Max(seasonProgress.Paywall.LevelTryCount, paywall.Attempts);
+                if (paywall.Success && !seasonProgress.Paywall.IsCompleted)
+                    seasonProgress.Paywall.WinsCount = 1;
+            }
+            SetDirty();
         }
 
         private SeasonProgress GetSeason(int seasonNumber)
