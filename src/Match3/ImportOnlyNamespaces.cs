@@ -35,3 +35,17 @@ namespace Match3.Fields.Cells.Main
     {
     }
 }
+
+namespace Scenes.Match3.Configs.Domain
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Items.Coloreds
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}

@@ -41,7 +41,7 @@ namespace Match3.FallCalculating
         }
 
         /// <summary>
-        /// Slides one piece toward row 0 until it meets a wall, a piece that is not an EmptyPoint,
+        /// Slides one piece toward row 0 until it meets a wall, a piece that is not a through hole,
         /// or a Top edge. The field is updated at once, and the path is queued for animation only
         /// when at least one step was made.
         /// </summary>
@@ -85,9 +85,9 @@ namespace Match3.FallCalculating
 
                 else
                 {
-                    // EmptyPoint cells are passed over without being filled; they only stop the
+                    // Through-hole cells are passed over without being filled; they only stop the
                     // piece if they carry a Top edge.
-                    if (cell.Item.ItemId == ItemId.EmptyPoint)
+                    if (cell.Item.ItemId == Scenes.Match3.Items.ItemId.ThroughHole)
                     {
                         CheckBottomEdge(cell, ref column, ref index, ref isPortalPassed, ref isContinue, ref isBreak);
 

@@ -40,7 +40,7 @@ namespace Match3.FallCalculating
 
         /// <summary>
         /// Slides one piece rightward along its row until it meets a Right edge, a wall, or a piece
-        /// that is not an EmptyPoint.
+        /// that is not a through hole.
         /// </summary>
         protected override void MoveDown(int column, int row, ref bool wasMoved)
         {
@@ -79,9 +79,9 @@ namespace Match3.FallCalculating
 
                 else
                 {
-                    // EmptyPoint cells are passed over, and only a Right edge on one of them stops
+                    // Through-hole cells are passed over, and only a Right edge on one of them stops
                     // the piece.
-                    if (cell.Item.ItemId == ItemId.EmptyPoint)
+                    if (cell.Item.ItemId == Scenes.Match3.Items.ItemId.ThroughHole)
                     {
                         CheckBottomEdge(cell, ref row, ref index, ref isPortalPassed, ref isContinue, ref isBreak);
 

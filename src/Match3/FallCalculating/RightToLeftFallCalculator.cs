@@ -40,7 +40,7 @@ namespace Match3.FallCalculating
 
         /// <summary>
         /// Slides one piece toward column 0 until it meets a Left edge, a wall, or a piece that is
-        /// not an EmptyPoint.
+        /// not a through hole.
         /// </summary>
         protected override void MoveDown(int column, int row, ref bool wasMoved)
         {
@@ -80,9 +80,9 @@ namespace Match3.FallCalculating
 
                 else
                 {
-                    // EmptyPoint cells are passed over, and only a Left edge on one of them stops
+                    // Through-hole cells are passed over, and only a Left edge on one of them stops
                     // the piece.
-                    if (cell.Item.ItemId == ItemId.EmptyPoint)
+                    if (cell.Item.ItemId == Scenes.Match3.Items.ItemId.ThroughHole)
                     {
                         CheckBottomEdge(cell, ref row, ref index, ref isPortalPassed, ref isContinue, ref isBreak);
 

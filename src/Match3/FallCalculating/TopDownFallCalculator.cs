@@ -84,9 +84,9 @@ namespace Match3.FallCalculating
 
                 else
                 {
-                    // EmptyPoint cells are passed over, but a portal or wall on their Bottom edge
+                    // Through-hole cells are passed over, but a portal or wall on their Bottom edge
                     // still applies.
-                    if (cell.Item.ItemId == ItemId.EmptyPoint)
+                    if (cell.Item.ItemId == Scenes.Match3.Items.ItemId.ThroughHole)
                     {
                         CheckBottomEdge(cell, ref column, ref index, ref isPortalPassed, ref isContinue, ref isBreak);
 

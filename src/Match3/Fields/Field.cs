@@ -209,26 +209,11 @@ namespace Match3.Fields
             if (columnStep == 0)
                 return firstCell.ContainsEdge(vertical);
 
-            var horizontalBack = Opposite(horizontal);
-            var verticalBack = Opposite(vertical);
+            var horizontalBack = horizontal.GetOppositeEdge();
+            var verticalBack = vertical.GetOppositeEdge();
             return firstCell.ContainsEdge(horizontal) && secondCell.ContainsEdge(horizontalBack) ||
                    firstCell.ContainsEdge(horizontal) && firstCell.ContainsEdge(vertical) ||
                    secondCell.ContainsEdge(horizontalBack) && secondCell.ContainsEdge(verticalBack);
-        }
-
-        private static EdgeType Opposite(EdgeType edgeType)
-        {
-            switch (edgeType)
-            {
-                case EdgeType.Top:
-                    return EdgeType.Bottom;
-                case EdgeType.Bottom:
-                    return EdgeType.Top;
-                case EdgeType.Left:
-                    return EdgeType.Right;
-                default:
-                    return EdgeType.Left;
-            }
         }
 
         private void AddCellToResult(int column, int row, List<Cell> result)

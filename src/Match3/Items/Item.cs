@@ -29,6 +29,7 @@ namespace Match3.Items
 
         [Inject] protected readonly CheckTaskForItem _checkTaskForItem = null;
         [Inject] protected readonly CheckScoreForItem _checkScoreForItem = null;
+        [Inject] protected readonly ItemLevelHasBeenDecreased _itemLevelHasBeenDecreased = null;
         [Inject] private readonly ReleaseItem _releaseItem = null;
         [Inject] private readonly ReleaseItemAfterDelay _releaseItemAfterDelay = null;
 

@@ -7,6 +7,7 @@ using DrareRen.Match3;
 using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Blockers.Chests
 {

@@ -8,6 +8,7 @@ using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
 using Zenject;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Blockers.Totems
 {

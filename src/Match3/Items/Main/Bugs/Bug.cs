@@ -6,6 +6,7 @@ using Scenes.Match3.Tasks;
 using Sounds;
 using UnityEngine;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Bugs
 {

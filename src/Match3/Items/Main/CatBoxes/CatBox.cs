@@ -2,6 +2,7 @@ using System;
 using Scenes.Match3.Items;
 using Scenes.Match3.Tasks;
 using UnityEngine;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.CatBoxes
 {

@@ -5,6 +5,7 @@ using Scenes.Match3.Tasks;
 using Sounds;
 using Spine;
 using UnityEngine;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Lianas
 {

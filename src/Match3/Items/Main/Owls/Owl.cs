@@ -12,6 +12,7 @@ using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
 using Zenject;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Owls
 {

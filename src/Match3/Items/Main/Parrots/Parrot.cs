@@ -8,6 +8,7 @@ using System.Collections;
 using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Parrots
 {

@@ -9,6 +9,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Runes
 {

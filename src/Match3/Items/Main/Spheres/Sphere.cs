@@ -7,6 +7,7 @@ using System;
 using UnityEngine;
 using Utils.Extensions;
 using Zenject;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Spheres
 {

@@ -10,6 +10,7 @@ using TMPro;
 using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Spirits
 {

@@ -1,3 +1,5 @@
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
+
 namespace Match3.Items.Main.StoneEaters
 {
     using System;

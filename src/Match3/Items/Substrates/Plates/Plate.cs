@@ -1,3 +1,5 @@
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
+
 namespace Match3.Items.Substrates.Plates
 {
     using System.Collections;

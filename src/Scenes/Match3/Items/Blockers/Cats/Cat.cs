@@ -9,6 +9,7 @@ using DrareRen.Match3;
 using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Scenes.Match3.Items.Blockers.Cats
 {
