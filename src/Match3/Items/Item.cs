@@ -95,7 +95,7 @@ namespace Match3.Items
         {
             _checkTaskForItem.Fire(this);
             _checkScoreForItem.Fire(this);
-            _releaseItem.Fire(this);
+            Release();
         }
 
         public void UnderTransform(Transform anotherTransform)
@@ -141,6 +141,14 @@ namespace Match3.Items
         protected Vector3 GetDefaultPosition()
         {
             return ItemsPositions.GetPosition(Coords, ItemId);
+        }
+
+        /// <summary>
+        /// The item goes back to the items pool now.
+        /// </summary>
+        protected void Release()
+        {
+            _releaseItem.Fire(this);
         }
 
         protected void ReleaseItemAfterDelay(float delay)

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine's UnityEngine.Mathf: float maths helpers and constants over System.Math.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -21,6 +22,7 @@ namespace UnityEngine
 
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
+        public static int Min(params int[] values) { return values.Length == 0 ? 0 : values.Min(); }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
 

@@ -4,6 +4,7 @@ using Match3.Items.Components.Advices;
 using Match3.Items.Components.ItemMovers;
 using Match3.Items.Components.Selectors;
 using Match3.Items.Components.Supers;
+using Scenes.Match3.Items.Components.Supers;
 using Match3.Items.Explosions;
 using Match3.Items.Properties;
 using Match3.ItemsMoving;

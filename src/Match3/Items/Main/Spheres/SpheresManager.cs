@@ -64,7 +64,7 @@ namespace Match3.Items.Main.Spheres
         /// <summary>
         /// Walks the group and stops at the first sphere that is not Activated. If that sphere is
         /// still closed it is opened, and the group stays. For example, with group 1 as [Activated,
-        /// None], the second sphere opens.
+        /// Closed], the second sphere opens.
         /// </summary>
         public void SphereTurnOn(Sphere damagedSphere)
         {
@@ -77,7 +77,7 @@ namespace Match3.Items.Main.Spheres
                     continue;
                 }
 
-                if (sphere.State == SphereState.None)
+                if (sphere.State == SphereState.Closed)
                 {
                     sphere.Open();
                 }

@@ -58,7 +58,7 @@ namespace Scenes.Match3.Items.Blockers.Cats
             CatType = _itemModel["CatType"].ToEnum<CatType>();
             if (_animationWrapper.SkeletonAnimation.state == null)
             {
-                _animationWrapper.SkeletonAnimation.Initialize(initialize: true);
+                _animationWrapper.SkeletonAnimation.Initialize(true);
             }
             _animationWrapper.SkeletonAnimation.skeleton.SetSkin(CatType.ToString());
             _animationWrapper.Play("Idle");

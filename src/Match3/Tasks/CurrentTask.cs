@@ -1,0 +1,68 @@
+using System;
+using System.Text.RegularExpressions;
+using Match3.Models.Seasons.Levels.Tasks;
+using Scenes.Match3.Tasks;
+
+namespace Match3.Tasks
+{
+    /// <summary>
+    /// A level goal while the level is played: its target count and what is still left of it. In
+    /// unknown mode (a stone eater hides the goals) the panel shows no count, and the icon that
+    /// shows the task is told when the mode changes.
+    /// </summary>
+    public class CurrentTask
+    {
+        public readonly TaskId TaskId;
+        public readonly string SubType;
+        public readonly string OriginalKey;
+        public readonly int Count;
+
+        public int RemainingCount;
+
+        public Action<bool> OnUnknownModeChanged;
+
+        private bool _isUnknownMode;
+
+        public CurrentTask(LevelTask levelTask)
+        {
+            TaskId = levelTask.TaskId;
+            SubType = levelTask.SubType;
+            OriginalKey = levelTask.OriginalKey;
+            Count = levelTask.Count;
+            RemainingCount = levelTask.Count;
+            _isUnknownMode = levelTask.IsUnknownMode;
+        }
+
+        public int Max
+        {
+            get { return Count; }
+        }
+
+        public bool IsUnknownMode
+        {
+            get { return _isUnknownMode; }
+            set
+            {
+                if (_isUnknownMode == value)
+                    return;
+
+                _isUnknownMode = value;
+                if (OnUnknownModeChanged != null)
+                    OnUnknownModeChanged(value);
+            }
+        }
+
+        /// <summary>
+        /// "task_unknown" in unknown mode, else "task_" and the task in snake case, with the
+        /// subtype after it: e.g. "task_down_item", "task_tile_red".
+        /// </summary>
+        public string GetSpriteName()
+        {
+            if (IsUnknownMode)
+                return "task_unknown";
+
+            var name = "task_" + Regex.Replace(TaskId.ToString(), "(?<=[a-z])([A-Z])", "_$1").ToLower();
+            return string.IsNullOrEmpty(SubType) ? name : name + "_" + SubType.ToLower();
+        }
+    }
+}
