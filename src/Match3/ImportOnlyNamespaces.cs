@@ -49,3 +49,31 @@ namespace Match3.Items.Coloreds
     {
     }
 }
+
+namespace Match3.Score
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Line
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Scenes.Match3.Items.Substrates.Stones
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace SkeletonScripts
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
