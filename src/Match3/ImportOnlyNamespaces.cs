@@ -15,13 +15,6 @@ namespace Match3.Tools.ModeMode
     }
 }
 
-namespace Match3.Items.Sounds
-{
-    internal static class ImportOnlyPlaceholder
-    {
-    }
-}
-
 namespace Scenes.Match3.Fields.Main.Cells
 {
     internal static class ImportOnlyPlaceholder

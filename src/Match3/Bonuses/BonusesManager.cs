@@ -8,6 +8,7 @@ using Match3.Bonuses.Panels.Nodes;
 using Match3.Bonuses.Panels.Nodes.Sections.Signals;
 using Match3.ControlsLocking;
 using Match3.Fields.Cells;
+using Match3.Worlds;
 using Match3.Worlds.LevelInfo;
 using Models.Roots.Players.Resources.Bonuses;
 using Models.Roots.Players.Resources.Coins;

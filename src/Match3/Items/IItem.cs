@@ -1,7 +1,6 @@
 using Match3.Damage;
 using Match3.Items.Components.Supers;
 using Match3.Items.Properties;
-using Match3.Items.Sounds;
 using Match3.ItemsMoving;
 using Match3.Models.Seasons.Levels.Rows.Cells.Items;
 using Scenes.Match3.Fields;

@@ -4,6 +4,7 @@ using System.Linq;
 using JetBrains.Annotations;
 using Match3.Bonuses.Panels.Descriptions;
 using Match3.Bonuses.Panels.Nodes;
+using Match3.Worlds;
 using Match3.Worlds.LevelInfo;
 using Scenes.Match3.Bonuses;
 using Scenes;

@@ -5,6 +5,8 @@ using Utils;
 
 namespace Match3.Items.Explosions
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// The burst a destroyed item leaves: it plays the clip of the item's kind and colour over the
     /// item's place and hands itself back when the clip ends.

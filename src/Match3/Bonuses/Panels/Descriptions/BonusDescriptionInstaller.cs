@@ -1,4 +1,5 @@
 using Match3.Bonuses.Panels.Descriptions.Signals;
+using Match3.Worlds;
 using Match3.Worlds.LevelInfo;
 using Scenes.Match3.Bonuses;
 using Scenes;

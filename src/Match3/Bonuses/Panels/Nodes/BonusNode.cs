@@ -1,6 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using Match3.Bonuses.Panels.Nodes.Sections;
+using Match3.Worlds;
 using Match3.Worlds.LevelInfo;
 using Match3.Worlds.LevelInfo.ClassicWorld;
 using Match3.Worlds.LevelInfo.ClassicWorld.Normal;

@@ -19,7 +19,7 @@ namespace Match3.Items.Components.Supers
         private SuperObject _superObject;
 
         /// <summary>
-        /// Replaces the current power-up look; SuperId.None only clears it, and any reason other
+        /// Replaces the current power-up look; SuperId.Simple only clears it, and any reason other
         /// than None also plays the change effect and creation sound.
         /// </summary>
         public void SetSuperId(SuperId superId, SuperIdChangingReason superIdChangingReason,
@@ -41,15 +41,15 @@ namespace Match3.Items.Components.Supers
                 switch (superId)
                 {
                     case SuperId.SuperLong:
-                        SoundsPlayer.Play(SoundId.LongCrossCreation);
+                        SoundsPlayer.Play(SoundId.ChangingSuperIdToSuperLong);
                         break;
                     default:
-                        SoundsPlayer.Play(SoundId.RocketCreation);
+                        SoundsPlayer.Play(SoundId.ChangingSuperId);
                         break;
                 }
             }
             
-            if (superId == SuperId.None)
+            if (superId == SuperId.Simple)
                 return;
 
             _superObject = _superObjectsPool.Get(superId);

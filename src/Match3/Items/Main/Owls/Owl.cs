@@ -123,7 +123,7 @@ namespace Match3.Items.Main.Owls
 
             // Setting the initial Simple super during Setup must not count toward tasks, so
             // Initialize is excluded. None never counts either.
-            if (setReason != SuperIdChangingReason.Initialize && superId != SuperId.None)
+            if (setReason != SuperIdChangingReason.Initialize && superId != SuperId.Simple)
             {
                 _checkTaskForItem.Fire(this);
             }
@@ -207,7 +207,7 @@ namespace Match3.Items.Main.Owls
 
         private IEnumerator CoDamage(Action<IItem, bool, float> callback)
         {
-            if (SuperId == SuperId.None)
+            if (SuperId == SuperId.Simple)
             {
                 // Duration is read before the animation starts. The 0.99 s already waited is
                 // subtracted, so the callback gets the remaining time. For example, a 1.5 s
