@@ -20,7 +20,7 @@ namespace Match3.Items.Components.Supers
 
         /// <summary>
         /// Replaces the current power-up look; SuperId.Simple only clears it, and any reason other
-        /// than None also plays the change effect and creation sound.
+        /// than Initialize also plays the change effect and creation sound.
         /// </summary>
         public void SetSuperId(SuperId superId, SuperIdChangingReason superIdChangingReason,
             Scenes.Match3.Items.ItemColor itemColor)
@@ -31,7 +31,7 @@ namespace Match3.Items.Components.Supers
                 _superObject = null;
             }
 
-            if (superIdChangingReason != SuperIdChangingReason.None)
+            if (superIdChangingReason != SuperIdChangingReason.Initialize)
             {
                 // The effect returns itself to the pool when its clip ends.
                 var effect = _superIdChangingEffectsPool.Get();
