@@ -19,8 +19,8 @@ namespace Match3.Items.Components.Supers
         private SuperObject _superObject;
 
         /// <summary>
-        /// Replaces the current power-up look; SuperId.None only clears it, and any reason other
-        /// than None also plays the change effect and creation sound.
+        /// Replaces the current power-up look; SuperId.Simple only clears it, and any reason other
+        /// than Initialize also plays the change effect and creation sound.
         /// </summary>
         public void SetSuperId(SuperId superId, SuperIdChangingReason superIdChangingReason,
             Scenes.Match3.Items.ItemColor itemColor)
@@ -31,7 +31,7 @@ namespace Match3.Items.Components.Supers
                 _superObject = null;
             }
 
-            if (superIdChangingReason != SuperIdChangingReason.None)
+            if (superIdChangingReason != SuperIdChangingReason.Initialize)
             {
                 // The effect returns itself to the pool when its clip ends.
                 var effect = _superIdChangingEffectsPool.Get();
@@ -41,15 +41,15 @@ namespace Match3.Items.Components.Supers
                 switch (superId)
                 {
                     case SuperId.SuperLong:
-                        SoundsPlayer.Play(SoundId.LongCrossCreation);
+                        SoundsPlayer.Play(SoundId.ChangingSuperIdToSuperLong);
                         break;
                     default:
-                        SoundsPlayer.Play(SoundId.RocketCreation);
+                        SoundsPlayer.Play(SoundId.ChangingSuperId);
                         break;
                 }
             }
             
-            if (superId == SuperId.None)
+            if (superId == SuperId.Simple)
                 return;
 
             _superObject = _superObjectsPool.Get(superId);

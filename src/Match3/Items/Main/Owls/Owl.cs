@@ -12,9 +12,13 @@ using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
 using Zenject;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Owls
 {
+    using DamageSource = global::Match3.Damage.DamageSource;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Colored match piece that can carry a super. Direct damage plays a death animation only while
     /// SuperId is None; otherwise it hands off at once.
@@ -119,7 +123,7 @@ namespace Match3.Items.Main.Owls
 
             // Setting the initial Simple super during Setup must not count toward tasks, so
             // Initialize is excluded. None never counts either.
-            if (setReason != SuperIdChangingReason.Initialize && superId != SuperId.None)
+            if (setReason != SuperIdChangingReason.Initialize && superId != SuperId.Simple)
             {
                 _checkTaskForItem.Fire(this);
             }
@@ -203,7 +207,7 @@ namespace Match3.Items.Main.Owls
 
         private IEnumerator CoDamage(Action<IItem, bool, float> callback)
         {
-            if (SuperId == SuperId.None)
+            if (SuperId == SuperId.Simple)
             {
                 // Duration is read before the animation starts. The 0.99 s already waited is
                 // subtracted, so the callback gets the remaining time. For example, a 1.5 s

@@ -10,9 +10,12 @@ using TMPro;
 using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Spirits
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Colored mover with a move counter shown in text. It never matches, is never a bonus target,
     /// and ignores all damage.
