@@ -8,7 +8,7 @@ public class LevelResult
     public bool IsWin;
     public int Level;
     public int Season;
-    public LevelType LevelType;
+    public Legacy.LevelType LevelType;
     public int Score;
     public int Stars;
     public bool IsFirstWin;
