@@ -8,6 +8,9 @@ using DrareRen.Match3;
 
 namespace Match3.FallCalculating
 {
+    using IItemsGenerator = global::Match3.ItemsGenerating.IItemsGenerator;
+    using MovingType = global::Match3.ItemsMoving.MovingType;
+
     /// <summary>
     /// Fall calculator for gravity that points down: pieces travel toward higher row indices. This
     /// is the only direction with portals.
@@ -39,7 +42,7 @@ namespace Match3.FallCalculating
 
         /// <summary>
         /// Slides one piece downward. A Bottom edge that has a portal sends the scan on to the
-        /// portal's target column, and the next step there is marked FromPortal.
+        /// portal's target column, and the next step there is marked Portal.
         /// </summary>
         protected override void MoveDown(int column, int row, ref bool wasMoved)
         {
@@ -69,21 +72,21 @@ namespace Match3.FallCalculating
                 if (cell.Item == null)
                 {
                     var coords = new Coords(column, index);
-                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.FromPortal : MovingType.Classic));
+                    moveDataSequence.Data.Add(new MoveData(coords, isPortalPassed ? MovingType.Portal : MovingType.Classic));
                     // The item comes from the current position, which can lie in another column
                     // after a portal, not from the starting cell.
                     cell.Item = _field.Cells[currentPosition.Column, currentPosition.Row].Item;
                     _field.Cells[currentPosition.Column, currentPosition.Row].Item = null;
                     currentPosition = coords;
-                    // Only the first step after a portal is animated as FromPortal.
+                    // Only the first step after a portal is animated as Portal.
                     isPortalPassed = false;
                 }
 
                 else
                 {
-                    // EmptyPoint cells are passed over, but a portal or wall on their Bottom edge
+                    // Through-hole cells are passed over, but a portal or wall on their Bottom edge
                     // still applies.
-                    if (cell.Item.ItemId == ItemId.EmptyPoint)
+                    if (cell.Item.ItemId == Scenes.Match3.Items.ItemId.ThroughHole)
                     {
                         CheckBottomEdge(cell, ref column, ref index, ref isPortalPassed, ref isContinue, ref isBreak);
 

@@ -16,6 +16,9 @@ using Zenject;
 
 namespace Match3.Items.DropGenerators.Bombs
 {
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     public class BombsDropGenerator : ChanceDropGenerator<BombDropModel>
     {
         public BombsDropGenerator(Field field,
@@ -32,7 +35,7 @@ namespace Match3.Items.DropGenerators.Bombs
         /// </summary>
         public override DropGeneratorId DropGeneratorId => DropGeneratorId.Medallion;
         
-        protected override ItemId ItemId => ItemId.Medallion;
+        protected override ItemId ItemId => ItemId.Bomb;
 
         public override IItem TryToGenerate(Coords coords, Vector3 position)
         {

@@ -9,9 +9,12 @@ using DrareRen.Match3;
 using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Scenes.Match3.Items.Blockers.Cats
 {
+    using CatType = global::DrareRen.Match3.CatType;
+
     /// <summary>
     /// A cat is removed only by direct damage; near damage leaves it untouched.
     /// </summary>
@@ -55,7 +58,7 @@ namespace Scenes.Match3.Items.Blockers.Cats
             CatType = _itemModel["CatType"].ToEnum<CatType>();
             if (_animationWrapper.SkeletonAnimation.state == null)
             {
-                _animationWrapper.SkeletonAnimation.Initialize(initialize: true);
+                _animationWrapper.SkeletonAnimation.Initialize(true);
             }
             _animationWrapper.SkeletonAnimation.skeleton.SetSkin(CatType.ToString());
             _animationWrapper.Play("Idle");
