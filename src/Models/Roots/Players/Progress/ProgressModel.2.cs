@@ -1,6 +1,7 @@
 using Match3.Worlds;
 using Match3.Worlds.LevelInfo;
 using Match3.Worlds.LevelInfo.ClassicWorld;
+using Match3.Worlds.LevelInfo.ClassicWorld.Normal;
 
 namespace Models.Roots.Players.Progress
 {
