@@ -70,3 +70,10 @@ namespace SkeletonScripts
     {
     }
 }
+
+namespace Match3.Items.DropGenerators.Base
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}

@@ -29,7 +29,7 @@ namespace Match3.Items.DropGenerators
         /// Weighted pick. With chances 1 and 3 the total is 4, so a roll of 2.5 passes the first
         /// bound (1) and stops at the second (4).
         /// </summary>
-        protected TEnum GetRandomSubtype <TEnum> ()
+        protected TEnum GetRandomSubtype <TEnum> () where TEnum : struct
         {
           float maxChance = 0;
 

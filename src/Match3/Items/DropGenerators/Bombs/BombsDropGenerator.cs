@@ -78,7 +78,7 @@ namespace Match3.Items.DropGenerators.Bombs
                 if (cell.Item == null) continue;
                 // Assumes every Bomb item implements ISuperable; otherwise the cast throws.
                 if (cell.Item.ItemId == ItemId.Bomb &&
-                    ((ISuperable)cell.Item).SuperId == SuperId.None)
+                    ((ISuperable)cell.Item).SuperId == SuperId.Simple)
                     counter++;
             }
 
