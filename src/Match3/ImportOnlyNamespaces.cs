@@ -77,3 +77,24 @@ namespace Match3.Items.DropGenerators.Base
     {
     }
 }
+
+namespace Match3.Items.Signals
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.ItemsMoving.HelperMethods
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Timer.Base
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}

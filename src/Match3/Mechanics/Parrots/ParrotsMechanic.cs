@@ -10,7 +10,6 @@ using Match3.ItemsMoving;
 using Match3.ItemsMoving.HelperMethods;
 using Match3.Matches;
 using Match3.Timer.Base;
-using Match3.Utils;
 using Scenes.Match3.Fields;
 using Scenes.Match3.Items;
 using Scenes.Match3.Items.Signals;
