@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Match3.Items;
 using Match3.Items.Generators.Generators.ChanceGenerators.Parrots;
-using Match3.Utils;
 using Utils;
 using Utils.Extensions.Lists;
 using Match3.Fields;
