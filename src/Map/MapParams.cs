@@ -5,7 +5,7 @@ namespace Map
     /// <summary>
     /// Arguments passed when loading the map scene; read once by MapController.
     /// </summary>
-    public class MapParams : BaseSceneParams
+    public partial class MapParams : BaseSceneParams
     {
         public MapEntryMode Mode;
         public SceneId PreviousScene;

@@ -21,6 +21,8 @@ using Zenject;
 
 namespace Map.Levels
 {
+    using Arrow = Map.Levels.Arrows.Arrow;
+    using MapModel = Models.Roots.Players.Scenes.Map.MapModel;
     /// <summary>
     /// Owns the 20 reusable level slots and the gate, refreshes them on season, unlock or sync
     /// events, and drives the arrow.
