@@ -68,9 +68,9 @@ namespace Game_Legacy.Hint { }
 namespace Helpers { }
 namespace Inputs { }
 namespace Local { }
+namespace Logic.Modules.Advertisement { }
 namespace Logic.SelmeTo { }
 namespace Language.UI { }
-namespace Localization { }
 namespace Main { }
 namespace Medallions.Data { }
 namespace Metaworld.SkipLevelButton { }
@@ -89,7 +89,6 @@ namespace Network.Http { }
 namespace Network.Http.Services { }
 namespace ObscuredPrefs { }
 namespace OneLineSystems.ParticleMagic { }
-namespace Prefs { }
 namespace Preloader { }
 namespace Rewards.Panel.Signals { }
 namespace Rewards.RewardRepos { }
