@@ -80,6 +80,7 @@ namespace Mixer.View { }
 namespace Mixer.View.MixingProcess { }
 namespace Model { }
 namespace Models.Roots.Players.Clans { }
+namespace Modules.Lives.Signals { }
 namespace Modules.Models { }
 namespace Modules.Statuses.Signals { }
 namespace Modules.Uis.HudPanel.Signals { }

@@ -3,6 +3,7 @@ using Models.Roots.Players.Social;
 using SocialNetworks;
 using SocialNetworks.Signals;
 using UnityEngine;
+using Utils;
 using Windows.Auth.Signals;
 using Zenject;
 
