@@ -5,7 +5,6 @@ using Utils.UI.Scrolls.Infinite;
 using UnityEngine;
 using Zenject;
 using Windows;
-using Windows.ScratchLottery.Sections.Combinations;
 using Windows.ScratchLottery.Sections.Rewards;
 using DG.Tweening;
 using Windows.ScratchLottery.Slots;

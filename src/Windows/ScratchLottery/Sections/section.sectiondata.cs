@@ -1,4 +1,3 @@
-using Windows.ScratchLottery.Sections.Combinations;
 using Windows.ScratchLottery.Sections.Rewards;
 using System.Collections.Generic;
 using Rewards;

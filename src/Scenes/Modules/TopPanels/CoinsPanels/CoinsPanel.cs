@@ -1,4 +1,3 @@
-using Models.Model.Root;
 using Models.Roots.Players.Payments;
 using Models.Roots.Players.Resources.Coins;
 using Scenes.Modules.TopPanels.CoinsPanels.Signals;

@@ -1,6 +1,5 @@
 using Modules.Lives.Signals;
 using Modules.Lives.Timers;
-using Models.Model.Root;
 using Models.Roots.Players.Resources.Lives;
 using Models.Roots.Players.Resources.Lives.Signals;
 using Scenes.Modules.TopPanels.LivesPanels.Sections;
