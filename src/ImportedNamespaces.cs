@@ -71,6 +71,7 @@ namespace Local { }
 namespace Logic.Modules.Advertisement { }
 namespace Logic.SelmeTo { }
 namespace Language.UI { }
+namespace LegacyPlayerPrefs { }
 namespace Main { }
 namespace Medallions.Data { }
 namespace Metaworld.SkipLevelButton { }
@@ -78,7 +79,6 @@ namespace Metaworld.Transition { }
 namespace Mixer.Amim { }
 namespace Mixer.View { }
 namespace Mixer.View.MixingProcess { }
-namespace Model { }
 namespace Models.Roots.Players.Clans { }
 namespace Modules.Models { }
 namespace Modules.Statuses.Signals { }
@@ -94,6 +94,9 @@ namespace Rewards.Panel.Signals { }
 namespace Rewards.RewardRepos { }
 namespace Scenes.Map { }
 namespace Scenes.Map.Signals { }
+namespace Scenes.Match3.Blocks { }
+namespace Scenes.Match3.Configs { }
+namespace Scenes.Match3.Levels { }
 namespace Scratch { }
 namespace ScreenshotSharing { }
 namespace Services { }

@@ -1,5 +1,4 @@
 using Db;
-using Model;
 using UnityEngine;
 
 /// <summary>

@@ -24,7 +24,7 @@ namespace SocialNetworks.Adapters.SocialUtils
         {
         }
 
-        public Response(int code, string text)
+        public Response(int code, string text = null)
         {
             Code = code;
             Text = text;
