@@ -82,7 +82,7 @@ namespace Windows.Gpg
             // buttons were last updated.
             if (PlayGamesPlatform.Instance.IsAuthenticated())
             {
-                Social.ShowAchievementsUI();
+                UnityEngine.Social.ShowAchievementsUI();
             }
         }
     }

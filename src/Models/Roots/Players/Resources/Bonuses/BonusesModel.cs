@@ -53,6 +53,17 @@ namespace Models.Roots.Players.Resources.Bonuses
         }
 
         /// <summary>
+        /// A bonus's count as GetBonusCount/SetBonusCount give and set it; the reward applier and the bonus
+        /// managers index the model by bonus id.
+        /// </summary>
+        [JsonIgnore]
+        public int this[BonusId bonusId]
+        {
+            get { return GetBonusCount(bonusId); }
+            set { SetBonusCount(bonusId, value); }
+        }
+
+        /// <summary>
         /// The number of this use of a bonus: 1 for the first.
         /// </summary>
         public int GetAndIncreaseBonusUsageId()
