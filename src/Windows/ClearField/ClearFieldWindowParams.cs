@@ -6,7 +6,7 @@ namespace Windows.ClearField
 	/// Selects which field clearing to offer and gets the caller's result once the player buys or
 	/// cancels.
 	/// </summary>
-	public class ClearFieldWindowParams : BaseWindowParams
+	public partial class ClearFieldWindowParams : BaseWindowParams
 	{
 		public ClearFieldType Type;
 		public Action<ClearFieldType, ClearFieldResult> Callback;

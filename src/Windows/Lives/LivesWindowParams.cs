@@ -5,7 +5,7 @@ namespace Windows.Lives {
 	/// <summary>
 	/// The call reason is passed on to analytics and to the request window.
 	/// </summary>
-	public class LivesWindowParams : BaseWindowParams {
+	public partial class LivesWindowParams : BaseWindowParams {
 
 		public LivesWindowCallReason CallReason;
 		

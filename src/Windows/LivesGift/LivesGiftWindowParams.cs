@@ -6,7 +6,7 @@ namespace Windows.LivesGift {
 	/// <summary>
 	/// Callback runs when the gift window closes; null is allowed.
 	/// </summary>
-	public class LivesGiftWindowParams : BaseWindowParams {
+	public partial class LivesGiftWindowParams : BaseWindowParams {
 
 		public Action Callback;
 		

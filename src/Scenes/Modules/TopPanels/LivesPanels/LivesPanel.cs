@@ -74,15 +74,15 @@ namespace Scenes.Modules.TopPanels.LivesPanels
 		{
 			if ( _livesModel.AreLivesUnlimited() ) return SectionId.Unlimited;
 			// Five lives is treated as full; at 0 to 4 the count section shows. For example, 4
-			// gives LivesCount and 5 gives Full.
-			return _livesModel.LivesCount < 5 ? SectionId.LivesCount : SectionId.Full;
+			// gives Classic and 5 gives Full.
+			return _livesModel.LivesCount < 5 ? SectionId.Classic : SectionId.Full;
 		}
 
 		private void OnClick()
 		{
 			// Clicks only open the lives window while the count section is showing, so nothing
 			// happens when lives are full or unlimited.
-			if ( _section.SectionId != SectionId.LivesCount ) return;
+			if ( _section.SectionId != SectionId.Classic ) return;
 
 		    WindowsManager.OpenWindow(WindowId.Lives, new LivesWindowParams(LivesWindowOrigin.LivesPanel));
 		}

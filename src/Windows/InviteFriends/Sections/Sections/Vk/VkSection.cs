@@ -61,9 +61,9 @@ namespace Windows.InviteFriends.Sections.Sections.Vk
                 }
                 else
                 {
-                    // Code -101 puts the slot back to Classic, so it can be pressed again; any
-                    // other failure shows Error.
-                    vkFriendSlot.ChangeState(response.Code == -101 ? VkSlotState.Classic : VkSlotState.Error);
+                    // Code -101 puts the slot back to ReadyToDo, so it can be pressed again; any
+                    // other failure shows Fail.
+                    vkFriendSlot.ChangeState(response.Code == -101 ? VkSlotState.ReadyToDo : VkSlotState.Fail);
                 }
             });
         }
