@@ -8,6 +8,9 @@ using DrareRen.Match3;
 
 namespace Match3.FallCalculating
 {
+    using IItemsGenerator = global::Match3.ItemsGenerating.IItemsGenerator;
+    using MovingType = global::Match3.ItemsMoving.MovingType;
+
     /// <summary>
     /// Fall calculator for gravity that points down: pieces travel toward higher row indices. This
     /// is the only direction with portals.
@@ -81,9 +84,9 @@ namespace Match3.FallCalculating
 
                 else
                 {
-                    // EmptyPoint cells are passed over, but a portal or wall on their Bottom edge
+                    // Through-hole cells are passed over, but a portal or wall on their Bottom edge
                     // still applies.
-                    if (cell.Item.ItemId == ItemId.EmptyPoint)
+                    if (cell.Item.ItemId == Scenes.Match3.Items.ItemId.ThroughHole)
                     {
                         CheckBottomEdge(cell, ref column, ref index, ref isPortalPassed, ref isContinue, ref isBreak);
 

@@ -4,6 +4,7 @@ using Match3.Items.Components.Advices;
 using Match3.Items.Components.ItemMovers;
 using Match3.Items.Components.Selectors;
 using Match3.Items.Components.Supers;
+using Scenes.Match3.Items.Components.Supers;
 using Match3.Items.Explosions;
 using Match3.Items.Properties;
 using Match3.ItemsMoving;
@@ -17,6 +18,12 @@ using Zenject;
 
 namespace Match3.Items.Main.Bombs
 {
+    using IColorable = global::Match3.Items.Properties.IColorable;
+    using IMovable = global::Match3.Items.Properties.IMovable;
+    using ISelectable = global::Match3.Items.Properties.ISelectable;
+    using ISuperable = global::Match3.Items.Properties.ISuperable;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Colored timer piece that can be upgraded to a super; it matches like a regular piece and is
     /// always removed by a match.

@@ -8,9 +8,12 @@ using System.Collections;
 using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Match3.Items.Main.Parrots
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Colored blocker that is neither moved nor selected. It can take part in matches but is not
     /// destroyed by them; it leaves only through Collect.
