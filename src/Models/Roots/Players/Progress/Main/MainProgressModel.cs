@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 
 namespace Models.Roots.Players.Progress.Main
 {
-    public class MainProgressModel : ModelNode
+    public partial class MainProgressModel : ModelNode
     {
         [JsonProperty("seasons")]
         public List<SeasonProgress> Seasons = new List<SeasonProgress>();
