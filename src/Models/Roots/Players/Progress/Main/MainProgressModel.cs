@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 
 namespace Models.Roots.Players.Progress.Main
 {
-    public partial class MainProgressModel : ModelNode
+    public class MainProgressModel : ModelNode
     {
         [JsonProperty("seasons")]
         public List<SeasonProgress> Seasons = new List<SeasonProgress>();
