@@ -19,6 +19,7 @@ using Zenject;
 
 namespace Windows.Match3Start
 {
+    using LevelTask = Match3.Models.Seasons.Levels.Tasks.LevelTask;
     /// <summary>
     /// Start screen for a classic level: shows its goals, progress and best scores, and starts the
     /// match on Play.

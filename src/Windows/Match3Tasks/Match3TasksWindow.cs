@@ -13,6 +13,7 @@ using Utils.Layers;
 
 namespace Windows.Match3Tasks
 {
+    using LevelTask = Match3.Models.Seasons.Levels.Tasks.LevelTask;
     /// <summary>
     /// Brief goals overlay: slides in, closes itself after two seconds or on tap, then calls
     /// OnClose.
