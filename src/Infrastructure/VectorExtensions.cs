@@ -1,5 +1,6 @@
 // The game's own Vector3 helpers (no file of the project held them), written from their callers:
-// position.SetX(x) / .AddY(dy) ... return a changed copy (TransformExtensions writes it back).
+// position.SetX(x) / .AddY(dy) ... return a changed copy (TransformExtensions writes it back); a Vector2 size
+// (a sprite's dimensions, a text's sizeDelta) has SetX too.
 using UnityEngine;
 
 public static class VectorExtensions
@@ -7,6 +8,11 @@ public static class VectorExtensions
     public static Vector3 SetX(this Vector3 vector, float x)
     {
         return new Vector3(x, vector.y, vector.z);
+    }
+
+    public static Vector2 SetX(this Vector2 vector, float x)
+    {
+        return new Vector2(x, vector.y);
     }
 
     public static Vector3 SetY(this Vector3 vector, float y)

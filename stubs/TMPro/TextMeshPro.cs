@@ -1,7 +1,8 @@
 // Stand-in for TextMesh Pro (namespace TMPro): TMP_Text and TextMeshPro keep the text, colour and font material
 // that the game sets. Nothing is drawn and there are no font metrics: ForceMeshUpdate (and setting the text)
 // measures the text as half a unit per character of its longest line and one unit per line, centred on the
-// object; bounds returns that box.
+// object; bounds returns that box, GetPreferredValues the same measure of a text. rectTransform is the object's
+// RectTransform (added on first use), which keeps the size code gives it.
 using System;
 using UnityEngine;
 
@@ -41,6 +42,17 @@ namespace TMPro
             get { return m_bounds; }
         }
 
+        public RectTransform rectTransform
+        {
+            get { return GetComponent<RectTransform>() ?? gameObject.AddComponent<RectTransform>(); }
+        }
+
+        public Vector2 GetPreferredValues(string sourceText)
+        {
+            Vector3 size = Measure(sourceText ?? string.Empty);
+            return new Vector2(size.x, size.y);
+        }
+
         public void SetText(string sourceText)
         {
             text = sourceText;
@@ -48,13 +60,18 @@ namespace TMPro
 
         public void ForceMeshUpdate()
         {
-            string[] lines = m_text.Split('\n');
+            m_bounds = new Bounds(Vector3.zero, Measure(m_text));
+        }
+
+        private static Vector3 Measure(string text)
+        {
+            string[] lines = text.Split('\n');
             int longest = 0;
             foreach (string line in lines)
             {
                 longest = Math.Max(longest, line.Length);
             }
-            m_bounds = new Bounds(Vector3.zero, new Vector3(longest * 0.5f, m_text.Length > 0 ? lines.Length : 0, 0f));
+            return new Vector3(longest * 0.5f, text.Length > 0 ? lines.Length : 0, 0f);
         }
     }
 

@@ -1,8 +1,8 @@
 // Stands in for the Unity engine's plain components (UnityEngine.Collider, BoxCollider, MeshCollider, legacy
-// Animation with its AnimationState, AudioSource/AudioClip, ParticleSystem, TextMesh, Canvas). Nothing is simulated,
+// Animation with its AnimationState, AudioSource/AudioClip, ParticleSystem, TextMesh, Canvas, RectTransform). Nothing is simulated,
 // drawn or heard: each keeps the state code sets and reads. Animation.Play marks the named clip as playing until
 // Stop (clips have no length here); ParticleSystem.Play/Stop set isPlaying; AudioSource plays nothing, but Play
-// marks its clip as playing (isPlaying) until Stop.
+// marks its clip as playing (isPlaying) until Stop. A RectTransform keeps the size (sizeDelta) that code sets.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -135,6 +135,11 @@ namespace UnityEngine
         public string text { get; set; } = string.Empty;
         public Color color { get; set; } = Color.white;
         public float characterSize { get; set; } = 1f;
+    }
+
+    public class RectTransform : Component
+    {
+        public Vector2 sizeDelta { get; set; }
     }
 
     public class Canvas : Behaviour

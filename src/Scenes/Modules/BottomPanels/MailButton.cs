@@ -54,7 +54,7 @@ namespace Scenes.Modules.BottomPanels
         {
             // With no social network, the auth window opens instead of mail.
             if (_socialModel.SocialNetworkId == SocialNetworks.SocialNetworkId.None)
-                WindowsManager.OpenWindow(WindowId.Auth, new AuthWindowParams(SocialLoginOrigin.Mail, true, () => { }));
+                WindowsManager.OpenWindow(WindowId.Auth, new AuthWindowParams(SocialNetworks.SocialLoginOrigin.Mail, true, () => { }));
             else
                 WindowsManager.OpenWindow(WindowId.Mail, new MailWindowParams());
         }

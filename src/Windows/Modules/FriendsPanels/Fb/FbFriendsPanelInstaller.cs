@@ -1,3 +1,4 @@
+using Utils.Extensions;
 using Zenject;
 
 namespace Windows.Modules.FriendsPanels.Fb
