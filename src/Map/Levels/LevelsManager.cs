@@ -222,7 +222,7 @@ namespace Map.Levels
                 // throw on this cast.
                 ClassicWorldLevelInfo classicLevelInfo = (ClassicWorldLevelInfo) levelInfo;
 
-                if (classicLevelInfo.LevelType == ClassicWorldLevelType.Normal)
+                if (classicLevelInfo.LevelType == ClassicWorldLevelType.Classic)
                 {
                     var classicLevel =
                         new ClassicLevelInfo(classicLevelInfo.SeasonNumber,

@@ -48,7 +48,7 @@ namespace Windows.Match3Defeat
 
             // The cast assumes a Normal level is always a ClassicLevelInfo; ThroughLevelNumber is
             // zero-based, so 0 shows as level 1.
-            var titleText = _params.LevelInfo.LevelType == ClassicWorldLevelType.Normal ? 
+            var titleText = _params.LevelInfo.LevelType == ClassicWorldLevelType.Classic ? 
                 string.Format(Localization.GetString(LocalizationStringId.LooseWindowTitle), ((ClassicLevelInfo) _params.LevelInfo).ThroughLevelNumber + 1) : 
                 Localization.GetString(LocalizationStringId.LooseWindowTitleForPaywall);
             _windowTitleTextMesh.text = titleText;

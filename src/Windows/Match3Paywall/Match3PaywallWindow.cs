@@ -81,7 +81,7 @@ namespace Windows.Match3Paywall
             {
                 // map from ace
                 sectionId = _resourcesModel.AceInTheHoleMaps.MapsCount > 0
-                    ? SectionId.ButtonAndOnlyMove
+                    ? SectionId.AceInTheHole
                     : SectionId.GetFree;
             }
             else

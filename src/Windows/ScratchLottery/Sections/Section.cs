@@ -5,11 +5,14 @@ using Utils.UI.Scrolls.Infinite;
 using UnityEngine;
 using Zenject;
 using Windows;
+using Windows.ScratchLottery.Sections.Combinations;
 using Windows.ScratchLottery.Sections.Rewards;
 using DG.Tweening;
 using Windows.ScratchLottery.Slots;
 namespace Windows.ScratchLottery.Sections
 {
+    using Combination = Windows.ScratchLottery.Sections.Combinations.Combination;
+    using Reward = Windows.ScratchLottery.Sections.Rewards.Reward;
     public class Section : InfiniteScrollSlot
     {
         [SerializeField] private Combination _combination;

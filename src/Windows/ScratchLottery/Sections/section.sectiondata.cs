@@ -1,3 +1,4 @@
+using Windows.ScratchLottery.Sections.Combinations;
 using Windows.ScratchLottery.Sections.Rewards;
 using System.Collections.Generic;
 using Rewards;
