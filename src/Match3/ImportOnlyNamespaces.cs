@@ -15,13 +15,6 @@ namespace Match3.Tools.ModeMode
     }
 }
 
-namespace Match3.Items.Sounds
-{
-    internal static class ImportOnlyPlaceholder
-    {
-    }
-}
-
 namespace Scenes.Match3.Fields.Main.Cells
 {
     internal static class ImportOnlyPlaceholder
@@ -30,6 +23,48 @@ namespace Scenes.Match3.Fields.Main.Cells
 }
 
 namespace Match3.Fields.Cells.Main
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Scenes.Match3.Configs.Domain
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Items.Coloreds
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Score
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Line
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Scenes.Match3.Items.Substrates.Stones
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace SkeletonScripts
 {
     internal static class ImportOnlyPlaceholder
     {

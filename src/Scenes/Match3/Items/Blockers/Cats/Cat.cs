@@ -9,6 +9,7 @@ using DrareRen.Match3;
 using UnityEngine;
 using Utils.Extensions;
 using Utils.Extensions.Coroutines;
+using SkeletonAnimationWrapper = Utils.SkeletonAnimationWrapper;
 
 namespace Scenes.Match3.Items.Blockers.Cats
 {
@@ -57,7 +58,7 @@ namespace Scenes.Match3.Items.Blockers.Cats
             CatType = _itemModel["CatType"].ToEnum<CatType>();
             if (_animationWrapper.SkeletonAnimation.state == null)
             {
-                _animationWrapper.SkeletonAnimation.Initialize(initialize: true);
+                _animationWrapper.SkeletonAnimation.Initialize(true);
             }
             _animationWrapper.SkeletonAnimation.skeleton.SetSkin(CatType.ToString());
             _animationWrapper.Play("Idle");
