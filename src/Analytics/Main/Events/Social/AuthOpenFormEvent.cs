@@ -1,13 +1,13 @@
 // The game's own code, written from its callers: SocialLoginer sends it when a network login is really
-// attempted. Its fields follow the primary's auth-openform event (MainAnalyticsController): the network's
-// short name as the label and the place the login was asked from as the screen.
+// attempted. The social events' fields follow the primary's auth events (MainAnalyticsController): the network's
+// short name or the error as the label and the place the login was asked from as the screen.
 using System.Text.RegularExpressions;
 using SocialNetworks;
 
 namespace Analytics.Main.Events.Social
 {
     /// <summary>
-    /// The login form of a network opens; the screen names the origin in words ("lives window").
+    /// The login form of a network opens.
     /// </summary>
     public class AuthOpenFormEvent : MainAnalyticsEvent
     {
@@ -18,7 +18,15 @@ namespace Analytics.Main.Events.Social
             EventCategory = "system";
             // "fb", "vk", "ok" or "none".
             EventLabel = socialNetworkId.ToString().ToLower();
-            Screen = Regex.Replace(origin.ToString(), "(?<=[a-z])(?=[A-Z])", " ").ToLower();
+            Screen = GetScreen(origin);
+        }
+
+        /// <summary>
+        /// The origin in words, as the social events' screen: LivesWindow gives "lives window".
+        /// </summary>
+        public static string GetScreen(SocialLoginOrigin origin)
+        {
+            return Regex.Replace(origin.ToString(), "(?<=[a-z])(?=[A-Z])", " ").ToLower();
         }
     }
 }
