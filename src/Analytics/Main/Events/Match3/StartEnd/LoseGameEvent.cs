@@ -1,5 +1,6 @@
 using Analytics.Main.Events.Match3.Components;
 using Match3;
+using Match3.Worlds;
 using Scenes.Match3.Tasks;
 using Match3.Worlds.LevelInfo.ClassicWorld;
 using Models;
@@ -28,7 +29,7 @@ namespace Analytics.Main.Events.Match3.StartEnd
             EventCount = progress.LevelTryCount;
             
             // Only classic-world levels carry a season, sent one-based.
-            if (match3Params.LevelInfo.LevelWorld == LevelWorld.ClassicWorld)
+            if (match3Params.LevelInfo.LevelWorld == LevelWorld.Classic)
                 Value5 = ((ClassicWorldLevelInfo)match3Params.LevelInfo).SeasonNumber + 1;
 
             Value6 = LevelTargetGetter.Get(match3Params.LevelModel.Tasks.LevelTasks);

@@ -1,5 +1,6 @@
 using Analytics.Main.Events.Match3.Components;
 using Match3;
+using Match3.Worlds;
 using Match3.Worlds.LevelInfo.ClassicWorld;
 using Scenes;
 
@@ -18,7 +19,7 @@ namespace Analytics.Main.Events.Match3.StartEnd
             Screen = "level";
 
             var match3Params = ScenesManager.GetSceneParams<Match3Params>(SceneId.Match3);
-            if (match3Params.LevelInfo.LevelWorld == LevelWorld.ClassicWorld)
+            if (match3Params.LevelInfo.LevelWorld == LevelWorld.Classic)
                 Value5 = ((ClassicWorldLevelInfo)match3Params.LevelInfo).SeasonNumber + 1;
 
             Value6 = LevelTargetGetter.Get(match3Params.LevelModel.Tasks.LevelTasks);

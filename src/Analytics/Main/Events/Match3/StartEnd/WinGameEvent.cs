@@ -1,5 +1,6 @@
 using Analytics.Main.Events.Match3.Components;
 using Match3;
+using Match3.Worlds;
 using Match3.Worlds.LevelInfo.ClassicWorld;
 using Match3.Worlds.LevelInfo.ClassicWorld.Normal;
 using Models;
@@ -20,12 +21,12 @@ namespace Analytics.Main.Events.Match3.StartEnd
             Screen = "level win";
 
             var match3Params = ScenesManager.GetSceneParams<Match3Params>(SceneId.Match3);
-            if (match3Params.LevelInfo.LevelWorld == LevelWorld.ClassicWorld)
+            if (match3Params.LevelInfo.LevelWorld == LevelWorld.Classic)
             {
                 var classicWorldLevelInfo = (ClassicWorldLevelInfo)match3Params.LevelInfo;
                 Value5 = classicWorldLevelInfo.SeasonNumber + 1;
                 // Other level types leave EventLabel unset.
-                if (classicWorldLevelInfo.LevelType == LevelType.Normal)
+                if (classicWorldLevelInfo.LevelType == ClassicWorldLevelType.Classic)
                 {
                     var info = (ClassicLevelInfo)classicWorldLevelInfo;
                     // The star count is read from stored progress, so this assumes the stars for
