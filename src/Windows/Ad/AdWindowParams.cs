@@ -4,7 +4,7 @@ using JetBrains.Annotations;
 namespace Windows.Ad
 {
     [UsedImplicitly]
-	public class AdWindowParams : BaseWindowParams
+	public partial class AdWindowParams : BaseWindowParams
 	{
 		public AdsContext CallReason;
 		public System.Action<bool> Callback;
