@@ -11,6 +11,8 @@ using DG.Tweening;
 using Windows.ScratchLottery.Slots;
 namespace Windows.ScratchLottery.Sections
 {
+    using Combination = Windows.ScratchLottery.Sections.Combinations.Combination;
+    using Reward = Windows.ScratchLottery.Sections.Rewards.Reward;
     public class Section : InfiniteScrollSlot
     {
         [SerializeField] private Combination _combination;
