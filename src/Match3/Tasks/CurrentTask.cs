@@ -33,6 +33,16 @@ namespace Match3.Tasks
             _isUnknownMode = levelTask.IsUnknownMode;
         }
 
+        private CurrentTask(CurrentTask task)
+        {
+            TaskId = task.TaskId;
+            SubType = task.SubType;
+            OriginalKey = task.OriginalKey;
+            Count = task.Count;
+            RemainingCount = task.RemainingCount;
+            _isUnknownMode = task._isUnknownMode;
+        }
+
         public int Max
         {
             get { return Count; }
@@ -50,6 +60,14 @@ namespace Match3.Tasks
                 if (OnUnknownModeChanged != null)
                     OnUnknownModeChanged(value);
             }
+        }
+
+        /// <summary>
+        /// A copy with the same counts and mode and no listener of its mode.
+        /// </summary>
+        public CurrentTask Clone()
+        {
+            return new CurrentTask(this);
         }
 
         /// <summary>
