@@ -96,7 +96,7 @@ namespace Match3.Mechanics.Bombs
 
                     ISuperable superItem = (ISuperable) cell.Item;
 
-                    if (superItem.SuperId != SuperId.Super_1)
+                    if (superItem.SuperId != Scenes.Match3.Items.Components.Supers.SuperId.Simple)
                         continue;
                     
                     bombs.Add(cell.Item as Bomb);

@@ -12,7 +12,6 @@ using Match3.ItemsMoving;
 using Match3.ItemsMoving.HelperMethods;
 using Match3.Matches;
 using Match3.Timer.Base;
-using Match3.Utils;
 using Scenes.Match3.Items;
 using UnityEngine;
 using Utils.Extensions.Coroutines;
@@ -277,7 +276,7 @@ namespace Match3.Mechanics.Owls
                     if (cell.Item == null
                         || cell.IsUnderBlockers()
                         || cell.Item.ItemId != ItemId.Owl
-                        || (((ISuperable) cell.Item).SuperId != SuperId.Simple)) continue;
+                        || (((ISuperable) cell.Item).SuperId != Scenes.Match3.Items.Components.Supers.SuperId.Simple)) continue;
 
                     var owl = cell.Item as Owl;
                     result.Add(owl);
