@@ -98,3 +98,17 @@ namespace Match3.Timer.Base
     {
     }
 }
+
+namespace Match3.Models.Seasons.Levels.Items.Types
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Tasks.Panel
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}

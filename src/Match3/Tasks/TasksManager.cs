@@ -72,7 +72,7 @@ namespace Match3.Tasks
             // Only the step that takes a task from 1 to 0 fires the completion signal, so it fires
             // once per task.
             var tilesTaskIsCompleted = task.RemainingCount == 0;
-            var soundId = tilesTaskIsCompleted ? SoundId.sfx_fields_tasks_last_item : SoundId.sfx_fields_tasks_any_item;
+            var soundId = tilesTaskIsCompleted ? SoundId.TaskComplete : SoundId.TaskCollect;
             SoundsPlayer.Play(soundId);
             if (tilesTaskIsCompleted) { _taskHasBeenCompleted.Fire(); }
         }
