@@ -70,3 +70,31 @@ namespace SkeletonScripts
     {
     }
 }
+
+namespace Match3.Items.DropGenerators.Base
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Items.Signals
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.ItemsMoving.HelperMethods
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Timer.Base
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
