@@ -24,6 +24,7 @@ using Product = Purchasing.Products.Product;
 
 namespace Purchasing.Unity
 {
+    using PaymentData = Models.Roots.Players.Payments.PaymentData;
     public class UnityIAPPurchaser : Purchaser, IStoreListener
     {
         private IStoreController _storeController;
