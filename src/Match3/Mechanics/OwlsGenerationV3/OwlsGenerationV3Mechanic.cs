@@ -6,7 +6,6 @@ using global::Models.Roots.Players.Scenes.Match3;
 using Match3.Items;
 using Match3.Items.Generators.Generators.ChanceGenerators.Owls.V3;
 using Match3.Tasks;
-using Match3.Utils;
 using Scenes.Match3.Items;
 using Scenes.Match3.Tasks;
 using Utils;
