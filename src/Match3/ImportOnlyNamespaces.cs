@@ -43,13 +43,6 @@ namespace Match3.Items.Coloreds
     }
 }
 
-namespace Match3.Score
-{
-    internal static class ImportOnlyPlaceholder
-    {
-    }
-}
-
 namespace Match3.Line
 {
     internal static class ImportOnlyPlaceholder
@@ -107,6 +100,34 @@ namespace Match3.Models.Seasons.Levels.Items.Types
 }
 
 namespace Match3.Tasks.Panel
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Items.Components.Containers
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Mechanics.Lianas.Apple
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Mechanics.Lianas.Legends
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace UiController
 {
     internal static class ImportOnlyPlaceholder
     {

@@ -14,7 +14,6 @@ using Match3.Mechanics.Lianas.Legends;
 using Match3.Models.Seasons.Levels.Rows.Cells.Items;
 using Match3.Random;
 using Match3.Scores;
-using Match3.Sounds;
 using Match3.Tasks.Panel;
 using Models.Roots.Players.Scenes.Match3;
 using Newtonsoft.Json;
@@ -27,6 +26,7 @@ using Scenes.Modules.TasksPanels;
 using UiController;
 using UnityEngine;
 using Utils.Extensions;
+using Utils.Extensions.Lists;
 using Random = System.Random;
 
 namespace Match3.Mechanics.Lianas {
@@ -188,7 +188,7 @@ namespace Match3.Mechanics.Lianas {
 							ISuperable superableItem = cell.Item as ISuperable;
 							// A cell next to several lianas is added once per liana, so it is
 							// weighted more in the random pick.
-							if (superableItem != null && superableItem.SuperId != SuperId.None) {
+							if (superableItem != null && superableItem.SuperId != SuperId.Simple) {
 								cellList.Add(cell.Item);
 							}
 						}

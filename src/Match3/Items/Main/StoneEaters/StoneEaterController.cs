@@ -16,7 +16,6 @@ namespace Match3.Items.Main.StoneEaters
     using global::Models.Roots.Players.Scenes.Match3;
     using System.Linq;
     using Match3;
-    using Score;
     using Scenes.Match3.Items.Substrates.Stones;
     using Sounds;
     using Tasks.FlyingTasks.Signals;

@@ -14,7 +14,6 @@ namespace Match3.Items.Main.Tiles
     using Children;
     using DG.Tweening;
     using Properties;
-    using Match3.Score;
     using Scenes.Match3.Items;
     using Scenes.Match3.Tasks;
     using Sounds;

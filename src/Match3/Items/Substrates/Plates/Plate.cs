@@ -7,7 +7,6 @@ namespace Match3.Items.Substrates.Plates
     using Match3;
     using Scenes.Match3;
     using Match3.Damage;
-    using Match3.Score;
     using Scenes.Match3.Items;
     using Scenes.Match3.Tasks;
     using Sounds;

@@ -1,4 +1,5 @@
 using System.Linq;
+using Match3.Damage.Signals;
 using Match3.Fields;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable;
 using Match3.Models.Seasons.Levels.Rows.Cells.Items;

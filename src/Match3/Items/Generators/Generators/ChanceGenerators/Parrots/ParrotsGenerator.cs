@@ -1,3 +1,4 @@
+using Match3.Damage.Signals;
 using Match3.Fields;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Parrots;
 using Match3.Tasks.Signals;

@@ -1,7 +1,7 @@
 using Zenject;
 using Match3.Items;
 
-namespace Scenes.Match3.Items.Signals
+namespace Match3.Damage.Signals
 {
     /// <summary>
     /// Fired with an item that has left the field after damage.
