@@ -43,13 +43,6 @@ namespace Match3.Items.Coloreds
     }
 }
 
-namespace Match3.Score
-{
-    internal static class ImportOnlyPlaceholder
-    {
-    }
-}
-
 namespace Match3.Line
 {
     internal static class ImportOnlyPlaceholder
@@ -65,6 +58,76 @@ namespace Scenes.Match3.Items.Substrates.Stones
 }
 
 namespace SkeletonScripts
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Items.DropGenerators.Base
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Items.Signals
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.ItemsMoving.HelperMethods
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Timer.Base
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Models.Seasons.Levels.Items.Types
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Tasks.Panel
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Items.Components.Containers
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Mechanics.Lianas.Apple
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace Match3.Mechanics.Lianas.Legends
+{
+    internal static class ImportOnlyPlaceholder
+    {
+    }
+}
+
+namespace UiController
 {
     internal static class ImportOnlyPlaceholder
     {
