@@ -31,6 +31,7 @@ namespace EventHandler { }
 namespace EventHandlers.Ground { }
 namespace Extensions { }
 namespace Feathers.Model { }
+namespace Game.AI.ParrotBot { }
 namespace Game.Combinations.Combos { }
 namespace Game.Data { }
 namespace Game.Extensions { }
@@ -48,6 +49,8 @@ namespace Game.Mechanics.Components { }
 namespace Game.Mechanics.Data { }
 namespace Game.Metaworld { }
 namespace Game.Navigation { }
+namespace Game.Objects { }
+namespace Game.Objects.Supers { }
 namespace Game.Purchasing { }
 namespace Game.RegularOffers { }
 namespace Game.RegularOffers.AceInTheHole { }
@@ -63,6 +66,9 @@ namespace GameTime { }
 namespace Game_Legacy.Damage.Matches.DestroyGroups.NodeDestroy { }
 namespace Game_Legacy.Hint { }
 namespace Helpers { }
+namespace LevelEditor.HotKeys { }
+namespace LevelEditor.Level { }
+namespace LevelEditor.Windows.TasksWindow { }
 namespace Local { }
 namespace Language.UI { }
 namespace Localization { }
@@ -92,6 +98,8 @@ namespace Services { }
 namespace Sharing { }
 namespace SocialApi.Responses { }
 namespace Stats { }
+namespace TreasureHunt.Scripts.Scenes.Match3.Items.Components.Supers { }
+namespace TreasureHunt.Scripts.Scenes.Match3.Items.Substrates.Treasures { }
 namespace Tutorial { }
 namespace Typing { }
 namespace UI { }

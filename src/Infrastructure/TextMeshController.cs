@@ -19,7 +19,7 @@ public class TextMeshController : MonoBehaviour
     /// </summary>
     public event Action OnTextChanged;
 
-    private TextMesh TextMesh
+    public TextMesh TextMesh
     {
         get
         {
