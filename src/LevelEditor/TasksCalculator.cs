@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LevelEditor.FieldArea;
 using Match3.Models.Seasons.Levels.Rows.Cells.Items.Dragons;
-using Match3.Models.Seasons.Levels.Rows.Cells.Items.ItemModel;
 using Match3.Models.Seasons.Levels.Tasks;
 using Match3.Models.Tasks;
 using Scenes.Match3.Fields;

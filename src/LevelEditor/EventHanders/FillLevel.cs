@@ -13,6 +13,7 @@ using LevelEditor.Windows.SpiritsDropSettings;
 using Match3.Models.Seasons.Levels;
 using Match3.Models.Seasons.Levels.Drops;
 using Match3.Models.Seasons.Levels.Drops.Chancable;
+using Match3.Models.Seasons.Levels.Generators.Cells.Classic;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Bugs;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Cats;
