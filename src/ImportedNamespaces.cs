@@ -73,6 +73,16 @@ namespace Local { }
 namespace Language.UI { }
 namespace Localization { }
 namespace Main { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.Chains { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.Chains.Bags { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.Chains.Pigs { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.SimpleChains { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.TwoAreas { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Ball { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Decoys { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.New.V1 { }
+namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.New.V2 { }
+namespace Match3.Models.Seasons.Levels.Rows.Cells.Items.ItemGenerators { }
 namespace Medallions.Data { }
 namespace Metaworld.SkipLevelButton { }
 namespace Metaworld.Transition { }
@@ -92,6 +102,9 @@ namespace Rewards.Panel.Signals { }
 namespace Rewards.RewardRepos { }
 namespace Scenes.Map { }
 namespace Scenes.Map.Signals { }
+namespace Scenes.Match3.Items.BaseParts { }
+namespace Scenes.Match3.Items.Components.WholeColor { }
+namespace Scenes.Match3.Match { }
 namespace Scratch { }
 namespace ScreenshotSharing { }
 namespace Services { }
