@@ -16,6 +16,7 @@ namespace Analytics.Images { }
 namespace Analytics.Metaworld { }
 namespace Analytics.Tutoring { }
 namespace Assets.Sources.EventBusSystem { }
+namespace AsyncCoroutine { }
 namespace Banners { }
 namespace Boosters { }
 namespace Claw { }
@@ -23,6 +24,8 @@ namespace Core { }
 namespace Core.Game.Helpers { }
 namespace Db { }
 namespace Developer { }
+namespace DialogModule { }
+namespace DialogModule.Configs.Params { }
 namespace Digger.Generation.EventHandlers.Extensions { }
 namespace Digger.Sound { }
 namespace DorteTec.Experiments { }
@@ -66,12 +69,14 @@ namespace GameTime { }
 namespace Game_Legacy.Damage.Matches.DestroyGroups.NodeDestroy { }
 namespace Game_Legacy.Hint { }
 namespace Helpers { }
+namespace Inputs { }
 namespace LevelEditor.HotKeys { }
 namespace LevelEditor.Level { }
 namespace LevelEditor.Windows.TasksWindow { }
 namespace Local { }
+namespace Logic.Modules.Advertisement { }
+namespace Logic.SelmeTo { }
 namespace Language.UI { }
-namespace Localization { }
 namespace Main { }
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.Chains { }
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.Chains.Bags { }
@@ -91,7 +96,10 @@ namespace Mixer.View { }
 namespace Mixer.View.MixingProcess { }
 namespace Model { }
 namespace Models.Roots.Players.Clans { }
+namespace Modules.Models { }
 namespace Modules.Statuses.Signals { }
+namespace Modules.Uis.HudPanel.Signals { }
+namespace MyTweenSequence { }
 namespace MyUtil { }
 namespace Network.Http { }
 namespace Network.Http.Services { }
@@ -118,6 +126,7 @@ namespace Typing { }
 namespace UI { }
 namespace UI.Effects { }
 namespace UI.MainScreen.LevelButton { }
+namespace UnusualOffers.Notifications { }
 namespace Utilities { }
 namespace Utils.Exceptions.Types { }
 namespace Utils.Extensions.Signals { }
