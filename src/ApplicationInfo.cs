@@ -20,6 +20,10 @@ public class ApplicationInfo : IInitializable
     }
 
     public static string BundleVersion => _appConfig.BundleVersion;
+    /// <summary>
+    /// The level editor is this project run in ApplicationMode.LevelEditor, so its version is the bundle version.
+    /// </summary>
+    public static string LevelEditorVersion => _appConfig.BundleVersion;
     public static int BundleVersionCode => _appConfig.BundleVersionCode;
     public static int Revision => _appConfig.Revision;
     public static bool IsDeveloperMode => _appConfig.IsDeveloperMode;

@@ -119,8 +119,6 @@ namespace Services { }
 namespace Sharing { }
 namespace SocialApi.Responses { }
 namespace Stats { }
-namespace TreasureHunt.Scripts.Scenes.Match3.Items.Components.Supers { }
-namespace TreasureHunt.Scripts.Scenes.Match3.Items.Substrates.Treasures { }
 namespace Tutorial { }
 namespace Typing { }
 namespace UI { }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LevelEditor.FieldArea;
+using Match3;
 using Match3.Models.Seasons.Levels.Rows.Cells.Items.Dragons;
 using Match3.Models.Seasons.Levels.Tasks;
 using Match3.Models.Tasks;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using LevelEditor.FieldArea;
+using Match3;
 using LevelEditor.Signals;
 using Match3.Models;
 using Match3.Models.Seasons.Levels;

@@ -8,6 +8,8 @@ using Zenject;
 
 namespace LevelEditor
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Tile drop chances. The model stores fractions, and the panel shows whole percents.
     /// </summary>

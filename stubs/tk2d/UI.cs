@@ -3,6 +3,7 @@
 // OnMouseUp (the press ends) raises OnUp then OnRelease; OnMouseUpAsButton (released over the item) raises
 // OnClick then OnClickUIItem, then sends SendMessageOnClickMethodName (with the item as argument) to
 // sendMessageTarget when the inspector set both; OnMouseDown sends SendMessageOnDownMethodName the same way.
+// OnMouseEnter / OnMouseExit (the pointer comes onto / leaves the item) raise OnHoverOver / OnHoverOut.
 // A disabled item raises nothing. tk2dUIToggleButton flips IsOn on each click of its
 // item (its own object's tk2dUIItem, added when missing) and raises OnToggle whenever IsOn changes.
 // tk2dUIScrollableArea keeps its lengths and a 0..1 Value; tk2dUIManager.Instance is made on first use and
@@ -17,6 +18,8 @@ public class tk2dUIItem : MonoBehaviour
     public event Action OnClick;
     public event Action OnRelease;
     public event Action<tk2dUIItem> OnClickUIItem;
+    public event Action OnHoverOver;
+    public event Action OnHoverOut;
     public GameObject sendMessageTarget;
     public string SendMessageOnClickMethodName = string.Empty;
     public string SendMessageOnDownMethodName = string.Empty;
@@ -54,6 +57,22 @@ public class tk2dUIItem : MonoBehaviour
         if (OnRelease != null)
         {
             OnRelease();
+        }
+    }
+
+    private void OnMouseEnter()
+    {
+        if (enabled && OnHoverOver != null)
+        {
+            OnHoverOver();
+        }
+    }
+
+    private void OnMouseExit()
+    {
+        if (enabled && OnHoverOut != null)
+        {
+            OnHoverOut();
         }
     }
 

@@ -18,3 +18,15 @@ public class EventPublisher
         }
     }
 }
+
+/// <summary>
+/// someEvent.Publish() publishes the event as EventPublisher.Publish(someEvent) does (the level editor's tools call it
+/// this way).
+/// </summary>
+public static class EventExtensions
+{
+    public static void Publish<T>(this T eventMessage) where T : IEvent
+    {
+        EventPublisher.Publish(eventMessage);
+    }
+}

@@ -11,6 +11,8 @@ using Scenes.Match3.Items.Components.Supers;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	public abstract class BombBaseDrawer : BaseDrawer
 	{
         /// <summary>

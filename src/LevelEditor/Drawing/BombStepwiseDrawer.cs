@@ -12,6 +12,8 @@ using Game.Objects;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     public class BombStepwiseDrawer : BombBaseDrawer
     {        
         public override bool Draw(MouseButtonType mouseButtonType, MouseActionType mouseActionType, Coords coords, EdgeType edgeType, Cell cell, LevelEditor.Tools.Tool tool)

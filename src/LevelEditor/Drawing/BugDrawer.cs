@@ -10,6 +10,8 @@ using Scenes.Match3.Items.Components.Supers;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	public class BugDrawer : BaseDrawer
 	{
         private readonly IField _field;

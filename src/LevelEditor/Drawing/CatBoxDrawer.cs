@@ -13,6 +13,8 @@ using Scenes.Match3.Items.Components.Supers;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	public class CatBoxDrawer : BaseDrawer
 	{
         private readonly CheckFieldChangingSignal _checkFieldChangingTrigger;

@@ -8,6 +8,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+    using CatType = global::DrareRen.Match3.CatType;
+
     /// <summary>
     /// Sets the cat to the variant named by the tool's sub-type on left click; right click is
     /// handled by the shared base drawer.

@@ -8,6 +8,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+    using CatType = global::DrareRen.Match3.CatType;
+
     /// <summary>
     /// Left click cycles the cat between Silver and Gold, starting from Silver on an empty cell.
     /// </summary>

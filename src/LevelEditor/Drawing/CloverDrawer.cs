@@ -9,6 +9,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Sets a clover of the tool's level on left click; right click swaps it back for a plain tile.
     /// Holes are skipped both ways.

@@ -9,6 +9,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Left click raises the clover level up to 5, right click lowers it and at level 1 turns it
     /// back into a plain tile.

@@ -5,6 +5,8 @@ using Scenes.Match3.Items.Components.Supers;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Shared right-click removal for down-item drawers.
     /// </summary>

@@ -149,7 +149,7 @@ namespace LevelEditor.Drawing
             }
 
             // Only a press starts a stroke, so mouse-up is acted on only after a press on a cell.
-            if (mouseActionType == MouseActionType.Down)
+            if (mouseActionType == MouseActionType.Click)
             {
                 _isDrawing = true;
             }

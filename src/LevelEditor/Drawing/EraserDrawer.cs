@@ -8,6 +8,8 @@ using UnityEngine;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Resets any cell to a plain simple tile of any colour, whatever the mouse button or action.
     /// </summary>

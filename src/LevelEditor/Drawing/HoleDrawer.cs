@@ -8,6 +8,8 @@ using UnityEngine;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Left click cycles a cell between the two hole kinds; right click turns a hole back into a
     /// plain tile.

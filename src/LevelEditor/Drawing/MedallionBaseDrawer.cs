@@ -9,6 +9,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Shared right-click behaviour for medallion tools: a plain tile of any colour replaces the
     /// medallion.

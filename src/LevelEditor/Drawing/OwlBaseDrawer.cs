@@ -7,6 +7,8 @@ using DrareRen.Match3;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Right click on an owl swaps it for a plain tile of any colour; holes are skipped.
     /// </summary>

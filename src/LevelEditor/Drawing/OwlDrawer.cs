@@ -8,6 +8,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Places an owl of the colour given by the tool's SubType; right-click behaviour comes from
     /// OwlBaseDrawer.

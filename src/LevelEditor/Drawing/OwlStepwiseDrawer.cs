@@ -7,6 +7,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Each left click steps an owl through White → Orange → Red → Purple → Green → Blue → White;
     /// an empty cell starts at White.

@@ -7,6 +7,8 @@ using DrareRen.Match3;
 
 namespace LevelEditor.Drawing
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Shared right-click removal for parrots, plus a check for a beam above a cell.
     /// </summary>

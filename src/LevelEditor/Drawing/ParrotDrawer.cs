@@ -8,6 +8,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Left click places a parrot of the tool's colour and right click is handled by the base
 	/// drawer; the column check comes from ParrotBaseDrawer.

@@ -8,6 +8,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Each left click cycles the parrot colour White, Orange, Red, Purple, Green, Blue, then back
 	/// to White. An empty cell starts at White.

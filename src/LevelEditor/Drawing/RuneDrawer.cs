@@ -8,6 +8,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Left click adds a rune. Right click swaps it for a simple tile of any colour, so the cell
 	/// does not end up empty.

@@ -10,6 +10,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Left click adds a sphere with Index 1. Right click replaces it with a simple any-colour
 	/// tile.

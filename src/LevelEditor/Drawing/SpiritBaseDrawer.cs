@@ -8,6 +8,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Shared right-click handling for spirit tools: a removed spirit is replaced by a simple
 	/// any-colour tile so the cell keeps a piece.

@@ -7,6 +7,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Left click places a spirit of the tool's colour; right click comes from SpiritBaseDrawer.
 	/// </summary>

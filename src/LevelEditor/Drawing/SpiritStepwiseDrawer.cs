@@ -7,6 +7,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Drawing
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Each left click cycles the spirit colour White, Orange, Red, Purple, Green, Blue, then back
 	/// to White, keeping its Moves. A new spirit is White with 10 moves.

@@ -1,7 +1,8 @@
 namespace LevelEditor.Drawing
 {
-    using TreasureHunt.Scripts.Scenes.Match3.Items.Components.Supers;
-    using TreasureHunt.Scripts.Scenes.Match3.Items.Substrates.Treasures;
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+    using Scenes.Match3.Items.Components.Supers;
+    using Scenes.Match3.Items.Substrates.Treasures;
     using LevelEditor.FieldArea;
     using LevelEditor.HotKeys;
     using LevelEditor.Tools;

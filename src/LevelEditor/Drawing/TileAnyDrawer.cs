@@ -1,6 +1,6 @@
 namespace LevelEditor.Drawing
 {
-    using TreasureHunt.Scripts.Scenes.Match3.Items.Components.Supers;
+    using Scenes.Match3.Items.Components.Supers;
     using LevelEditor.FieldArea;
     using LevelEditor.Tools;
     using Match3.Models.Seasons.Levels.Rows.Cells.Items;

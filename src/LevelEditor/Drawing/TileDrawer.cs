@@ -1,6 +1,6 @@
 namespace LevelEditor.Drawing
 {
-    using TreasureHunt.Scripts.Scenes.Match3.Items.Components.Supers;
+    using Scenes.Match3.Items.Components.Supers;
     using LevelEditor.FieldArea;
     using LevelEditor.HotKeys;
     using LevelEditor.Tools;

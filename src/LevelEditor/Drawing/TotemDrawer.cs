@@ -1,8 +1,8 @@
 using Zenject;
 namespace LevelEditor.Drawing
 {
-    using TreasureHunt.Scripts.Scenes.Match3.Items.Components.Supers;
-    using TreasureHunt.Scripts.Scenes.Match3.Items.Substrates.Treasures;
+    using Scenes.Match3.Items.Components.Supers;
+    using Scenes.Match3.Items.Substrates.Treasures;
     using LevelEditor.FieldArea;
     using LevelEditor.HotKeys;
     using LevelEditor.Messages;

@@ -28,6 +28,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.EventHanders
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Rebuilds the shared level model from the editor panels, grid and any settings windows
     /// whenever the user changes the field.

@@ -1,5 +1,6 @@
 using LevelEditor.Events;
 using LevelEditor.FieldArea;
+using Match3;
 using Scenes.Match3.Fields;
 using Utils.Extensions;
 

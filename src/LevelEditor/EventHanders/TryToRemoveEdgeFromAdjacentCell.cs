@@ -1,5 +1,6 @@
 using LevelEditor.Events;
 using LevelEditor.FieldArea;
+using DrareRen.Match3;
 
 namespace LevelEditor.EventHanders
 {

@@ -1,10 +1,12 @@
 namespace LevelEditor.FieldArea
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using LevelEditor.Events;
     using LevelEditor.Signals;
+    using Match3;
     using Match3.Models.Seasons.Levels.Rows;
     using Match3.Models.Seasons.Levels.Rows.Cells.Items;
     using Scenes.Match3.Fields;
@@ -377,7 +379,7 @@ namespace LevelEditor.FieldArea
 
             switch (FieldModeSwitcher.Mode)
             {
-                case FieldMode.Items:
+                case FieldMode.Normal:
                     break;
                 case FieldMode.Treasures:
                     var item = Items.FirstOrDefault(i => i.ItemModel.ItemId == ItemId.Treasure);

@@ -26,6 +26,14 @@ namespace LevelEditor.FieldArea
             SwitchTransparentMode(false);
         }
 
+        /// <summary>
+        /// Shows the item again from its model, after a param of the model was changed in place.
+        /// </summary>
+        public void ReInitialize()
+        {
+            Initialize(ItemModel, Coords);
+        }
+
         public void SwitchTransparentMode(bool value)
         {
             var color = _sprite.color;

@@ -9,6 +9,8 @@ using UnityEngine;
 
 namespace LevelEditor.Tools
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Confirmed action that gives every bomb on the field the same countdown value taken from the
     /// int field.

@@ -16,6 +16,8 @@ using UnityEngine;
 
 namespace LevelEditor.Tools
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Clears every item that matches the selected tool from the whole field. It raises one change
     /// event when anything was removed.

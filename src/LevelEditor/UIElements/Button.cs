@@ -184,7 +184,8 @@ namespace LevelEditor.UIElements
             Black,
             Orange,
             Purple,
-            Red
+            Red,
+            Yellow
         }
     }
 }

@@ -3,6 +3,8 @@ using Scenes.Match3.Items;
 
 namespace LevelEditor.UIElements
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Int field whose callback also passes the colour it edits.
     /// </summary>

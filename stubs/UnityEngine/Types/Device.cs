@@ -1,6 +1,7 @@
-// Stands in for the Unity engine's device queries (UnityEngine.Screen, SystemInfo, Caching).
+// Stands in for the Unity engine's device queries (UnityEngine.Screen, ScreenCapture, SystemInfo, Caching).
 // Screen: a portrait 640x960 screen by default (the game's native resolution), changed with Screen.SetResolution;
-// orientation and sleepTimeout keep what code sets. SystemInfo describes this machine; deviceUniqueIdentifier is a
+// orientation and sleepTimeout keep what code sets. ScreenCapture.CaptureScreenshot writes a PNG of the screen's
+// size; nothing is drawn, so its pixels are blank. SystemInfo describes this machine; deviceUniqueIdentifier is a
 // random id made on first use and kept in "device_id" under Application.persistentDataPath, so it stays the same
 // across runs. Caching: the cache is always ready; a bundle URL counts as cached (for any version) once
 // WWW.LoadFromCacheOrDownload fetched it without error in this process, and CleanCache forgets them all.
@@ -22,6 +23,14 @@ namespace UnityEngine
         {
             width = newWidth;
             height = newHeight;
+        }
+    }
+
+    public static class ScreenCapture
+    {
+        public static void CaptureScreenshot(string filename)
+        {
+            File.WriteAllBytes(filename, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
         }
     }
 

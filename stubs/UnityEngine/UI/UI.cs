@@ -3,7 +3,8 @@
 // OnMouseUpAsButton message), if it is interactable and enabled. An InputField keeps its text: setting a different
 // text raises onValueChanged; a click on it (or ActivateInputField) focuses it, and DeactivateInputField ends the
 // edit and raises onEndEdit with the text. A field with no placeholder gets a child "Placeholder" Text on first use,
-// as the engine's default input field has.
+// as the engine's default input field has. Selectable.Select() does nothing: there is no event
+// system whose selection anything reads.
 using System;
 using UnityEngine.Events;
 
@@ -22,6 +23,10 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
+
+        public void Select()
+        {
+        }
     }
 
     public class Button : Selectable

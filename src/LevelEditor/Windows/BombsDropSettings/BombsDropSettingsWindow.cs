@@ -10,6 +10,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Windows.BombsDropSettings
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     public class BombsDropSettingsWindow : DropSettingsWindow
     {
         public int Timer => _timerField.GetValue();

@@ -7,6 +7,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Windows.BombsDropSettings
 {
+    using CatType = global::DrareRen.Match3.CatType;
+
     public class CatGenerationSettingsWindow : BaseGenerationSettingsWindowWithChancePanel
     {
         private const string TAB_JUMPER_GROUP_ID = "CatGenerationSettingsWindow";

@@ -6,6 +6,8 @@ using Zenject;
 
 namespace LevelEditor.Windows.OpenSeasonLevel
 {
+	using LevelType = global::Legacy.LevelType;
+
 	public class OpenSeasonLevelWindow : Window
 	{
 		[Inject]

@@ -11,6 +11,8 @@ using OwlsGeneratorsV3Model = Match3.Models.Seasons.Levels.Generators.Cells.Clas
 
 namespace LevelEditor.Windows.OwlGenerationSettings
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Settings for the owl generator at one cell, with a chance split and per-color move and count
 	/// fields.

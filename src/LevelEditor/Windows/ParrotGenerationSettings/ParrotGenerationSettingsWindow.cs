@@ -8,6 +8,8 @@ using ParrotsGeneratorModel = Match3.Models.Seasons.Levels.Generators.Cells.Clas
 
 namespace LevelEditor.Windows.ParrotGenerationSettings
 {
+	using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
 	/// <summary>
 	/// Settings for the parrot generator at one cell, chosen by _params.Coords.
 	/// </summary>

@@ -9,6 +9,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.Windows.SpiritsDropSettings
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Settings window for the spirit drop: the shared drop settings, the colour chances and the
     /// moves a dropped spirit gets; it closes itself with an error when the level's drops contain no
