@@ -77,6 +77,7 @@ namespace Local { }
 namespace Logic.Modules.Advertisement { }
 namespace Logic.SelmeTo { }
 namespace Language.UI { }
+namespace LegacyPlayerPrefs { }
 namespace Main { }
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.Chains { }
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Cages.Chains.Bags { }
@@ -94,8 +95,8 @@ namespace Metaworld.Transition { }
 namespace Mixer.Amim { }
 namespace Mixer.View { }
 namespace Mixer.View.MixingProcess { }
-namespace Model { }
 namespace Models.Roots.Players.Clans { }
+namespace Modules.Lives.Signals { }
 namespace Modules.Models { }
 namespace Modules.Statuses.Signals { }
 namespace Modules.Uis.HudPanel.Signals { }
@@ -110,8 +111,11 @@ namespace Rewards.Panel.Signals { }
 namespace Rewards.RewardRepos { }
 namespace Scenes.Map { }
 namespace Scenes.Map.Signals { }
+namespace Scenes.Match3.Blocks { }
+namespace Scenes.Match3.Configs { }
 namespace Scenes.Match3.Items.BaseParts { }
 namespace Scenes.Match3.Items.Components.WholeColor { }
+namespace Scenes.Match3.Levels { }
 namespace Scenes.Match3.Match { }
 namespace Scratch { }
 namespace ScreenshotSharing { }
