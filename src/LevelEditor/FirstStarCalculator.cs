@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Match3.Models.Seasons.Levels.Tasks;
-using Scenes.Match3.Items;
 using Scenes.Match3.Scores;
 using Zenject;
 
@@ -9,8 +8,8 @@ namespace LevelEditor
 {
     /// <summary>
     /// The first star's score of a level: the points its goals give once each is reached, every goal item worth what
-    /// the score table gives it while it is a goal (PointsIfInTask, or Points where that is -1). Cats are looked up by
-    /// their kind, as the match scores them; a goal without an item or a score entry adds nothing.
+    /// the score table gives it while it is a goal (PointsIfInTask, or Points where that is -1); a goal without an item
+    /// or a score entry adds nothing.
     /// </summary>
     public class FirstStarCalculator : IInitializable
     {
@@ -24,8 +23,7 @@ namespace LevelEditor
             foreach (var task in tasks)
             {
                 var itemId = task.TaskId.ToItemType();
-                var score = ScoreConstants.Scores.FirstOrDefault(s =>
-                    s.ItemId == itemId && (itemId != ItemId.Cat || s.SubType == task.SubType));
+                var score = ScoreConstants.Scores.FirstOrDefault(s => s.ItemId == itemId);
                 if (score == null)
                 {
                     continue;

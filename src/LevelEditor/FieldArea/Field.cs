@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LevelEditor.EventHanders;
 using LevelEditor.Signals;
+using ObjectCopying;
 using Match3.Models.Seasons.Levels.Rows.Cells;
 using Scenes.Match3.Fields;
 using Scenes.Match3.Items;
