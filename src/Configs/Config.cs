@@ -101,6 +101,12 @@ namespace Configs
 
         public static class SocialNetworks
         {
+            // The community pages, as the primary's settings and VK group windows open them.
+            public const string FbGroupUrl = Constants.FB_GROUP_LINK;
+            public const string OkGroupUrl = Constants.OK_GROUP_LINK;
+            public const string VkOfficialGroupUrl = "http://vk.com/vkgames";
+            public const string VkThGroupUrl = "https://community.example/game_group";
+
             /// <summary>
             /// The app credentials a network's adapter is set up with. The tree holds none (the primary's
             /// IntegrationController sets its adapters up with empty ones too), so every value is empty.
@@ -114,6 +120,62 @@ namespace Configs
                     LoginPermissions = string.Empty,
                     PublicKey = string.Empty
                 };
+            }
+        }
+
+        public static class Market
+        {
+            /// <summary>
+            /// The store page a new version is taken from: the primary's update links for the mobile stores, the
+            /// game's Facebook app page for Gameroom.
+            /// </summary>
+            public static string GetUrl(Platform platform)
+            {
+                switch (platform)
+                {
+                    case Platform.Android:
+                        return Constants.APP_UPDATE_ANDROID_MARKET_LINK;
+                    case Platform.Ios:
+                        return Constants.APP_UPDATE_IOS_MARKET_LINK;
+                    default:
+                        return Constants.APP_LINK_FB;
+                }
+            }
+        }
+
+        public static class PrivacyPolicy
+        {
+            /// <summary>
+            /// The page the primary's settings window opens.
+            /// </summary>
+            public const string Url = "http://company.example/privacypolicy/en.html";
+        }
+
+        public static class Support
+        {
+            /// <summary>
+            /// The support address of this platform, as the primary's support mail picks it (Android's also in the
+            /// editor, Apple's elsewhere).
+            /// </summary>
+            public static string GetCurrentSupportMail()
+            {
+                return Application.platform == RuntimePlatform.Android || Application.isEditor
+                    ? "android.support@company.example"
+                    : "apple.support@company.example";
+            }
+        }
+
+        public static class AssetBundles
+        {
+            public static class MapBackgrounds
+            {
+                /// <summary>
+                /// Each season has its own map graphics, as the primary's seasons list shows them.
+                /// </summary>
+                public static int GetGraphicsSeasonNumber(int seasonNumber)
+                {
+                    return seasonNumber;
+                }
             }
         }
 
