@@ -13,6 +13,7 @@ using LevelEditor.Windows.SpiritsDropSettings;
 using Match3.Models.Seasons.Levels;
 using Match3.Models.Seasons.Levels.Drops;
 using Match3.Models.Seasons.Levels.Drops.Chancable;
+using Match3.Models.Seasons.Levels.Generators.Cells.Classic;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Bugs;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable;
 using Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Cats;
@@ -27,6 +28,8 @@ using Utils.Extensions;
 
 namespace LevelEditor.EventHanders
 {
+    using ItemColor = global::Scenes.Match3.Items.ItemColor;
+
     /// <summary>
     /// Rebuilds the shared level model from the editor panels, grid and any settings windows
     /// whenever the user changes the field.
