@@ -1,6 +1,8 @@
-// Stands in for the Unity engine's immediate-mode GUI (UnityEngine.GUI, GUILayout, GUIStyle, GUIStyleState).
+// Stands in for the Unity engine's immediate-mode GUI (UnityEngine.GUI, GUILayout, GUIStyle, GUIStyleState,
+// GUIUtility).
 // Nothing is drawn and no control is ever pressed: GUI.Button returns false, text fields hand back the
-// text they were given, scroll views keep their position. GUI.color and the style fields keep what code sets.
+// text they were given, scroll views keep their position. GUI.color and the style fields keep what code sets, and
+// GUIUtility.systemCopyBuffer the text copied to it (there is no system clipboard here).
 namespace UnityEngine
 {
     public class GUIStyleState
@@ -74,5 +76,10 @@ namespace UnityEngine
         public static void Label(string text)
         {
         }
+    }
+
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = string.Empty;
     }
 }

@@ -12,6 +12,7 @@ using Zenject;
 
 namespace Map.Buttons.Portals
 {
+    using Timer = Utils.Timer;
     /// <summary>
     /// Shown only when portal requirements are met. While locked, it counts down and refreshes
     /// itself when the timer ends.

@@ -9,6 +9,7 @@ using UnityEngine;
 using Zenject;
 namespace Windows.Settings.Helps
 {
+    using MailMessage = global::Mail.MailMessage;
     /// <summary>
     /// Settings help panel. Subclasses supply the id that is shown and sent in the problem-report
     /// mail.

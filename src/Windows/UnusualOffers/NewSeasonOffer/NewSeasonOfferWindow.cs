@@ -14,6 +14,7 @@ using Zenject;
 
 namespace Windows.UnusualOffers.NewSeasonOffer
 {
+    using Timer = Utils.Timer;
     /// <summary>
     /// Time-limited new-season purchase window; closes itself when the offer time runs out or the
     /// product is bought.
