@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Match3.Models.Tasks;
 using DrareRen;
 
@@ -32,6 +33,16 @@ namespace Match3.Models.Seasons.Levels.Tasks
         public LevelTask(BaseTask task)
             : base(task.TaskId, task.SubType, task.OriginalKey)
         {
+        }
+
+        /// <summary>
+        /// The goal's icon: "task_" and the task in snake case, with the subtype after it (e.g. "task_down_item",
+        /// "task_tile_red"), as the match's CurrentTask names it; unknown mode is the played task's (Game_Legacy.Task).
+        /// </summary>
+        public virtual string GetSpriteName()
+        {
+            var name = "task_" + Regex.Replace(TaskId.ToString(), "(?<=[a-z])([A-Z])", "_$1").ToLower();
+            return string.IsNullOrEmpty(SubType) ? name : name + "_" + SubType.ToLower();
         }
     }
 
