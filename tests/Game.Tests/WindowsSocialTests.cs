@@ -129,8 +129,8 @@ namespace Game.Tests
 
                 Click("SendButton");
                 Answered(() => server.GetPlayer("fb-2").LifeRequests.Contains("fb-1"));
-                _host.Run(40);
-                Assert.False(_windows.IsWindowOpened(WindowType.Request));
+                // The server records the request before its answer reaches the game: wait for the answer to close the window.
+                Answered(() => !_windows.IsWindowOpened(WindowType.Request));
                 Assert.Contains("fb-2", _host.Project.Container.Resolve<Social.ISocialController>().AlreadyRequestedLives);
             }
             finally
