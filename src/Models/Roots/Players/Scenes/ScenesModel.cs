@@ -1,4 +1,5 @@
 using Models.Roots.Players.Scenes.Map;
+using Models.Roots.Players.Scenes.Match3;
 using Newtonsoft.Json;
 using Zenject;
 using SceneId = global::Scenes.SceneId;
@@ -7,16 +8,19 @@ using SceneHasBeenLoaded = global::Scenes.Signals.SceneHasBeenLoaded;
 namespace Models.Roots.Players.Scenes
 {
     /// <summary>
-    /// The state of the rewrite's scenes: the scene on screen (kept from SceneHasBeenLoaded), the map's and (in
-    /// ScenesModel.2.cs, which needs the match-3 field) the match's models.
+    /// The state of the rewrite's scenes: the scene on screen (kept from SceneHasBeenLoaded), the map's and the
+    /// match's models.
     /// </summary>
-    public partial class ScenesModel : ModelNode, IInjectable
+    public class ScenesModel : ModelNode, IInjectable
     {
         [JsonIgnore]
         public SceneId CurrentSceneId;
 
         [JsonProperty("map")]
         public MapModel Map = new MapModel();
+
+        [JsonProperty("match3")]
+        public Match3Model Match3 = new Match3Model();
 
         [Inject]
         public void Construct(SceneHasBeenLoaded sceneHasBeenLoaded)

@@ -1,9 +1,10 @@
 using Models.Roots.Players.Scenes.Map;
+using Models.Roots.Players.Scenes.Match3;
 using Zenject;
 
 namespace Models.Roots.Players.Scenes
 {
-    public partial class ScenesModelInstaller : Installer<ScenesModelInstaller>
+    public class ScenesModelInstaller : Installer<ScenesModelInstaller>
     {
         public override void InstallBindings()
         {
@@ -12,12 +13,7 @@ namespace Models.Roots.Players.Scenes
                 .AsSingle();
 
             MapModelInstaller.Install(Container);
-            InstallMatch3Model();
+            Match3ModelInstaller.Install(Container);
         }
-
-        /// <summary>
-        /// In ScenesModelInstaller.2.cs, with the match's models.
-        /// </summary>
-        partial void InstallMatch3Model();
     }
 }

@@ -109,7 +109,7 @@ namespace Models.Roots.Players.Scenes.Match3
 
                     // Items that cannot be super are always included. Super tiles are included
                     // unless they are SuperLong, and any other super item only when its SuperId is
-                    // None.
+                    // Simple (not super).
                     var superable = cell.Item as global::Match3.Items.Properties.ISuperable;
 
                     if (superable == null)
@@ -123,7 +123,7 @@ namespace Models.Roots.Players.Scenes.Match3
                             items.Add((T) cell.Item);
                         }
                     }
-                    else if (superable.SuperId == global::Scenes.Match3.Items.Components.Supers.SuperId.None)
+                    else if (superable.SuperId == global::Scenes.Match3.Items.Components.Supers.SuperId.Simple)
                     {
                         items.Add((T) cell.Item);
                     }
