@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using Match3;
+using Models;
+using Scenes;
 
 namespace Analytics.NorneRio
 {
@@ -49,6 +52,11 @@ namespace Analytics.NorneRio
         public int BalanceCoinSoft;
 
         /// <summary>
+        /// The rewrite's match on screen, or null (the primary starts its levels without ScenesManager).
+        /// </summary>
+        protected readonly Match3Params _match3Params = ScenesManager.GetSceneParams<Match3Params>(SceneId.Match3);
+
+        /// <summary>
         /// Null strings such as Bundle or LevelTryMods are still added, as null values.
         /// </summary>
         public override Dictionary<string, object> ToDictionary()
@@ -74,6 +82,28 @@ namespace Analytics.NorneRio
             dictionary.Add(BALANCE_COIN_SOFT, BalanceCoinSoft);
             dictionary.Add(MAX_WIN_LEVEL, MaxWinLevel);
             return dictionary;
+        }
+
+        /// <summary>
+        /// Value3 to Value5 for the match's first three tasks: 3 if the task has no threshold (Nearly below 0), 1 if
+        /// the share done reached it, else 0; a missing task gives 0.
+        /// </summary>
+        protected void FillNearbyValues()
+        {
+            var levelTasks = _match3Params.LevelModel.Tasks.LevelTasks;
+            var currentTasks = Model.Root.Player.Scenes.Match3.Tasks.CurrentTasks;
+            var values = new int[3];
+
+            for (var i = 0; i < values.Length && i < currentTasks.Count; i++)
+            {
+                var task = currentTasks[i];
+                values[i] = levelTasks[i].Nearly < 0 ? 3
+                    : (float) (task.Count - task.RemainingCount) / task.Count >= levelTasks[i].Nearly ? 1 : 0;
+            }
+
+            Value3 = values[0];
+            Value4 = values[1];
+            Value5 = values[2];
         }
     }
 }
