@@ -5,7 +5,7 @@ using UnityEngine;
 /// Builds picture references for social wall posts: VK gets stored photo ids, other networks get
 /// URLs keyed by language prefix.
 /// </summary>
-public class PostWallPictures
+public partial class PostWallPictures
 {
     private const string LEVEL_COMPLETE = "https://assets.example/test/assets/social/{0}/level_complete/{1}.png";
 	private const string LEVEL_COMPLETE_VK = "photo-121900546_416653962";

@@ -146,11 +146,11 @@ namespace UnusualOffers
         {
             // Only the first win of level 0 of a normal classic season above zero starts the new
             // season offer.
-            if (match3LevelResult.LevelInfo.LevelWorld != Match3.Worlds.LevelInfo.LevelWorld.Classic) return;
+            if (match3LevelResult.LevelInfo.LevelWorld != Match3.Worlds.LevelWorld.Classic) return;
             
             var levelInfo = ((Match3.Worlds.LevelInfo.ClassicWorld.ClassicWorldLevelInfo) match3LevelResult.LevelInfo);
             var levelType = levelInfo.LevelType;
-            if (levelType != Match3.Worlds.LevelInfo.ClassicWorld.LevelType.Normal) return;
+            if (levelType != Match3.Worlds.ClassicWorldLevelType.Classic) return;
             
             var classicLevelInfo = (Match3.Worlds.LevelInfo.ClassicWorld.Normal.ClassicLevelInfo) levelInfo;
             if (classicLevelInfo.SeasonNumber <= 0) return;

@@ -97,8 +97,8 @@ namespace Windows.Match3PortalDefeat
                     // An exit defeat restarts with its own origin, so the two replays stay
                     // distinct.
                     var match3Origin = _params.LevelDefeatReason == LevelDefeatReason.Exit
-                        ? Match3Origin.PortalExitReplay
-                        : Match3Origin.PortalReplay;
+                        ? Match3Origin.Exit
+                        : Match3Origin.Defeat;
                     _match3Starter.StartMatch3(match3Origin, _params.LevelInfo, _params.LevelModel);
                 }
 

@@ -72,8 +72,8 @@ namespace Windows.Match3Start
             bool isHard = _levelModel.IsHard;
 
             LocalizationStringId titleLocalizationId = isHard
-                ? LocalizationStringId.StartHardLevelTitle
-                : LocalizationStringId.StartLevelTitle;
+                ? LocalizationStringId.LevelStartWindowTitleDifficult
+                : LocalizationStringId.LevelStartWindowTitle;
 
 
             // ThroughLevelNumber is zero-based, so index 0 is shown as "1".

@@ -2,7 +2,7 @@ using System;
 
 namespace Windows.RateApp
 {
-	public class RateAppWindowParams : BaseWindowParams
+	public partial class RateAppWindowParams : BaseWindowParams
 	{
 		/// <summary>
 		/// May be null; it is run after the window closes.

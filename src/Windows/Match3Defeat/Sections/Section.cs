@@ -57,7 +57,7 @@ namespace Windows.Match3Defeat.Sections
                     // The origin tells the match-3 starter whether the defeat came from the exit
                     // button.
                     var match3Origin = _params.LevelDefeatReason == LevelDefeatReason.Exit ?
-                        Match3Origin.ExitButtonMatch3Defeat : Match3Origin.DefeatWindowMatch3Mail;
+                        Match3Origin.Exit : Match3Origin.Defeat;
                     _match3Starter.StartMatch3(match3Origin, _params.LevelInfo, _params.LevelModel);
                 });
             }

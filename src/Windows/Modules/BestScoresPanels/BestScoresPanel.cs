@@ -8,7 +8,6 @@ using Utils.Extensions;
 using Windows.Modules.BestScoresPanels.Sections;
 using Windows.Modules.BestScoresPanels.Sections.Factory;
 using Windows.Modules.BestScoresPanels.Sections.InLoginProcess;
-using Windows.Modules.BestScoresPanels.Sections.Logined;
 using Windows.Modules.BestScoresPanels.Sections.NotLogined;
 using Zenject;
 using UnityEngine;
