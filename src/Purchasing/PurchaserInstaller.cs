@@ -1,3 +1,4 @@
+using Configs;
 using Purchasing.Facebook;
 using Purchasing.Signals;
 using Purchasing.Unity;

@@ -1,0 +1,158 @@
+// The game's own code, written from its callers: the store purchaser sends a successful or canceled transaction, the
+// coins shop its view. The fields follow the primary's transaction events (MainAnalyticsController, region 6): the
+// price in cents as the value, the store id as Text1, the coins the product gives as Value3, and the label and screen
+// from why the player buys (the transaction context the purchase or the shop holds).
+using System.Linq;
+using Models;
+using Models.Roots.Players.Payments;
+using Purchasing.Products;
+using Rewards;
+
+namespace Analytics.Main.Events.Transactions
+{
+    /// <summary>
+    /// What the transaction events of a product share.
+    /// </summary>
+    public abstract class ProductTransactionEvent : MainAnalyticsEvent
+    {
+        protected ProductTransactionEvent(Product product, string eventId, string eventName)
+        {
+            EventId = eventId;
+            EventName = eventName;
+            EventCategory = "transaction";
+            // 4.99 gives 499.
+            EventValue = (int)(100.0 * product.Price.Value);
+            Text1 = product.StoreId;
+            Value3 = product.Rewards.All.OfType<CountableReward>().Where(r => r.RewardId == RewardId.Coins).Sum(r => r.Count);
+
+            TransactionContext context = Model.Root.Player.Payments.GetContext(product.ProductId);
+            if (context != null)
+            {
+                SetReason(this, context, product.IsOffer);
+                Text2 = "bank";
+                Value6 = context.ItemPriceInCoins;
+            }
+        }
+
+        /// <summary>
+        /// The label and screen of why coins are bought; a reason not listed leaves them unset.
+        /// </summary>
+        public static void SetReason(MainAnalyticsEvent @event, TransactionContext context, bool isOffer)
+        {
+            if (isOffer)
+            {
+                @event.EventLabel = "get coins on special offer";
+                return;
+            }
+            switch (context.CoinsPurchaseReason)
+            {
+                case CoinsPurchaseReason.Self:
+                    @event.EventLabel = "get coins";
+                    @event.Screen = "coin store";
+                    break;
+                case CoinsPurchaseReason.ForBonuses:
+                case CoinsPurchaseReason.LastTarget:
+                    @event.EventLabel = "get coins for item";
+                    @event.Screen = context.CoinsPurchaseReason == CoinsPurchaseReason.LastTarget ? "last target" : "level";
+                    break;
+                case CoinsPurchaseReason.ForLives:
+                    @event.EventLabel = "get coins for attempts";
+                    @event.Screen = "attempt store";
+                    break;
+                case CoinsPurchaseReason.ForMoves:
+                    @event.EventLabel = "get coins for moves";
+                    @event.Screen = "level";
+                    break;
+                case CoinsPurchaseReason.ForOwls:
+                    @event.EventLabel = "get coins for remove birds";
+                    @event.Screen = "level";
+                    break;
+                case CoinsPurchaseReason.ForBombs:
+                    @event.EventLabel = "get coins for tile timer";
+                    @event.Screen = "level";
+                    break;
+                case CoinsPurchaseReason.ForPaywall:
+                    @event.EventLabel = "get season unlock";
+                    @event.Screen = "season unlock";
+                    break;
+                case CoinsPurchaseReason.ForScratchLottery:
+                    @event.EventLabel = "get coins for scratch lottery";
+                    @event.Screen = "scratch lottery";
+                    break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A store purchase went through; the count is the player's outgoing transaction id, the transaction id (its
+    /// letters and dots trimmed) goes to Text3.
+    /// </summary>
+    public class SuccessfulTransactionEvent : ProductTransactionEvent
+    {
+        public SuccessfulTransactionEvent(Product product, string transactionId) : base(product, "6.5", "successful transaction")
+        {
+            EventCount = Model.Root.Player.Payments.GetTransactionIdAndIncrease();
+            CoinOperations = Value3;
+            if (transactionId != null)
+            {
+                Text3 = transactionId.Trim("ABCDEFGHIKLMNOPQRSTVXYZ.".ToCharArray());
+            }
+        }
+    }
+
+    /// <summary>
+    /// A store purchase failed or was canceled.
+    /// </summary>
+    public class CanceledTransactionEvent : ProductTransactionEvent
+    {
+        public CanceledTransactionEvent(Product product) : base(product, "6.6", "canceled transaction")
+        {
+        }
+    }
+
+    /// <summary>
+    /// The coins shop opens: from a button with no reason ("open store click") or because coins are needed.
+    /// </summary>
+    public class ViewCoinStoreEvent : MainAnalyticsEvent
+    {
+        public ViewCoinStoreEvent(TransactionContext context)
+        {
+            EventName = "view coin store";
+            EventCategory = "screen view";
+            Screen = "coin store";
+            if (context == null || context.CoinsPurchaseReason == CoinsPurchaseReason.Self || context.CoinsPurchaseReason == CoinsPurchaseReason.None)
+            {
+                EventId = "6.1";
+                EventLabel = "open store click";
+                return;
+            }
+            EventId = "6.2";
+            switch (context.CoinsPurchaseReason)
+            {
+                case CoinsPurchaseReason.ForBonuses:
+                case CoinsPurchaseReason.LastTarget:
+                    EventLabel = "need coins for items";
+                    break;
+                case CoinsPurchaseReason.ForLives:
+                    EventLabel = "need coins for attempts";
+                    break;
+                case CoinsPurchaseReason.ForMoves:
+                    EventLabel = "need coins for moves";
+                    break;
+                case CoinsPurchaseReason.ForPaywall:
+                    EventLabel = "need coins for season unlock";
+                    break;
+                case CoinsPurchaseReason.ForOwls:
+                    EventLabel = "need coins for lost target";
+                    break;
+                case CoinsPurchaseReason.ForBombs:
+                    EventLabel = "need coins for tile timer";
+                    break;
+                case CoinsPurchaseReason.ForScratchLottery:
+                    EventLabel = "need coins for scratch lottery";
+                    break;
+            }
+            Value6 = context.ItemPriceInCoins;
+        }
+    }
+}
