@@ -52,9 +52,10 @@ namespace Analytics.NorneRio
         public int BalanceCoinSoft;
 
         /// <summary>
-        /// The rewrite's match on screen, or null (the primary starts its levels without ScenesManager).
+        /// The rewrite's match on screen, or null (the primary starts its levels without ScenesManager); read only by the
+        /// rewrite's events, so the primary's events never ask for it.
         /// </summary>
-        protected readonly Match3Params _match3Params = ScenesManager.GetSceneParams<Match3Params>(SceneId.Match3);
+        protected Match3Params _match3Params => ScenesManager.GetSceneParams<Match3Params>(SceneId.Match3);
 
         /// <summary>
         /// Null strings such as Bundle or LevelTryMods are still added, as null values.

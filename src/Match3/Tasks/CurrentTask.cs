@@ -1,5 +1,4 @@
 using System;
-using System.Text.RegularExpressions;
 using Match3.Models.Seasons.Levels.Tasks;
 using Scenes.Match3.Tasks;
 
@@ -76,11 +75,7 @@ namespace Match3.Tasks
         /// </summary>
         public string GetSpriteName()
         {
-            if (IsUnknownMode)
-                return "task_unknown";
-
-            var name = "task_" + Regex.Replace(TaskId.ToString(), "(?<=[a-z])([A-Z])", "_$1").ToLower();
-            return string.IsNullOrEmpty(SubType) ? name : name + "_" + SubType.ToLower();
+            return IsUnknownMode ? "task_unknown" : LevelTask.GetSpriteName(TaskId, SubType);
         }
     }
 }

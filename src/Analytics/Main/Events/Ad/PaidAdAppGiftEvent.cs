@@ -13,12 +13,12 @@ namespace Analytics.Main.Events.Ad
             EventId = "10.30";
             EventName = "paid ad";
             EventCategory = "app gift";
-            // Every requester other than the coins invite is reported as a moves gift.
+            // Every requester other than the map button (coins) is reported as a moves gift.
             EventLabel = requester == AdvertisementRequester.MapButton ? "get coins" : "get moves";
             Screen = "unity ads";
 
             EventCount = 3;
-            // Only the coins invite records 20 coins; the moves gift records zero coins.
+            // Only the map button records 20 coins; the moves gift records zero coins.
             CoinOperations = requester == AdvertisementRequester.MapButton ? 20 : 0;
         }
     }

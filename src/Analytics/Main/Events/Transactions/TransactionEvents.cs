@@ -1,8 +1,9 @@
 // The game's own code, written from its callers: the store purchaser sends a successful or canceled transaction, the
 // coins shop its view. The fields follow the primary's transaction events (MainAnalyticsController, region 6): the
 // price in cents as the value, the store id as Text1, the coins the product gives as Value3, and the label and screen
-// from why the player buys (the transaction context the purchase or the shop holds).
+// from why the player buys (TransactionEventsFiller, from the transaction context the purchase or the shop holds).
 using System.Linq;
+using Analytics.Main.Events.Components;
 using Models;
 using Models.Roots.Players.Payments;
 using Purchasing.Products;
@@ -25,60 +26,12 @@ namespace Analytics.Main.Events.Transactions
             Text1 = product.StoreId;
             Value3 = product.Rewards.All.OfType<CountableReward>().Where(r => r.RewardId == RewardId.Coins).Sum(r => r.Count);
 
+            // Label, screen and Text2 from why the player buys: the first commit's filler of these events.
+            TransactionEventsFiller.Fill(this, product);
             TransactionContext context = Model.Root.Player.Payments.GetContext(product.ProductId);
             if (context != null)
             {
-                SetReason(this, context, product.IsOffer);
-                Text2 = "bank";
                 Value6 = context.ItemPriceInCoins;
-            }
-        }
-
-        /// <summary>
-        /// The label and screen of why coins are bought; a reason not listed leaves them unset.
-        /// </summary>
-        public static void SetReason(MainAnalyticsEvent @event, TransactionContext context, bool isOffer)
-        {
-            if (isOffer)
-            {
-                @event.EventLabel = "get coins on special offer";
-                return;
-            }
-            switch (context.CoinsPurchaseReason)
-            {
-                case CoinsPurchaseReason.Self:
-                    @event.EventLabel = "get coins";
-                    @event.Screen = "coin store";
-                    break;
-                case CoinsPurchaseReason.ForBonuses:
-                case CoinsPurchaseReason.LastTarget:
-                    @event.EventLabel = "get coins for item";
-                    @event.Screen = context.CoinsPurchaseReason == CoinsPurchaseReason.LastTarget ? "last target" : "level";
-                    break;
-                case CoinsPurchaseReason.ForLives:
-                    @event.EventLabel = "get coins for attempts";
-                    @event.Screen = "attempt store";
-                    break;
-                case CoinsPurchaseReason.ForMoves:
-                    @event.EventLabel = "get coins for moves";
-                    @event.Screen = "level";
-                    break;
-                case CoinsPurchaseReason.ForOwls:
-                    @event.EventLabel = "get coins for remove birds";
-                    @event.Screen = "level";
-                    break;
-                case CoinsPurchaseReason.ForBombs:
-                    @event.EventLabel = "get coins for tile timer";
-                    @event.Screen = "level";
-                    break;
-                case CoinsPurchaseReason.ForPaywall:
-                    @event.EventLabel = "get season unlock";
-                    @event.Screen = "season unlock";
-                    break;
-                case CoinsPurchaseReason.ForScratchLottery:
-                    @event.EventLabel = "get coins for scratch lottery";
-                    @event.Screen = "scratch lottery";
-                    break;
             }
         }
     }

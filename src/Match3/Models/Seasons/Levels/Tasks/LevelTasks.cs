@@ -41,8 +41,13 @@ namespace Match3.Models.Seasons.Levels.Tasks
         /// </summary>
         public virtual string GetSpriteName()
         {
-            var name = "task_" + Regex.Replace(TaskId.ToString(), "(?<=[a-z])([A-Z])", "_$1").ToLower();
-            return string.IsNullOrEmpty(SubType) ? name : name + "_" + SubType.ToLower();
+            return GetSpriteName(TaskId, SubType);
+        }
+
+        public static string GetSpriteName(Scenes.Match3.Tasks.TaskId taskId, string subType)
+        {
+            var name = "task_" + Regex.Replace(taskId.ToString(), "(?<=[a-z])([A-Z])", "_$1").ToLower();
+            return string.IsNullOrEmpty(subType) ? name : name + "_" + subType.ToLower();
         }
     }
 
