@@ -1,5 +1,5 @@
 // The game's own code, written from its callers: LevelLoading.Targets turns the colour names of
-// Constants.COLOR_NAMES into item colours, by the same table as the level's tiles (LevelFieldData);
+// Constants.COLOR_NAMES into item colours, and LevelFieldData reads the level's tiles by the same table;
 // the generator data (Game.OwlGeneratorData, ParrotGeneratorData, ...) builds level-file keys back from them.
 public static class ItemColorExtensions
 {

@@ -609,28 +609,7 @@ public class LevelFieldData
     /// </summary>
     private ItemColor GetColorFromString(string value)
     {
-        if (string.IsNullOrEmpty(value))
-        {
-            return ItemColor.None;
-        }
-
-        switch (value)
-        {
-            case "blue":
-                return ItemColor.Blue;
-            case "green":	
-                return ItemColor.Green;
-            case "red":		
-                return ItemColor.Red;
-            case "purple":	
-                return ItemColor.Purple;
-            case "yellow":	
-                return ItemColor.Orange;
-            case "orange":	
-                return ItemColor.White;
-        }
-
-        return ItemColor.None;
+        return value.GetItemColor();
     }
 
     /// <summary>
