@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Match3.Models.Seasons.Levels.Drops;
+using Match3.Models.Seasons.Levels.Rows.Cells.Items.External;
+using Utils.Extensions;
 
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable
 {
@@ -35,6 +37,38 @@ namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable
         protected abstract void ConvertSubtypesToInternal();
 
         protected abstract List<ChanceData> ConvertSubtypesToExternal();
+
+        /// <summary>
+        /// For spawners whose factor keys are a prefix and an item colour's external name (e.g. "elf_girl_" plus a
+        /// colour): the prefix goes, the first letter is upper-cased and the name is parsed as ExternalColor and
+        /// stored as the internal colour's name. A subtype that is not a valid colour name fails at ToEnum.
+        /// </summary>
+        protected void ConvertColorSubtypesToInternal(string keyBase)
+        {
+            foreach (var item in Chances)
+                item.SubType = item.SubType
+                    .Replace(keyBase, string.Empty)
+                    .FirstCharToUpper()
+                    .ToEnum<ExternalColor>()
+                    .ToInternal()
+                    .ToString();
+        }
+
+        /// <summary>
+        /// The inverse, on a clone, so the model's Chances keep their internal names after writing. Only the returned
+        /// list carries the prefixed names.
+        /// </summary>
+        protected List<ChanceData> ConvertColorSubtypesToExternal(string keyBase)
+        {
+            var dropPackage = Chances.Clone();
+
+            foreach (var item in dropPackage)
+                item.SubType = keyBase + item.SubType
+                    .ToEnum<Scenes.Match3.Items.ItemColor>()
+                    .ToExternalLowerString();
+
+            return dropPackage;
+        }
 
         public override JsonObject.JSON ToJson()
         {

@@ -28,35 +28,19 @@ namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Parrot
         }
 
         /// <summary>
-        /// Turns the stored subtypes into internal colour names in place. For example, "elf_girl_"
-        /// plus a colour loses the prefix, gets its first letter upper-cased and is parsed as
-        /// ExternalColor. A subtype that is not a valid colour name fails at ToEnum.
+        /// Turns the stored subtypes into internal colour names in place: "elf_girl_" plus a colour gives the colour.
         /// </summary>
         protected override void ConvertSubtypesToInternal()
         {
-            foreach (var item in Chances)
-                item.SubType = item.SubType
-                    .Replace(KEY_BASE, string.Empty)
-                    .FirstCharToUpper()
-                    .ToEnum<ExternalColor>()
-                    .ToInternal()
-                    .ToString();
+            ConvertColorSubtypesToInternal(KEY_BASE);
         }
 
         /// <summary>
-        /// Works on a clone, so the model's Chances keep their internal names after writing. Only
-        /// the returned list carries the "elf_girl_" prefixed names.
+        /// Only the returned list carries the "elf_girl_" prefixed names.
         /// </summary>
         protected override List<Models.Seasons.Levels.Drops.ChanceData> ConvertSubtypesToExternal()
         {
-            var dropPackage = Chances.Clone();
-
-            foreach (var item in dropPackage)
-                item.SubType = KEY_BASE + item.SubType
-                    .ToEnum<Scenes.Match3.Items.ItemColor>()
-                    .ToExternalLowerString();
-
-            return dropPackage;
+            return ConvertColorSubtypesToExternal(KEY_BASE);
         }
     }
 }

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Match3.Models.Seasons.Levels.Drops;
-using Match3.Models.Seasons.Levels.Rows.Cells.Items.External;
-using Utils.Extensions;
 
 namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.V1
 {
@@ -37,20 +34,12 @@ namespace Match3.Models.Seasons.Levels.Generators.Cells.Classic.Chancable.Owls.V
 
         protected override void ConvertSubtypesToInternal()
         {
-            foreach (var item in Chances)
-                item.SubType = item.SubType
-                    .Replace(KEY_BASE, string.Empty)
-                    .FirstCharToUpper()
-                    .ToEnum<ExternalColor>()
-                    .ToInternal()
-                    .ToString();
+            ConvertColorSubtypesToInternal(KEY_BASE);
         }
 
         protected override List<ChanceData> ConvertSubtypesToExternal()
         {
-            return Chances
-                .Select(c => new ChanceData(KEY_BASE + c.SubType.ToEnum<Scenes.Match3.Items.ItemColor>().ToExternalLowerString(), c.Chance))
-                .ToList();
+            return ConvertColorSubtypesToExternal(KEY_BASE);
         }
     }
 }
