@@ -20,9 +20,11 @@ namespace Game.Tests
         // over (0..1,6..7) and a wall over (6..8,8) with a red slot; 11: a 2x1 treasure under plates at (0..1,0);
         // 12: bomb and rune drops into every column; 13: a totem over (0..1,1..2) and an open sphere at (3,0);
         // 14: a stone eater over (7..8,7..8) that asks for 3 reds, then 30 blues; 15: a split new owl generator at
-        // (4,0) (no generators_base) with an owl task. Level 2 is won by one swap.
+        // (4,0) (no generators_base) with an owl task; 16: clovers of level 1 at (3,0) and 2 at (0,1) with a task of 3
+        // layers ("sweet"), a skull at (1,1), and a rounded hole at (6,0) over the line the swap (6,1)-(6,2) makes in
+        // row 1. Level 2 is won by one swap.
         private const int Win = 2, Creatures = 9, OwlsWallsSpinners = 10, Treasure = 11, Drops = 12,
-            TotemAndSphere = 13, StoneEater = 14, SplitOwls = 15;
+            TotemAndSphere = 13, StoneEater = 14, SplitOwls = 15, CloversSkullRoundedHole = 16;
 
         [Fact]
         public void GeneratorsCatBoxesGoldCatsAndDragonsActAfterAMove()
@@ -121,6 +123,37 @@ namespace Game.Tests
 
             Assert.Equal(0, targets.Single(t => t.Key == "red").Quantity);
             HostFixture.RunUntil(level.Host, () => !targets.Single(t => t.Key == "blue").IsUnknownMode, 300);
+        }
+
+        [Fact]
+        public void ALineBesideCloversTakesALayerFromEachAndTheLastOneGoesWhileTheSkullBesideItStays()
+        {
+            var level = new GameSceneTests.Level(CloversSkullRoundedHole);
+            BaseItem clover = level.Cell(0, 1).Item, skull = level.Cell(1, 1).Item;
+            Assert.Equal(ItemType.Clover, level.Cell(3, 0).Item.ItemType);
+
+            level.Swap(2, 0, 2, 1);
+
+            Assert.Equal(ItemType.Tile, level.Cell(3, 0).Item.ItemType);
+            Assert.Same(clover, level.Cell(0, 1).Item);
+            Assert.True(clover.transform.Find("_stones3").gameObject.activeSelf);
+            Assert.Equal(1, level.Get<ITaskController>().CurrentTargets.Single(t => t.Type == TaskType.Clover).Quantity);
+            Assert.IsType<Skull>(skull);
+            Assert.Same(skull, level.Cell(1, 1).Item);
+        }
+
+        [Fact]
+        public void ARoundedHoleIsAGapThatALineBesideItLeavesAndTheCellUnderItIsRefilled()
+        {
+            var level = new GameSceneTests.Level(CloversSkullRoundedHole);
+            BaseItem hole = level.Cell(6, 0).Item;
+            Assert.IsType<RoundedHole>(hole);
+            Assert.False(level.Get<Generation.FieldGeneratorView>().BackgroundLines[0].Item[6].activeSelf);
+
+            level.Swap(6, 1, 6, 2);
+
+            Assert.Same(hole, level.Cell(6, 0).Item);
+            Assert.Equal(ItemType.Tile, level.Cell(6, 1).Item.ItemType);
         }
 
         [Fact]
