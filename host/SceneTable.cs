@@ -4,6 +4,7 @@
 // strings, so a class that is not built yet is reported at start instead of breaking the host's build.
 // ../shared/versions.md, "Installers per scene", is the source of these lists.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Host
 {
@@ -79,7 +80,7 @@ namespace Host
                     new[] { "SceneControlsPanel.SceneControlsPanelController", "DevTools.Game.DevToolsInstantiator" })
             },
             { "Metaworld", MetaworldScene() },
-            { "MetaworldV2", MetaworldScene() },
+            { "MetaworldV2", MetaworldScene("TopPanels.Crystals.CrystalsPanelController") },
             {
                 "Digger", new SceneSpec(
                     new[]
@@ -92,15 +93,17 @@ namespace Host
             }
         };
 
-        private static SceneSpec MetaworldScene()
+        // The crystals panel is in the MetaworldV2 scene only: crystals come from its levels and its win (the win
+        // window shows its crystals group for V2 only).
+        private static SceneSpec MetaworldScene(params string[] own)
         {
             return new SceneSpec(
                 new[] { "Metaworld.MetaworldMapInstaller", "Metaworld.MetaworldArrowInstaller", "Metaworld.Levels.MetaworldLevelsInstaller" },
                 new[]
                 {
                     "Map.MapMoving.MapMover", "Map.Arrow", "Map.Levels.LevelsView", "Metaworld.MetaworldShopButton", "Metaworld.ExitMetaworldButton",
-                    "Metaworld.LeaderboardsButton", "SceneControlsPanel.SceneControlsPanelController"
-                });
+                    "Metaworld.LeaderboardsButton", "SceneControlsPanel.SceneControlsPanelController", "Metaworld.MetaworldExpirationTimer"
+                }.Concat(own).ToArray());
         }
     }
 }

@@ -405,7 +405,8 @@ namespace Game.Tests
             // A bundle's offer panel asks for it: 12 crystals for 4000 coins and unlimited lives.
             crystals.IncreaseCrystalsCount(15 - crystals.GetCrystalsCount());
             int coinsBefore = coins.GetCoinsCount();
-            EventPublisher.Publish(new Windows.MetaworldShop.Events.BuyButtonClicked(global::Metaworld.MetaworldShopType.Product3));
+            PlayerInput.Click("Product3");
+            host.Run(10);
             Assert.Equal(3, crystals.GetCrystalsCount());
             Assert.Equal(coinsBefore + 4000, coins.GetCoinsCount());
             Assert.True(Project<ILivesController>(host).IsUnlimitedLives());
