@@ -64,7 +64,7 @@ namespace Host
                     new[]
                     {
                         "Map.MapView", "BottomPanel.BottomPanelController", "UnityEngine.Camera", "Map.Metaworld.MetaworldButton",
-                        "SceneControlsPanel.SceneControlsPanelController"
+                        "SceneControlsPanel.SceneControlsPanelController", "Map.SeasonsListButton"
                     })
             },
             {

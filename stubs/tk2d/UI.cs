@@ -6,7 +6,8 @@
 // OnMouseEnter / OnMouseExit (the pointer comes onto / leaves the item) raise OnHoverOver / OnHoverOut.
 // A disabled item raises nothing. tk2dUIToggleButton flips IsOn on each click of its
 // item (its own object's tk2dUIItem, added when missing) and raises OnToggle whenever IsOn changes.
-// tk2dUIScrollableArea keeps its lengths and a 0..1 Value; tk2dUIManager.Instance is made on first use and
+// tk2dUIScrollableArea keeps its lengths and a 0..1 Value, and a set Value moves its contentContainer up by that share of
+// the length that lies out of view (vertical scrolling); tk2dUIManager.Instance is made on first use and
 // gives the main camera for any control; tk2dUITweenItem and tk2dUIMask only carry their enabled/active state.
 using System;
 using UnityEngine;
@@ -150,6 +151,8 @@ public class tk2dUIScrollableArea : MonoBehaviour
     [SerializeField] private float _visibleAreaLength;
     [SerializeField] private float _value;
 
+    public GameObject contentContainer;
+
     public float ContentLength
     {
         get { return _contentLength; }
@@ -166,7 +169,16 @@ public class tk2dUIScrollableArea : MonoBehaviour
     public float Value
     {
         get { return _value; }
-        set { _value = Mathf.Clamp01(value); }
+        set
+        {
+            _value = Mathf.Clamp01(value);
+            if (contentContainer != null)
+            {
+                Vector3 position = contentContainer.transform.localPosition;
+                position.y = Mathf.Max(0f, _contentLength - _visibleAreaLength) * _value;
+                contentContainer.transform.localPosition = position;
+            }
+        }
     }
 }
 

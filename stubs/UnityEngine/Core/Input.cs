@@ -11,7 +11,8 @@
 //   Click(GameObject go)   the same click on that live object (one of many objects sharing a name, a field cell).
 //                          As Unity's raycast hits the nearest collider: a live object with an enabled Collider that
 //                          lies in front of the target (lower world z; the stand-in has no shapes, so it covers the
-//                          screen), e.g. a full-screen lock that catches taps, gets the click instead.
+//                          screen), e.g. a full-screen lock that catches taps, gets the click instead; a target whose
+//                          own Collider is disabled is not hit (the button is pressed, no object gets the messages).
 //   Press(float x, float y)  mouse button 0 down at that screen point, released the next frame; no messages.
 //   Drag(Vector3 from, Vector3 to, int frames)  mouse button 0 down at screen point from, then the held mouse moves in
 //                          even steps to `to` over the given frames, then is released the frame after; no messages.
@@ -79,6 +80,7 @@ namespace UnityEngine
         private static void Click(Func<GameObject> find, string name)
         {
             GameObject target = null;
+            bool pressed = false;
             s_frames.Enqueue(() =>
             {
                 target = find();
@@ -90,16 +92,26 @@ namespace UnityEngine
                 target = InFront(target) ?? target;
                 Input.mousePosition = WorldToScreen(target.transform.position);
                 SetButton(true);
+                pressed = true;
+                Collider own = target.GetComponent<Collider>();
+                if (own != null && !own.enabled)
+                {
+                    target = null;
+                    return;
+                }
                 target.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
                 target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
             });
             s_frames.Enqueue(() =>
             {
+                if (pressed)
+                {
+                    SetButton(false);
+                }
                 if (target == null)
                 {
                     return;
                 }
-                SetButton(false);
                 target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
                 target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
                 target.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
