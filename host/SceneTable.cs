@@ -76,7 +76,11 @@ namespace Host
                         "Game.Replay.ReplayInstaller", "Game.Score.ScoreInstaller", "DevTools.Game.DevToolsInstaller",
                         "TopPanels.Coins.CoinsPanelInstaller", "TopPanels.Lives.LivesPanelInstaller"
                     },
-                    new[] { "SceneControlsPanel.SceneControlsPanelController", "DevTools.Game.DevToolsInstantiator" })
+                    new[]
+                    {
+                        "SceneControlsPanel.SceneControlsPanelController", "DevTools.Game.DevToolsInstantiator", "Game.Score.ScoreDigitsAnimator",
+                        "Game.Background"
+                    })
             },
             { "Metaworld", MetaworldScene() },
             { "MetaworldV2", MetaworldScene() },

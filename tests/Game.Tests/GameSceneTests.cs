@@ -31,9 +31,10 @@ namespace Game.Tests
         {
             public readonly Host.GameHost Host;
 
-            public Level(int level)
+            public Level(int level, System.Action beforeStart = null)
             {
                 Host = HostFixture.StartAtMenu();
+                beforeStart?.Invoke();
                 EventPublisher.Publish(new GameStart.Events.GameStartRequired(new GameParams(0, level, LevelType.Normal, LevelStartCallType.FromMap)));
                 HostFixture.RunUntil(Host, () => Host.SceneName == "Game", 60);
                 GameRandom.InitRandom(7);
@@ -296,7 +297,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void ATutorialLeadsTheFirstMoveOfTheLevelThatHasOne()
+        public void ATutorialLeadsTheFirstMoveOfTheLevelThatHasOneThenEndsOnItsNextButton()
         {
             var level = new Level(Tutorial);
             var tutorials = level.Get<ITutorialsController>();
@@ -304,9 +305,13 @@ namespace Game.Tests
             Assert.NotNull(PlayerInput.FindTarget("_steps0"));
 
             level.Swap(2, 0, 2, 1);
+            Assert.Null(PlayerInput.FindTarget("_steps0"));
+            Assert.True(tutorials.IsTutorial);
+            PlayerInput.Click("_steps1/NextButton");
+            level.Host.Run(2);
 
             Assert.False(tutorials.IsTutorial);
-            Assert.Null(PlayerInput.FindTarget("_steps0"));
+            Assert.Null(PlayerInput.FindTarget("_steps1"));
         }
 
         [Fact]

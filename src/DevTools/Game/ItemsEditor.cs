@@ -53,6 +53,8 @@ namespace DevTools.Game
 
         void Start()
         {
+            Panels.ForEach(panel => panel.SetCallback(ItemOnClick));
+            Cells.SetCallback(CellOnClick);
             Cells.SetActive(false);
         }
 
