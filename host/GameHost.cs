@@ -111,7 +111,7 @@ namespace Host
 
         private static bool CanClick(GameObject target)
         {
-            return target != null && PlayerInput.InFront(target) == null;
+            return target != null && PlayerInput.Hit(target) == target;
         }
 
         // Each start is a fresh program, as Unity reloads the scripts' domain: the static fields of the game's classes

@@ -20,6 +20,7 @@
 //   Wait(int frames)       frames with no input.
 //   Pending                the number of queued frames not yet played.
 //   InFront(GameObject go) the collider object in front of go that a click on go would hit instead, or null.
+//   Hit(GameObject go)     the object a click on go reaches (the one in front, else go unless its own Collider is off), or null.
 using System;
 using System.Collections.Generic;
 
@@ -89,14 +90,13 @@ namespace UnityEngine
                     Debug.LogError("PlayerInput.Click: no active object named '" + name + "'");
                     return;
                 }
-                target = InFront(target) ?? target;
-                Input.mousePosition = WorldToScreen(target.transform.position);
+                GameObject hit = Hit(target);
+                Input.mousePosition = WorldToScreen((hit ?? target).transform.position);
                 SetButton(true);
                 pressed = true;
-                Collider own = target.GetComponent<Collider>();
-                if (own != null && !own.enabled)
+                target = hit;
+                if (target == null)
                 {
-                    target = null;
                     return;
                 }
                 target.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
@@ -170,6 +170,17 @@ namespace UnityEngine
                 }
             }
             return found;
+        }
+
+        public static GameObject Hit(GameObject target)
+        {
+            GameObject front = InFront(target);
+            if (front != null)
+            {
+                return front;
+            }
+            Collider own = target.GetComponent<Collider>();
+            return own != null && !own.enabled ? null : target;
         }
 
         public static GameObject InFront(GameObject target)
