@@ -97,7 +97,7 @@ namespace Game.Tests
             Assert.Equal(ItemType.Hole, level.Cell(0, 0).Item.ItemType);
             Assert.Equal(ItemType.Hole, level.Cell(8, 8).Item.ItemType);
             Assert.Equal(77, level.Get<IFieldModel>().GetAllMainItems<Tile>(ItemType.Tile).Count);
-            Assert.IsType<OwlGenerator>(level.Cell(4, 0).Generator);
+            Assert.IsType<OwlGenerator>(level.Cell(4, 8).Generator);
             Assert.True(level.Get<ICombinationsController>().FindCombinations().IsEmpty());
             LevelTarget target = Assert.Single(level.Get<ITaskController>().CurrentTargets);
             Assert.Equal(TaskType.Tile, target.Type);
