@@ -106,7 +106,7 @@ public class AceInTheHoleOfferController : BaseRegularOfferController {
         }
         string text = LanguageController.GetText(LangElement.AceInTheHoleOfferNotification);
         TimeSpan time = DateTime.Now - _data.StartDate;
-        if (time.TotalSeconds > 0) {
+        if (time.TotalSeconds > 0 && time.TotalSeconds < 72000) {
             _notificationSender.SendNotification(text, 72000 - (int) time.TotalSeconds);
         }
     }
