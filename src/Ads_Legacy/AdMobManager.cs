@@ -44,8 +44,8 @@ namespace Ads_Legacy
             _rewardBasedVideo.OnAdFailedToLoad += OnAdFailedToLoad;
             _rewardBasedVideo.OnAdLeavingApplication += OnAdLeavingApplication;
             _rewardBasedVideo.OnAdRewarded += OnAdRewarded;
-            // The first load starts here; later loads start only after the ad is rewarded or
-            // closed.
+            // The first load starts here; later loads start only after the ad is rewarded,
+            // closed or fails to load.
             CoRequestInterstitial().Execute(ExecutingSpace.Global);
         }
 
@@ -103,14 +103,14 @@ namespace Ads_Legacy
         private void OnAdFailedToLoad(object sender, EventArgs args)
         {
             Log.Info("Ad failed to load");
+            Utils.UnityMainThreadDispatcher.Instance().Enqueue(() => CoRequestInterstitial().Execute(ExecutingSpace.Global));
         }
 
         private void OnAdLeavingApplication(object sender, EventArgs args)
         {
             Log.Info("Ad leaving application");
-            // Leaving the app is handled like a close: a new load is requested and a skipped
-            // result is reported.
-            Utils.UnityMainThreadDispatcher.Instance().Enqueue(OnAdClosed);
+            // Leaving the app is only logged; the close that follows on return requests a new
+            // load and reports a skipped result.
         }
 
         /// <summary>
