@@ -95,7 +95,7 @@ namespace Analytics
             var dictionary = ToDictionary();
             foreach (var item in dictionary)
             {
-                stringDictionary.Add(item.Key, item.Value.ToString());
+                stringDictionary.Add(item.Key, item.Value?.ToString());
             }
             return stringDictionary;
         }
