@@ -49,8 +49,8 @@ namespace Analytics.NorneRio
         }
         
         /// <summary>
-        /// Assumes Game scene params and the matching Level exist. A null gameParams or level would
-        /// throw here even outside the Game scene.
+        /// Assumes the Level matching the Game scene params exists when those params are held. Without
+        /// Game scene params the level fields are left unset.
         /// </summary>
         public override void Fill(NorneRioAnalyticsEvent @event, NorneRioAnalyticsEventFillerParams @params = null)
         {
@@ -77,28 +77,31 @@ namespace Analytics.NorneRio
             FillLocationModeAndLevel(@event);
 
             GameParams gameParams = _sceneParamsHolder.GetParams<GameParams>(SceneId.Game);
-            Level level = UserDataHolder.GetLevel<Level>(gameParams.Season, gameParams.Level, gameParams.LevelType);
-
-            @event.LevelTryCount = level.LevelTryCount;
             @event.LevelTryMods = GetLevelTryMods();
             @event.Revision = ApplicationInfo.Revision;
-            @event.RevisionTryCount = level.RevisionTryCount;
-            @event.Bundle = level.Bundle;
-            @event.BundleTryCount = level.BundleTryCount;
-            // A zero balance is replaced by a fixed fallback value so the field is never sent as
-            // 0.
-            if (level.Balance != 0)
-            {
-                @event.Balance = level.Balance;
-            }
-            else
-            {
-                @event.Balance = 1612200000;
-            }
-            @event.BalanceTryCount = level.BalanceTryCount;
             @event.Variation = 0;
             @event.FirstBundleOnLevel = true;
-            @event.IsAfterWin = gameParams.UserWonThisLevelBefore;
+            if (gameParams != null)
+            {
+                Level level = UserDataHolder.GetLevel<Level>(gameParams.Season, gameParams.Level, gameParams.LevelType);
+
+                @event.LevelTryCount = level.LevelTryCount;
+                @event.RevisionTryCount = level.RevisionTryCount;
+                @event.Bundle = level.Bundle;
+                @event.BundleTryCount = level.BundleTryCount;
+                // A zero balance is replaced by a fixed fallback value so the field is never sent as
+                // 0.
+                if (level.Balance != 0)
+                {
+                    @event.Balance = level.Balance;
+                }
+                else
+                {
+                    @event.Balance = 1612200000;
+                }
+                @event.BalanceTryCount = level.BalanceTryCount;
+                @event.IsAfterWin = gameParams.UserWonThisLevelBefore;
+            }
 
             @event.BalanceItemFull = GetBalanceItemFull();
             @event.BalanceCoinSoft = _crystalsController.GetCrystalsCount();
