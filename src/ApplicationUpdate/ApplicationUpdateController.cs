@@ -70,9 +70,8 @@ namespace ApplicationUpdate
                     return false;
                 }
                 
-                // Versions become integers once the dots are removed: 1.2.10 becomes 1210 and
-                // 1.3.0 becomes 130, so part lengths must match for the comparison to hold.
-                return ParseVersion(_dataHolder.Data.NewVersion) - ParseVersion(CurrentVersion) > 0;
+                // Versions are compared part by part, so 1.3.0 counts as newer than 1.2.10.
+                return CompareVersions(_dataHolder.Data.NewVersion, CurrentVersion) > 0;
             }
         }
 
@@ -175,6 +174,24 @@ namespace ApplicationUpdate
         {
             _dataHolder.WindowData.AutoShowsCount++;
             _dataHolder.WriteWindowData();
+        }
+
+        private int CompareVersions(string left, string right)
+        {
+            string[] leftParts = left.Split('.');
+            string[] rightParts = right.Split('.');
+            int length = Math.Max(leftParts.Length, rightParts.Length);
+            for (int i = 0; i < length; i++)
+            {
+                int leftPart = i < leftParts.Length && leftParts[i].Length > 0 ? int.Parse(leftParts[i]) : 0;
+                int rightPart = i < rightParts.Length && rightParts[i].Length > 0 ? int.Parse(rightParts[i]) : 0;
+                if (leftPart != rightPart)
+                {
+                    return leftPart.CompareTo(rightPart);
+                }
+            }
+
+            return 0;
         }
 
         private int ParseVersion(string version)
