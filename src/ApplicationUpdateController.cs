@@ -48,9 +48,8 @@ public class ApplicationUpdateController : IApplicationUpdateController, IInitia
             {
                 return false;
             }
-            // Versions are compared as integers with the dots removed, e.g. "1.2.3" becomes 123;
-            // "1.10.0" becomes 1100, which is only comparable against strings of the same shape.
-            return ParseVersion(_dataHolder.Data.NewVersion) - ParseVersion(CurrentVersion) > 0;
+            // Versions are compared part by part as integers, so "1.10.0" is newer than "1.9.0".
+            return CompareVersions(_dataHolder.Data.NewVersion, CurrentVersion) > 0;
         }
     }
 
@@ -158,6 +157,22 @@ public class ApplicationUpdateController : IApplicationUpdateController, IInitia
     {
         // Throws on any non-numeric part, such as a suffix like "-beta".
         return int.Parse(version.Replace(".", string.Empty));
+    }
+
+    private int CompareVersions(string left, string right)
+    {
+        string[] leftParts = left.Split('.');
+        string[] rightParts = right.Split('.');
+        for (int i = 0; i < Math.Max(leftParts.Length, rightParts.Length); i++)
+        {
+            int leftPart = i < leftParts.Length ? int.Parse(leftParts[i]) : 0;
+            int rightPart = i < rightParts.Length ? int.Parse(rightParts[i]) : 0;
+            if (leftPart != rightPart)
+            {
+                return leftPart.CompareTo(rightPart);
+            }
+        }
+        return 0;
     }
 
     private IEnumerator WaitForInternetAndRequest()
