@@ -95,8 +95,8 @@ public class BugGenerator : BaseGenerator
 
 		List<LevelTarget> targets = _taskController.CurrentTargets;
 		LevelTarget target = targets.FirstOrDefault(c => c.Type == TaskType.Bug);
-		// Throws when the level has no Bug task, since target would be null.
-		bool isTargetCompleted = target.Quantity == 0;
+		// When the level has no Bug task, target is null and the task counts as not completed.
+		bool isTargetCompleted = target != null && target.Quantity == 0;
 		if (isTargetCompleted && _data.StopGenerateIfTaskComplete)
 		{
 			canGenerate = false;
