@@ -45,10 +45,11 @@ public class CatGenerationMechanic : BaseMechanic
                 continue;
             }
             
-            var targetCoords = availableCoords[UnityEngine.Random.Range(0, availableCoords.Count)];
-            var generationSettings = new CatGenerationSettings(targetCoords);
+            // Candidates are tried in random order until the box accepts one.
             
-            var output = generator.TryToGenerate(generationSettings);
+            var output = availableCoords.OrderBy(a => Guid.NewGuid())
+                .Select(targetCoords => generator.TryToGenerate(new CatGenerationSettings(targetCoords)))
+                .FirstOrDefault(o => o != null);
             // A null output means the box produced nothing this turn, so nothing is counted and no
             // callback is waited on.
             if (output != null) {
