@@ -384,6 +384,7 @@ public class CombinationsController : ICombinationsController
 
             bool hasCross = false;
             BaseItem center = null;
+            toRemoveLists.Clear();
 
             foreach (BaseItem item in hList)
             {
