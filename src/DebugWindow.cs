@@ -54,7 +54,8 @@ public class DebugWindow : MonoBehaviour
 	{
 		// The time uses a 12-hour clock with no AM/PM marker, so 01:00 and 13:00 both print as
 		// "01:00:00".
-		TLogRecord l = new TLogRecord(DateTime.Now.ToString("hh:mm:ss") + ": " + condition, stacktrace, type);
+		TLogRecord l = new TLogRecord(condition, stacktrace, type);
+		l.condition = DateTime.Now.ToString("hh:mm:ss") + ": " + condition;
 
 		lock (lockObj)
 		{
@@ -155,11 +156,14 @@ public class DebugWindow : MonoBehaviour
 
 			// Walks from the newest record back across at most 501 indices. For example, with 1200
 			// records it covers indices 1199 down to 699.
-			int startPos = log.Count - 1;
-			int endPos = Mathf.Max(startPos - 500, 0);
 			Color guiCol = GUI.color;
+			lock (lockObj)
+			{
+				int startPos = allLogs.Count - 1;
+				int endPos = Mathf.Max(startPos - 500, 0);
 
-			SelectLogsAndWrite(startPos, endPos);
+				SelectLogsAndWrite(startPos, endPos);
+			}
 
 			GUI.color = guiCol;
 			GUILayout.EndScrollView();
@@ -171,8 +175,7 @@ public class DebugWindow : MonoBehaviour
 	{
 		for (int i = startPos; i >= endPos; i--)
 		{
-			// The range is taken from log.Count, but allLogs can be shorter after filtering, so
-			// indices past its end are skipped.
+			// The range is taken from allLogs.Count; indices past its end are skipped.
 			if (allLogs.Count > 0 && (allLogs.Count > i))
 			{
 				if (FilteredLogsType == -1)
@@ -266,16 +269,22 @@ public class DebugWindow : MonoBehaviour
 	{
 		// Replaces allLogs with a new list instead of changing it in place; records logged
 		// afterwards are appended to this new list.
-		allLogs = (from x in log where x.logType == type select x).ToList();
+		lock (lockObj)
+		{
+			allLogs = (from x in log where x.logType == type select x).ToList();
 
-		FilteredLogsType = (int) type;
+			FilteredLogsType = (int) type;
+		}
 	}
 
 	private void CancelFiltration()
 	{
-		allLogs = (from x in log select x).ToList();
+		lock (lockObj)
+		{
+			allLogs = (from x in log select x).ToList();
 
-		FilteredLogsType = -1;
+			FilteredLogsType = -1;
+		}
 	}
 
 	public static void ShowWindow()
