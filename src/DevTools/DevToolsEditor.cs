@@ -24,7 +24,7 @@ namespace DevTools {
 
         protected void Start() {
             // Starts hidden, so the panel appears only when explicitly shown.
-            gameObject.SetActive(false);
+            Show(false);
         }
 
         #endregion
