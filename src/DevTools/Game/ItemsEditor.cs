@@ -226,9 +226,14 @@ namespace DevTools.Game
                     _fieldModel.AddAsBlocker(sand, coords);
                     break;
                 case ItemType.Skull:
-                    // This reads cell.Item without a null check, so the cell must hold an item.
-                    if (cell.Item.ItemType == ItemType.Skull)
+                    // A skull is not placed over another skull; any other item is released first.
+                    if (cell.Item != null && cell.Item.ItemType == ItemType.Skull)
                         return;
+
+                    if (cell.Item != null)
+                    {
+                        _itemsPool.ReleaseItem(cell.Item);
+                    }
 
                     var skull = _itemsPool.GetItem(ItemType.Skull, new SkullData((selectedItem as LevelableItem).Level), coords, ItemInitializationType.AtRuntime);
                     _fieldModel.AddAsItem(skull, coords);
@@ -296,6 +301,9 @@ namespace DevTools.Game
                     _fieldModel.AddAsItem(catBox, coords);
                     break;
                 case ItemType.Totem:
+                    if (!_fieldModel.IsCorrectCoord(coords.I + 1) || !_fieldModel.IsCorrectCoord(coords.J + 1))
+                        return;
+
                     var controller = _instantiator.Instantiate<TotemController>();
                     var coords2 = new List<ItemCoords> { coords, new ItemCoords(coords.I + 1, coords.J), new ItemCoords(coords.I, coords.J + 1), new ItemCoords(coords.I + 1, coords.J + 1) };
                     foreach (var coord in coords2)
