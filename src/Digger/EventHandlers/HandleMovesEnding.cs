@@ -50,11 +50,10 @@ namespace Digger.EventHandlers
             var min = _worldMover.TargetCoords.Row - 3;
             for (var i = min; i < _worldMover.TargetCoords.Row + 5; i++)
             {
-                // Stops the loop at the first row outside 0..100; because it breaks rather than
-                // skips, a window starting above row 0 checks nothing.
+                // Skips rows outside 0..100.
                 if (i >= 101 || i < 0)
                 {
-                    break;
+                    continue;
                 }
                 for (var j = 0; j < 7; j++)
                 {
@@ -66,7 +65,7 @@ namespace Digger.EventHandlers
             {
                 if (i >= 101 || i < 0)
                 {
-                    break;
+                    continue;
                 }
                 // Assumes the field is 7 columns wide.
                 for (var j = 0; j < 7; j++)
