@@ -81,7 +81,7 @@ namespace Digger.Generation
                 }
             }
 
-            _lastCreatedRow = to;
+            _lastCreatedRow = Mathf.Max(_lastCreatedRow, to);
         }
 
         public void Release()
