@@ -301,9 +301,9 @@ namespace Digger
                             : TunnelGenerationStep.Vertical;
                     }
 
-                    // Counts include the start cell, so a tunnel of length L is L cells; the
+                    // Counts include the start cell, so a tunnel of length L is L + 1 cells; the
                     // do-while repeats until such a tunnel fits, with no cap on attempts.
-                    if (cellsForTunnel.Count == tunnelLength)
+                    if (cellsForTunnel.Count == tunnelLength + 1)
                         rightTunnel = true;
                 }
                 while (!rightTunnel);
