@@ -16,6 +16,8 @@ namespace Digger.Tutorials
 
         private int _currentStep = -1;
 
+        private bool _isTransitioning;
+
         public void ShowNextStep()
         {
             CoShowNextStep().Execute(this);
@@ -23,12 +25,18 @@ namespace Digger.Tutorials
 
         private IEnumerator CoShowNextStep()
         {
-            // Incremented before the delay, so a second call during the wait skips a number.
+            // Incremented before the delay; a second call during the wait is ignored.
+            if (_isTransitioning)
+            {
+                yield break;
+            }
+            _isTransitioning = true;
             _currentStep++;
 
             _steps.ForEach(s => s.Show(false));
             // Lets the hiding animations (0.3s scale) finish before the next step appears.
             yield return new WaitForSeconds(0.4f);
+            _isTransitioning = false;
 
             // A gap in step numbers ends the tutorial at that gap.
             var step = _steps.FirstOrDefault(s => s.StepNumber == _currentStep);
