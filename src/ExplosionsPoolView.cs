@@ -32,7 +32,8 @@ public class ExplosionsPoolView : MonoBehaviour {
 		{
 			if (explosionData.itemType != itemType)
 				continue;
-			return explosionData.data.FirstOrDefault (d => d.color == color).animationName;
+			var animationData = explosionData.data.FirstOrDefault (d => d.color == color);
+			return animationData != null ? animationData.animationName : null;
 		}
 		return String.Empty;
 	}
