@@ -268,7 +268,7 @@ public class FriendsList : MonoBehaviour
 					}
 
 					offset.x = startX;
-					offset.y = 0;
+					offset.y -= ElementOffset;
 
 					row = 0;
 				}
