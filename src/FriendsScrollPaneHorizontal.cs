@@ -35,6 +35,7 @@ public class FriendsScrollPaneHorizontal : MonoBehaviour
 	private float 			_summaryOffset;
 	private Camera 			_camera;
 	private List<TopPersonData> _data;
+	private List<Vector3>	_slotPositions;
 
 	public void Initialize(List<TopPersonData> data)
 	{
@@ -42,9 +43,21 @@ public class FriendsScrollPaneHorizontal : MonoBehaviour
 		_camera = tk2dUIManager.Instance.GetUICameraForControl(gameObject);
 		_count = data.Count;
 		_contentTransform.localPosition = _defaultContentPosition;
+		_summaryOffset = 0;
+
+		if (_slotPositions == null)
+		{
+			_slotPositions = new List<Vector3>();
+			foreach (var slot in _slots)
+			{
+				_slotPositions.Add(slot.transform.localPosition);
+			}
+		}
 
 		for (var i = 0; i < _slots.Count; i++)
 		{
+			_slots[i].transform.localPosition = _slotPositions[i];
+
 			if (i >= data.Count)
 			{
                 _slots[i].gameObject.SetActive(false);
