@@ -111,8 +111,8 @@ public class FriendsScrollPaneVertical : FriendsScrollPaneBase<VKFriend>
 		var newPosition = _contentTransform.localPosition + offset;
 
 		bool isForced = false;
-		// Clamps to the first row; a clamped move skips recycling because the pool is already
-		// aligned.
+		// Clamps to the first row; recycling still runs for the part of the move that was
+		// applied.
 		if (newPosition.y < _defaultContentPosition.y)
 		{
 			newPosition = _defaultContentPosition;
@@ -135,7 +135,7 @@ public class FriendsScrollPaneVertical : FriendsScrollPaneBase<VKFriend>
 		// stay in step with the content.
 		_summaryOffset += offset.y;
 
-		if (offset.y != 0 && !isForced)
+		if (offset.y != 0)
 			CalculateReplaces(offset);
 	}
 }
