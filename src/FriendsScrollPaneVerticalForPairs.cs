@@ -116,7 +116,7 @@ public class FriendsScrollPaneVerticalForPairs : FriendsScrollPaneBase<FBFriends
 		}
 
 		// Row count rounds up: 7 friends give 3 + 1 = 4 rows.
-		float max = -(_data.Count / 2 + _data.Count % 2) * _distanceBetweenSlots + _slotsOnScreen * _distanceBetweenSlots;
+		float max = Mathf.Min(0f, -(_data.Count / 2 + _data.Count % 2) * _distanceBetweenSlots + _slotsOnScreen * _distanceBetweenSlots);
 		if (newPosition.y > _defaultContentPosition.y - max)
 		{
 			newPosition = (_defaultContentPosition).AddY(-max);
@@ -128,7 +128,7 @@ public class FriendsScrollPaneVerticalForPairs : FriendsScrollPaneBase<FBFriends
 
 		_summaryOffset += offset.y;
 
-		if (offset.y != 0 && !isForced)
+		if (offset.y != 0)
 			CalculateReplaces(offset);
 	}
 }
