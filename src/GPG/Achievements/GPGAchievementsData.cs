@@ -33,9 +33,13 @@ namespace GPG.Achievements
 			IsUserLoggedToGPG = json.ToBoolean(IS_USER_LOGGED_TO_GPG_KEY);
 			IsFirstAppStart = json.ToBoolean(IS_FIRST_APP_START_KEY);
 			Winstreak = json.ToInt(WINSTREAK_KEY);
-			// The date is saved with DateTime.ToString and read with DateTime.Parse, both using
-			// the current culture, so a culture change between runs can make the parse fail.
-			LastLaunchDate = DateTime.Parse(json.ToString(LAST_LAUNCH_DATE_KEY));
+			// The date is saved with DateTime.ToString and read with DateTime.TryParse, both using
+			// the current culture; a date that no longer parses after a culture change counts as
+			// today.
+			if (!DateTime.TryParse(json.ToString(LAST_LAUNCH_DATE_KEY), out LastLaunchDate))
+			{
+				LastLaunchDate = DateTime.Now;
+			}
 			LaunchStreak = json.ToInt(LAUNCH_STREAK_KEY);
 		}
 
