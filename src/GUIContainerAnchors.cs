@@ -118,14 +118,13 @@ public class GUIContainerAnchors
         Vector3 position;
         Vector3 size;
         CalculateAnchors(container, out size, out position);
-		// A size change and a move are never applied in the same call. Setting Size does not move
-		// the transform, so the position is applied on a later call, such as the next
-		// TransformChanged.
+		// A size change and a move may both be applied in the same call. Setting Size does not move
+		// the transform, so the position is checked and applied here as well.
 		if (container.Size != size)
 		{
             container.Size = size;
 		}
-        else if (container.Transform.position != position)
+        if (container.Transform.position != position)
 		{
 			container.Transform.position = position;
 			container.NotifyAnchors(ignoreChild: true);
