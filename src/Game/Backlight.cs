@@ -39,8 +39,8 @@ namespace Game
 			StopFading();
 			// Each backlight starts at a point in the pulse set by its index, so the highlights
 			// ripple. With 5 backlights, index 2 gives 0.5, so alpha starts at 0.55 and the first
-			// fade takes 0.25 s. When count is 1 this divides by zero.
-			var offset = _index / (float)(_count - 1);
+			// fade takes 0.25 s. When count is 1 or less the offset is zero.
+			var offset = _count > 1 ? _index / (float)(_count - 1) : 0f;
 			_sprite.color = new Color(1f, 1f, 1f, MIN_ALPHA + (MAX_ALPHA - MIN_ALPHA) * offset);
 			_tweener = DOTween.ToAlpha(() => _sprite.color, (color) => _sprite.color = color, MAX_ALPHA, Mathf.Abs(FADE_DURATION * (1f - offset))).OnComplete(() => Fade(false)); 
 		}
