@@ -355,6 +355,7 @@ namespace Game.Combinations
                 if(checkedHorizontalLists.Contains(combination))
                     continue;
 
+                toRemoveLists.Clear();
                 bool isCross = false;
                 BaseItem center = null;
 
