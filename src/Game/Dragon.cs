@@ -82,6 +82,7 @@ namespace Game
 			}
 			else
 			{
+				this._animator.GetComponent<tk2dSprite>().FlipY = false;
 				this.TurnAway(this._data.Prev.Coords);
 			}
 
