@@ -315,13 +315,15 @@ namespace Game.Field
 
         /// <summary>
         /// Removes by type at the item's current coords, and Add throws if the target already holds
-        /// that type; only the target cell's visibility is refreshed.
+        /// that type; both the source and target cells' visibility are refreshed.
         /// </summary>
         public void MoveBlocker(BaseItem item, ItemCoords to)
         {
-            GetCell(item.Coords).Blockers.Remove(item.ItemType);
+            var fromCell = GetCell(item.Coords);
+            fromCell.Blockers.Remove(item.ItemType);
             GetCell(to).Blockers.Add(item.ItemType, item);
 
+            UpdateItemsVisibility(fromCell, false);
             UpdateItemsVisibility(Cells[to.I, to.J], false);
         }
 
