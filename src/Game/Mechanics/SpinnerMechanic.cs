@@ -33,8 +33,7 @@ namespace Game.Mechanics
         {
             base.Initialize();
             
-            // Each spinner group receives every spinner cell, not only those inside its own
-            // square.
+            // Each spinner group receives only the spinner cells inside its own square.
             List<SpinnerCell> spinnerCells = _fieldModel.GetAllSubstrates<SpinnerCell>(ItemType.SpinnerCell);
 
             _spinnerGroups = new Dictionary<SpinnerGroup, List<SpinnerCell>>();
@@ -48,7 +47,12 @@ namespace Game.Mechanics
                         _spinnerGroups.Add(spinner, new List<SpinnerCell>());
                     }
                     
-                    _spinnerGroups[spinner].Add(spinnerCell);
+                    var data = spinner.SpinnerGroupData;
+                    if (spinnerCell.Coords.I >= data.Col && spinnerCell.Coords.I < data.Col + data.Size
+                        && spinnerCell.Coords.J >= data.Row && spinnerCell.Coords.J < data.Row + data.Size)
+                    {
+                        _spinnerGroups[spinner].Add(spinnerCell);
+                    }
                 }
             }
         }
