@@ -219,7 +219,10 @@ namespace Game
                     {
                         // Only non-target chances are rewritten here; target colours keep their
                         // level chances from the reset.
-                        generationData.Chance = generationData.Weight / (float) (positiveWeight + negativeWeights);
+                        if (positiveWeight + negativeWeights > 0)
+                        {
+                            generationData.Chance = generationData.Weight / (float) (positiveWeight + negativeWeights);
+                        }
                     }
 
                     // Draws over every colour, mixing the level chances of target colours with the
@@ -273,7 +276,11 @@ namespace Game
             var owl = _itemsPool.GetItem(ItemType.Owl, owlData, generator.Coords, ItemInitializationType.AtRuntime);
             _fieldModel.AddAsItem(owl, generator.Coords);
             // Amount can go below zero; such colours then fall into the non-target group.
-            _generationData.FirstOrDefault(d => d.Color == color).Amount--;
+            GenerationData pickedData = _generationData.FirstOrDefault(d => d.Color == color);
+            if (pickedData != null)
+            {
+                pickedData.Amount--;
+            }
         }
 
         private int GetOwlsCountOnField()
