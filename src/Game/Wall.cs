@@ -27,9 +27,11 @@ namespace Game
             WallData = (WallData)data;
             _mask.gameObject.SetActive(false);
             _dustAnimator.gameObject.SetActive(false);
+            _root.localPosition = Vector3.forward;
             _slotSprite.gameObject.SetActive(true);
-            // SlotFilled is never reset here, so a pooled wall reused after a tile insert shows
-            // its tile from the start.
+            // SlotFilled is cleared here, so a pooled wall reused after a tile insert starts
+            // empty.
+            SlotFilled = false;
             _tileSprite.gameObject.SetActive(SlotFilled);
 
             // Slot and tile sprites are named by color; None hides both, and any color not listed
@@ -73,8 +75,10 @@ namespace Game
             switch (WallData.WallType)
             {
 
-                // Bottom adds no rotation and keeps whatever rotation the root already has.
+                // Bottom clears any rotation left on the root and dust.
                 case WallType.Bottom:
+                    _root.localRotation = Quaternion.identity;
+                    _dustAnimator.transform.localRotation = Quaternion.identity;
                     break;
                 case WallType.Top:
                     _root.localRotation = Quaternion.Euler(0, 0, 180);
