@@ -49,8 +49,8 @@ namespace Game_Legacy
             StopFading();
 
             // Example: index 2 of 5 gives 0.5, so alpha starts at 0.55 and reaches 0.7 in 0.25 s.
-            // A count of 1 divides by zero.
-            var step = _index / (float)(_count - 1);
+            // A count of 1 starts at MIN_ALPHA.
+            var step = _count == 1 ? 0f : _index / (float)(_count - 1);
             
             _sprite.color = new Color(1, 1, 1, MIN_ALPHA + (MAX_ALPHA - MIN_ALPHA) * step);
             // Abs keeps the duration non-negative if the index is past count - 1.
