@@ -36,7 +36,7 @@ namespace Game_Legacy
                     continue;
                 // Entries whose id matches but which lack the color leave FirstOrDefault with
                 // null.
-                return data.data.FirstOrDefault(c => c.color == color).animationName;
+                return data.data.FirstOrDefault(c => c.color == color)?.animationName ?? string.Empty;
             }
             return string.Empty;
         }
