@@ -353,9 +353,11 @@ namespace Game_Legacy.GameField
         {
             // The blocker is removed from its old cell before it is added to the new one. Add
             // throws if the target already has this ItemId.
-            GetCell(item.Coords).Blockers.Remove(item.ItemId);
+            var fromCell = GetCell(item.Coords);
+            fromCell.Blockers.Remove(item.ItemId);
             GetCell(to).Blockers.Add(item.ItemId, item);
-            // Only the destination cell's visibility is refreshed.
+            // Both the source and the destination cell's visibility are refreshed.
+            UpdateItemsVisibility(fromCell, false);
             UpdateItemsVisibility(Cells[to.Column, to.Row], false);
         }
 
