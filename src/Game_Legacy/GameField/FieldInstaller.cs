@@ -12,10 +12,9 @@ namespace Game_Legacy.GameField
 
 		public override void InstallBindings()
 		{
-			Container.BindInterfacesTo<FieldController>().AsSingle();
-			// Also bound to itself so FieldController can be injected by class as the same single
+			// Bound to its interfaces and to itself so FieldController can be injected by class as the same single
 			// instance.
-			Container.Bind<FieldController>().ToSelf().AsSingle();
+			Container.BindInterfacesAndSelfTo<FieldController>().AsSingle();
 			Container.Bind<FieldView>().ToSelf().FromInstance(Finder.Find<FieldView>()).AsSingle();
 
 			Container.BindExecutionOrder<Field>(FIELD_BIND_ORDER);
