@@ -23,7 +23,7 @@ namespace Game_Legacy
 			set
 			{
 				base.Coords = value;
-				if (Mark != null)
+				if (IsMark && Mark != null)
 				{
 					Mark.Coords = value;
 				}
