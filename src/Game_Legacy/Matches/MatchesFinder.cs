@@ -492,6 +492,7 @@ namespace Game_Legacy.Matches
                         ? MatchType.LongHorizontal
                         : MatchType.LongVertical;
                     var tempMatches = new List<MatchesGridElement>();
+                    var previousMatchIds = new List<int>();
                     for (var i = 0; i < match.Count; i++)
                     {
                         var item = match[i];
@@ -499,14 +500,15 @@ namespace Game_Legacy.Matches
 
                         if (element.MatchType == MatchType.Simple)
                         {
+                            previousMatchIds.Add(element.MatchId);
                             element.SetItem(item, matchType, matchId);
                             tempMatches.Add(element);
                         }
                         else
                         {
-                            foreach (var tempElement in tempMatches)
+                            for (var k = 0; k < tempMatches.Count; k++)
                             {
-                                tempElement.Reset();
+                                tempMatches[k].SetItem(tempMatches[k].Item, MatchType.Simple, previousMatchIds[k]);
                             }
 
                             match.RemoveAt(i);
