@@ -37,8 +37,7 @@ namespace Game_Legacy.Mechanics
         public override void Initialize()
         {
             base.Initialize();
-            // Every spinner-cell substrate is added to every group, so each group's list holds all
-            // of them, not only its own.
+            // Each spinner-cell substrate is added only to the group whose region contains it.
             var substrates = _field.GetAllSubstrates<SpinnerCell>(ItemId.SpinnerCell);
             _spinnerGroups = new Dictionary<SpinnerGroup, List<SpinnerCell>>();
             foreach (var spinnerGroup in _field.Spinners)
@@ -48,6 +47,12 @@ namespace Game_Legacy.Mechanics
                     if (!_spinnerGroups.ContainsKey(spinnerGroup))
                     {
                         _spinnerGroups.Add(spinnerGroup, new List<SpinnerCell>());
+                    }
+                    var data = spinnerGroup.SpinnerGroupData;
+                    if (substrate.Coords.Column < data.Col || substrate.Coords.Column >= data.Col + data.Size ||
+                        substrate.Coords.Row < data.Row || substrate.Coords.Row >= data.Row + data.Size)
+                    {
+                        continue;
                     }
                     _spinnerGroups[spinnerGroup].Add(substrate);
                 }
