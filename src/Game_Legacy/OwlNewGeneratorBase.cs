@@ -43,7 +43,7 @@ namespace Game_Legacy
                 return false;
             }
 
-            var toGenerate = new List<OwlNewGenerator>();
+            var toGenerate = new List<OwlNewGenerator>(canGenerateGenerators);
 
             var targets = _tasksManager.GetTasks(TaskId.Owl);
             // Subtypes are compared by their string form, because task subtypes and ItemColor are
