@@ -243,7 +243,9 @@ namespace Game_Legacy
 
             // Decrements the amount still wanted for that colour, so it can drop below zero and
             // move the colour into the filler group.
-            _generationData.FirstOrDefault(d => d.Color == color).Amount--;
+            var generatedData = _generationData.FirstOrDefault(d => d.Color == color);
+            if (generatedData != null)
+                generatedData.Amount--;
 
             return newItem;
         }
