@@ -358,6 +358,7 @@ public class ItemsDestroyController : IInitializable, IDisposable, IItemsDestroy
         {
             group.ItemChangedSuperType = item;
             _alreadyDamageItems.Add(item);
+            _itemsForNearDamage.Remove(item);
             TryToAddBackItem(item, group);
         }
         else
