@@ -194,9 +194,14 @@ namespace LevelEditor.FieldArea
 
                     /// modifying data when items added to cell from ui, otherwise when user changed level parameters - they had to be updated too:
                     List<Match3.Models.Seasons.Levels.Rows.Cells.Items.ItemModel> itemsData = model.Items.Clone();
-                    // Items whose type still appears in the model are kept and reinitialised, so
-                    // their views are reused instead of rebuilt.
-                    List<Item> existedItems = Cells[column, row].Items.Where(item => itemsData.Any(itemData => itemData.ItemId == item.ItemModel.ItemId)).ToList();
+                    // Items are kept while an unmatched model of their type remains and are
+                    // reinitialised, so their views are reused instead of rebuilt.
+                    var unmatchedData = itemsData.ToList();
+                    List<Item> existedItems = Cells[column, row].Items.Where(item =>
+                    {
+                        var match = unmatchedData.FirstOrDefault(itemData => itemData.ItemId == item.ItemModel.ItemId);
+                        return match != null && unmatchedData.Remove(match);
+                    }).ToList();
                     List<Item> itemsForDelete = Cells[column, row].Items.Except(existedItems).ToList();
                     // Removing shifts later items down, so the index steps back to avoid skipping
                     // one.
