@@ -151,7 +151,7 @@ namespace LevelEditor.UIElements
             {
                 var rightAnchor = RightContainer.GetAnchorPosition(LayoutHAnchor.Left, LayoutVAnchor.Middle);
                 var myAnchor = GetAnchorPosition(LayoutHAnchor.Right, LayoutVAnchor.Middle);
-                var destination = rightAnchor.AddX(RightOffset);
+                var destination = rightAnchor.AddX(-RightOffset);
                 var step = destination - myAnchor;
                 transform.AddX(step.x);
             }
@@ -160,7 +160,7 @@ namespace LevelEditor.UIElements
             {
                 var leftAnchor = LeftContainer.GetAnchorPosition(LayoutHAnchor.Right, LayoutVAnchor.Middle);
                 var myAnchor = GetAnchorPosition(LayoutHAnchor.Left, LayoutVAnchor.Middle);
-                var destination = leftAnchor.AddX(-LeftOffset);
+                var destination = leftAnchor.AddX(LeftOffset);
                 var step = destination - myAnchor;
                 transform.AddX(step.x);
             }
