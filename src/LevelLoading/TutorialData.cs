@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Game;
 using JsonObject;
 using UnityEngine;
@@ -112,8 +113,8 @@ namespace LevelLoading
                 var x = 0f;
                 var y = 0f;
 
-                float.TryParse(coords[0], out x);
-                float.TryParse(coords[1], out y);
+                float.TryParse(coords[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                float.TryParse(coords[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
                
                 result = new Vector2(x, y);
             }
