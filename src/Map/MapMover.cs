@@ -240,6 +240,7 @@ namespace Map
             {
                 offset = CalculateNewPosition();
                 Move(offset);
+                return;
             }
             else
             {
@@ -252,7 +253,7 @@ namespace Map
                 offset = _fadeOffset;
             }
 
-            // While dragging, Move runs a second time here, so a drag frame moves the map twice.
+            // Only the inertia offset reaches this call; a drag frame has already moved the map.
             Move(offset);
         }
         
