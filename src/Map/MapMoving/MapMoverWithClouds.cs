@@ -193,7 +193,6 @@ namespace Map.MapMoving
             if (_isMouseDown)
             {
                 offset = CalculateNewPosition();
-                Move(offset);
             }
             else
             {
