@@ -67,9 +67,9 @@ namespace Map_Legacy.MapMoving {
 		public override void SwitchSeason(int targetSeason) {
 			_targetSeason = targetSeason;
 
-			// Moving forward or to the same season uses the bottom clouds, moving back uses the
-			// top.
-			_cloudsType = targetSeason >= _mapModel.CurrentSeason ? CloudsType.Bottom : CloudsType.Top;
+			// Moving forward or to the same season uses the top clouds, moving back uses the
+			// bottom.
+			_cloudsType = targetSeason >= _mapModel.CurrentSeason ? CloudsType.Top : CloudsType.Bottom;
 			SwitchSeason();
 		}
 
@@ -155,7 +155,7 @@ namespace Map_Legacy.MapMoving {
 
 			// At the last season the cloud screen takes over, and _isSeasonChanging is not reset
 			// here.
-			if (_mapModel.CurrentSeason == 61 && _cloudsType == CloudsType.Bottom) {
+			if (_mapModel.CurrentSeason == 61 && _cloudsType == CloudsType.Top) {
 				_cloudsScreen.ShowButtons(CloudsScreenType.NewVersionSoon);
 			} else {
 				Models.Roots.Players.Progress.Main.MainProgressPoint startLevel = Root.Player.Progress.MainProgress.GetProgressPoint();
