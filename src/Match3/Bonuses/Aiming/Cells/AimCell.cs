@@ -45,7 +45,7 @@ namespace Match3.Bonuses.Aiming.Cells
             // Index 0 starts at MIN_ALPHA and the last index at MAX_ALPHA, so a line of cells
             // fades in a staggered wave. With count 5, index 2 gives 0.5, an alpha of 0.55 and a
             // first fade of 0.25s.
-            var normalizedIndex = (float) _index / (_count - 1);
+            var normalizedIndex = _count > 1 ? (float) _index / (_count - 1) : 0f;
             _sprite.color = new Color(1, 1, 1, MIN_ALPHA + (MAX_ALPHA - MIN_ALPHA) * normalizedIndex);
             // Later cells start nearer MAX_ALPHA and so get a shorter first leg, which keeps every
             // cell in step after the first fade.
