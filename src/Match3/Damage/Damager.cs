@@ -357,6 +357,7 @@ namespace Match3.Damage
                 group.ItemChangedSuperType = cell.Item;
 
                 _damagedCells[cell.Coords.Column, cell.Coords.Row] = true;
+                _cellsForNearDamage.Remove(cell);
 
                 _itemsToDamageCount += cell.CountItemsToDamage();
             }
