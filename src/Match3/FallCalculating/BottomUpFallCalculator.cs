@@ -136,9 +136,9 @@ namespace Match3.FallCalculating
         /// </summary>
         protected override bool MoveDiag()
         {
-            for (int column = _field.ColumnsCount - 1; column >= 0; column--)
+            for (int column = _field.RowsCount - 1; column >= 0; column--)
             {
-                for (int row = _field.RowsCount - 1; row >= 0; row--)
+                for (int row = _field.ColumnsCount - 1; row >= 0; row--)
                 {
                     // GetCell gets (row, column) here, so the loop names are swapped relative to
                     // the cell axes. CheckDiag gets the same swapped order, which keeps the two
