@@ -25,9 +25,9 @@ namespace Match3.FallCalculating
         protected override bool MoveDown()
         {
             var wasMoved = false;
-            // Rows are fixed at 9 here (rows 8 to 0) instead of using RowsCount. Columns run from
+            // Rows run from the last one back to 0 using RowsCount. Columns run from
             // the right edge back, so pieces closest to that edge move first.
-            for (var i = 8; i >= 0; i--)
+            for (var i = _field.RowsCount - 1; i >= 0; i--)
             {
                 for (var j = _field.ColumnsCount - 1; j >= 0; j--)
                 {
@@ -124,12 +124,12 @@ namespace Match3.FallCalculating
         }
 
         /// <summary>
-        /// Columns are fixed at 0 to 8. Only the first successful diagonal move is made per call,
+        /// Columns run from 0 to ColumnsCount - 1. Only the first successful diagonal move is made per call,
         /// so straight falls can run again afterwards.
         /// </summary>
         protected override bool MoveDiag()
         {
-            for (var column = 0; column < 9; column++)
+            for (var column = 0; column < _field.ColumnsCount; column++)
             {
                 for (var row = _field.RowsCount - 1; row >= 0; row--)
                 {
