@@ -139,7 +139,7 @@ namespace Match3.Items.DropGenerators
             {
                 // In Moves mode, spawns draw on a budget earned by moves, with a cap of
                 // CountCanBeGeneratedInOneMove per move.
-                if (!forceGeneration && _accumulatedCountFromMoves == 0)
+                if (!forceGeneration && _accumulatedCountFromMoves <= 0)
                     return false;
 
                 if (!forceGeneration &&  _countGeneratedInThisMove >= _data.CountCanBeGeneratedInOneMove)
