@@ -126,9 +126,7 @@ namespace Match3.Items.Main.StoneEaters
         }
 
         /// <summary>
-        /// The _isHappy guard makes several completions in a row play one happy animation. Each
-        /// accepted call takes the lock again, and it is only given back in CoShowNextTarget after
-        /// a task has been shown.
+        /// The _isHappy guard makes several completions in a row play one happy animation.
         /// </summary>
         private void ShowHappy()
         {
@@ -137,7 +135,6 @@ namespace Match3.Items.Main.StoneEaters
 
             _isHappy = true;
 
-            ControlsLocker.AddLockSource(ControlsLockSource.StoneEater);
             CoShowHappy().Execute(this);
         }
 
@@ -150,7 +147,10 @@ namespace Match3.Items.Main.StoneEaters
             ShowHappy();
 
             if(_tasksModel.AreAllCurrentTasksCompleted())
+            {
+                ControlsLocker.AddLockSource(ControlsLockSource.StoneEater);
                 ShowNextTarget(null);
+            }
         }
 
         /// <summary>
