@@ -107,8 +107,9 @@ namespace Match3.Models.Seasons.Levels
             TilesDropChances.ReadFromJson(jsonObject.ToJSON(FACTOR_KEY));
             Tasks.ReadFromJson(jsonObject.ToJSON(TARGETS_KEY));
             Drops.ReadFromJson(jsonObject.ToJSON(DROPS_KEY));
-            // Unlike the other sections, a missing "tutorial" key has no null guard here.
-            Tutorial.ReadFromJson(jsonObject.ToArray<JSON>(TUTORIAL_KEY).ToList());
+            // A missing "tutorial" key is read as an empty tutorial.
+            var tutorial = jsonObject.ToArray<JSON>(TUTORIAL_KEY);
+            Tutorial.ReadFromJson(tutorial != null ? tutorial.ToList() : new List<JSON>());
             ReadItemsFromJson(jsonObject);
             Generators.ReadFromJson(jsonObject);
             // Runs after both the cells and the generators are read. Spawner items are added on
