@@ -214,6 +214,12 @@ namespace Match3.Models.Seasons.Levels.Rows.Cells
 						break;
 					case ItemId.Portal:
 						break;
+					case ItemId.Mark:
+						if (!result.fields.ContainsKey(MARK_KEY))
+						{
+							result.fields.Add(MARK_KEY, true);
+						}
+						break;
 					default:
 						throw new ArgumentOutOfRangeException();
 				}
@@ -238,8 +244,8 @@ namespace Match3.Models.Seasons.Levels.Rows.Cells
 			var hasTinaInfo = jsonObject.ToInt(TINA_KEY) > 0;
 			if (hasTinaInfo)
 			{
-				// The tina level is read into a Plate item, so tina read back is written as ice.
-				Items.Add(new ItemModel(ItemId.Plate,
+				// The tina level is read into a Tina item.
+				Items.Add(new ItemModel(ItemId.Tina,
 					new ItemModel.Param("Level", jsonObject.ToInt(TINA_KEY).ToString())));
 			}
 
