@@ -115,8 +115,8 @@ namespace Match3.Tasks
                 case TaskId.Sand:
                 case TaskId.Liana:
                     // Sand and liana share a goal: either item counts toward whichever of the two
-                    // tasks is listed first.
-                    return _tasksModel.CurrentTasks.FirstOrDefault(t => t.TaskId == TaskId.Sand || t.TaskId == TaskId.Liana);
+                    // unfinished tasks is listed first.
+                    return _tasksModel.CurrentTasks.FirstOrDefault(t => (t.TaskId == TaskId.Sand || t.TaskId == TaskId.Liana) && t.RemainingCount > 0);
                 default:
                     return null;
             }
