@@ -50,20 +50,23 @@ namespace Mitaro.TreasureHunters.Analytics.NorneRio
             @event.UserDev = ApplicationInfo.IsDeveloperMode;
             FillLocationModeAndLevel(@event);
             var gameParams = _sceneParamsRepository.GetParams<Game.GameParams>(SceneId.Game);
-            // Game scene params are read here without a null check, unlike in GetLevelTryMods.
-            var level = UserDataHolder.GetLevel<PlayerData.Level>(gameParams.Season, gameParams.Level, gameParams.LevelType);
-            @event.LevelTryCount = level.LevelTryCount;
+            // Game scene params may be absent outside the game scene; level fields are then left unset.
+            var level = gameParams != null ? UserDataHolder.GetLevel<PlayerData.Level>(gameParams.Season, gameParams.Level, gameParams.LevelType) : null;
+            if (level != null) @event.LevelTryCount = level.LevelTryCount;
             @event.LevelTryMods = GetLevelTryMods();
             @event.Revision = ApplicationInfo.Revision;
-            @event.RevisionTryCount = level.RevisionTryCount;
-            @event.Bundle = level.Bundle;
-            @event.BundleTryCount = level.BundleTryCount;
-            @event.Balance = level.Balance;
-            @event.BalanceTryCount = level.BalanceTryCount;
+            if (level != null)
+            {
+                @event.RevisionTryCount = level.RevisionTryCount;
+                @event.Bundle = level.Bundle;
+                @event.BundleTryCount = level.BundleTryCount;
+                @event.Balance = level.Balance;
+                @event.BalanceTryCount = level.BalanceTryCount;
+            }
             // Variation is always 0 and FirstBundleOnLevel always true.
             @event.Variation = 0;
             @event.FirstBundleOnLevel = true;
-            @event.IsAfterWin = gameParams.UserWonThisLevelBefore;
+            if (gameParams != null) @event.IsAfterWin = gameParams.UserWonThisLevelBefore;
             @event.BalanceItemFull = GetBalanceItemFull();
             @event.BalanceCoinSoft = _crystalsController.GetCrystalsCount();
             // Handlers subscribed in Initialize receive the event with the params, so the moves
