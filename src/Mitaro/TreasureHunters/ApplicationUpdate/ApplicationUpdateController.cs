@@ -57,9 +57,8 @@ namespace Mitaro.TreasureHunters.ApplicationUpdate {
 					return false;
 				}
 
-				// Example: "1.2.10" gives 1210 and "1.3.0" gives 130, so the digit counts of
-				// versions decide the result.
-				return ParseVersion(_dataHolder.Data.NewVersion) - ParseVersion(CurrentVersion) > 0;
+				// Example: "1.3.0" is newer than "1.2.10", since the parts are compared one by one.
+				return CompareVersions(_dataHolder.Data.NewVersion, CurrentVersion) > 0;
 			}
 		}
 		
@@ -126,7 +125,7 @@ namespace Mitaro.TreasureHunters.ApplicationUpdate {
 				return;
 			}
 
-			if (ParseVersion(CurrentVersion) - ParseVersion(_dataHolder.Data.AppVersionWhenMarketWasOpened) > 0) {
+			if (CompareVersions(CurrentVersion, _dataHolder.Data.AppVersionWhenMarketWasOpened) > 0) {
 				_mainAnalyticsController.SendUpdateCompletedSystem(_dataHolder.Data.UpdateCallReason,
 					ParseVersion(_dataHolder.Data.AppVersionWhenMarketWasOpened));
 			}
@@ -155,6 +154,22 @@ namespace Mitaro.TreasureHunters.ApplicationUpdate {
 		/// </summary>
 		private int ParseVersion(string version) {
 			return int.Parse(version.Replace(".", string.Empty));
+		}
+
+		/// <summary>
+		/// Compares dotted versions part by part; missing parts count as zero.
+		/// </summary>
+		private int CompareVersions(string left, string right) {
+			var leftParts = left.Split('.');
+			var rightParts = right.Split('.');
+			for (var i = 0; i < Math.Max(leftParts.Length, rightParts.Length); i++) {
+				var leftPart = i < leftParts.Length ? int.Parse(leftParts[i]) : 0;
+				var rightPart = i < rightParts.Length ? int.Parse(rightParts[i]) : 0;
+				if (leftPart != rightPart) {
+					return leftPart.CompareTo(rightPart);
+				}
+			}
+			return 0;
 		}
 
 		private IEnumerator WaitForInternetAndRequest() {
