@@ -35,9 +35,13 @@ namespace Mitaro.TreasureHunters.GPG.Achievements
             IsUserLoggedToGPG = json.ToBoolean(IS_USER_LOGGED_TO_GPG_KEY);
             IsFirstAppStart = json.ToBoolean(IS_FIRST_APP_START_KEY);
             Winstreak = json.ToInt(WINSTREAK_KEY);
-            // Read back with DateTime.Parse in the current culture, matching the DateTime.ToString
-            // text written by ToJsonObject.
-            LastLaunchDate = DateTime.Parse(json.ToString(LAST_LAUNCH_DATE_KEY));
+            // Read back with DateTime.TryParse in the current culture, matching the DateTime.ToString
+            // text written by ToJsonObject; a date that no longer parses after a culture change
+            // counts as today.
+            if (!DateTime.TryParse(json.ToString(LAST_LAUNCH_DATE_KEY), out LastLaunchDate))
+            {
+                LastLaunchDate = DateTime.Now;
+            }
             LaunchStreak = json.ToInt(LAUNCH_STREAK_KEY);
         }
 
