@@ -207,10 +207,10 @@ namespace Game.Tests
             host.Project.Container.Resolve<ICoinsController>().DecreaseCoinsCount(100);
             host.Run(120);
 
-            // The first start tries once: not installed, then the stand-in's failed sign-in (reported twice by the code).
-            Assert.Equal(new[] { "fail", "start", "fail", "fail" },
+            // The first start tries once: Play Games is not installed, so the sign-in stops there.
+            Assert.Equal(new[] { "fail" },
                 MainEvents().Where(e => (string) e["event"] == "auto login game services").Select(e => (string) e["event_label"]));
-            Assert.True(PlayGamesPlatform.IsActivated);
+            Assert.False(PlayGamesPlatform.IsActivated);
             Assert.Empty(PlayGamesPlatform.AchievementCalls);
             Assert.DoesNotContain(MainEvents(), e => (string) e["event"] == "init-game_services");
         }

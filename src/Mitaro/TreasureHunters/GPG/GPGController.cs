@@ -57,14 +57,14 @@ namespace GPG
             // fields then throws.
             GPGLoginParams loginParams = @params as GPGLoginParams;
 
-            // Without the Play Games app the callback gets false, but execution does not return
-            // here. It continues to the authentication check.
+            // Without the Play Games app the callback gets false and the login stops here.
             if (!IsGPGInstalled())
             {
                 if (loginParams.Callback != null)
                 {
                     loginParams.Callback(false);
                 }
+                return;
             }
 
             // An existing session answers true at once. This path does not run OnLoginFinished, so
@@ -79,11 +79,13 @@ namespace GPG
             }
 
             // When the login was started from LoginAtStartOrUnpause, its callback is also
-            // OnLoginFinished. In that case the finish analytics and the data write happen twice
-            // for one login.
+            // OnLoginFinished. In that case it is left to the callback to run it once.
             Action<bool> processResult = (bool isSuccess) =>
             {
-                OnLoginFinished(isSuccess);
+                if (loginParams.CallReason != GPGLoginCallReason.First && loginParams.CallReason != GPGLoginCallReason.Auto)
+                {
+                    OnLoginFinished(isSuccess);
+                }
                 if (loginParams.Callback != null)
                 {
                     loginParams.Callback(isSuccess);
