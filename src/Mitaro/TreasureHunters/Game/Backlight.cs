@@ -43,8 +43,8 @@ namespace Mitaro.TreasureHunters.Game
         {
             StopFading();
             // Spreads the index over 0 to 1; for 5 cells, index 2 gives 0.5, starting alpha 0.55,
-            // first fade 0.25 s. With a count of 1 the division is 0 over 0.
-            var normalized = (float)_index / (float)(_count - 1);
+            // first fade 0.25 s. With a count of 1 or less the phase is 0.
+            var normalized = _count > 1 ? (float)_index / (float)(_count - 1) : 0f;
             _sprite.color = new Color(1f, 1f, 1f,  MIN_ALPHA + (MAX_ALPHA - MIN_ALPHA) * normalized);
             // The first tween only brings this cell up to MAX_ALPHA; after that it loops fading
             // out and in.
