@@ -34,6 +34,10 @@ namespace Mitaro.TreasureHunters.Game.DevTools
 		{
 			// The copy is destroyed after 0.3 s, matching the slide, so it stays visible while the
 			// panel leaves.
+			if (value)
+			{
+				gameObject.SetActive(true);
+			}
 			transform.DOLocalMoveX(value ? X_ON : X_OFF, 0.3f).SetEase(Ease.OutSine);
 			if (!value && Item != null)
 			{
