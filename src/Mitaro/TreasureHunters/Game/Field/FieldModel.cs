@@ -259,9 +259,10 @@ namespace Mitaro.TreasureHunters.Game.Field
         public void MoveBlocker(BaseItem item, ItemCoords to)
         {
             // The blocker is taken out at its old coordinates before it is added, so item.Coords
-            // must still hold the source cell; only the target cell's visibility is refreshed.
+            // must still hold the source cell; the visibility of both cells is refreshed.
             GetCell(item.Coords).Blockers.Remove(item.ItemType);
             GetCell(to).Blockers.Add(item.ItemType, item);
+            UpdateItemsVisibility(GetCell(item.Coords));
             UpdateItemsVisibility(Cells[to.I, to.J]);
         }
 
