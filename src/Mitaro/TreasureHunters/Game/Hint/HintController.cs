@@ -78,7 +78,7 @@ namespace Mitaro.TreasureHunters.Game.Hint
             // Stops animations on the current items, whether or not the delay had already run out.
             foreach (var item in _hintItems)
             {
-                if (item.HasProperty(ItemProperty.Hintable))
+                if (item != null && item.HasProperty(ItemProperty.Hintable))
                 {
                     item.GetHintableProperty().StopHint();
                 }
@@ -100,7 +100,7 @@ namespace Mitaro.TreasureHunters.Game.Hint
             
             foreach (var item in _hintItems)
             {
-                if (item.HasProperty(ItemProperty.Hintable))
+                if (item != null && item.HasProperty(ItemProperty.Hintable))
                 {
                     item.GetHintableProperty().StartHint();
                 }
