@@ -60,8 +60,8 @@ namespace Mitaro.TreasureHunters.Game.Mechanics
 
         public IEnumerator ExecuteMechanics(Action onMechanicFinished)
         {
-            // _isExecuting is cleared only when a mechanic actually runs; if none is pending the
-            // flag stays true after the loop ends.
+            // _isExecuting is cleared and the callback invoked whether or not a mechanic runs;
+            // if none is pending this happens after the loop ends.
             _isExecuting = true;
             foreach (MechanicType mechanicType in _view.ExecutionOrder)
             {
@@ -79,8 +79,11 @@ namespace Mitaro.TreasureHunters.Game.Mechanics
 
                 // Stops after a single mechanic so the caller decides, through the callback,
                 // whether to run the next pass.
-                break;
+                yield break;
             }
+
+            _isExecuting = false;
+            onMechanicFinished();
         }
 
         public void ResetMechanics()
