@@ -284,7 +284,10 @@ namespace Mitaro.TreasureHunters.Game
             // later draws.
             var generationData = this._generationData.FirstOrDefault(d => d.Color == color);
 
-            generationData.Amount--;
+            if (generationData != null)
+            {
+                generationData.Amount--;
+            }
         }
 
         private int GetOwlsCountOnField()
