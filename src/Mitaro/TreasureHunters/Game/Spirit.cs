@@ -182,10 +182,10 @@ namespace Mitaro.TreasureHunters.Game
 
         private void RefreshGraphics()
         {
-            _sprite.SetSprite(GetSpriteName(_data.Color));
+            _sprite.SetSprite(GetSpriteName(Color));
             _counter.SetText(_data.CurrentMoves.ToString());
             // Only the glow for the current color stays active.
-            _graphicsData.ForEach(c => c.Glow.SetActive(c.Color == _data.Color));
+            _graphicsData.ForEach(c => c.Glow.SetActive(c.Color == Color));
         }
 
         protected override void InitializeComponents()
