@@ -180,8 +180,8 @@ namespace Mitaro.TreasureHunters.PopupWindows
 
         private PopupWindowType GetNextAvailableWindow(PopupWindowType lastWindow)
         {
-            // None goes straight to NoviceOffer without an availability check.
-            if (lastWindow == PopupWindowType.None) {
+            // None goes straight to NoviceOffer when it is available; otherwise the scan runs.
+            if (lastWindow == PopupWindowType.None && IsWindowAvailable(PopupWindowType.NoviceOffer)) {
                 return PopupWindowType.NoviceOffer;
             }
 
@@ -212,6 +212,10 @@ namespace Mitaro.TreasureHunters.PopupWindows
                 }
 
                 startIndex++;
+
+                if (startIndex == currentIndex) {
+                    return PopupWindowType.Unavailable;
+                }
             }
         }
 
