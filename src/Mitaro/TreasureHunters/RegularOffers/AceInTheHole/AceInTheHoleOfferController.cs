@@ -136,7 +136,7 @@ namespace Mitaro.TreasureHunters.RegularOffers.AceInTheHole
 			TimeSpan wasted = DateTime.Now - _data.StartDate;
 			// Reminder fires 72000 seconds (20 hours) after start, e.g. 3600 s already passed
 			// gives a 68400 s delay.
-			if (wasted.TotalSeconds > 0)
+			if (wasted.TotalSeconds > 0 && wasted.TotalSeconds < 72000)
 				_notificationSender.SendNotification(text, 72000 - (int)(wasted.TotalSeconds));
 		}
 	}
