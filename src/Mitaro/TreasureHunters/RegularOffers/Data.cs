@@ -45,10 +45,9 @@ namespace Mitaro.TreasureHunters.RegularOffers
 		}
 
 		/// <summary>
-		/// Offers missing from saved JSON are skipped, so a type added after the save has no entry
-		/// and its controller's lookup throws.
+		/// Offers missing from saved JSON keep the default entry created by the parameterless constructor.
 		/// </summary>
-		public Data(JSON json)
+		public Data(JSON json) : this()
 		{
 			IsDataTransferredFromActions = json.ToBoolean(IS_DATA_TRANSFERRED_FROM_ACTIONS_KEY);
 			var values = Enum.GetValues(typeof (RegularOfferType)).Cast<RegularOfferType>();
@@ -64,13 +63,13 @@ namespace Mitaro.TreasureHunters.RegularOffers
 				{
 					case RegularOfferType.Novice:
 					case RegularOfferType.Adventure:
-						OffersData.Add(type, new BaseOfferData(json.ToJSON(offerDataJsonKey)));
+						OffersData[type] = new BaseOfferData(json.ToJSON(offerDataJsonKey));
 						break;
 					case RegularOfferType.Fairytale:
-						OffersData.Add(type, new Mitaro.TreasureHunters.RegularOffers.Fairytale.FairytaleOfferData(json.ToJSON(offerDataJsonKey)));
+						OffersData[type] = new Mitaro.TreasureHunters.RegularOffers.Fairytale.FairytaleOfferData(json.ToJSON(offerDataJsonKey));
 						break;
 					case RegularOfferType.AceInTheHole:
-						OffersData.Add(type, new Mitaro.TreasureHunters.RegularOffers.AceInTheHole.AceInTheHoleOfferData(json.ToJSON(offerDataJsonKey)));
+						OffersData[type] = new Mitaro.TreasureHunters.RegularOffers.AceInTheHole.AceInTheHoleOfferData(json.ToJSON(offerDataJsonKey));
 						break;
 					default:
 						Debug.LogError("No implementation for " + type);
