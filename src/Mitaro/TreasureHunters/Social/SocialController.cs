@@ -497,7 +497,7 @@ namespace Mitaro.TreasureHunters.Social
             if (_userProfile != null)
             {
                 authRequestData.FirstName = _userProfile.FirstName;
-                authRequestData.FirstName = _userProfile.LastName;
+                authRequestData.LastName = _userProfile.LastName;
                 authRequestData.sex = _userProfile.Sex;
             }
 
@@ -1120,7 +1120,7 @@ namespace Mitaro.TreasureHunters.Social
         /// <summary>
         /// Lives ids are added to _alreadyRequestedLives before the server answers. They stay there
         /// even if the post fails, until the next sync rebuilds the list. The request takes the
-        /// sender id from _userProfile, which only a finished login chain in this session sets.
+        /// sender id from _userProfile when a login chain in this session set it, else the stored user id.
         /// WasLoginedBefore only checks the stored type.
         /// </summary>
         private void SendMessageImpl(List<string> data, PostMessageType type, Action<bool> callback)
@@ -1131,7 +1131,7 @@ namespace Mitaro.TreasureHunters.Social
                 if (WasLoginedBefore())
                 {
                     PostRequestData requestData = new PostRequestData();
-                    requestData.Id = _userProfile.Uid;
+                    requestData.Id = _userProfile != null ? _userProfile.Uid : _socialData.UserId;
                     requestData.type = _socialData.Type;
                     requestData.requestType = type;
                     requestData.Friends = data;
