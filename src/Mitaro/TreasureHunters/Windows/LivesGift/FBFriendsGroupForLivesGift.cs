@@ -62,6 +62,11 @@ namespace Mitaro.TreasureHunters.Windows.LivesGift
                 return;
             }
             
+            if (_selectedFriends.Count == 0)
+            {
+                return;
+            }
+            
             // The spinner stays until OnSendMessageFinished brings the content back.
             _content.SetActive(false);
             _spinner.SetActive(true);
