@@ -105,13 +105,13 @@ public class OKMobileAdapter : BaseSocialAdapter {
     }
 
 	/// <summary>
-	/// The query is built from the _accessToken field. The accessToken parameter is never read.
+	/// The query is built from the accessToken parameter.
 	/// </summary>
 	public override void CheckToken (string accessToken, string userId, Action<BaseResponse> callback)
 	{
 		Dictionary<string, string> query = new Dictionary<string, string> ();
 		query.Add ("application_key", _publicKey);
-		query.Add ("access_token", _accessToken);
+		query.Add ("access_token", accessToken);
 
 		string url = PrepareRequset ("users.getCurrentUser", query);
 		HttpRequest request = new HttpRequest ();
@@ -202,7 +202,7 @@ public class OKMobileAdapter : BaseSocialAdapter {
 
 		HttpRequest request = new HttpRequest ();
 		request.Url = url;
-		Debug.Log ("GetFriends URL:\n" + url);
+		Debug.Log ("GetFriends inApp: " + inApp);
 		StartWebRequest (request, httpReponse => 
 			OnGetFriendsFinished (httpReponse, inApp, callback));
 	}
@@ -467,6 +467,11 @@ public class OKMobileAdapter : BaseSocialAdapter {
 				response.Text = httpResponse.www.text;
 				OKTokenResponce responce = new OKTokenResponce ();
 				responce.ReadFromJson (new JSON (httpResponse.www.text));
+				if (string.IsNullOrEmpty (responce.access_token)) {
+					response.Code = -11;
+					callback.Invoke (response);
+					break;
+				}
 				_accessToken = responce.access_token;
 
 				OKLoginData data = new OKLoginData ();
@@ -508,6 +513,11 @@ public class OKMobileAdapter : BaseSocialAdapter {
 		ProfileResponse response = new ProfileResponse ();
 		switch (httpResponse.Type) {
 		case HttpResponseType.Success:
+			if (new JSON (httpResponse.www.text).fields.ContainsKey ("error_code")) {
+				response.Code = -11;
+				response.Text = httpResponse.www.text;
+				break;
+			}
 			response.Code = 10;
 			response.Text = httpResponse.www.text;
 			OKSocialProfle ufp = new OKSocialProfle ();
@@ -718,7 +728,7 @@ public class OKMobileAdapter : BaseSocialAdapter {
 		foreach (var a in innerArgs) {
 			sb.AppendFormat ("{0}={1}&", a.Key, a.Value);
 		}
-		Debug.Log (sb.ToString ());
+		Debug.Log (OK_API + "method=" + methodName);
 		Debug.Log (sbmd5.ToString());
 		// args must contain "access_token", or the indexer throws KeyNotFoundException. A null
 		// token still has a key and is hashed as an empty string.
