@@ -42,7 +42,7 @@ namespace RegularOffers
 			}
 		}
 
-		public Data(JSON json)
+		public Data(JSON json) : this()
 		{
 			IsDataTransferredFromActions = json.ToBoolean(IS_DATA_TRANSFERRED_FROM_ACTIONS_KEY);
 			var regularOfferTypesArray = Enumerable.Cast<RegularOfferType>(System.Enum.GetValues(typeof(RegularOfferType)));
@@ -57,13 +57,13 @@ namespace RegularOffers
 				{
 					case RegularOfferType.Novice:
 					case RegularOfferType.Adventure:
-						OffersData.Add(type, new BaseOfferData(json.ToJSON(key)));
+						OffersData[type] = new BaseOfferData(json.ToJSON(key));
 						break;
 					case RegularOfferType.Fairytale:
-						OffersData.Add(type, new RegularOffers.Fairytale.FairytaleOfferData(json.ToJSON(key)));
+						OffersData[type] = new RegularOffers.Fairytale.FairytaleOfferData(json.ToJSON(key));
 						break;
 					case RegularOfferType.AceInTheHole:
-						OffersData.Add(type, new RegularOffers.AceInTheHole.AceInTheHoleOfferData(json.ToJSON(key)));
+						OffersData[type] = new RegularOffers.AceInTheHole.AceInTheHoleOfferData(json.ToJSON(key));
 						break;
 					default:
 						Debug.LogError("No implementation for " + type);
