@@ -74,8 +74,8 @@ public class RemoteLevelLoadingController : IInitializable, IRemoteLevelLoadingC
         {
             if (_isReady)
             {
-                // Blocks overlapping refreshes; LoadRemoteLevel sets it back to true when it
-                // finishes.
+                // Blocks overlapping refreshes; it is set back to true when the refresh ends,
+                // with or without a level download.
                 _isReady = false;
                 LoadRemoteHash(OnRemoteHashRecieved).Execute();
                 WriteLog("[RemoteLevelLoader] start refresh");
@@ -124,8 +124,13 @@ public class RemoteLevelLoadingController : IInitializable, IRemoteLevelLoadingC
             }
             else
             {
+                _isReady = true;
                 WriteLog("[RemoteLevelLoader] End refresh - no changes");
             }
+        }
+        else
+        {
+            _isReady = true;
         }
     }
 
