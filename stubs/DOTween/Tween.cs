@@ -19,7 +19,7 @@ namespace DG.Tweening
         internal float duration;
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onUpdate;
-        internal TweenCallback onComplete;
+        public TweenCallback onComplete;
         internal bool active = true;
         internal bool playing = true;
         internal bool started;

@@ -110,7 +110,12 @@ namespace Scenes.Match3.Tutorials.Screens.Messages
             // so the text does not change mid-animation.
             if (_tweener != null && _tweener.IsPlaying())
             {
-                _tweener.OnComplete(() => show());
+                var previousOnComplete = _tweener.onComplete;
+                _tweener.OnComplete(() =>
+                {
+                    if (previousOnComplete != null) previousOnComplete();
+                    show();
+                });
             }
             else
             {
