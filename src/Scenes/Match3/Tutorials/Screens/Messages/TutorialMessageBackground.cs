@@ -11,7 +11,7 @@ namespace Scenes.Match3.Tutorials.Screens.Messages
         {
             base.Initialize();
             // The width is set from Screen.width; the height takes the old height.
-            _sprite.dimensions = new Vector2(_sprite.dimensions.y, Screen.width);
+            _sprite.dimensions = new Vector2(Screen.width, _sprite.dimensions.y);
         }
     }
 }
