@@ -37,6 +37,10 @@ namespace Scenes.Modules.TasksPanels
 			// show it.
 			_countTextMesh.gameObject.SetActive(!currentTask.IsUnknownMode);
 
+			if ( _checkGameObject != null )
+			{
+				_checkGameObject.SetActive(false);
+			}
 			CheckZero(countGetter(CurrentTask));
 
 			// Plain assignment, not +=, so only the last icon set up for this task gets the
