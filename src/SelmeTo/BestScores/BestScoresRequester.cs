@@ -40,7 +40,7 @@ namespace SelmeTo.BestScores
                 {
                     if (response != null)
                     {
-                        var bestScoresData = new BestScoresData(levelIndex, seasonIndex);
+                        var bestScoresData = new BestScoresData(seasonIndex, levelIndex);
                         foreach (var responseItem in response.Data)
                         {
                             // Only each friend's ppid and score are kept.
