@@ -511,10 +511,9 @@ namespace SelmeTo
         }
 
         /// <summary>
-        /// reconnect defaults to false, so calls coming from AcceptPost return null on a session
-        /// error without re-authenticating.
+        /// Same retry rule as SyncImpl: one re-authentication on a session error, then null.
         /// </summary>
-        private void AcceptPostImpl(AcceptRequestData data, Action<ServerResponse> callback, bool reconnect = false)
+        private void AcceptPostImpl(AcceptRequestData data, Action<ServerResponse> callback, bool reconnect = true)
         {
             var message = new AcceptServerMessage();
             PrepareBaseMessage(message, data);
