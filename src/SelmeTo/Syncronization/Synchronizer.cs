@@ -140,7 +140,7 @@ namespace SelmeTo.Syncronization
                 if (profile != null)
                 {
                     request.FirstName = profile.FirstName;
-                    request.FirstName = profile.LastName;
+                    request.LastName = profile.LastName;
                     request.Sex = profile.Sex;
                 }
                 _selmeToServer.Sync(request, callback);
