@@ -410,7 +410,7 @@ public class ServerWorker : MonoBehaviour
             {
                 if (success)
                 {
-                    AcceptPostImpl(data, callback);
+                    AcceptPostImpl(data, callback, true);
                 }
                 else
                 {
@@ -420,13 +420,13 @@ public class ServerWorker : MonoBehaviour
         }
         else
         {
-            AcceptPostImpl(data, callback);
+            AcceptPostImpl(data, callback, true);
         }
     }
 
     /// <summary>
-    /// reconnect defaults to false, so a call through AcceptPost reports a session error as null
-    /// instead of reconnecting; the retry inside also passes the default.
+    /// reconnect defaults to false; AcceptPost passes true so one retry follows a session error,
+    /// and the retry inside passes the default so a second session error ends with null.
     /// </summary>
     public void AcceptPostImpl(AcceptRequestData data, Action<ServerDataModel.BaseServerResponse> callback, bool reconnect = false)
     {
