@@ -159,7 +159,7 @@ namespace Social.Integration
                 string test=System.Text.Encoding.UTF8.GetString(data.Form.data);
                 // Logs only the URL path before '?', keeping query parameters such as the access
                 // token out of the log.
-                Log.Info((data.Url ?? string.Empty).Split('?')[0]+" "+test, LogContext.Default);
+                Log.Info((data.Url ?? string.Empty).Split('?')[0]+" "+test.Length, LogContext.Default);
                 www = new UnityEngine.WWW(data.Url, data.Form);
             }
             else if(data.PostData!=null)
