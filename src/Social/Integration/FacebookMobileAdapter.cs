@@ -196,10 +196,11 @@ namespace Social.Integration
 
 			Log.Info(caption, LogContext.Default);
 
-			// Throws if link or picture is null or not an absolute URI, before any request is
+			// Throws if a non-empty link or picture is not an absolute URI, before any request is
 			// made.
-			Uri uri = new Uri(link);
-			Facebook.Unity.FB.FeedShare(string.Empty, uri, caption, message, string.Empty, new Uri(picture), string.Empty, fbResult =>
+			Uri uri = string.IsNullOrEmpty(link) ? null : new Uri(link);
+			Uri pictureUri = string.IsNullOrEmpty(picture) ? null : new Uri(picture);
+			Facebook.Unity.FB.FeedShare(string.Empty, uri, caption, message, string.Empty, pictureUri, string.Empty, fbResult =>
 				{
 					var result = new BaseResponse();
 					if (!string.IsNullOrEmpty(fbResult.Error))
