@@ -541,7 +541,12 @@ namespace Social.Integration
 
 				OKAppFriendsList friends = new OKAppFriendsList ();
 				friends.ReadFromJson (new JSON (uidsJson));
-				// This throws if the response had no "uids" array and ToArray gives null.
+				// A response with no "uids" array, such as an error object, is reported as an error.
+				if (friends.uids == null) {
+					response.Code = -11;
+					response.Text = httpResponse.www.text;
+					break;
+				}
 				if (friends.uids.Length > 0) {
 					string[] uids = friends.uids;
 					string uidsForProfiles = string.Empty;
@@ -744,10 +749,16 @@ namespace Social.Integration
 			ProfileResponse profileResponse = new ProfileResponse ();
 			switch (httpResponse.Type) {
 			case HttpResponseType.Success:
+				JSON profileJson = new JSON (httpResponse.www.text);
+				if (profileJson.fields.ContainsKey ("error_code")) {
+					profileResponse.Code = -11;
+					profileResponse.Text = httpResponse.www.text;
+					break;
+				}
 				profileResponse.Code = 10;
 				profileResponse.Text = httpResponse.www.text;
 				OKSocialProfle profile = new OKSocialProfle ();
-				profile.ReadFromJson (new JSON (httpResponse.www.text));
+				profile.ReadFromJson (profileJson);
 				profileResponse.Profile = (SocialProfile)profile;
 				_userProfile = profileResponse.Profile;
 				break;
