@@ -343,7 +343,7 @@ namespace Social.Integration
 								Log.Info("Step 3: response: " + innerResponse.text, LogContext.Default);
 								com.playGenesis.VkUnityPlugin.Error innerError = com.playGenesis.VkUnityPlugin.Error.Deserialize(innerResponse.text);
 								Log.Info("Inner error is null? " + innerError, LogContext.Default);
-								if(innerError != null && string.IsNullOrEmpty(innerError.error_code))
+								if(innerError != null && !string.IsNullOrEmpty(innerError.error_code))
 								{
 									Log.Info("Step false", LogContext.Default);
 									callback.Invoke(false);
