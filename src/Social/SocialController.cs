@@ -515,7 +515,7 @@ namespace Social
             if (_userProfile != null)
             {
                 authData.FirstName = _userProfile.FirstName;
-                authData.FirstName = _userProfile.LastName;
+                authData.LastName  = _userProfile.LastName;
                 authData.sex       = _userProfile.Sex;
             }
 
@@ -629,10 +629,16 @@ namespace Social
         }
 
         /// <summary>
-        /// Releases the sync guard whatever the result. Success means AccessGranted only.
+        /// Releases the sync guard whatever the result, except for a call rejected because a sync
+        /// is already running. Success means AccessGranted only.
         /// </summary>
         private void OnSyncFinished(LoginResponse result)
         {
+            if (result.Code == CODE_ALREADY_SYNC)
+            {
+                return;
+            }
+
             _isSyncStarted = false;
 
             if (OnServerSyncFinished != null)
@@ -1148,8 +1154,8 @@ namespace Social
         }
 
         /// <summary>
-        /// The sender id comes from the live profile, while the network type comes from the saved
-        /// data.
+        /// The sender id comes from the live profile when it is loaded, otherwise from the saved
+        /// data, while the network type comes from the saved data.
         /// </summary>
         private void SendMessageImpl(List<string> data, PostMessageType type, Action<bool> callback)
         {
@@ -1158,7 +1164,7 @@ namespace Social
                 if (WasLoginedBefore())
                 {
                     PostRequestData requestData = new PostRequestData();
-                    requestData.Id          = _userProfile.Uid;
+                    requestData.Id          = _userProfile != null ? _userProfile.Uid : _socialData.UserId;
                     requestData.type        = _socialData.Type;
                     requestData.requestType = type;
                     requestData.Friends     = data;
