@@ -459,7 +459,7 @@ public class SocialController : ISocialController, IInitializable
         if (_userProfile != null)
         {
             request.FirstName = _userProfile.FirstName;
-            request.FirstName = _userProfile.LastName;
+            request.LastName = _userProfile.LastName;
             request.sex = _userProfile.Sex;
         }
 
@@ -1088,9 +1088,9 @@ public class SocialController : ISocialController, IInitializable
             if (WasLoginedBefore())
             {
                 PostRequestData request = new PostRequestData();
-                // The sender id comes from the live profile, while the network type comes from
-                // saved data.
-                request.Id = _userProfile.Uid;
+                // The sender id comes from the live profile when one is loaded, otherwise from
+                // saved data; the network type comes from saved data.
+                request.Id = _userProfile != null ? _userProfile.Uid : _socialData.UserId;
                 request.type = _socialData.Type;
                 request.requestType = type;
                 request.Friends = data;
