@@ -278,7 +278,7 @@ namespace SocialNetworks.Adapters
             {
                 Url = url,
             };
-            Log.Info(request.Url);
+            Log.Info(FBAPI + "/me");
             StartWebRequest(request, httpResponse => { OnGetProfileFinished(httpResponse, callback); });
         }
         #endregion
