@@ -500,6 +500,12 @@ namespace SocialNetworks.Adapters
                                 OkTokenResponce tokenResponce = new OkTokenResponce();
 
                                 tokenResponce.ReadFromJson(new JSON(httpResponse.www.text));
+                                if (string.IsNullOrEmpty(tokenResponce.AccessToken))
+                                {
+                                    result.Code = -11;
+                                    callback(result);
+                                    break;
+                                }
                                 _accessToken = tokenResponce.AccessToken;
                                 OkLoginData loginData = new OkLoginData();
                                 loginData.AccessToken = _accessToken;
@@ -550,8 +556,14 @@ namespace SocialNetworks.Adapters
             switch (httpResponse.Type)
             {
                 case HttpResponseType.Success:
-                    result.Code = 10;
                     result.Text = httpResponse.www.text;
+                    JSON json = new JSON(httpResponse.www.text);
+                    if (json.fields.ContainsKey("error_code"))
+                    {
+                        result.Code = -11;
+                        break;
+                    }
+                    result.Code = 10;
                     OkSocialProfle profile = new OkSocialProfle();
 
                     profile.ReadFromJson(new JSON(httpResponse.www.text));
