@@ -351,6 +351,13 @@ namespace SocialNetworks.Adapters
             }
             else
             {
+                if (string.IsNullOrEmpty(error.error_code))
+                {
+                    _isOneSuccessRequest = true;
+                    AppCicleRequest(_callbackRequest);
+                    return;
+                }
+
                 if (_callbackRequest != null)
                     _callbackRequest.Invoke(!_isOneSuccessRequest 
 						? new Response {Code = Response.RESULT_STATUS_FAILURE} 
@@ -433,7 +440,7 @@ namespace SocialNetworks.Adapters
                                     {
                                         var innerError = Error.Deserialize(innerResponse.text);
 
-                                        if (innerError != null && string.IsNullOrEmpty(innerError.error_code))
+                                        if (innerError != null && !string.IsNullOrEmpty(innerError.error_code))
                                         {
                                             callback.Invoke(false);
                                         }
