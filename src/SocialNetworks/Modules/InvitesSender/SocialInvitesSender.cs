@@ -35,9 +35,9 @@ namespace SocialNetworks.Modules.InvitesSender
             // another invite.
             if (_socialModel.InInviteProcess)
             {
-                // This early answer goes to the callback kept from the running invite, not to the
-                // one passed in now, and it clears the in-progress flag.
-                OnInviteProcessFinished(new Response(){Code = -103}, inviteData);
+                // This early answer goes to the callback passed in now, and leaves the running
+                // invite and its in-progress flag untouched.
+                callback.Invoke(new Response(){Code = -103});
                 
                 return;
             }
