@@ -33,10 +33,10 @@ namespace SocialNetworks.Modules.RequestSender
 
         public void SendRequest(InviteData inviteData, Action<Response> callback)
         {
-            // Overlapping calls get -103 through the running request's stored callback.
+            // Overlapping calls get -103 through their own callback.
             if (_socialModel.InRequestProcess)
             {
-                OnRequestProcessFinished(new Response(){Code = -103}, inviteData);
+                callback.Invoke(new Response(){Code = -103});
                 return;
             }
             
