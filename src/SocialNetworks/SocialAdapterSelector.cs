@@ -222,7 +222,7 @@ namespace SocialNetworks
             _adapter = _socialNetworksAdaptersFactory.Create(new SocialNetworksAdaptersFactoryParams(socialNetworkId));
 
             // Every new adapter gets its network config and the value 15.
-            _adapter.Initialize(Config.SocialNetworks.GetSocialNetworkConfiguration(socialNetworkId), 15f);
+            _adapter?.Initialize(Config.SocialNetworks.GetSocialNetworkConfiguration(socialNetworkId), 15f);
         }
 
         public void CheckToken(string accessToken, string userId, Action<Response> callback)
