@@ -99,13 +99,14 @@ namespace SocialNetworks
 				yield break;
 			}
 
-			if (string.IsNullOrEmpty(www.error) && www.texture != null)
+			Texture2D downloaded = null;
+			if (string.IsNullOrEmpty(www.error) && (downloaded = www.texture) != null)
 			{
 				// cache avatar
 				try
 				{
 					// A failed cache write still delivers the downloaded texture.
-					var data = www.texture.EncodeToPNG();
+					var data = downloaded.EncodeToPNG();
 
 					using (FileStream f = new FileStream(path, FileMode.Create))
 					{
@@ -117,7 +118,7 @@ namespace SocialNetworks
 					// ignored
 				}
 
-				_userAvatarHasBeenLoaded.Fire(id, www.texture);
+				_userAvatarHasBeenLoaded.Fire(id, downloaded);
 			}
 			else
 			{
