@@ -417,7 +417,7 @@ namespace Social_Legacy
             if (_userProfile != null)
             {
                 authRequest.FirstName = _userProfile.FirstName;
-                authRequest.FirstName = _userProfile.LastName;
+                authRequest.LastName = _userProfile.LastName;
                 authRequest.Sex = _userProfile.Sex;
             }
 
@@ -511,10 +511,11 @@ namespace Social_Legacy
 
         /// <summary>
         /// Called on success and on every failure of a sync login, which ends the sync started in
-        /// Login.
+        /// Login. A refused second sync leaves the running one untouched.
         /// </summary>
         private void OnSyncWithLoginFinished(LoginResponse result)
         {
+            if (result.Code == CODE_ALREADY_SYNC) return;
             _isSyncStarted = false;
             if (OnServerSyncFinished != null) OnServerSyncFinished(result.Code == 10);
 
@@ -1031,12 +1032,12 @@ namespace Social_Legacy
             {
                 if (WasLoginedBefore())
                 {
-                    // The sender id comes from the profile loaded during this session's login, not
-                    // from the saved SocialData.
+                    // The sender id comes from the profile loaded during this session's login, or
+                    // from the saved SocialData when no profile is loaded yet.
                     var sendMessageRequestData =
                         new PostRequestData
                         {
-                            Id = _userProfile.Uid,
+                            Id = _userProfile != null ? _userProfile.Uid : SocialData.UserId,
                             NetworkId = SocialData.NetworkId,
                             RequestContentId = contentId,
                             Friends = data
@@ -1156,7 +1157,8 @@ namespace Social_Legacy
             {
                 if (_socialAdapterSelector.IsLogined())
                 {
-                    _socialAdapterSelector.GetFriends(callback);
+                    if (options.InApp) _socialAdapterSelector.GetAppFriends(callback);
+                    else _socialAdapterSelector.GetFriends(callback);
                 }
                 else
                 {
@@ -1181,7 +1183,8 @@ namespace Social_Legacy
                                 switch (loginResponse.Code)
                                 {
                                     case 10:
-                                        _socialAdapterSelector.GetFriends(callback);
+                                        if (options.InApp) _socialAdapterSelector.GetAppFriends(callback);
+                                        else _socialAdapterSelector.GetFriends(callback);
                                         break;
                                     case -13:
                                         response.Text = "Cancel";
