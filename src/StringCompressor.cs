@@ -44,7 +44,9 @@ public class StringCompressor
 			outStream.Position = 0;
 
 			using (var zip = new GZipStream (outStream, CompressionMode.Decompress)) {
-				zip.Read (textBytes, 0, textBytes.Length);
+				int total = 0, read;
+				while (total < textBytes.Length && (read = zip.Read (textBytes, total, textBytes.Length - total)) > 0)
+					total += read;
 			}
 			
 			string text = Encoding.UTF8.GetString (textBytes);
