@@ -24,6 +24,9 @@ namespace TopPanels {
 
 			_isShow = value;
 			if (withAnimation) {
+				if (_tweener != null) {
+					_tweener.Kill(false);
+				}
 				if (value) {
 					// Scale starts at zero before activation so there is no one-frame flash at
 					// full size.
