@@ -342,7 +342,7 @@ namespace UnusualOffers
                                 // The date must match this exact format or ParseExact throws; it
                                 // is read as local time.
                                 var startDate = DateTime.ParseExact(autoStartSettings.Date, "yyyy/MM/dd HH:mm:ss",
-                                    null);
+                                    System.Globalization.CultureInfo.InvariantCulture);
                                 if (DateTime.Now >= startDate)
                                 {
                                     if (!offer.UseDuration ||
