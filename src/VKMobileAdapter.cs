@@ -250,8 +250,8 @@ public class VKMobileAdapter : BaseSocialAdapter
 
     /// <summary>
     /// Error 17 means the player has to confirm in a web view. After confirmation the same request
-    /// is repeated and the loop moves on. A refusal, or any other reply including success, ends the
-    /// batch: 10 if at least one request went through, else -11.
+    /// is repeated and the loop moves on. A direct success also moves the loop on. A refusal, or any
+    /// other error, ends the batch: 10 if at least one request went through, else -11.
     /// </summary>
     private void OnRequestCallback(VkResponseRaw vkResponseRaw, object[] objects)
     {
@@ -284,6 +284,11 @@ public class VKMobileAdapter : BaseSocialAdapter
                     });
                 }
             });
+        }
+        else if (string.IsNullOrEmpty(error.error_code))
+        {
+            this.IS_ONE_SUCCESS_REQUEST = true;
+            this.AppCicleRequset(this.CALLBACK_REQUEST);
         }
         else if (this.CALLBACK_REQUEST != null)
         {
@@ -360,7 +365,7 @@ public class VKMobileAdapter : BaseSocialAdapter
                         UnityEngine.Debug.Log("Step 3: response: " + innerResponse.text);
                         Error innerError = Error.Deserialize(innerResponse.text);
                         UnityEngine.Debug.Log("Inner error is null? " + innerError);
-                        if (innerError != null && string.IsNullOrEmpty(innerError.error_code))
+                        if (innerError != null && !string.IsNullOrEmpty(innerError.error_code))
                         {
                             UnityEngine.Debug.Log("Step false");
                             callback(false);
