@@ -36,7 +36,9 @@ public class VKUploadServerRoot
 	public void ReadFromJson(JsonObject.JSON jsonObject)
 	{
 		response = new VKUploadServer();
-		response.ReadFromJson( jsonObject.ToJSON("response"));
+		var rsp = jsonObject.ToJSON("response");
+		if (rsp != null)
+			response.ReadFromJson(rsp);
 	}
 }
 
