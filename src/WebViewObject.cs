@@ -89,6 +89,9 @@ public class WebViewObject : MonoBehaviour
     void OnDestroy()
     {
         if (webView == null) return;
+        webView.Call("SetVisibility", false);
+        webView.Dispose();
+        webView = null;
     }
 
     public void SetMargins(int left, int top, int right, int bottom)
