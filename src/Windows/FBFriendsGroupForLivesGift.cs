@@ -53,7 +53,12 @@ namespace Windows
 			}
 			
 			// Content is hidden and the spinner shown until OnSendMessageFinished restores them.
-			// With nothing selected SendLives returns early and the spinner stays.
+			// With nothing selected there is nothing to send, so the content stays as it is.
+			if ( _selectedFriends.Count == 0 )
+			{
+				return;
+			}
+			
 			_content.SetActive( false );
 			_spinner.SetActive( true );
 			
