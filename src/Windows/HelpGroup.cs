@@ -59,9 +59,8 @@ namespace Windows
 			}
 
 			string subject = "Treasure Hunters";
-			// Always sends the Android ID, even on platforms where the displayed message used
-			// deviceUniqueIdentifier.
-			string body = string.Format("Id: {0}\nVersion: {1}\nDevice: {2}\n", _idBridge.GetAndroidID(), _analyticsController.BundleVersion, SystemInfo.deviceModel);
+			// Sends the same id that the displayed message shows.
+			string body = string.Format("Id: {0}\nVersion: {1}\nDevice: {2}\n", !isAndroid ? SystemInfo.deviceUniqueIdentifier : _idBridge.GetAndroidID(), _analyticsController.BundleVersion, SystemInfo.deviceModel);
 
 			body += LanguageController.GetCurrentLanguage() != LangType.RU ? "\nDescribe your problem: " : "\nОпишите вашу проблему: ";
 
