@@ -59,7 +59,7 @@ namespace Windows
 
             // Each line of the body ends in a newline so the prompt below starts on its own
             // paragraph.
-            string body = string.Format("Id: {0}\nVersion: {1}\nDevice: {2}\n", _idBridge.GetAndroidID(), _analyticsController.BundleVersion, SystemInfo.deviceModel);
+            string body = string.Format("Id: {0}\nVersion: {1}\nDevice: {2}\n", android ? _idBridge.GetAndroidID() : SystemInfo.deviceUniqueIdentifier, _analyticsController.BundleVersion, SystemInfo.deviceModel);
             body += LanguageController.GetCurrentLanguage() == LangType.RU ? "\nОпишите вашу проблему: " : "\nDescribe your problem: ";
             SendEmail(email, subject, body);
         }
