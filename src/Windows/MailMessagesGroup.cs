@@ -70,8 +70,8 @@ namespace Windows
 		}
 
 		/// <summary>
-		/// Updates every panel of the same message type and direction: Completed on success, or
-		/// back to Clickable so the player can retry.
+		/// Updates every panel of the same message type and direction: Success on success, or
+		/// back to Default so the player can retry.
 		/// </summary>
 		private void OnMessageAccepted(InviteData data, PostMessageType type, bool isRequest, bool isSuccess)
 		{
@@ -86,7 +86,7 @@ namespace Windows
 				
 				if ( panel.MessageType == type && panel.ExchangeType == exchangeType )
 				{
-					var state = isSuccess ? MailWindowPanelState.Completed : MailWindowPanelState.Clickable;
+					var state = isSuccess ? MailWindowPanelState.Success : MailWindowPanelState.Default;
 					panel.SwitchState( state );
 				}
 			}
