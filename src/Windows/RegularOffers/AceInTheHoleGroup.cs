@@ -52,14 +52,14 @@ namespace Windows.RegularOffers
 
 		private IEnumerator TimerCoroutine()
 		{
-			// The countdown goes down 1s per tick; if time has already run out, the window closes
+			// The countdown is recomputed from StartDate each tick; if time has already run out, the window closes
 			// immediately.
 			while (_timeUntilEnd.TotalSeconds > 0)
 			{
 				var timeUntilEndStr = _timeUntilEnd.FormatToTimer(TimerFormatType.DaysOrHhMmSs);
 				_timer.SetText($"{(global::Language.LanguageController.GetText(LangElement.AceInTheHoleOfferWindowTimer))} {timeUntilEndStr}");
-				yield return new WaitForSeconds(1);
-				_timeUntilEnd = _timeUntilEnd.Subtract(new TimeSpan(0, 0, 1));
+				yield return new WaitForSecondsRealtime(1);
+				UpdateTimer();
 			}
 			_windowsController.CloseWindow(WindowType.RegularOffers, true, false);
 			// The button state is refreshed after closing so it reflects the expired offer.

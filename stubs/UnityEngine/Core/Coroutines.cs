@@ -41,6 +41,22 @@ namespace UnityEngine
     {
     }
 
+    // Waits on the unscaled clock, so a zero time scale doesn't hold it.
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        private readonly float m_WaitUntil;
+
+        public WaitForSecondsRealtime(float time)
+        {
+            m_WaitUntil = Time.realtimeSinceStartup + time;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return Time.realtimeSinceStartup < m_WaitUntil; }
+        }
+    }
+
     // Yielded as a nested IEnumerator: waits a frame at a time while keepWaiting is true.
     public abstract class CustomYieldInstruction : IEnumerator
     {
