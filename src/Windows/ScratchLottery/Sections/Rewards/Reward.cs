@@ -27,6 +27,11 @@ namespace Windows.ScratchLottery.Sections.Rewards
                 _slots[i].gameObject.SetActive(false);
                 _plus.SetActive(false);
             }
+            else if (rewards.Count > 1)
+            {
+                _slots[1].gameObject.SetActive(true);
+                _plus.SetActive(true);
+            }
         }
     }
 }
