@@ -8,6 +8,8 @@ namespace Windows
 {
     public class WindowsFactory : Factory<Window, WindowsFactoryParams>
     {
+        private static int _nextDepth;
+
         public WindowsFactory(DiContainer container)
             : base(container)
         { }
@@ -21,9 +23,11 @@ namespace Windows
 
             var window = _container.ResolveId<Window>(@params.WindowId);
             var parent = TaggedObjects.GetObjectWithId("WindowsParent").transform;
-            // Z comes from the count of open windows, so each new window stacks in front of the
-            // previous ones.
-            window.transform.UnderTransform(parent).ToLocalPosition(new UnityEngine.Vector3(0f, 0f, WindowPositionCalculator.GetZ(WindowsManager.GetOpenedWindowsCount())));
+            // Z comes from a depth that only grows while windows stay open (and restarts when none
+            // are open), so each new window stacks in front of the previous ones.
+            var openedCount = WindowsManager.GetOpenedWindowsCount();
+            _nextDepth = openedCount == 0 ? 0 : Math.Max(openedCount, _nextDepth);
+            window.transform.UnderTransform(parent).ToLocalPosition(new UnityEngine.Vector3(0f, 0f, WindowPositionCalculator.GetZ(_nextDepth++)));
 
             return window;
         }
