@@ -220,6 +220,7 @@ public class WindowsController : IWindowsController, Zenject.IInitializable
 		// Reset to the start position and hidden, so a reused window always shows from the same
 		// state.
 		window.HideInstantly();
+		var isBehindTop = false;
 		
 		if(_openedWindows.Count > 0)
 		{
@@ -245,6 +246,10 @@ public class WindowsController : IWindowsController, Zenject.IInitializable
 				window.Initialize(@params);
 				EventPublisher.Publish(new Events.WindowsEvents.WindowShowed(window));
 			}
+			else
+			{
+				isBehindTop = true;
+			}
 		}
 		else
 		{
@@ -257,7 +262,14 @@ public class WindowsController : IWindowsController, Zenject.IInitializable
 		// The type moves from requested to opened only now, so another OpenWindow for it during
 		// the wait is still ignored.
 		_requestedWindows.Remove(windowType);
-		_openedWindows.Add(window);
+		if(isBehindTop)
+		{
+			_openedWindows.Insert(_openedWindows.Count - 1, window);
+		}
+		else
+		{
+			_openedWindows.Add(window);
+		}
 
 		RefreshBackground();
 	}
