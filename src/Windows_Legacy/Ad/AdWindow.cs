@@ -74,7 +74,7 @@ namespace Windows_Legacy.Ad
       EventSubscriptions.Remove<Windows_Legacy.Ad.EventHandlers.SendAnalyticsForAd>();
       base.OnClose();
       // Reports true only if the reward callback fired before closing.
-      _params.Callback?.Invoke(_isSuccess);
+      _params?.Callback?.Invoke(_isSuccess);
     }
 
     private void GetButtonClick()
