@@ -33,9 +33,9 @@ namespace Windows_Legacy
             int playerScore = levelData.Stars.ThirdStarScore;
             int bestFriendsScore = 0;
 
-            // bestFriendsScore is zero here, so any non-negative threshold returns false at this
+            // bestFriendsScore is zero here, so a threshold of zero or below returns false at this
             // point.
-            if (bestFriendsScore <= playerScore)
+            if (playerScore <= bestFriendsScore)
             {
                 return false;
             }
@@ -48,7 +48,7 @@ namespace Windows_Legacy
             {
                 foreach (var scoreData in cachedFriendsScores.BestScores)
                 {
-                    if (scoreData != null && scoreData.Score > bestFriendsScore)
+                    if (scoreData != null && scoreData.Score > playerScore)
                     {
                         isChampion = false;
                         break;
