@@ -52,8 +52,13 @@ namespace Windows_Legacy.LivesGift
                 return;
             }
 
-            // The spinner is shown before SendLives, which returns early on an empty selection and
-            // then leaves the spinner up with no callback to hide it.
+            // An empty selection sends nothing and gets no callback, so the spinner is shown only
+            // when there is someone to send to.
+            if (_selectedFriends.Count == 0)
+            {
+                return;
+            }
+
             _content.SetActive(false);
             _spinner.SetActive(true);
 
