@@ -1,4 +1,5 @@
 using Models;
+using Music;
 using Sounds;
 using UnityEngine;
 using Windows_Legacy;
@@ -65,6 +66,7 @@ namespace Windows_Legacy.Settings
 
         private void MusicButtonClick()
         {
+            MusicPlayer.SwitchMusic(!Model.Root.Player.Options.Music, true);
             _musicButtonLine.SetActive(!Model.Root.Player.Options.Music);
         }
 
