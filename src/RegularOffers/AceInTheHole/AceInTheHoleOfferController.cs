@@ -125,7 +125,7 @@ namespace RegularOffers.AceInTheHole
 
 			var notificationText = Language.LanguageController.GetText(LangElement.AceInTheHoleOfferNotification);
 			var delta = DateTime.Now - _data.StartDate;
-			if (delta.TotalSeconds > 0)
+			if (delta.TotalSeconds > 0 && delta.TotalSeconds < 72000)
 			{
 				// Delay is 72000 seconds (20 hours, the restart cooldown) minus elapsed time; e.g.
 				// 2 hours elapsed gives 64800 seconds.
