@@ -262,6 +262,21 @@ namespace Game.Tests
             Assert.InRange(reminder.Value, 64790, 64800);
         }
 
+        [Fact]
+        public void PausingMoreThanTwentyHoursAfterTheAceInTheHoleOfferStartedSchedulesNoReminder()
+        {
+            GameHost host = Start();
+            AndroidJavaObject.ScheduledNotifications.Clear();
+            var offer = host.Project.Container.Resolve<RegularOffers.IRegularOffersController>()
+                .GetOfferController<RegularOffers.AceInTheHole.AceInTheHoleOfferController>(RegularOffers.RegularOfferType.AceInTheHole);
+            offer.Data.SeasonWhenOfferStarted = 0;
+            offer.Data.StartDate = DateTime.Now.AddHours(-21);
+
+            PlayerLoop.SendApplicationPause(true);
+
+            Assert.Empty(AndroidJavaObject.ScheduledNotifications);
+        }
+
         // ---- the rules the jobs rest on ----
 
         [Fact]
