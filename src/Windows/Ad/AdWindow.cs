@@ -73,7 +73,7 @@ namespace Windows.Ad
             base.OnClose();
             
             // The callback runs on every close, with false unless an ad was watched to the end.
-            if (_params.Callback != null)
+            if (_params != null && _params.Callback != null)
                 _params.Callback(_isSuccess);
         }
 			
