@@ -66,7 +66,7 @@ namespace Windows
             base.OnClose();
 
             // The callback gets false unless an ad finished successfully before the close.
-            if (_params.Callback != null)
+            if (_params != null && _params.Callback != null)
             {
                 _params.Callback(_isSuccess);
             }
