@@ -66,7 +66,7 @@ namespace Mitaro.TreasureHunters.Windows.Ad
       base.OnClose();
       // The caller learns through the callback whether the ad was watched. _isSuccess stays false
       // unless a finished ad reported success.
-      if (_params.Callback != null)
+      if (_params != null && _params.Callback != null)
       {
         _params.Callback(_isSuccess);
       }
