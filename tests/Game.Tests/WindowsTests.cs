@@ -758,6 +758,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LoadingAnotherSceneAlsoClosesAnAdWindowThatWaitsUnderAWindowOfHigherPriority()
+        {
+            Start();
+            var view = _host.Project.Container.Resolve<WindowsView>();
+            view.WindowsPriority.Add(new WindowsView.WindowPriorityData { WindowType = WindowType.Bank, Priority = 10 });
+            Open<Windows.Bank.BankWindow>(WindowType.Bank,
+                new Windows.Bank.BankWindowParams(new Payment.TransactionContext(Payment.TransactionReason.Coins)));
+            _windows.OpenWindow(WindowType.Ad, new Windows.Ad.AdWindowParams(Ads.AdsContext.Coins));
+            _host.Run(40);
+            Assert.True(_windows.IsWindowOpened(WindowType.Ad));
+
+            _host.Project.Container.Resolve<Scenes.IScenesController>().LoadScene(Scenes.SceneId.Menu);
+
+            Assert.False(_windows.IsAnyWindowOpened());
+        }
+
+        [Fact]
         public void LivesWithTooFewCoinsOpensTheBankAndAskingFriendsAsksForASignIn()
         {
             Start();
