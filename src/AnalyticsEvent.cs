@@ -259,8 +259,7 @@ public class AnalyticsEvent : IAnalycicsObject
     }
 
     /// <summary>
-    /// Every value goes through ToString, so a string field left null throws here; callers must
-    /// fill all string fields before using this form.
+    /// A value left null gives a null string; the key is still kept.
     /// </summary>
     public Dictionary<string, string> ToStringDictionary()
     {
@@ -268,7 +267,7 @@ public class AnalyticsEvent : IAnalycicsObject
         Dictionary<string, object> dictionary2 = ToDictionary();
         foreach (KeyValuePair<string, object> item in dictionary2)
         {
-            dictionary.Add(item.Key, item.Value.ToString());
+            dictionary.Add(item.Key, item.Value?.ToString());
         }
         return dictionary;
     }
