@@ -148,7 +148,7 @@ namespace ApplicationUpdate
 
             // Counts as updated only if the version number went up; either way the saved market
             // data is cleared below.
-            if (ParseVersion(CurrentVersion) - ParseVersion(_dataHolder.Data.AppVersionWhenMarketWasOpened) > 0)
+            if (CompareVersions(CurrentVersion, _dataHolder.Data.AppVersionWhenMarketWasOpened) > 0)
             {
                 _mainAnalyticsController.SendUpdateCompletedSystem(_dataHolder.Data.UpdateCallReason, 
                     ParseVersion(_dataHolder.Data.AppVersionWhenMarketWasOpened));
