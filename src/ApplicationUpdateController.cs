@@ -134,7 +134,7 @@ public class ApplicationUpdateController : IApplicationUpdateController, IInitia
         {
             // An event is sent only if the version went up; the saved market state is cleared
             // either way.
-            if (ParseVersion(CurrentVersion) - ParseVersion(_dataHolder.Data.AppVersionWhenMarketWasOpened) > 0)
+            if (CompareVersions(CurrentVersion, _dataHolder.Data.AppVersionWhenMarketWasOpened) > 0)
             {
                 _analyticsController.SendUpdateCompletedSystem(_dataHolder.Data.UpdateCallReason, ParseVersion(_dataHolder.Data.AppVersionWhenMarketWasOpened));
             }
