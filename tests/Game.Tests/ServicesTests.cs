@@ -178,6 +178,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheUpdateCheckReportsANewerVersionWrittenWithFewerDigits()
+        {
+            using (var server = new UpdateServerStandIn("2.0"))
+            {
+                GameHost host = StartWithUpdateServer(server);
+
+                Assert.True(host.Project.Container.Resolve<IApplicationUpdateController>().IsUpdateAvailable);
+            }
+        }
+
+        [Fact]
         public void DeviceIdsAppInfoAndTheRateAppFlowWork()
         {
             GameHost host = Start();
