@@ -6,7 +6,8 @@ using GoogleMobileAds.Api;
 namespace Advertisement.Adapters
 {
     /// <summary>
-    /// AdMob rewarded videos: a video is requested at start and again after each one closes.
+    /// AdMob rewarded videos: a video is requested at start and again after each one closes or fails
+    /// to load.
     /// </summary>
     public class AdMobAdapter : AdvertisementAdapter
     {
@@ -28,6 +29,7 @@ namespace Advertisement.Adapters
             _rewardBasedVideo.OnAdLoaded += OnAdLoaded;
             _rewardBasedVideo.OnAdRewarded += OnAdRewarded;
             _rewardBasedVideo.OnAdClosed += OnAdClosed;
+            _rewardBasedVideo.OnAdFailedToLoad += OnAdFailedToLoad;
             RequestVideo();
         }
 
@@ -61,6 +63,11 @@ namespace Advertisement.Adapters
         {
             _onAdHasBeenClosed(_requester);
             RequestVideo();
+        }
+
+        private void OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+        {
+            Utils.UnityMainThreadDispatcher.Instance().Enqueue(RequestVideo);
         }
     }
 }
