@@ -444,6 +444,7 @@ namespace Game.Damage
             {
                 group.ItemChangedSuperType = item;
                 _alreadyDamageItems.Add(item);
+                _itemsForNearDamage.Remove(item);
                 TryToAddBackItem(item, group);
                 return;
             }
