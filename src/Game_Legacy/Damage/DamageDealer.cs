@@ -401,6 +401,7 @@ namespace Game_Legacy.Damage
             {
                 group.ItemChangedSuperType = cell.Item;
                 _damagedCells[cell.Coords.Column, cell.Coords.Row] = true;
+                _cellsForNearDamage.Remove(cell);
                 _itemsToDamageCount += cell.CountItemsToDamage();
             }
             else
