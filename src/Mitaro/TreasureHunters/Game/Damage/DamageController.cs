@@ -402,6 +402,7 @@ namespace Mitaro.TreasureHunters.Game.Damage {
             if (asChangingSuperType) {
                 group.ItemChangedSuperType = item;
                 _alreadyDamageItems.Add(item);
+                _itemsForNearDamage.Remove(item);
                 TryToAddBackItem(item, group);
                 return;
             } else {
