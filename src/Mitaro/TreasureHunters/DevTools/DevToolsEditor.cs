@@ -43,8 +43,8 @@ namespace Mitaro.TreasureHunters.DevTools
 
 		protected void Start() 
 		{
-			// Deactivating the object also stops Update.
-			gameObject.SetActive(false);
+			// Starts hidden; Update still runs, so F1 or the corner shows it.
+			Show(false);
 		}
 
 		private void CornerOnClick()
