@@ -112,6 +112,7 @@ namespace Match3.Items.Blockers.Dragons
             }
             else
             {
+                _animator.GetComponent<tk2dSprite>().FlipY = false;
                 TurnAway(DragonModel.Prev.Coords);
             }
             if (creatingMoment == CreatingMoment.Playing)
