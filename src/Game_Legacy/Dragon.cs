@@ -81,6 +81,7 @@ namespace Game_Legacy
             }
             else
             {
+                _animator.GetComponent<tk2dSprite>().FlipY = false;
                 // A non-head segment always has a previous link, so Prev is read without a check.
                 TurnAway(DragonModel.Prev.Coords);
             }
