@@ -94,7 +94,10 @@ namespace Mitaro.TreasureHunters.Game
                     TurnAway(_data.Next.Coords);
             }
             else
+            {
+                _animator.GetComponent<tk2dSprite>().FlipY = false;
                 TurnAway(_data.Prev.Coords);
+            }
 
             // Only items created during play grow in from zero scale; items placed at level start
             // appear at full size.
