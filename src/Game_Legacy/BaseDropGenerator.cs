@@ -143,7 +143,7 @@ namespace Game_Legacy
             {
                 // In move-step mode, a drop needs unspent allowance from past moves and room in
                 // this move's per-move limit. Force mode skips both checks.
-                if (!isForceGenerationActive && _accumulatedCountFromMoves == 0)
+                if (!isForceGenerationActive && _accumulatedCountFromMoves <= 0)
                 {
                     return false;
                 }
