@@ -11,8 +11,8 @@ namespace Game
         public List<ExplosionData> ExplosionsData = new List<ExplosionData>();
 
         /// <summary>
-        /// Returns the first entry for the item type. If that entry lacks the colour,
-        /// FirstOrDefault returns null and reading the name throws.
+        /// Returns the first entry for the item type. If that entry lacks the colour, the name is
+        /// empty.
         /// </summary>
         public string GetAnimationName(ItemType itemType, ItemColor color)
         {
@@ -23,7 +23,7 @@ namespace Game
                     continue;
                 }
                 
-                return data.data.FirstOrDefault(c => c.color == color).animationName;
+                return data.data.FirstOrDefault(c => c.color == color)?.animationName ?? string.Empty;
             }
 
             // Unlisted item types get an empty name.
