@@ -23,9 +23,9 @@ namespace Mitaro.TreasureHunters.Game
 					continue;
 				}
 				
-				// Only the first entry for the type is checked; when no colour matches,
-				// FirstOrDefault gives null and reading animationName throws.
-				return explosionData.data.FirstOrDefault(i => i.color == color).animationName;
+				// Only the first entry for the type is checked; when no colour matches, the name is
+				// empty.
+				return explosionData.data.FirstOrDefault(i => i.color == color)?.animationName ?? string.Empty;
 			}
 			
 			// Types with no entry get an empty name.
