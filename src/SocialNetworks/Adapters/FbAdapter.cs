@@ -202,10 +202,11 @@ namespace SocialNetworks.Adapters
             string text;
             post.GetData(SocialNetworkId.Fb, out message, out linkUrl, out imgUrl, out text);
             Log.Info(text);
-            // Both linkUrl and imgUrl must be absolute URIs, because the Uri constructor throws on
-            // null or malformed input before anything is shared.
-            var uri = new Uri(linkUrl);
-            FB.FeedShare(string.Empty, uri, text, message, string.Empty, new Uri(imgUrl), string.Empty,
+            // A non-empty linkUrl or imgUrl must be an absolute URI, because the Uri constructor
+            // throws on malformed input before anything is shared.
+            var uri = string.IsNullOrEmpty(linkUrl) ? null : new Uri(linkUrl);
+            var imgUri = string.IsNullOrEmpty(imgUrl) ? null : new Uri(imgUrl);
+            FB.FeedShare(string.Empty, uri, text, message, string.Empty, imgUri, string.Empty,
                          fbResult =>
                          {
                              var response = new Response();
