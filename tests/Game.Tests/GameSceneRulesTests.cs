@@ -45,5 +45,21 @@ namespace Game.Tests
             Assert.Equal(4, found.Combinations[CombinationType.SuperLong].Single().Items.Count);
             Assert.Contains(found.Combinations[CombinationType.Simple], c => c.Items.Concat(new[] { c.Center }).Count(i => i.Coords.I == 4) == 3);
         }
+
+        [Fact]
+        public void TwoCrossesFoundAtOnceEachHoldOnlyTheirOwnItems()
+        {
+            var level = new GameSceneTests.Level(4);
+            // Two plus signs of "orange" (ItemColor.White, of which the board has none), centred on (2,2) and (2,6).
+            foreach (var c in new[] { (1, 2), (2, 2), (3, 2), (2, 1), (2, 3), (1, 6), (2, 6), (3, 6), (2, 5), (2, 7) })
+            {
+                ((Tile) level.Cell(c.Item1, c.Item2).Item).SetColor(ItemColor.White);
+            }
+
+            CombinationsContainer found = level.Get<ICombinationsController>().FindCombinations();
+
+            Assert.Equal(2, found.Combinations[CombinationType.Cross].Count);
+            Assert.All(found.Combinations[CombinationType.Cross], c => Assert.Equal(4, c.Items.Count));
+        }
     }
 }
