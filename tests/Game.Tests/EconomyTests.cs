@@ -694,6 +694,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OffersSavedWithoutTheAceInTheHoleOfferStillLetItStart()
+        {
+            using (var run = new Run(() =>
+            {
+                var saved = new RegularOffers.DataHolder();
+                saved.Data.OffersData.Remove(RegularOffers.RegularOfferType.AceInTheHole);
+                saved.WriteData();
+            }))
+            {
+                var offer = run.Get<RegularOffers.IRegularOffersController>()
+                    .GetOfferController<RegularOffers.AceInTheHole.AceInTheHoleOfferController>(RegularOffers.RegularOfferType.AceInTheHole);
+                WinSeasons(2);
+                offer.TryToStartOffer(RegularOffers.AceInTheHole.AceInTheHoleStartType.AfterClosingPaywallWindow);
+                Assert.True(offer.IsOfferAvailable());
+            }
+        }
+
+        [Fact]
         public void ATemporalOfferIsOverWhenItsDurationHasPassed()
         {
             using (var run = new Run(() =>
