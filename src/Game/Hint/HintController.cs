@@ -87,7 +87,7 @@ namespace Game.Hint
 
             foreach (var item in _hintItems)
             {
-                if (item.HasProperty(ItemProperty.Hintable))
+                if (item != null && item.HasProperty(ItemProperty.Hintable))
                 {
                     item.GetHintableProperty().StopHint();
                 }
@@ -107,7 +107,7 @@ namespace Game.Hint
 
             foreach (var item in _hintItems)
             {
-                if (item.HasProperty(ItemProperty.Hintable))
+                if (item != null && item.HasProperty(ItemProperty.Hintable))
                 {
                     item.GetHintableProperty().StartHint();
                 }
