@@ -32,8 +32,8 @@ public class HintController
     }
 
     /// <summary>
-    /// Every coordinate is resolved to the item currently in that cell, so the cells must hold
-    /// items when this is called.
+    /// Every coordinate is resolved to the item currently in that cell; an empty cell gives a null
+    /// entry, which is skipped.
     /// </summary>
     public void StartHint(List<ItemCoords> coords, float delay = 4f)
     {
@@ -64,7 +64,7 @@ public class HintController
         // Items without the Hintable property are skipped here and when starting.
         foreach (var item in _hintItems)
         {
-            if (item.HasProperty(ItemProperty.Hintable))
+            if (item != null && item.HasProperty(ItemProperty.Hintable))
                 item.GetHintableProperty().StopHint();
         }
     }
@@ -80,7 +80,7 @@ public class HintController
 
         foreach (var item in _hintItems)
         {
-            if (item.HasProperty(ItemProperty.Hintable))
+            if (item != null && item.HasProperty(ItemProperty.Hintable))
                 item.GetHintableProperty().StartHint();
         }
     }
