@@ -284,6 +284,10 @@ namespace Mitaro.TreasureHunters.Game.DevTools
 					_fieldModel.AddAsItem(catBox, coords);
 					break;
 				case ItemType.Totem:
+					if (!_fieldModel.IsCorrectCoords(coords.I + 1, coords.J + 1))
+					{
+						return;
+					}
 					var totemController = new TotemController();
 					var totemCoords = new List<ItemCoords>()
 					{
