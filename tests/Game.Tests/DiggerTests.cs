@@ -346,6 +346,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithNoMoveLeftNearTheTopTheGameGoesOnWhileATreasureBelowTheDiggersRowsCanBeReached()
+        {
+            StartDigger();
+            Get<MovesController>().SetMoves(1);
+            // Beside the digger's landing cell a way opens down to a free treasure three rows under the top, on a block.
+            Clear(Ground, new CellCoords(4, 1), new CellCoords(4, 2), new CellCoords(4, 3), new CellCoords(4, 4));
+            Ground.GetCell(4, 3).AddObject(ObjectType.Treasure, _host.Scene.Container.Instantiate<TreasureModel>());
+            Ground.GetCell(4, 4).AddObject(ObjectType.Block, _host.Scene.Container.Instantiate<BlockModel>());
+            Ground.GetCell(4, 3).HideTerraIncognita(false);
+
+            Touch(3, 1);
+
+            Assert.Equal(0, Get<MovesController>().Moves);
+            Assert.Equal(new CellCoords(3, 1), Ground.StoneEater.Coords);
+            Assert.False(Get<GameController>().IsEnded);
+        }
+
+        [Fact]
         public void GameDeveloperPanelsComeWithDeveloperModeAndSetMovesAndTasks()
         {
             StartMenu(true);
