@@ -364,6 +364,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RowsMadeAheadForAFarCellKeepTheirViewsAsTheDiggerGoesDown()
+        {
+            StartDigger();
+            // An object moves to row 40, which has no view yet (as the view map asks): the rows down to it get theirs.
+            EventPublisher.Publish(new Digger.Events.UncreatedCellViewRequired(new CellCoords(0, 40)));
+            CellView row26 = Get<GroundView>().GetCell(0, 26);
+
+            Touch(3, 1);
+            Touch(3, 2);
+            Touch(3, 2);
+
+            Assert.Equal(2, Ground.StoneEater.Coords.Row);
+            Assert.Same(row26, Get<GroundView>().GetCell(0, 26));
+        }
+
+        [Fact]
         public void GameDeveloperPanelsComeWithDeveloperModeAndSetMovesAndTasks()
         {
             StartMenu(true);
