@@ -27,11 +27,11 @@ namespace Match3.FallCalculating
         protected override bool MoveDown()
         {
             var wasMoved = false;
-            // The board size is fixed at 9 by 9. Rows are scanned from the bottom (8) up, so lower
-            // pieces clear space first.
-            for (var i = 0; i < 9; i++)
+            // Rows are scanned from the bottom (RowsCount - 1) up, so lower pieces clear space
+            // first.
+            for (var i = 0; i < _field.ColumnsCount; i++)
             {
-                for (var j = 8; j >= 0; j--)
+                for (var j = _field.RowsCount - 1; j >= 0; j--)
                 {
                     MoveDown(i, j, ref wasMoved);
                 }
@@ -59,7 +59,7 @@ namespace Match3.FallCalculating
 
             // CheckBottomEdge can change both column and index through ref. With a portal, index
             // becomes target row - 1, so the ++ step lands on the target row itself.
-            for (var index = row; index < 9; index++)
+            for (var index = row; index < _field.RowsCount; index++)
             {
                 bool isContinue = false, isBreak = false;
 
@@ -134,9 +134,9 @@ namespace Match3.FallCalculating
         /// </summary>
         protected override bool MoveDiag()
         {
-            for (var column = 0; column < 9; column++)
+            for (var column = 0; column < _field.RowsCount; column++)
             {
-                for (var row = 0; row < 9; row++)
+                for (var row = 0; row < _field.ColumnsCount; row++)
                 {
                     var startingCell = _field.GetCell(row, column);
 
