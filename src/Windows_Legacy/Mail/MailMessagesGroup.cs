@@ -83,7 +83,7 @@ namespace Windows_Legacy.Mail
 
                 if (item.MessageContentId == contentId && item.ExchangeType == type)
                 {
-                    item.SwitchState(isSuccess ? MailWindowPanelState.Completed : MailWindowPanelState.ProccessingError);
+                    item.SwitchState(isSuccess ? MailWindowPanelState.Success : MailWindowPanelState.Default);
                 }
             }
         }
@@ -124,8 +124,8 @@ namespace Windows_Legacy.Mail
             data.UserIds = ids.ToArray();
 
             _socialController.AcceptPost(data, messageContentId, isRequest);
-            // Marked Executing right away; OnMessageAccepted later moves it to Completed or
-            // ProccessingError.
+            // Marked Executing right away; OnMessageAccepted later moves it to Success or back to
+            // Default.
             panel.SwitchState(MailWindowPanelState.Executing);
         }
 
