@@ -85,7 +85,6 @@ namespace Map.MapMoving
             if (_isMouseDown)
             {
                 offset = CalculateNewPosition();
-                Move(offset);
             }
             else
             {
@@ -97,7 +96,6 @@ namespace Map.MapMoving
                 offset = _fadeOffset;
             }
 
-            // During a drag Move runs twice per frame, doubling the drag step.
             Move(offset);
         }
 
