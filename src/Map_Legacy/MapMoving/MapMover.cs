@@ -80,7 +80,6 @@ namespace Map_Legacy.MapMoving {
 			Vector3 offset = Vector3.zero;
 			if (_isMouseDown) {
 				offset = CalculateNewPosition();
-				Move(offset);
 			} else {
 				// After release the last drag step decays by lerping toward zero; it stops once it
 				// reaches zero exactly.
