@@ -124,8 +124,6 @@ namespace Mitaro.TreasureHunters.Map.MapMoving
             if(_isMouseDown)
             {
                 offset = CalculateNewPosition();
-
-                Move(offset);
             }
             else
             {
@@ -141,8 +139,6 @@ namespace Mitaro.TreasureHunters.Map.MapMoving
                 offset = _fadeOffset;
             }
 
-            // While dragging, Move runs twice per frame, so the map moves by two thirds of the
-            // finger delta in total.
             Move(offset);
         }
 
