@@ -252,8 +252,6 @@ namespace Mitaro.TreasureHunters.Map.MapMoving
             if (_isMouseDown)
             {
                 offset = CalculateNewPosition();
-
-                Move(offset);
             }
             else
             {
