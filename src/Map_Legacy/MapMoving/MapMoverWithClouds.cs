@@ -216,7 +216,6 @@ namespace Map_Legacy.MapMoving {
 			Vector3 offset = Vector3.zero;
 			if (_isMouseDown) {
 				offset = CalculateNewPosition();
-				Move(offset);
 			} else {
 				_fadeOffset = Vector3.Lerp(_fadeOffset, Vector3.zero, Time.deltaTime * _lerpSpeed);
 				if (_fadeOffset == Vector3.zero) {
