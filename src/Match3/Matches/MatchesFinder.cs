@@ -482,20 +482,22 @@ namespace Match3.Matches
                     {
                         MatchType matchType = direction == MatchDirection.Horizontal ? MatchType.LongHorizontal : MatchType.LongVertical;
                         List<MatchesGridElement> gridElements = new List<MatchesGridElement>();
+                        List<int> previousMatchIds = new List<int>();
                         for (int i = 0; i < match.Count; i++)
                         {
                             IMainItem item = match[i];
                             MatchesGridElement element = _matchesGrid[item.Coords.Column, item.Coords.Row];
                             if (element.MatchType == MatchType.Simple)
                             {
+                                previousMatchIds.Add(element.MatchId);
                                 element.SetItem(item, matchType, matchId);
                                 gridElements.Add(element);
                             }
                             else
                             {
-                                foreach (MatchesGridElement gridElement in gridElements)
+                                for (int k = 0; k < gridElements.Count; k++)
                                 {
-                                    gridElement.Reset();
+                                    gridElements[k].SetItem(gridElements[k].Item, MatchType.Simple, previousMatchIds[k]);
                                 }
 
                                 match.RemoveAt(i);
