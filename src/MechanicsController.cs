@@ -61,12 +61,13 @@ public class MechanicsController : IDisposable, IMechanicsController, IInitializ
 			}
 
 			yield return _view.StartCoroutine(mechanic.Execute());
-			// If every mechanic is complete, the loop finishes without resetting the flag or
-			// calling the callback.
 			_isExecuting = false;
 			onMechanicFinished.Invoke();
 			yield break;
 		}
+
+		_isExecuting = false;
+		onMechanicFinished.Invoke();
 	}
 
 	public void ResetMechanics()
