@@ -316,6 +316,12 @@ namespace SocialNetworks.Adapters
                     OkAppFriendsList root = new OkAppFriendsList();
 
                     root.ReadFromJson(new JSON(responceString));
+                    if (root.Uids == null)
+                    {
+                        result.Code = -11;
+                        result.Text = httpResponse.www.text;
+                        break;
+                    }
                     if (root.Uids.Length > 0)
                     {
                         string[] uids = root.Uids;
