@@ -303,6 +303,11 @@ public class OKMobileAdapter : BaseSocialAdapter {
 			
 			OKAppFriendsList af = new OKAppFriendsList ();
 			af.ReadFromJson (new JSON (json));
+			if (af.uids == null) {
+				response.Code = -11;
+				response.Text = httpResponse.www.text;
+				break;
+			}
 
 			// Only a sample of at most 100 friend ids is resolved to profiles, in a single
 			// users.getInfo call.
