@@ -705,6 +705,11 @@ namespace Social.Integration
 
 					OKTokenResponce responce = new OKTokenResponce ();
 					responce.ReadFromJson (new JSON (httpResponse.www.text));
+					if (string.IsNullOrEmpty (responce.access_token)) {
+						result.Code = -11;
+						callback.Invoke (result);
+						break;
+					}
 
 					_accessToken = responce.access_token;
 
