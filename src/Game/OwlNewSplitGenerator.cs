@@ -199,7 +199,10 @@ namespace Game
 
             foreach (var data in noTargetCategory)
             {
-                data.Chance = data.Weight / (float)(targetCategoryWeightsSum + noTargetCategoryWeightsSum);
+                if (targetCategoryWeightsSum + noTargetCategoryWeightsSum > 0)
+                {
+                    data.Chance = data.Weight / (float)(targetCategoryWeightsSum + noTargetCategoryWeightsSum);
+                }
             }
 
             return CreateOwl(GetRandomizedColor(_generationData));
@@ -249,9 +252,13 @@ namespace Game
             var item = _itemsPool.GetItem(ItemType.Owl, owlData, Coords, ItemInitializationType.AtRuntime);
             _fieldModel.AddAsItem(item, Coords);
 
-            // A spawned colour reduces its remaining amount; Amount may go below zero. This throws
-            // if the colour is not in the list, such as the Blue fallback when Blue is absent.
-            _generationData.FirstOrDefault(d => d.Color == color).Amount--;
+            // A spawned colour reduces its remaining amount; Amount may go below zero. A colour
+            // not in the list, such as the Blue fallback when Blue is absent, is not counted.
+            var spawnedData = _generationData.FirstOrDefault(d => d.Color == color);
+            if (spawnedData != null)
+            {
+                spawnedData.Amount--;
+            }
 
             return item;
         }
