@@ -221,7 +221,10 @@ namespace Mitaro.TreasureHunters.Game
             
             foreach (var generationData in nonTargetGenerationsData)
             {
-                generationData.Chance = (float)generationData.Weight / (float)(sumOfNonTargetWeights + sumOfTargetWeights);
+                if (sumOfNonTargetWeights + sumOfTargetWeights > 0)
+                {
+                    generationData.Chance = (float)generationData.Weight / (float)(sumOfNonTargetWeights + sumOfTargetWeights);
+                }
             }
             
             // Draws across all colours; target colours keep the configured chances set by
