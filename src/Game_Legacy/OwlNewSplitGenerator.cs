@@ -189,7 +189,8 @@ namespace Game_Legacy
             {
                 // Only filler chances are rescaled here; goal colours keep their serialized
                 // Chance, and the draw runs over all colours.
-                generationData.Chance = generationData.Weight / (float) (sumOfTargetCategoryWeights + sumOfNonTargetCategoryWeights);
+                if (sumOfTargetCategoryWeights + sumOfNonTargetCategoryWeights > 0)
+                    generationData.Chance = generationData.Weight / (float) (sumOfTargetCategoryWeights + sumOfNonTargetCategoryWeights);
             }
 
             var randomGenerationColor = GetRandomizedColor(_generationData);
