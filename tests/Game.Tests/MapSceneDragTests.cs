@@ -58,5 +58,28 @@ namespace Game.Tests
             EventSubscriptions.Remove<LevelClicks>();
             Assert.Equal(new[] { 5 }, LevelClicks.Seen);
         }
+
+        [Fact]
+        public void WhileTheButtonIsHeldTheMapMovesTwoThirdsOfTheDragOnce()
+        {
+            GameHost host = HostFixture.StartAtMenu();
+            UserDataHolder.CheatOpenLevel(1, 10, false);
+            host.Project.Container.Resolve<IScenesController>().LoadScene(SceneId.Map, new MapParams(MapEntryMode.None, SceneId.Menu));
+            HostFixture.RunUntil(host, () => host.SceneName == "Map", 10);
+            HostFixture.RunUntil(host, () => !host.Project.Container.Resolve<IScenesController>().IsLoading, 300);
+            host.Project.Container.Resolve<Windows.IWindowsController>().CloseWindowsInstantly();
+            var mover = (MapMover) host.Scene.Container.Resolve<IMapMover>();
+            Transform map = mover.transform.Find("_mapTransform");
+            var camera = (Camera) typeof(MapMover).GetField("_camera", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mover);
+            Vector3 from = new Vector3(320, 600, 0), to = new Vector3(320, 500, 0);
+            float start = map.localPosition.y;
+
+            // The map follows the finger at two thirds of its path (Move divides by 1.5), once a frame.
+            PlayerInput.Drag(from, to, 10);
+            while (PlayerInput.Pending > 1)
+                host.Run(1);
+            float expected = (camera.ScreenToWorldPoint(to).y - camera.ScreenToWorldPoint(from).y) / 1.5f;
+            Assert.Equal(expected, map.localPosition.y - start, 2);
+        }
     }
 }
