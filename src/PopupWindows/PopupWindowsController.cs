@@ -195,13 +195,13 @@ namespace PopupWindows
 		/// <summary>
 		/// Returns the first available window after lastWindow, wrapping around the list. Example
 		/// with five windows and last at index 4: search starts at 0. If it comes back round to
-		/// lastWindow and that is unavailable too, the result is Unavailable.
+		/// lastWindow, or to where it started, with nothing available, the result is Unavailable.
 		/// </summary>
 		private PopupWindowType GetNextAvailableWindow(PopupWindowType lastWindow)
 		{
-			// With no history the novice offer is always tried first, whether or not it is
-			// available.
-			if (lastWindow == PopupWindowType.None)
+			// With no history the novice offer is tried first when it is available; otherwise the
+			// scan runs from the start of the list.
+			if (lastWindow == PopupWindowType.None && IsWindowAvailable(PopupWindowType.NoviceOffer))
 				return PopupWindowType.NoviceOffer;
 
 			var lastWindowIndex = _view.OffersWindows.IndexOf(lastWindow);
@@ -227,6 +227,9 @@ namespace PopupWindows
 					}
 
 					currentItemIndex++;
+
+					if (currentItemIndex == lastWindowIndex)
+						return PopupWindowType.Unavailable;
 				}
 			}
 		}
