@@ -30,6 +30,8 @@ namespace DevTools.Game
         public void Show(bool value)
         {
             // X_ON slides the panel into view and X_OFF slides it out.
+            if (value)
+                gameObject.SetActive(true);
             transform.DOLocalMoveX(value ? X_ON : X_OFF, 0.3f).SetEase(Ease.OutSine);
 
             if (!value)
