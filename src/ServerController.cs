@@ -371,13 +371,13 @@ public class ServerController
 	}
 
 	/// <summary>
-	/// Passes reconnect false, so a session error here ends with null and never retries.
+	/// Passes reconnect true, so a session error is followed by one re-authentication and retry.
 	/// </summary>
 	public void AcceptPost(AcceptRequestData data, Action<ServerDataModel.BaseServerResponse> callback)
 	{
 		if (IsAuthorized())
 		{
-			AcceptPostImpl(data, callback, false);
+			AcceptPostImpl(data, callback, true);
 			return;
 		}
 
@@ -385,7 +385,7 @@ public class ServerController
 		{
 			if (success)
 			{
-				AcceptPostImpl(data, callback, false);
+				AcceptPostImpl(data, callback, true);
 			}
 			else
 			{
