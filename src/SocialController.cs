@@ -575,7 +575,11 @@ public class SocialController : ISocialController, IInitializable
     private void OnSyncFinished(LoginResponse result)
     {
         // Clearing the flag here is what allows the next StartSync. It happens on success and on
-        // failure alike.
+        // failure alike, but not for a call refused because a sync is already running.
+        if (result.Code == CODE_ALREADY_SYNC)
+        {
+            return;
+        }
         _isSyncStarted = false;
         if (OnServerSyncFinished != null)
         {
