@@ -598,10 +598,16 @@ namespace Mitaro.TreasureHunters.Social
         }
 
         /// <summary>
-        /// UserGotUserData is published whatever the result.
+        /// UserGotUserData is published whatever the result, but not for a call refused because a
+        /// sync is already running.
         /// </summary>
         private void OnSyncFinished(LoginResponse result)
         {
+            if (result.Code == CODE_ALREADY_SYNC)
+            {
+                return;
+            }
+
             _isSyncStarted = false;
             
             if (OnServerSyncFinished != null)
