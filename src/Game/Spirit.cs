@@ -194,9 +194,9 @@ namespace Game
         /// </summary>
         private void RefreshGraphics()
         {
-            _sprite.SetSprite(GetSpriteName(_data.Color));
+            _sprite.SetSprite(GetSpriteName(Color));
             _counter.SetText(_data.CurrentMoves.ToString());
-            _graphicsData.ForEach(c=>c.Glow.SetActive(c.Color == _data.Color));
+            _graphicsData.ForEach(c=>c.Glow.SetActive(c.Color == Color));
         }
 
         /// <summary>
