@@ -194,10 +194,10 @@ public class Spirit : BaseItem, IColorable, IItemProperty, IMixerable, IMovable
 
     private void RefreshGraphics()
     {
-        _sprite.SetSprite(GetSpriteName(_data.Color));
+        _sprite.SetSprite(GetSpriteName(Color));
         _counter.SetText(_data.Moves.ToString());
         // Only the glow for the current color is enabled; every other glow is turned off.
-        _graphicsData.ForEach(c => c.Glow.SetActive(c.Color == _data.Color));
+        _graphicsData.ForEach(c => c.Glow.SetActive(c.Color == Color));
     }
 
     protected override void InitializeComponents()
