@@ -32,6 +32,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePickedItemShowsInItsPanelWhoseClickDropsThePick()
+        {
+            var level = new GameSceneTests.Level(0, () => typeof(App.AppConfig)
+                .GetField("_isDeveloperMode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Resources.Load<App.AppConfig>("AppConfig"), true));
+
+            PlayerInput.Click("CatsPanel/GoldCat");
+            level.Host.Run(3);
+            var panel = level.Get<DevTools.Game.SelectedItem>();
+            Assert.True(panel.gameObject.activeInHierarchy);
+
+            PlayerInput.Click(panel.gameObject);
+            level.Host.Run(3);
+            Assert.False(level.Get<DevTools.Game.Cells>().gameObject.activeSelf);
+        }
+
+        [Fact]
         public void PointsOfItemsInOneCellFlyAsOneNumberOverTheLevelsBackground()
         {
             var level = new GameSceneTests.Level(6);
