@@ -732,7 +732,7 @@ namespace Game.Tests
             // In the controller's list of open windows, below the bank.
             var opened = (List<IWindowController>) typeof(WindowsController)
                 .GetField("_openedWindows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_windows);
-            var settings = (Windows.Settings.SettingsWindow) opened.Last();
+            var settings = (Windows.Settings.SettingsWindow) opened.First();
             Assert.True(_windows.IsWindowOpened(WindowType.Settings));
             Assert.False(settings.gameObject.activeSelf);
             Assert.False(settings.IsInitialized);
