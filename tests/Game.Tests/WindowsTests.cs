@@ -744,6 +744,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AThirdWindowOfLowerPriorityAlsoWaitsHiddenBelowTheTopOne()
+        {
+            Start();
+            var view = _host.Project.Container.Resolve<WindowsView>();
+            view.WindowsPriority.Add(new WindowsView.WindowPriorityData { WindowType = WindowType.Bank, Priority = 10 });
+            var bank = Open<Windows.Bank.BankWindow>(WindowType.Bank,
+                new Windows.Bank.BankWindowParams(new Payment.TransactionContext(Payment.TransactionReason.Coins)));
+            _windows.OpenWindow(WindowType.Settings);
+            _host.Run(40);
+
+            _windows.OpenWindow(WindowType.NoInternet);
+            _host.Run(40);
+
+            Assert.True(bank.gameObject.activeSelf);
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<BaseWindow>(), w => w != bank && w.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void LoadingAnotherSceneClosesEveryWindowAtOnce()
         {
             Start();
