@@ -240,6 +240,13 @@ namespace Mitaro.TreasureHunters.Windows
                     window.Initialize(@params);
                     EventPublisher.Publish(new WindowShowed(window));
                 }
+                else
+                {
+                    _requestedWindows.Remove(windowType);
+                    _openedWindows.Insert(_openedWindows.Count - 1, window);
+                    RefreshBackground();
+                    yield break;
+                }
             }
             else
             {
