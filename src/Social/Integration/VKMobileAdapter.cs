@@ -198,7 +198,7 @@ namespace Social.Integration
 		public void AppCicleRequset (Action<BaseResponse> callback)
 		{
 			// Handles one friend per call. The next call comes only from OnRequestCallback after
-			// the player confirms. An empty UserIds list ends at once with SUCCESS.
+			// a success or a confirmation. An empty UserIds list ends at once with SUCCESS.
 			CALLBACK_REQUEST = callback;
 			REQUEST_INDEX++; //Go to next friend
 			//Gets all params
@@ -273,9 +273,14 @@ namespace Social.Integration
 						}
 					});
 			}
+			else if (string.IsNullOrEmpty(apprError.error_code))
+			{
+				IS_ONE_SUCCESS_REQUEST = true;
+				AppCicleRequset(CALLBACK_REQUEST);
+			}
 			else
 			{
-				// Any response without error 17 also ends the loop here.
+				// Any other error ends the loop here.
 				if (CALLBACK_REQUEST != null)
 					CALLBACK_REQUEST.Invoke (!IS_ONE_SUCCESS_REQUEST ? new BaseResponse (){ Code = CommonResponse.ERROR_WHEN_REQUEST } 
 						: new BaseResponse (){ Code = CommonResponse.SUCCESS_FIELD_VALUE });
