@@ -326,7 +326,7 @@ namespace TemporalOffers {
 						case AutomaticStartType.SpecificDate: {
 							if (!prefsOffer.WasAvailableAtLastCheck) {
 								// ParseExact throws on any Date not in this exact format.
-								DateTime date = DateTime.ParseExact(setting.Date, "yyyy/MM/dd HH:mm:ss", null);
+								DateTime date = DateTime.ParseExact(setting.Date, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 								if (DateTime.Now >= date) {
 									// Starts with the scheduled date, so the elapsed part of the
 									// duration already counts.
