@@ -96,14 +96,15 @@ namespace Avatar
                 yield break;
             }
 
-            if (string.IsNullOrEmpty(www.error) && www.texture != null)
+            Texture2D downloaded = null;
+            if (string.IsNullOrEmpty(www.error) && (downloaded = www.texture) != null)
             {
                 if (write)
                 {
                     // A failed save is ignored, and the loaded texture is still reported.
                     try
                     {
-                        var bytes = www.texture.EncodeToPNG();
+                        var bytes = downloaded.EncodeToPNG();
                         using (var fs = new FileStream(path, FileMode.Create))
                         {
                             fs.Write(bytes, 0, bytes.Length);
@@ -114,7 +115,7 @@ namespace Avatar
                     {
                     }
                 }
-                FireOnAvatarLoadedEvent(www.texture, id);
+                FireOnAvatarLoadedEvent(downloaded, id);
             }
             else
             {

@@ -93,14 +93,15 @@ namespace Mitaro.TreasureHunters.Avatar
 
             }
             
-            if (string.IsNullOrEmpty(www.error) && www.texture != null)
+            Texture2D downloaded = null;
+            if (string.IsNullOrEmpty(www.error) && (downloaded = www.texture) != null)
             {
                 // A failed cache write is ignored; the texture is still delivered.
                 if (write)
                 {
                     try
                     {
-                        var bytes = www.texture.EncodeToPNG();
+                        var bytes = downloaded.EncodeToPNG();
                         
                         using (var fs = new FileStream(path, FileMode.Create))
                         {
@@ -113,7 +114,7 @@ namespace Mitaro.TreasureHunters.Avatar
                     }
                 }
 
-                FireOnAvatarLoadedEvent(www.texture, id);
+                FireOnAvatarLoadedEvent(downloaded, id);
             }
             else
                 FireOnAvatarLoadedEvent(null, id);
