@@ -47,9 +47,10 @@ namespace Game_Legacy
 			_wallSlot = itemModel["WallSlot"].ToEnum<ItemColor>();
 			_mask.gameObject.SetActive(false);
 			_dustAnimator.gameObject.SetActive(false);
+			_root.localPosition = Vector3.forward;
 			_slotSprite.gameObject.SetActive(true);
-			// SlotFilled is never set before this point on a fresh item, so the tile sprite always
-			// starts hidden.
+			// SlotFilled is cleared here, so a pooled wall reused after a tile insert starts empty.
+			SlotFilled = false;
 			_tileSprite.gameObject.SetActive(SlotFilled);
 		}
 
