@@ -712,6 +712,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGameStartsOnAPhoneSetToArabicOfSaudiArabia()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+            try
+            {
+                using (var run = new Run())
+                {
+                    Assert.Equal("Menu", run.Host.SceneName);
+                    Assert.False(run.Get<TemporalOffers.ITemporalOffersController>().IsOfferAvailable(TemporalOffers.TemporalOfferType.ValentinesDay));
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void ATemporalOfferIsOverWhenItsDurationHasPassed()
         {
             using (var run = new Run(() =>
