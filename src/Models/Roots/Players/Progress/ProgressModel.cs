@@ -1,5 +1,5 @@
 // The saved progress (no file of the project held it), written from its callers: Main for the classic world,
-// Portal for the current portal, and (in ProgressModel.2.cs, which needs the match-3 level infos) GetLevel(levelInfo)
+// Portal for the current portal, and (in ProgressModel.LevelInfo.cs, which needs the match-3 level infos) GetLevel(levelInfo)
 // for the progress of any level a match is played on.
 using Models.Roots.Players.Progress.Main;
 using Models.Roots.Players.Progress.Portals;
