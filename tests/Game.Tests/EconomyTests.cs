@@ -22,7 +22,7 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 8: coins, crystals, bonuses, lives, the daily bonus, rewards, offers, payments, social networks and the
+    /// Coins, crystals, bonuses, lives, the daily bonus, rewards, offers, payments, social networks and the
     /// game's server, each job run from the start through the controllers the program joins.
     /// </summary>
     [Collection("Engine")]

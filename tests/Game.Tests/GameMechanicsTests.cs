@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The level mechanics of the Game scene (issue 4) that GameSceneTests leaves, on levels 9 and on of season 0 of
+    /// The level mechanics of the Game scene that GameSceneTests leaves, on levels 9 and on of season 0 of
     /// src/Resources/Levels.json (level 1's layout, so the swap (2,0)-(2,1) makes a line of three reds in row 0).
     /// </summary>
     [Collection("Engine")]

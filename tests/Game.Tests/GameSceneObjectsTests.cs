@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The Game scene's objects that only its scene and prefabs hold (issue 22): the developer's item palette, the score
+    /// The Game scene's objects that only its scene and prefabs hold: the developer's item palette, the score
     /// digits flying from destroyed items, the background by level type and the last-target view's use button.
     /// </summary>
     [Collection("Engine")]

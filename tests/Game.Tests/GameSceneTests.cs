@@ -11,7 +11,7 @@ using GameController = global::Game.Game.GameController;
 namespace Game.Tests
 {
     /// <summary>
-    /// The Game scene (issue 4): a level of src/Resources/Levels.json started the way the Map's level start window
+    /// The Game scene: a level of src/Resources/Levels.json started the way the Map's level start window
     /// starts it, then played through the game's own controllers and a player's clicks on the field.
     /// </summary>
     [Collection("Engine")]

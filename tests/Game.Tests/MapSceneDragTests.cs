@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 6: the map follows the player's drag (PlayerInput.Drag), and a drag over a level does not start it.
+    /// The map follows the player's drag (PlayerInput.Drag), and a drag over a level does not start it.
     /// </summary>
     [Collection("Engine")]
     public class MapSceneDragTests

@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 22: the Map's scene objects that only the scene held (SceneObjects/*.json), reached with a player's clicks.
+    /// The Map's scene objects that only the scene held (SceneObjects/*.json), reached with a player's clicks.
     /// </summary>
     [Collection("Engine")]
     public class MapSceneObjectsTests

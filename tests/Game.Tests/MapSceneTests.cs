@@ -17,7 +17,7 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 6: the Menu, Map and Metaworld scenes, each job run from the start through the scene's own controllers.
+    /// The Menu, Map and Metaworld scenes, each job run from the start through the scene's own controllers.
     /// A button is pressed the way its scene's tk2d item does it: the item sends its message to the view that holds the
     /// button (SceneObjects/*.json say which).
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Objects the windows' prefabs and the Metaworld scenes hold (issue 22): the Metaworld shop's offers, the request
+    // Objects the windows' prefabs and the Metaworld scenes hold: the Metaworld shop's offers, the request
     // window's moves group, the bonus map's expiration timer and crystals panel.
     public partial class WindowsTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The windows that need a network, an ad, a banner or an offer from the databases (issue 5, second round).
+    // The windows that need a network, an ad, a banner or an offer from the databases.
     public partial class WindowsTests
     {
         // The player's tap on a wired button of the open window.
