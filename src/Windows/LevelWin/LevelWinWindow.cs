@@ -142,13 +142,13 @@ namespace Windows.LevelWin {
 			// Needs a Positions entry for every level type, or FirstOrDefault returns null and
 			// reading Position throws.
 			this.MainGroup.transform.localPosition = this.Positions.FirstOrDefault((LevelWinWindow.WindowPositionData data) => data.LevelType == this._gameParams.LevelType).Position;
-			string text = LanguageController.GetText(LangElement.WinWindowTitle);
+			string titleFormat = LanguageController.GetText(LangElement.WinWindowTitle);
 			// Global level number across seasons of 20 levels, 1-based: season 2, level 4 gives 2
 			// * 20 + 4 + 1 = 45.
-			int num = this._gameParams.Season * 20 + this._gameParams.Level + 1;
+			int levelNumber = this._gameParams.Season * 20 + this._gameParams.Level + 1;
 			// Non-normal levels fill the title with an empty number.
-			string text2 = (this._gameParams.LevelType == LevelType.Normal) ? num.ToString() : string.Empty;
-			this.WindowTitle.SetText(string.Format(text, text2));
+			string levelNumberText = (this._gameParams.LevelType == LevelType.Normal) ? levelNumber.ToString() : string.Empty;
+			this.WindowTitle.SetText(string.Format(titleFormat, levelNumberText));
 			int scoreForLevel = UserDataHolder.GetScoreForLevel(this._gameParams.Season, this._gameParams.Level, this._gameParams.LevelType);
 			this.Score.SetText(string.Format(LanguageController.GetText(LangElement.LevelStartWindowScore), scoreForLevel));
 			base.StartCoroutine(this.AnimateStars());
@@ -274,29 +274,29 @@ namespace Windows.LevelWin {
 		private void StartShare() {
 			Resources.UnloadUnusedAssets();
 			// Same 1-based global level number as the title.
-			int num = this._gameParams.Season * 20 + this._gameParams.Level + 1;
-			string text = LanguageController.GetText(LangElement.PostWinLevelMessage);
+			int levelNumber = this._gameParams.Season * 20 + this._gameParams.Level + 1;
+			string message = LanguageController.GetText(LangElement.PostWinLevelMessage);
 			string levelCompleteCommonPicture = PostWallPictures.GetLevelCompleteCommonPicture(this._socialController.GetCurrentType());
 			// The default title is the RU title; Facebook gets the EN title and message, OK and VK
 			// the RU message.
-			string text2 = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.RU);
-			string text3 = string.Format(text2, num);
-			string text4 = LanguageController.GetText(LangElement.PostWinLevelMessage, LangType.EN);
-			string text5 = LanguageController.GetText(LangElement.PostWinLevelMessage, LangType.RU);
-			string text6 = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.EN);
-			string title = string.Format(text6, num);
-			PostWallData postWallData = new PostWallData(text, text3, "https://apps.facebook.com/example-game", levelCompleteCommonPicture);
+			string ruTitleFormat = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.RU);
+			string ruTitle = string.Format(ruTitleFormat, levelNumber);
+			string enMessage = LanguageController.GetText(LangElement.PostWinLevelMessage, LangType.EN);
+			string ruMessage = LanguageController.GetText(LangElement.PostWinLevelMessage, LangType.RU);
+			string enTitleFormat = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.EN);
+			string title = string.Format(enTitleFormat, levelNumber);
+			PostWallData postWallData = new PostWallData(message, ruTitle, "https://apps.facebook.com/example-game", levelCompleteCommonPicture);
 			postWallData.LinkSet.Add(SocialNetworkType.Facebook, "https://apps.facebook.com/example-game");
 			postWallData.LinkSet.Add(SocialNetworkType.OK, "http://ok.ru/game/example-game");
 			postWallData.LinkSet.Add(SocialNetworkType.VK, "https://vk.com/example_game");
 			postWallData.TitleSet.Add(SocialNetworkType.Facebook, title);
-			postWallData.MessageSet.Add(SocialNetworkType.Facebook, text4);
-			postWallData.MessageSet.Add(SocialNetworkType.OK, text5);
-			postWallData.MessageSet.Add(SocialNetworkType.VK, text5);
+			postWallData.MessageSet.Add(SocialNetworkType.Facebook, enMessage);
+			postWallData.MessageSet.Add(SocialNetworkType.OK, ruMessage);
+			postWallData.MessageSet.Add(SocialNetworkType.VK, ruMessage);
 			postWallData.PictureSet.Add(SocialNetworkType.Facebook, PostWallPictures.GetLevelCompleteCommonPicture(SocialNetworkType.Facebook));
 			postWallData.PictureSet.Add(SocialNetworkType.OK, PostWallPictures.GetLevelCompleteCommonPicture(SocialNetworkType.OK));
 			postWallData.PictureSet.Add(SocialNetworkType.VK, PostWallPictures.GetLevelCompleteCommonPicture(SocialNetworkType.VK));
-			postWallData.AdditionalData.Add(AdditionalPostDataType.AppTitle, text3);
+			postWallData.AdditionalData.Add(AdditionalPostDataType.AppTitle, ruTitle);
 			// The window moves on in OnShareFinished, whether the post succeeded or not.
 			this._socialController.PostWall(postWallData, new Action<BaseResponse>(this.OnShareFinished));
 			this._postWallData = postWallData;

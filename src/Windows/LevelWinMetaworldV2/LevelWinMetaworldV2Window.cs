@@ -87,10 +87,10 @@ namespace Windows.LevelWinMetaworldV2 {
 		}
 
 		private void UpdateWindow() {
-			string text = LanguageController.GetText(LangElement.WinWindowTitle);
+			string titleFormat = LanguageController.GetText(LangElement.WinWindowTitle);
 			// Metaworld levels are numbered alone, 1-based: level 6 shows 7.
-			int num = this._gameParams.Level + 1;
-			this.WindowTitle.SetText(string.Format(text, num));
+			int levelNumber = this._gameParams.Level + 1;
+			this.WindowTitle.SetText(string.Format(titleFormat, levelNumber));
 			// Shows the score against the bronze threshold of the task, e.g. 1200/1000.
 			this.Score.SetText(string.Format("{0}/{1}", this._scoreController.Score, this._scoreController.TaskData.Bronze));
 		}
@@ -108,27 +108,27 @@ namespace Windows.LevelWinMetaworldV2 {
 			Resources.UnloadUnusedAssets();
 			// The shared post uses the season-based number, 20 levels a season, not the plain
 			// number in the title.
-			int num = this._gameParams.Season * 20 + this._gameParams.Level + 1;
-			string text = LanguageController.GetText(LangElement.PostWinLevelMessage);
+			int levelNumber = this._gameParams.Season * 20 + this._gameParams.Level + 1;
+			string message = LanguageController.GetText(LangElement.PostWinLevelMessage);
 			string levelCompleteCommonPicture = PostWallPictures.GetLevelCompleteCommonPicture(this._socialController.GetCurrentType());
-			string text2 = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.RU);
-			string text3 = string.Format(text2, num);
-			string text4 = LanguageController.GetText(LangElement.PostWinLevelMessage, LangType.EN);
-			string text5 = LanguageController.GetText(LangElement.PostWinLevelMessage, LangType.RU);
-			string text6 = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.EN);
-			string title = string.Format(text6, num);
-			PostWallData postWallData = new PostWallData(text, text3, "https://apps.facebook.com/example-game", levelCompleteCommonPicture);
+			string ruTitleFormat = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.RU);
+			string ruTitle = string.Format(ruTitleFormat, levelNumber);
+			string enMessage = LanguageController.GetText(LangElement.PostWinLevelMessage, LangType.EN);
+			string ruMessage = LanguageController.GetText(LangElement.PostWinLevelMessage, LangType.RU);
+			string enTitleFormat = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.EN);
+			string title = string.Format(enTitleFormat, levelNumber);
+			PostWallData postWallData = new PostWallData(message, ruTitle, "https://apps.facebook.com/example-game", levelCompleteCommonPicture);
 			postWallData.LinkSet.Add(SocialNetworkType.Facebook, "https://apps.facebook.com/example-game");
 			postWallData.LinkSet.Add(SocialNetworkType.OK, "http://ok.ru/game/example-game");
 			postWallData.LinkSet.Add(SocialNetworkType.VK, "https://vk.com/example_game");
 			postWallData.TitleSet.Add(SocialNetworkType.Facebook, title);
-			postWallData.MessageSet.Add(SocialNetworkType.Facebook, text4);
-			postWallData.MessageSet.Add(SocialNetworkType.OK, text5);
-			postWallData.MessageSet.Add(SocialNetworkType.VK, text5);
+			postWallData.MessageSet.Add(SocialNetworkType.Facebook, enMessage);
+			postWallData.MessageSet.Add(SocialNetworkType.OK, ruMessage);
+			postWallData.MessageSet.Add(SocialNetworkType.VK, ruMessage);
 			postWallData.PictureSet.Add(SocialNetworkType.Facebook, PostWallPictures.GetLevelCompleteCommonPicture(SocialNetworkType.Facebook));
 			postWallData.PictureSet.Add(SocialNetworkType.OK, PostWallPictures.GetLevelCompleteCommonPicture(SocialNetworkType.OK));
 			postWallData.PictureSet.Add(SocialNetworkType.VK, PostWallPictures.GetLevelCompleteCommonPicture(SocialNetworkType.VK));
-			postWallData.AdditionalData.Add(AdditionalPostDataType.AppTitle, text3);
+			postWallData.AdditionalData.Add(AdditionalPostDataType.AppTitle, ruTitle);
 			this._socialController.PostWall(postWallData, new Action<BaseResponse>(this.OnShareFinished));
 			this._postWallData = postWallData;
 		}
@@ -138,8 +138,8 @@ namespace Windows.LevelWinMetaworldV2 {
 		/// analytics.
 		/// </summary>
 		private void OnShareFinished(BaseResponse response) {
-			bool flag = response.Code == 10;
-			if (flag) {
+			bool isSuccess = response.Code == 10;
+			if (isSuccess) {
 				this._mainAnalyticsController.SendBoastOfVictoryWallPostEvent();
 			}
 			this.SwitchScene(true);
