@@ -268,9 +268,9 @@ namespace Game.FieldAnimations
                     }
                     emptyCells.ShuffleViaGameRandom();
 
-                    foreach (var v2 in emptyCells)
+                    foreach (var coords in emptyCells)
                     {
-                        AnimateAppearance(v2.I, v2.J, appearanceStepsCount * appearanceStep);
+                        AnimateAppearance(coords.I, coords.J, appearanceStepsCount * appearanceStep);
                         appearanceStepsCount++;
                     }
                     break;
@@ -303,11 +303,11 @@ namespace Game.FieldAnimations
                             }
                         }
                     }
-                    foreach (var xxx in diagonalCells)
+                    foreach (var diagonal in diagonalCells)
                     {
-                        foreach (var v2 in xxx)
+                        foreach (var coords in diagonal)
                         {
-                            AnimateAppearance(v2.I, v2.J, appearanceStepsCount * appearanceStep * 3);
+                            AnimateAppearance(coords.I, coords.J, appearanceStepsCount * appearanceStep * 3);
                         }
                         appearanceStepsCount++;
                     }
