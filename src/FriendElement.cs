@@ -121,7 +121,7 @@ public class FriendElement : MonoBehaviour
             return;
         }
 
-        if (data != null && (UnityEngine.Object)data.Texture != null && data.Id == _userId)
+        if (data != null && data.Texture != null && data.Id == _userId)
         {
             // Sprites are built at 1.4 pixels per unit, so a 140-pixel texture spans 100 units.
             const float PIXELS_PER_UNIT = 1.4f;

@@ -49,7 +49,7 @@ public class LocalNotificationManager
         {
             GetNotificationPlugin();
             // The plugin receives only the message and the delay in seconds.
-            _pushwoosh.Call("scheduleLocalNotification", message, (int)timeinSecond);
+            _pushwoosh.Call("scheduleLocalNotification", message, timeinSecond);
         }
         catch (System.Exception)
         {
@@ -70,7 +70,7 @@ public class LocalNotificationManager
         try
         {
             GetNotificationPlugin();
-            _pushwoosh.Call("scheduleLocalNotification", message, (int)timeinSecond);
+            _pushwoosh.Call("scheduleLocalNotification", message, timeinSecond);
         }
         catch
         {

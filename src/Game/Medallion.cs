@@ -124,11 +124,11 @@ namespace Game
             // leaving colour and super slots empty.
             _properties = new Dictionary<int, IItemProperty>
             {
-                {0, (IItemProperty) this.gameObject.GetInterface<IMovable>()},
-                {3, (IItemProperty) this.gameObject.GetInterface<ISelectable>()},
-                {4, (IItemProperty) this.gameObject.GetInterface<ITargetable>()},
-                {8, (IItemProperty) this.gameObject.GetInterface<IHintable>()},
-                {9, (IItemProperty) this.gameObject.GetInterface<IMixerable>()},
+                {0, this.gameObject.GetInterface<IMovable>()},
+                {3, this.gameObject.GetInterface<ISelectable>()},
+                {4, this.gameObject.GetInterface<ITargetable>()},
+                {8, this.gameObject.GetInterface<IHintable>()},
+                {9, this.gameObject.GetInterface<IMixerable>()},
             };
         }
         

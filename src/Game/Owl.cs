@@ -248,13 +248,13 @@ namespace Game
             // not matter.
             _properties = new Dictionary<int, IItemProperty>
             {
-                {0, (IItemProperty) this.gameObject.GetInterface<IMovable>()},
-                {1, (IItemProperty) this.gameObject.GetInterface<IColorable>()},
-                {3, (IItemProperty) this.gameObject.GetInterface<ISelectable>()},
-                {5, (IItemProperty) this.gameObject.GetInterface<ISuperable>()},
-                {7, (IItemProperty) this.gameObject.GetInterface<IFlareable>()},
-                {4, (IItemProperty) this.gameObject.GetInterface<ITargetable>()},
-                {8, (IItemProperty) this.gameObject.GetInterface<IHintable>()},
+                {0, this.gameObject.GetInterface<IMovable>()},
+                {1, this.gameObject.GetInterface<IColorable>()},
+                {3, this.gameObject.GetInterface<ISelectable>()},
+                {5, this.gameObject.GetInterface<ISuperable>()},
+                {7, this.gameObject.GetInterface<IFlareable>()},
+                {4, this.gameObject.GetInterface<ITargetable>()},
+                {8, this.gameObject.GetInterface<IHintable>()},
             };
         }
         

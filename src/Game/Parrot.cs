@@ -174,8 +174,8 @@ namespace Game
             
             _properties = new Dictionary<int, IItemProperty>
             {
-                {1, (IItemProperty) this.gameObject.GetInterface<IColorable>()},
-                {4, (IItemProperty) this.gameObject.GetInterface<ITargetable>()},
+                {1, this.gameObject.GetInterface<IColorable>()},
+                {4, this.gameObject.GetInterface<ITargetable>()},
             };
         }
     }

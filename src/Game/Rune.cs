@@ -95,10 +95,10 @@ namespace Game
             
             _properties = new Dictionary<int, IItemProperty>
             {
-                {0, (IItemProperty) this.gameObject.GetInterface<IMovable>()},
-                {3, (IItemProperty) this.gameObject.GetInterface<ISelectable>()},
-                {4, (IItemProperty) this.gameObject.GetInterface<ITargetable>()},
-                {8, (IItemProperty) this.gameObject.GetInterface<IHintable>()},
+                {0, this.gameObject.GetInterface<IMovable>()},
+                {3, this.gameObject.GetInterface<ISelectable>()},
+                {4, this.gameObject.GetInterface<ITargetable>()},
+                {8, this.gameObject.GetInterface<IHintable>()},
             };
         }
 

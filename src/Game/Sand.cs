@@ -51,7 +51,7 @@ namespace Game
             
             _properties = new Dictionary<int, IItemProperty>
             {
-                {4, (IItemProperty) this.gameObject.GetInterface<ITargetable>()},
+                {4, this.gameObject.GetInterface<ITargetable>()},
             };
         }
 

@@ -500,7 +500,7 @@ namespace Game.Generation
                     {
                         ItemCoords coords = new ItemCoords(i, j);
 
-                        switch ((ItemType)fieldData.Key)
+                        switch (fieldData.Key)
                         {
                             case ItemType.Tile:
                                 Tile tileItem = _itemsPool.GetItem(ItemType.Tile, fieldData.Value, coords, ItemInitializationType.AtStart) as Tile;
@@ -757,7 +757,7 @@ namespace Game.Generation
                 {
                     foreach (var pair in _levelData.MainField[i, j])
                     {
-                        if ((ItemType)pair.Key != ItemType.Tile)
+                        if (pair.Key != ItemType.Tile)
                         {
                             continue;
                         }

@@ -231,7 +231,7 @@ namespace Match3.Items.Main.Bombs
             _sparkSprite.SetSprite($"Spark-{Color.FastToString()}-Spark_0");
             
             _timerText.transform.SetLocalZ(-100);
-            (_timerText as TMP_Text).fontMaterial = GetMaterialForColor(Color);
+            _timerText.fontMaterial = GetMaterialForColor(Color);
 
             // Runs after the font material is set so the first tick is drawn in this color's
             // outline.
