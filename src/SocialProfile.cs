@@ -65,14 +65,14 @@ public class SocialProfile
 	/// </summary>
 	public static explicit operator SocialProfile(VKSocialProfile res)
 	{
-		SocialProfile res14 = new SocialProfile();
-		res14.Uid = res.uid.ToString();
-        res14.FirstName = res.first_name.ToLower().Replace("ё", "е");
-        res14.LastName = res.last_name.ToLower().Replace("ё", "е");
+		SocialProfile socialProfile = new SocialProfile();
+		socialProfile.Uid = res.uid.ToString();
+        socialProfile.FirstName = res.first_name.ToLower().Replace("ё", "е");
+        socialProfile.LastName = res.last_name.ToLower().Replace("ё", "е");
         // Name is built after lowercasing, so it is lowercase too.
-        res14.Name = res14.FirstName + " " + res14.LastName;
-		res14.PictureUrl = res.photo_medium;
-		res14.Sex = res.sex;
+        socialProfile.Name = socialProfile.FirstName + " " + socialProfile.LastName;
+		socialProfile.PictureUrl = res.photo_medium;
+		socialProfile.Sex = res.sex;
         // Age stays 0 when bdate is empty or does not match VKSocialProfile.TIME_FORMAT, such as a
         // birth date without a year.
         if (!string.IsNullOrEmpty(res.bdate))
@@ -81,12 +81,12 @@ public class SocialProfile
             if (DateTime.TryParseExact(res.bdate, VKSocialProfile.TIME_FORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedResult))
             {
                 // Age is the elapsed whole days divided by 365, cut down to an int.
-                res14.Age = ((int)((DateTime.Now - parsedResult).TotalDays / 365));
+                socialProfile.Age = ((int)((DateTime.Now - parsedResult).TotalDays / 365));
             }
         }
-		res14.City = res.city;
-		res14.Country = res.country;
-		return res14;
+		socialProfile.City = res.city;
+		socialProfile.Country = res.country;
+		return socialProfile;
 	}
 
 
@@ -96,26 +96,26 @@ public class SocialProfile
 	/// </summary>
 	public static explicit operator SocialProfile(FacebookSocialProfile res)
 	{
-		SocialProfile res15 = new SocialProfile();
-		res15.Uid = res.id;
-        res15.Name = res.name.ToLower().Replace("ё", "е");
-		res15.PictureUrl = res.picture.data.url;
-        res15.FirstName = res.first_name.ToLower().Replace("ё", "е");
-        res15.LastName = res.last_name.ToLower().Replace("ё", "е");
+		SocialProfile socialProfile = new SocialProfile();
+		socialProfile.Uid = res.id;
+        socialProfile.Name = res.name.ToLower().Replace("ё", "е");
+		socialProfile.PictureUrl = res.picture.data.url;
+        socialProfile.FirstName = res.first_name.ToLower().Replace("ё", "е");
+        socialProfile.LastName = res.last_name.ToLower().Replace("ё", "е");
         // Sex uses the VK scale: 2 male, 1 female, 0 other; an empty gender leaves it at 0.
         if (!string.IsNullOrEmpty(res.gender))
         {
             if (res.gender == "male")
             {
-                res15.Sex = 2;
+                socialProfile.Sex = 2;
             }
             else if (res.gender == "female")
             {
-                res15.Sex = 1;
+                socialProfile.Sex = 1;
             }
             else
             {
-                res15.Sex = 0;
+                socialProfile.Sex = 0;
             }
         }
         DateTime parsedResult = DateTime.Now;
@@ -124,12 +124,12 @@ public class SocialProfile
             // The birthday is read in the "MM/dd/yyyy" form; any other form leaves Age at 0.
             if (DateTime.TryParseExact(res.birthday, "MM/dd/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedResult))
             {
-                res15.Age = ((int)((DateTime.Now - parsedResult).TotalDays / 365));
+                socialProfile.Age = ((int)((DateTime.Now - parsedResult).TotalDays / 365));
             }
         }
-		res15.Country = res.country;
-		res15.City = res.city;
-		return res15;
+		socialProfile.Country = res.country;
+		socialProfile.City = res.city;
+		return socialProfile;
 	}
 
 	/// <summary>
