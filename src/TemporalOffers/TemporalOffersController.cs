@@ -365,7 +365,7 @@ namespace TemporalOffers {
 		private bool IsRequiredLevelOpened(Offer offer) {
 			OpenedLevelWithSeasonData data = UserDataHolder.GetOpenedLevel();
 			// Levels are flattened at 20 per season, e.g. season 2, level 5 gives 45.
-			int requiredLevel = data.OpenedSeason * 20 + data.OpenedLevel;
+			int requiredLevel = data.OpenedSeason * Constants.MAX_LEVEL_IN_SEASON + data.OpenedLevel;
 			return requiredLevel >= offer.RequiredLevel;
 		}
 	}

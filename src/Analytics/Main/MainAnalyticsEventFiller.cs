@@ -134,7 +134,7 @@ namespace Analytics.Main
 						@event.LocationMode = "default";
 						// Seasons are 20 levels wide and both indices are zero based: season 2,
 						// level 4 gives 2*20+4+1 = 45.
-						@event.Level = (gameParams.Season * 20) + gameParams.Level + 1;
+						@event.Level = (gameParams.Season * Constants.MAX_LEVEL_IN_SEASON) + gameParams.Level + 1;
 						break;
 					case LevelType.PayWall:
 						@event.LocationMode = "paywall";
@@ -167,7 +167,7 @@ namespace Analytics.Main
 			{
 				// Same 20-per-season numbering as the normal level, so the two values can be
 				// compared directly.
-				@event.MaxLevel = (openedLevel.OpenedSeason * 20) + openedLevel.OpenedLevel + 1;
+				@event.MaxLevel = (openedLevel.OpenedSeason * Constants.MAX_LEVEL_IN_SEASON) + openedLevel.OpenedLevel + 1;
 			}
 		}
 

@@ -35,7 +35,7 @@ namespace Game.Tutorials
             // Normal levels are numbered across seasons at 20 per season. For example, season 1,
             // level 4 gives 24. Season levels use only the season.
             int levelNumber = sceneParams.LevelType == LevelType.Normal
-                ? (sceneParams.Level + sceneParams.Season * 20)
+                ? (sceneParams.Level + sceneParams.Season * Constants.MAX_LEVEL_IN_SEASON)
                 : sceneParams.Season;
             GameObject prefab = _view.GetPrefab(sceneParams.LevelType, levelNumber);
             // No prefab means this level has no tutorial. _tutorial stays null and IsTutorial is

@@ -137,7 +137,7 @@ namespace Map.Levels
             this.CurrentLevelAnimator.Play("CurrentCheckpointAnimation");
             
             // Shown number assumes 20 steps per season: season 1, index 4 shows 25.
-            LevelNumber.SetText((_season * 20 + _level + 1).ToString());
+            LevelNumber.SetText((_season * Constants.MAX_LEVEL_IN_SEASON + _level + 1).ToString());
             StateData data = GetStateData(_levelState);
             LevelNumber.SetEffectColor(data.OutlineColor);
             UpdateStars();

@@ -130,7 +130,7 @@ namespace TopPanels.Lives {
 
 		private int GetLives() {
 			// Outside Real mode, one extra life is shown, capped at 5, e.g. 3 shows as 4.
-			return Mode == LivesMode.Real ? _livesController.GetLivesCount() : Mathf.Min(_livesController.GetLivesCount() + 1, 5);
+			return Mode == LivesMode.Real ? _livesController.GetLivesCount() : Mathf.Min(_livesController.GetLivesCount() + 1, LivesController.MAX_LIVES);
 		}
 	}
 }

@@ -146,7 +146,7 @@ namespace Windows.Champion
 
 			// Level number shown in the post, assuming 20 levels per season with zero-based
 			// indices; season 2, level 4 gives 2 * 20 + 4 + 1 = 45.
-			int title = _gameParams.Season * 20 + _gameParams.Level + 1;
+			int title = _gameParams.Season * Constants.MAX_LEVEL_IN_SEASON + _gameParams.Level + 1;
 			int score = UserDataHolder.GetScoreForLevel (_gameParams.Season, _gameParams.Level, _gameParams.LevelType);
 
 			var message = LanguageController.GetText (LangElement.PostChampionMessage);

@@ -127,7 +127,7 @@ namespace Windows.LevelDefeat
         {
             // Map level number shown to the player: season 2, level 4 gives 2*20+4+1 = 45.
             // Metaworld titles use Level+1 instead.
-            var currentLevel = _gameParams.Season * 20 + _gameParams.Level + 1;
+            var currentLevel = _gameParams.Season * Constants.MAX_LEVEL_IN_SEASON + _gameParams.Level + 1;
             switch (_gameParams.LevelType)
             {
                 case LevelType.Normal:

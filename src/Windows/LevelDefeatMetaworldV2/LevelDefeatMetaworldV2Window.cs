@@ -126,7 +126,7 @@ namespace Windows.LevelDefeatMetaworldV2
 
         private void UpdateWindow()
         {
-            var currentLevel = _gameParams.Season * 20 + _gameParams.Level + 1;
+            var currentLevel = _gameParams.Season * Constants.MAX_LEVEL_IN_SEASON + _gameParams.Level + 1;
             WindowTitle.SetText(string.Format(LanguageController.GetText(LangElement.LooseWindowTitle),
                 (_gameParams.Level+1).ToString()));
 

@@ -113,7 +113,7 @@ namespace Windows.LevelStart {
 
 			string titleLangElement = LanguageController.GetText(LangElement.LevelStartWindowTitle);
 			// Twenty levels per season: season 2, level 5 gives 45, shown as 46.
-			var displayedLevel = _params.Season * 20 + _params.Level;
+			var displayedLevel = _params.Season * Constants.MAX_LEVEL_IN_SEASON + _params.Level;
 
 			WindowTitle.SetText(string.Format(titleLangElement, displayedLevel + 1));
 

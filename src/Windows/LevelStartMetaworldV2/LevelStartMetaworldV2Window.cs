@@ -109,7 +109,7 @@ namespace Windows.LevelStartMetaworldV2
 		private void UpdateWindow()
 		{
 			string titleLangElement = LanguageController.GetText(LangElement.LevelStartWindowTitle);
-			var displayedLevel = _params.Season * 20 + _params.Level;
+			var displayedLevel = _params.Season * Constants.MAX_LEVEL_IN_SEASON + _params.Level;
 
 			WindowTitle.SetText(string.Format(titleLangElement, displayedLevel + 1));
 

@@ -145,7 +145,7 @@ namespace Windows.LevelWin {
 			string titleFormat = LanguageController.GetText(LangElement.WinWindowTitle);
 			// Global level number across seasons of 20 levels, 1-based: season 2, level 4 gives 2
 			// * 20 + 4 + 1 = 45.
-			int levelNumber = this._gameParams.Season * 20 + this._gameParams.Level + 1;
+			int levelNumber = this._gameParams.Season * Constants.MAX_LEVEL_IN_SEASON + this._gameParams.Level + 1;
 			// Non-normal levels fill the title with an empty number.
 			string levelNumberText = (this._gameParams.LevelType == LevelType.Normal) ? levelNumber.ToString() : string.Empty;
 			this.WindowTitle.SetText(string.Format(titleFormat, levelNumberText));
@@ -274,7 +274,7 @@ namespace Windows.LevelWin {
 		private void StartShare() {
 			Resources.UnloadUnusedAssets();
 			// Same 1-based global level number as the title.
-			int levelNumber = this._gameParams.Season * 20 + this._gameParams.Level + 1;
+			int levelNumber = this._gameParams.Season * Constants.MAX_LEVEL_IN_SEASON + this._gameParams.Level + 1;
 			string message = LanguageController.GetText(LangElement.PostWinLevelMessage);
 			string levelCompleteCommonPicture = PostWallPictures.GetLevelCompleteCommonPicture(this._socialController.GetCurrentType());
 			// The default title is the RU title; Facebook gets the EN title and message, OK and VK

@@ -108,7 +108,7 @@ namespace Windows.LevelWinMetaworldV2 {
 			Resources.UnloadUnusedAssets();
 			// The shared post uses the season-based number, 20 levels a season, not the plain
 			// number in the title.
-			int levelNumber = this._gameParams.Season * 20 + this._gameParams.Level + 1;
+			int levelNumber = this._gameParams.Season * Constants.MAX_LEVEL_IN_SEASON + this._gameParams.Level + 1;
 			string message = LanguageController.GetText(LangElement.PostWinLevelMessage);
 			string levelCompleteCommonPicture = PostWallPictures.GetLevelCompleteCommonPicture(this._socialController.GetCurrentType());
 			string ruTitleFormat = LanguageController.GetText(LangElement.PostWinLevelTitle, LangType.RU);

@@ -77,7 +77,7 @@ namespace Windows.SeasonsList
             _seasonName.RefreshEffect();
             _seasonName.SetText(seasonName);
             // Each season holds 20 levels, so index 2 shows "41-60".
-            int levelsFrom = index * 20 + 1;
+            int levelsFrom = index * Constants.MAX_LEVEL_IN_SEASON + 1;
             _levelsText.SetText(LanguageController.GetText(LangElement.SeasonsListWindowLevels) + " " + levelsFrom + "-" + (levelsFrom + 20 - 1));
             // The maximum is 60 stars for every season, which is 20 levels at 3 stars each.
             _starsText.SetText(UserDataHolder.GetStarsForSeason(index) + "/" + 60);
