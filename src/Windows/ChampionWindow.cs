@@ -151,12 +151,12 @@ namespace Windows
             Resources.UnloadUnusedAssets();
             // Displayed level number assumes 20 levels per season with a zero-based level, e.g.
             // season 1, level 4 gives 25.
-            int seasonNumber = _gameParams.Season * 20 + _gameParams.Level + 1;
+            int levelNumber = _gameParams.Season * 20 + _gameParams.Level + 1;
             int score = UserDataHolder.GetScoreForLevel(_gameParams.Season, _gameParams.Level);
             string message = LanguageController.GetText(LangElement.PostChampionMessage);
             string pic = PostWallPictures.GetLevelChampionPicture(_socialController.GetCurrentType());
             string appTitle = LanguageController.GetText(LangElement.PostChampionTitle, LangType.RU);
-            appTitle = string.Format(appTitle, seasonNumber, score);
+            appTitle = string.Format(appTitle, levelNumber, score);
 
             string messageForFacebook = LanguageController.GetText(LangElement.PostChampionMessage, LangType.EN);
             string messageForOkVk = LanguageController.GetText(LangElement.PostChampionMessage, LangType.RU);
@@ -164,8 +164,8 @@ namespace Windows
             var titleForFacebookString = LanguageController.GetText(LangElement.PostChampionTitle, LangType.EN);
             var titleForOkVkString = LanguageController.GetText(LangElement.PostChampionTitle, LangType.RU);
 
-            var titleForFacebook = string.Format(titleForFacebookString, seasonNumber, score);
-            var titleForOkVk = string.Format(titleForOkVkString, seasonNumber, score);
+            var titleForFacebook = string.Format(titleForFacebookString, levelNumber, score);
+            var titleForOkVk = string.Format(titleForOkVkString, levelNumber, score);
 
 
             var postWallData = new PostWallData(message, appTitle, "https://apps.facebook.com/example-app", pic);

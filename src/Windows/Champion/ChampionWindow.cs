@@ -146,7 +146,7 @@ namespace Windows.Champion
 
 			// Level number shown in the post, assuming 20 levels per season with zero-based
 			// indices; season 2, level 4 gives 2 * 20 + 4 + 1 = 45.
-			int title = _gameParams.Season * Constants.MAX_LEVEL_IN_SEASON + _gameParams.Level + 1;
+			int levelNumber = _gameParams.Season * Constants.MAX_LEVEL_IN_SEASON + _gameParams.Level + 1;
 			int score = UserDataHolder.GetScoreForLevel (_gameParams.Season, _gameParams.Level, _gameParams.LevelType);
 
 			var message = LanguageController.GetText (LangElement.PostChampionMessage);
@@ -154,14 +154,14 @@ namespace Windows.Champion
 	        var title_ru = LanguageController.GetText (LangElement.PostChampionTitle, LangType.RU);
 	        // The title filled with level and score gets used as the default title and as the app
 	        // title.
-	        var title_cur = string.Format (title_ru, title, score);
+	        var title_cur = string.Format (title_ru, levelNumber, score);
 
         	var message_en = LanguageController.GetText (LangElement.PostChampionMessage, LangType.EN);
 	        var message_cur = LanguageController.GetText (LangElement.PostChampionMessage, LangType.RU);
 	        var title_en = LanguageController.GetText (LangElement.PostChampionTitle, LangType.EN);
 	        var title_ru_base = LanguageController.GetText (LangElement.PostChampionTitle, LangType.RU);
-	        var title_en_cur = string.Format (title_en, title, score);
-	        var title_ru_cur = string.Format (title_ru_base, title, score);
+	        var title_en_cur = string.Format (title_en, levelNumber, score);
+	        var title_ru_cur = string.Format (title_ru_base, levelNumber, score);
 
 	        // Per-network sets follow, with English for Facebook and Russian for OK and VK.
 	        var postWallData = new PostWallData (message, title_cur, "https://apps.facebook.com/treasurehuntersgame", picture);
