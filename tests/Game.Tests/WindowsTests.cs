@@ -718,14 +718,20 @@ namespace Game.Tests
             Assert.False(_windows.IsAnyWindowOpened());
         }
 
+        // The bank, given priority 10, so the windows opened after it wait below it.
+        private Windows.Bank.BankWindow OpenBankAboveLaterWindows()
+        {
+            _host.Project.Container.Resolve<WindowsView>().WindowsPriority
+                .Add(new WindowsView.WindowPriorityData { WindowType = WindowType.Bank, Priority = 10 });
+            return Open<Windows.Bank.BankWindow>(WindowType.Bank,
+                new Windows.Bank.BankWindowParams(new Payment.TransactionContext(Payment.TransactionReason.Coins)));
+        }
+
         [Fact]
         public void AWindowOfLowerPriorityWaitsHiddenUntilTheTopOneCloses()
         {
             Start();
-            var view = _host.Project.Container.Resolve<WindowsView>();
-            view.WindowsPriority.Add(new WindowsView.WindowPriorityData { WindowType = WindowType.Bank, Priority = 10 });
-            var bank = Open<Windows.Bank.BankWindow>(WindowType.Bank,
-                new Windows.Bank.BankWindowParams(new Payment.TransactionContext(Payment.TransactionReason.Coins)));
+            var bank = OpenBankAboveLaterWindows();
 
             _windows.OpenWindow(WindowType.Settings);
             _host.Run(40);
@@ -747,10 +753,7 @@ namespace Game.Tests
         public void AThirdWindowOfLowerPriorityAlsoWaitsHiddenBelowTheTopOne()
         {
             Start();
-            var view = _host.Project.Container.Resolve<WindowsView>();
-            view.WindowsPriority.Add(new WindowsView.WindowPriorityData { WindowType = WindowType.Bank, Priority = 10 });
-            var bank = Open<Windows.Bank.BankWindow>(WindowType.Bank,
-                new Windows.Bank.BankWindowParams(new Payment.TransactionContext(Payment.TransactionReason.Coins)));
+            var bank = OpenBankAboveLaterWindows();
             _windows.OpenWindow(WindowType.Settings);
             _host.Run(40);
 
@@ -779,10 +782,7 @@ namespace Game.Tests
         public void LoadingAnotherSceneAlsoClosesAnAdWindowThatWaitsUnderAWindowOfHigherPriority()
         {
             Start();
-            var view = _host.Project.Container.Resolve<WindowsView>();
-            view.WindowsPriority.Add(new WindowsView.WindowPriorityData { WindowType = WindowType.Bank, Priority = 10 });
-            Open<Windows.Bank.BankWindow>(WindowType.Bank,
-                new Windows.Bank.BankWindowParams(new Payment.TransactionContext(Payment.TransactionReason.Coins)));
+            OpenBankAboveLaterWindows();
             _windows.OpenWindow(WindowType.Ad, new Windows.Ad.AdWindowParams(Ads.AdsContext.Coins));
             _host.Run(40);
             Assert.True(_windows.IsWindowOpened(WindowType.Ad));
