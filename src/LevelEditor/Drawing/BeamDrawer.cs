@@ -35,6 +35,15 @@ namespace LevelEditor.Drawing
         /// </summary>
         private void Left(Cell cell, EdgeType edgeType)
         {
+            if (edgeType == EdgeType.Top || edgeType == EdgeType.Bottom)
+            {
+                if (IsUnderColumnContainsRisingMechanics(cell.Coords, edgeType))
+                {
+                    MessagesManager.ShowError("В столбце снизу находится механика, которая не сможет пройти через ребро", 2f);
+                    return;
+                }
+            }
+
             Item edge = cell.GetEdge(edgeType);
 
             if (edge != null)
@@ -46,15 +55,6 @@ namespace LevelEditor.Drawing
                 else
                 {
                     cell.RemoveEdge(edgeType, true);
-                }
-            }
-
-            if (edgeType == EdgeType.Top || edgeType == EdgeType.Bottom)
-            {
-                if (IsUnderColumnContainsRisingMechanics(cell.Coords, edgeType))
-                {
-                    MessagesManager.ShowError("В столбце снизу находится механика, которая не сможет пройти через ребро", 2f);
-                    return;
                 }
             }
 
