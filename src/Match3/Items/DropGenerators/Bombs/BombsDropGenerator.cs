@@ -29,11 +29,7 @@ namespace Match3.Items.DropGenerators.Bombs
         {
         }
 
-        /// <summary>
-        /// Spawns Bomb items while this generator reports the Medallion id and type; the checks and
-        /// counting here use Bomb.
-        /// </summary>
-        public override DropGeneratorId DropGeneratorId => DropGeneratorId.Medallion;
+        public override DropGeneratorId DropGeneratorId => DropGeneratorId.Bomb;
         
         protected override ItemId ItemId => ItemId.Bomb;
 
