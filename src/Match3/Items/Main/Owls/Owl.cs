@@ -21,7 +21,7 @@ namespace Match3.Items.Main.Owls
 
     /// <summary>
     /// Colored match piece that can carry a super. Direct damage plays a death animation only while
-    /// SuperId is None; otherwise it hands off at once.
+    /// SuperId is Simple; otherwise it hands off at once.
     /// </summary>
     public class Owl : MainItem, Properties.IColorable, Properties.IMovable, Properties.ISelectable, Properties.ISuperable
     {
@@ -122,7 +122,7 @@ namespace Match3.Items.Main.Owls
             _super.SetSuperId(superId, setReason, Color);
 
             // Setting the initial Simple super during Setup must not count toward tasks, so
-            // Initialize is excluded. None never counts either.
+            // Initialize is excluded. Simple never counts either.
             if (setReason != SuperIdChangingReason.Initialize && superId != SuperId.Simple)
             {
                 _checkTaskForItem.Fire(this);
