@@ -410,6 +410,10 @@ public class VKMobileAdapter : BaseSocialAdapter
                 this.OnHelpRequestCallback(raw, objects, friends, requestOnce, onRequestWindowClosed);
             }, null);
         }
+        else
+        {
+            onRequestWindowClosed(requestOnce);
+        }
     }
 
     /// <summary>

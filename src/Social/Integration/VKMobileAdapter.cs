@@ -377,14 +377,17 @@ namespace Social.Integration
 		}
 		/// <summary>
 		/// Sends to friends[0]. After each confirmed dialog it removes that friend and recurses, so
-		/// the caller's list is consumed. An empty list returns without invoking
-		/// onRequestWindowClosed. requestOnce becomes true once a request has been confirmed, and
-		/// it is what the callback receives.
+		/// the caller's list is consumed. An empty list, as after the last friend's confirmation,
+		/// invokes onRequestWindowClosed at once. requestOnce becomes true once a request has been
+		/// confirmed, and it is what the callback receives.
 		/// </summary>
 		void HelpRequestQuery(List<SocialProfile> friends, Action<bool> onRequestWindowClosed, bool requestOnce = false)
 		{
 			if(friends.Count <= 0)
+			{
+				onRequestWindowClosed.Invoke(requestOnce);
 				return;
+			}
 			
 			Dictionary<string, string> args = new Dictionary<string, string> ();
 			args.Add("access_token", _accessToken);

@@ -466,6 +466,7 @@ namespace SocialNetworks.Adapters
         {
             if (friends.Count <= 0)
             {
+                onRequestWindowClosed.Invoke(requestOnce);
                 return;
             }
 
