@@ -99,7 +99,7 @@ namespace Windows
         {
             var playerData = new TopPersonData();
             playerData.PersonType = TopPersonType.Player;
-            playerData.Score = UserDataHolder.GetScoreForLevel(_gameParams.Season, _gameParams.Level);
+            playerData.Score = UserDataHolder.GetScoreForLevel(_gameParams.Season, _gameParams.Level, _gameParams.LevelType);
             // Without a cached profile the player row has a score but no name, id or picture.
             var profile = _socialController.GetCurrentCashedSocialProfile();
             if (profile != null)
@@ -152,7 +152,7 @@ namespace Windows
             // Displayed level number assumes 20 levels per season with a zero-based level, e.g.
             // season 1, level 4 gives 25.
             int levelNumber = _gameParams.Season * 20 + _gameParams.Level + 1;
-            int score = UserDataHolder.GetScoreForLevel(_gameParams.Season, _gameParams.Level);
+            int score = UserDataHolder.GetScoreForLevel(_gameParams.Season, _gameParams.Level, _gameParams.LevelType);
             string message = LanguageController.GetText(LangElement.PostChampionMessage);
             string pic = PostWallPictures.GetLevelChampionPicture(_socialController.GetCurrentType());
             string appTitle = LanguageController.GetText(LangElement.PostChampionTitle, LangType.RU);
