@@ -86,9 +86,10 @@ namespace Windows_Legacy.Champion
 
         private TopPersonData GetPlayerData()
         {
-            // The player's Score is never set here, so it stays at its default.
+            // The window opens only after a normal level, so the player's Score is that level's saved best.
             var data = new TopPersonData();
             data.PersonType = TopPersonType.Player;
+            data.Score = Models.Model.Root.Player.Progress.MainProgress.GetClassicLevel(_gameParams.Season, _gameParams.Level).Score;
 
             var profile = _socialController.GetCurrentCashedSocialProfile();
 
