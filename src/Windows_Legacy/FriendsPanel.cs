@@ -310,6 +310,7 @@ namespace Windows_Legacy
 		{
 			var data = new TopPersonData();
 			data.PersonType = TopPersonType.Player;
+			data.Score = Model.Root.Player.Progress.MainProgress.GetClassicLevel(_season, _level).Score;
 			var current = _socialController.GetCurrentCashedSocialProfile();
 			if (current != null)
 			{
