@@ -76,6 +76,7 @@ namespace Windows_Legacy.ScratchLottery
                 foreach (var openedSlot in _scratchLotteryController.GetData().OpenedSlots)
                 {
                     slot = _slots[openedSlot.Index];
+                    slot.SetSlotType((SlotType)openedSlot.SlotType);
                     slot.Open(true);
                     _openedSlots.Add(slot);
                     _possibleTypes.Remove(slot.SlotType);
