@@ -129,6 +129,7 @@ namespace Windows_Legacy.ScratchLottery
             slot.SetSlotType(slotType);
             slot.Open(true);
             _openedSlots.Add(slot);
+            _scratchLotteryController.GetData().OpenedSlots.Add(new ScratchLotterySlot((Windows.ScratchLottery.Slots.SlotType)slot.SlotType, _slots.IndexOf(slot)));
             _scratchLotteryController.WriteData();
             SoundsPlayer.Play(SoundId.ScratchLotterySandWindUp);
             
