@@ -398,14 +398,16 @@ public class CombinationsController : ICombinationsController
                         List<List<BaseItem>> potentialHCrosses = horizontalCombinations.FindAll(c => c.Contains(vItem));
                         foreach (List<BaseItem> p in potentialHCrosses)
                         {
-                            if (checkedLists.Contains(p))
+                            if (hList.Count == 5 || p.Count == 5 || checkedLists.Contains(p))
                             {
                                 continue;
                             }
 
-                            // All horizontal lines reached through this vertical line are marked
-                            // checked, so one cross is built only once.
+                            // All horizontal lines reached through this vertical line join this
+                            // cross and are marked checked, so one cross is built only once;
+                            // five-long lines join no cross.
                             checkedLists.Add(p);
+                            toRemoveLists.Add(p);
                         }
                     }
 

@@ -61,5 +61,27 @@ namespace Game.Tests
             Assert.Equal(2, found.Combinations[CombinationType.Cross].Count);
             Assert.All(found.Combinations[CombinationType.Cross], c => Assert.Equal(4, c.Items.Count));
         }
+
+        [Fact]
+        public void AColumnThroughTwoLinesLeavesNeitherLineOut()
+        {
+            var level = new GameSceneTests.Level(4);
+            // Oranges: column 2 joins a line of three in row 1 to one in row 3; below, it joins a line of five in row 5
+            // to a line of three in row 7.
+            var oranges = new[] { (1, 1), (2, 1), (3, 1), (2, 2), (1, 3), (2, 3), (3, 3),
+                (0, 5), (1, 5), (2, 5), (3, 5), (4, 5), (2, 6), (1, 7), (2, 7), (3, 7) };
+            foreach (var c in oranges)
+            {
+                ((Tile) level.Cell(c.Item1, c.Item2).Item).SetColor(ItemColor.White);
+            }
+
+            CombinationsContainer found = level.Get<ICombinationsController>().FindCombinations();
+
+            var combined = found.Combinations.Values.SelectMany(infos => infos).SelectMany(c => c.Items.Concat(new[] { c.Center })).ToList();
+            Assert.All(oranges, c => Assert.Contains(combined, item => item.Coords.I == c.Item1 && item.Coords.J == c.Item2));
+            // The upper column and both its lines make one cross; the line of five stays a colour bomb of its own.
+            Assert.Equal(new[] { 4, 6 }, found.Combinations[CombinationType.Cross].Select(c => c.Items.Count).OrderBy(n => n));
+            Assert.Equal(4, found.Combinations[CombinationType.SuperLong].Single().Items.Count);
+        }
     }
 }

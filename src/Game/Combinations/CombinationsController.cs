@@ -362,9 +362,9 @@ namespace Game.Combinations
                 foreach (var item in combination)
                 {
                     // A horizontal run becomes a cross at the first item it shares with a vertical
-                    // run. Every horizontal run touching that vertical is marked checked, so a
-                    // second horizontal run through the same vertical is not reported again on its
-                    // own.
+                    // run. Every horizontal run touching that vertical joins the cross and is marked
+                    // checked, so a second horizontal run through the same vertical is not reported
+                    // again on its own; five-item runs join no cross.
                     var crossingVerticals = verticalCombinations.FindAll(c => c.Contains(item));
                     foreach (var verticalCombination in crossingVerticals)
                     {
@@ -373,8 +373,11 @@ namespace Game.Combinations
                             var crossingHorizontals = horizontalCombinations.FindAll(c => c.Contains(vItem));
                             foreach (var horizontalCombination in crossingHorizontals)
                             {
-                                if (!checkedHorizontalLists.Contains(horizontalCombination))
+                                if (combination.Count != 5 && horizontalCombination.Count != 5 && !checkedHorizontalLists.Contains(horizontalCombination))
+                                {
                                     checkedHorizontalLists.Add(horizontalCombination);
+                                    toRemoveLists.Add(horizontalCombination);
+                                }
                             }
                         }
 
