@@ -80,11 +80,11 @@ namespace Game
             
             if (_movesController != null && _taskController != null)
             {
-                var realTargets = _fieldGenerator.LevelData.Task.Targets;
+                var realTargets = new List<LevelTarget>(_fieldGenerator.LevelData.Task.Targets);
                 var currentTargets = new List<LevelTarget>(_taskController.CurrentTargets);
 
-                // Stars targets are removed from both lists so indices match. This removes them
-                // from the level data's list itself.
+                // Stars targets are removed from both copies so indices match; the level data keeps
+                // its own list.
                 realTargets.RemoveAll(t => t.Type == TaskType.Stars);
                 currentTargets.RemoveAll(t => t.Type == TaskType.Stars);
 

@@ -31,11 +31,11 @@ namespace Game.Tests
         {
             public readonly Host.GameHost Host;
 
-            public Level(int level, System.Action beforeStart = null)
+            public Level(int level, System.Action beforeStart = null, LevelType levelType = LevelType.Normal)
             {
                 Host = HostFixture.StartAtMenu();
                 beforeStart?.Invoke();
-                EventPublisher.Publish(new GameStart.Events.GameStartRequired(new GameParams(0, level, LevelType.Normal, LevelStartCallType.FromMap)));
+                EventPublisher.Publish(new GameStart.Events.GameStartRequired(new GameParams(0, level, levelType, LevelStartCallType.FromMap)));
                 HostFixture.RunUntil(Host, () => Host.SceneName == "Game", 60);
                 GameRandom.InitRandom(7);
                 HostFixture.RunUntil(Host, () => Get<GameController>().IsFieldInitialized, 1200);
@@ -181,6 +181,28 @@ namespace Game.Tests
             Assert.True(level.Get<ITaskController>().IsWin);
             Assert.True(level.Get<IScoreController>().Score >= 4 * 5000);
             Assert.Equal(3, UserDataHolder.GetStarsForLevel(0, Win, LevelType.Normal));
+        }
+
+        [Fact]
+        public void MovesBoughtOnAMetaworldLevelLeaveTheLevelsStarsTarget()
+        {
+            var level = new Level(0, levelType: LevelType.Metaworld);
+            level.Host.Project.Container.Resolve<Currency.ICoinsController>().IncreaseCoinsCount(1000);
+            level.Get<IMovesController>().InitializeMoves(1);
+            // Three oranges (ItemColor.White, of which the level has none) make a line in row 0 one swap away.
+            foreach (var c in new[] { (0, 0), (1, 0), (2, 1) })
+            {
+                ((Tile) level.Cell(c.Item1, c.Item2).Item).SetColor(ItemColor.White);
+            }
+
+            level.Swap(2, 0, 2, 1);
+            HostFixture.RunUntil(level.Host, () => level.Get<IWindowsController>().IsWindowOpened(WindowType.EndMoves), 600);
+            // The purchase's level-stat event fills its values from the targets but Stars.
+            PlayerInput.Click("BuyLivesButton");
+            level.Settle();
+
+            Assert.Equal(5, level.Get<IMovesController>().RemainingMoves);
+            Assert.Contains(level.Get<Generation.FieldGenerator>().LevelData.Task.Targets, t => t.Type == TaskType.Stars);
         }
 
         [Fact]
