@@ -68,8 +68,8 @@ namespace Mitaro.TreasureHunters.Game
                 {
                     cell = cells[i, j];
 
-                    // Bombs whose super type is not None do not count towards MaxOnField.
-                    if(cell.Item != null && cell.Item.ItemType == ItemType.Bomb && cell.Item.GetSuperableProperty().SuperType == BigPropertyType.None)
+                    // Bombs whose super type is not Simple do not count towards MaxOnField.
+                    if(cell.Item != null && cell.Item.ItemType == ItemType.Bomb && cell.Item.GetSuperableProperty().SuperType == SuperType.Simple)
                         result += 1;
                 }
             }
