@@ -124,7 +124,7 @@ public class OwlGenerator : BaseGenerator
             {
                 item = cells[x, y];
 
-                if (item.Item != null && item.Item.ItemType == ItemType.Owl && item.Item.GetSuperableProperty().SuperType == SuperblockType.None)
+                if (item.Item != null && item.Item.ItemType == ItemType.Owl && item.Item.GetSuperableProperty().SuperType == SuperType.Simple)
                 {
                     count++;
                 }

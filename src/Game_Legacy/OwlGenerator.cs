@@ -9,6 +9,7 @@ using Match3.Random;
 using Missions.Parser.Match3;
 using Scenes.Match3.Fields;
 using Scenes.Match3.Items;
+using Scenes.Match3.Items.Components.Supers;
 using Scenes.Match3.Tasks;
 using Utils.Extensions;
 
@@ -126,7 +127,7 @@ namespace Game_Legacy
                 {
                     var cell = field[i, j];
                     // Only normal, non-super owls outside a chest or totem count toward the cap.
-                    if (cell.Item != null && cell.Item.ItemId == ItemId.Owl && cell.Item.GetSuperableProperty().SuperId == ItemSuperId.Normal && !cell.Blockers.ContainsKey(ItemId.Chest) && !cell.Blockers.ContainsKey(ItemId.Totem))
+                    if (cell.Item != null && cell.Item.ItemId == ItemId.Owl && cell.Item.GetSuperableProperty().SuperId == SuperId.Simple && !cell.Blockers.ContainsKey(ItemId.Chest) && !cell.Blockers.ContainsKey(ItemId.Totem))
                         owlsCount++;
                 }
             }
