@@ -9,6 +9,7 @@ using Match3.Models.Seasons.Levels.Rows.Cells.Items;
 using Match3.Random;
 using Missions.Parser.Match3;
 using Scenes.Match3.Items;
+using Scenes.Match3.Items.Components.Supers;
 using Scenes.Match3.Tasks;
 using ItemColor = Scenes.Match3.Items.ItemColor;
 using ItemId = Scenes.Match3.Items.ItemId;
@@ -265,7 +266,7 @@ namespace Game_Legacy
                 {
                     var cell = field[i, j];
                     if (cell.Item != null && cell.Item.ItemId == ItemId.Owl &&
-                        cell.Item.GetSuperableProperty().SuperId == ItemSuperId.Normal &&
+                        cell.Item.GetSuperableProperty().SuperId == SuperId.Simple &&
                         !cell.Blockers.ContainsKey(ItemId.Chest) && !cell.Blockers.ContainsKey(ItemId.Totem))
                         owlsCount++;
                 }
