@@ -919,14 +919,9 @@ namespace Social_Legacy
                     }
                     else
                     {
-                        var bestScoresData = new BestScoresData(seasonIndex, levelIndex);
-                        foreach (var responseItem in response.Data)
-                        {
-                            bestScoresData.BestScores.Add(new BestScoreData(responseItem.Data.Score, responseItem.Ppid));
-                        }
                         // The holder takes the level first and the season second.
                         _socialDataHolder.AddBestScore(response, levelIndex, seasonIndex);
-                        FireOnGetFriendsBestScore(bestScoresData);
+                        FireOnGetFriendsBestScore(GetFriendsBestScoreCache(seasonIndex, levelIndex));
                     }
                 });
             }
