@@ -1,8 +1,9 @@
 /// <summary>
-/// Why a cross-promo screen was requested: after the first level, or before the lives screen.
+/// Why a cross-promo screen was requested: after the first level, before the lives screen, or before a win.
 /// </summary>
 public enum CrossPromoCallReason
 {
 	AfterFirstLevel,
-	BeforeLives
+	BeforeLives,
+	BeforeWin
 }
