@@ -101,7 +101,7 @@ public class ApplicationUpdateController : IApplicationUpdateController, IInitia
 
     public void Initialize()
     {
-        EventSubscriptions.Add<EventHandlers.SendAnalyticsWhenApplicationUpdateButtonAvailable>();
+        EventSubscriptions.Add<ApplicationUpdate.EventHandlers.SendAnalyticsWhenApplicationUpdateButtonAvailable>();
         _dataHolder = new ApplicationUpdateDataHolder();
         TryToGetDataFromServer();
     }
@@ -213,7 +213,7 @@ public class ApplicationUpdateController : IApplicationUpdateController, IInitia
         _dataHolder.WriteData(serverResponce);
         if (IsUpdateAvailable)
         {
-            EventPublisher.Publish(new Events.ApplicationUpdateAvailable());
+            EventPublisher.Publish(new ApplicationUpdate.Events.ApplicationUpdateAvailable());
         }
         _isExecuting = false;
     }
