@@ -12,7 +12,7 @@ using Zenject;
 namespace Game_Legacy
 {
     /// <summary>
-    /// Sphere that goes Initial, then Opened, then Activated; SpheresController opens groups in
+    /// Sphere that goes Closed, then Opened, then Activated; SpheresController opens groups in
     /// order of Index.
     /// </summary>
     public class Sphere : BaseItem
@@ -35,7 +35,7 @@ namespace Game_Legacy
 
         ITargetComponent _targetComponent = null;
         private int _index = 0;
-        private SphereState _state = SphereState.Initial;
+        private SphereState _state = SphereState.Closed;
 
         #endregion
 
@@ -49,7 +49,7 @@ namespace Game_Legacy
         #region Overriden methods
 
         /// <summary>
-        /// Only an Opened sphere reacts to a hit; Initial and Activated spheres just report an
+        /// Only an Opened sphere reacts to a hit; Closed and Activated spheres just report an
         /// undamaged hit.
         /// </summary>
         public override void Damage()

@@ -43,13 +43,13 @@ namespace Game_Legacy
         public void SphereTurnOn(Sphere damagedSphere)
         {
             bool isCompleted = true;
-            // Stops at the first sphere that is not Activated, opening it if still Initial; the
+            // Stops at the first sphere that is not Activated, opening it if still Closed; the
             // group counts as done only when all are Activated.
             foreach (Sphere sphere in _spheres[damagedSphere.Index])
             {
                 if(sphere.State != SphereState.Activated)
                 {
-                    if (sphere.State == SphereState.Initial)
+                    if (sphere.State == SphereState.Closed)
                     {
                         sphere.Open();
                     }
