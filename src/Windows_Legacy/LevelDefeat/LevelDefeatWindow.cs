@@ -128,10 +128,10 @@ namespace Windows_Legacy.LevelDefeat
 				}
 			}
 			
-			// Any loss reason other than EnemyOvershot counts as not overshot for the next start.
-			LevelStartCallType callType = _params.CallReason == LevelLoseContext.EnemyOvershot
-				? LevelStartCallType.FromLoseOvershot
-				: LevelStartCallType.FromLoseNotOvershot;
+			// Any loss reason other than Exit counts as a restart after a loss for the next start.
+			LevelStartCallType callType = _params.CallReason != LevelLoseContext.Exit
+				? LevelStartCallType.RestartAfterLose
+				: LevelStartCallType.RestartAfterExit;
 			EventPublisher.Publish(new GameStartRequired(
 				new GameParams(_gameParams.Season, _gameParams.Level, _gameParams.LevelType, callType)));
 		}	

@@ -143,9 +143,9 @@ namespace Windows_Legacy.LevelDefeatMetaworldV2
 		
 		private void RestartButtonClick()
 		{
-			LevelStartCallType callType = _params.CallReason == LevelLoseContext.EnemyOvershot
-				? LevelStartCallType.FromLoseOvershot
-				: LevelStartCallType.FromLoseNotOvershot;
+			LevelStartCallType callType = _params.CallReason != LevelLoseContext.Exit
+				? LevelStartCallType.RestartAfterLose
+				: LevelStartCallType.RestartAfterExit;
 			EventPublisher.Publish(new GameStartRequired(
 				new GameParams(_gameParams.Season, _gameParams.Level, _gameParams.LevelType, callType)));
 		}
