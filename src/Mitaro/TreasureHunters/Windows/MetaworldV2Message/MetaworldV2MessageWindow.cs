@@ -19,10 +19,10 @@ namespace Mitaro.TreasureHunters.Windows.MetaworldV2Message
 
             MetaworldV2MessageWindowType type = _params.Type;
             
-            // Only NotEnoughCrystal sets a text; other types keep the prefab's text.
+            // Only NotEnoughCrystals sets a text; other types keep the prefab's text.
             switch (type)
             {
-                case MetaworldV2MessageWindowType.NotEnoughCrystal:
+                case MetaworldV2MessageWindowType.NotEnoughCrystals:
                     _message.SetText(LangElement.MetaworldV2MessageNotEnoughCrystals);
                     break;
             }
