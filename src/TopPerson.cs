@@ -86,7 +86,7 @@ public class TopPerson : MonoBehaviour
 
 		switch (_mode)
 		{
-			case TopPersonMode.Slot:
+			case TopPersonMode.FromLevelStartAndWinWindows:
 				if (_placeGroup != null)
 				{
 					_placeGroup.SetActive(index < 3);

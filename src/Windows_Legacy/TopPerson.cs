@@ -9,8 +9,9 @@ using Zenject;
 namespace Windows_Legacy
 {
     /// <summary>
-    /// One leaderboard slot that shows a score, a photo or placeholder, and in Board mode the place
-    /// number, a shortened name and player-specific styling.
+    /// One leaderboard slot that shows a score, a photo or placeholder, and in
+    /// FromLevelStartAndWinWindows mode the place number, a shortened name and player-specific
+    /// styling.
     /// </summary>
     public class TopPerson : MonoBehaviour
     {
@@ -72,7 +73,7 @@ namespace Windows_Legacy
                 _avatarController.LoadAvatar(data.PictureUrl, data.Id, true);
             }
 
-            if (_mode == TopPersonMode.Board)
+            if (_mode == TopPersonMode.FromLevelStartAndWinWindows)
             {
                 if (_placeGroup != null)
                 {

@@ -9,8 +9,8 @@ namespace Mitaro.TreasureHunters.Windows
     using Zenject;
 
     /// <summary>
-    /// One leaderboard slot: avatar or placeholder, score and, in Normal mode, place, name and
-    /// player or friend styling.
+    /// One leaderboard slot: avatar or placeholder, score and, in FromLevelStartAndWinWindows
+    /// mode, place, name and player or friend styling.
     /// </summary>
     public class TopPerson : MonoBehaviour
     {
@@ -100,7 +100,7 @@ namespace Mitaro.TreasureHunters.Windows
                 }
             }
 
-            if (_mode == TopPersonMode.Normal)
+            if (_mode == TopPersonMode.FromLevelStartAndWinWindows)
             {
                 if (_placeGroup != null)
                 {
